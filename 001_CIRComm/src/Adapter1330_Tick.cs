@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using FensaNia;
+using ZalteVex;
+using CIRException;
+
+namespace CIRComm
+{
+    /// <summary>
+    /// 1330.调度层终端获取节点运行状态通讯适配器
+    /// </summary>
+    public class Adapter1330_Tick : AdapterBase
+    {
+        /// <summary>
+        /// 从服务端获取返回信息中请求组合有效的信息，该方法由子类复写以完成对方法的扩展
+        /// </summary>
+        protected override void GetRemotoRecvInfo()
+        {
+            base.GetRemotoRecvInfo();
+            // Fills the same mRecvInfo1330 as Adapter1330, so whichever of the two parses last
+            // decides its contents.
+            CommInfo.mRecvInfo1330.clear();
+            // Identical to Adapter1330 except that it reads and sends on the tick-2 connection.
+            if (SocketCommTick2.RetCode == (int)ERetCode.success)   //成功
+            {
+                CommInfo.mRecvInfo1330.XYM = ERetCode.success;
+                int i = 0;
+                //获取总数
+                if (Int32.TryParse(PubBase.base_GetValue(SocketCommTick2.RecvBody, '|', 1), out i) && i > 0)
+                {
+                    // Records start after the third '|'; for "1|x|y|rec" the record is "rec".
+                    string StrSub = SocketCommTick2.RecvBody.Substring(PubBase.base_GetCharPos(SocketCommTick2.RecvBody, '|', 3) + 1);
+                    //计算机编号、节点类型、应用代理ID、主机IP、主机端口、资源数、任务数、固定虚拟资源数、可用虚拟资源数、CPU使用率、内存使用率、硬盘使用率、上一节点、下一节点、状态、描述、状态描述
+                    for (int k = 0; k < i; k++)
+                    {
+                        string srtValue = PubBase.base_GetValue(StrSub, '&', k + 1);
+                        string ComputerNo = PubBase.base_GetValue(srtValue, '|', 1);//计算机编号
+                        ECtlNodeType NodeType = (ECtlNodeType)(int.Parse(PubBase.base_GetValue(srtValue, '|', 2)));
+                        string AgentID = PubBase.base_GetValue(srtValue, '|', 3); //应用代理ID
+                        string HostIP = PubBase.base_GetValue(srtValue, '|', 4);
+                        string HostPort = PubBase.base_GetValue(srtValue, '|', 5); //主机端口
+                        string MaxRunNum = PubBase.base_GetValue(srtValue, '|', 6);//资源数
+                        string CurrRunNum = PubBase.base_GetValue(srtValue, '|', 7); //任务数
+                        string MaxVirResVal = PubBase.base_GetValue(srtValue, '|', 8);//固定虚拟资源数
+                        string CurrVirResVal = PubBase.base_GetValue(srtValue, '|', 9);//可用虚拟资源数
+                        // Parsing uses the current culture; bad text throws and leaves the list
+                        // partly filled.
+                        float CPUUsed = float.Parse(PubBase.base_GetValue(srtValue, '|', 10));//CPU使用率
+                        float MemUsed = float.Parse(PubBase.base_GetValue(srtValue, '|', 11));//内存使用率
+                        float DiskUsed = float.Parse(PubBase.base_GetValue(srtValue, '|', 12));//硬盘使用率
+                        string LastNo = PubBase.base_GetValue(srtValue, '|', 13);//上一节点
+                        string NextNode = PubBase.base_GetValue(srtValue, '|', 14);//下一节点
+                        // The state integer is cast without checking that it is a defined
+                        // ECtlNodeState.
+                        ECtlNodeState normal = (ECtlNodeState)int.Parse(PubBase.base_GetValue(srtValue, '|', 15)); //获取状态
+                        string Desc = PubBase.base_GetValue(srtValue, '|', 16);// 描述
+                        string StateDesc = PubBase.base_GetValue(srtValue, '|', 17);//状态描述
+
+                        CDataCtlNodeTopStruct struTop = new CDataCtlNodeTopStruct()
+                        {
+                            Lastno = LastNo,
+                            Memused = MemUsed,
+                            Nextnode = NextNode,
+                            Cupused = CPUUsed,
+                            Desc = Desc,
+                            Diskused = DiskUsed,
+                            Id = ComputerNo,
+                            Ip = HostIP,
+                            Port = HostPort,
+                            Type = NodeType,
+                            State = normal,
+                            Currrunnum = CurrRunNum,
+                            Maxvirresval = MaxVirResVal,
+                            Runmaxnum = MaxRunNum,
+                            Currvirresval = CurrVirResVal,
+                            Agentid = AgentID,
+                            Statedesc = StateDesc
+                        };
+                        CommInfo.mRecvInfo1330.List.Add(struTop); //服务端返回
+                    }
+                }
+            }
+            else
+            {
+                CommInfo.mRecvInfo1330.XYM = ERetCode.failed;
+                // A failure sets both the status and the server message.
+                CommInfo.mRecvInfo1330.retmsg = SocketCommTick2.RetMsg;
+            }
+        }
+
+        /// <summary>
+        /// 向服务端更新请求的发送信息
+        /// </summary>
+        protected override void SetRemotoSendInfo()
+        {
+            base.SetRemotoSendInfo();
+            StringBuilder builder = new StringBuilder();
+            builder.Append(CommInfo.mSendInfo1330.agentid); //AgentID
+            builder.Append("|");
+            // The agent ID is sent followed by '|', which matches what Adapter1330 sends.
+            SocketCommTick2.SetSendMsg(1330, builder.ToString());
+        }
+
+        #region 构造函数
+        /// <summary>
+        /// 1330.调度层终端获取节点运行状态构造函数
+        /// </summary>
+        /// <param name="localDeal">本地事务处理接口</param>
+        public Adapter1330_Tick(ILocalDeal localDeal)
+            : base(localDeal)
+        { }
+        #endregion
+    }
+}

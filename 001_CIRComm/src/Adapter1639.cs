@@ -1,0 +1,57 @@
+using System.Text;
+using ZalteVex.Advanced;
+using FensaNia;
+
+namespace CIRComm
+{
+    /// <summary>
+    /// Request 1639 sends date, tcc name and minsecs; the reply body is handed whole to
+    /// ZalteVexSequence to parse.
+    /// </summary>
+    public class Adapter1639 : AdapterBase
+    {
+        protected override void GetRemotoRecvInfo()
+        {
+            base.GetRemotoRecvInfo();
+
+            CommInfo.mRecvInfo1639.clear();
+
+            if (this.SocketComm.RetCode == (int)ERetCode.success)
+            {
+                this.CommInfo.mRecvInfo1639.XYM = ERetCode.success;
+
+                // All parsing of a successful reply happens inside the ZalteVexSequence
+                // constructor.
+                this.CommInfo.mRecvInfo1639.DataSequence = new ZalteVexSequence(SocketComm.RecvBody);
+            }
+            else
+            {
+                this.CommInfo.mRecvInfo1639.XYM = ERetCode.failed;
+                this.CommInfo.mRecvInfo1639.retmsg = this.SocketComm.RetMsg;
+            }
+        }
+
+        protected override void SetRemotoSendInfo()
+        {
+            base.SetRemotoSendInfo();
+
+            // Every field, including the last, is followed by '|', for example "d|t|m|".
+            StringBuilder sendInfo = new StringBuilder();
+            sendInfo.Append(this.CommInfo.mSendInfo1639.cdate);
+            sendInfo.Append("|");
+            sendInfo.Append(this.CommInfo.mSendInfo1639.tccname);
+            sendInfo.Append("|");
+            sendInfo.Append(this.CommInfo.mSendInfo1639.minsecs);
+            sendInfo.Append("|");
+
+            this.SocketComm.SetSendMsg(1639, sendInfo.ToString());
+        }
+
+        public Adapter1639(ILocalDeal localDeal)
+            : base(localDeal)
+        {
+
+        }
+
+    }
+}

@@ -1,0 +1,62 @@
+using System.Linq;
+using System.Text;
+using ZalteVex;
+
+namespace CIRComm
+{
+    /// <summary>
+    /// Adds a module. On success the reply body's field 1 is read back as the module name.
+    /// </summary>
+    public class Adapter2720:AdapterBase
+    {
+        protected override void GetRemotoRecvInfo()
+        {
+            base.GetRemotoRecvInfo();
+            if (this.SocketComm.RetCode==0)
+            {
+                this.CommInfo.mRecvInfo2720.XYM = ERetCode.success;
+                // The module name is taken from the reply, not echoed from the request, so the
+                // server may return a different name.
+                this.CommInfo.mRecvInfo2720.modulname = FensaNia.PubBase.base_GetValue(this.SocketComm.RecvBody,'|',1);
+                this.CommInfo.mRecvInfo2720.retmsg = this.SocketComm.RetMsg;
+            }
+            else
+            {
+                this.CommInfo.mRecvInfo2720.XYM = ERetCode.failed;
+                this.CommInfo.mRecvInfo2720.retmsg = this.SocketComm.RetMsg;
+
+            }
+        }
+
+        protected override void SetRemotoSendInfo()
+        {
+            base.SetRemotoSendInfo();
+            StringBuilder sbSendMessage = new StringBuilder();
+            // Eight fields, each followed by "|": svrid, appid, flowid, svrname, appname,
+            // flowname, modulname, uniqueid.
+            sbSendMessage.Append(this.CommInfo.mSendInfo2720.svrid);
+            sbSendMessage.Append("|");
+            sbSendMessage.Append(this.CommInfo.mSendInfo2720.appid);
+            sbSendMessage.Append("|");
+            sbSendMessage.Append(this.CommInfo.mSendInfo2720.flowid);
+            sbSendMessage.Append("|");
+            sbSendMessage.Append(this.CommInfo.mSendInfo2720.svrname);
+            sbSendMessage.Append("|");
+            sbSendMessage.Append(this.CommInfo.mSendInfo2720.appname);
+            sbSendMessage.Append("|");
+            sbSendMessage.Append(this.CommInfo.mSendInfo2720.flowname);
+            sbSendMessage.Append("|");
+            sbSendMessage.Append(this.CommInfo.mSendInfo2720.modulname);
+            sbSendMessage.Append("|");
+            sbSendMessage.Append(this.CommInfo.mSendInfo2720.uniqueid);
+            sbSendMessage.Append("|");
+            //设置消息体内容
+            this.SocketComm.SetSendMsg(2720, sbSendMessage.ToString());
+        }
+        
+        public Adapter2720(ILocalDeal localDeal)
+            : base(localDeal)
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using ZalteVex;
+
+namespace CIRComm
+{
+    public class LocalDeal1157 : ILocalDeal
+    {
+        #region ILocalDeal 成员
+        /// <summary>
+        /// Answered locally by setting success only.
+        /// </summary>
+        public void run()
+        {
+            CommInfo.mRecvInfo1157.XYM = ERetCode.success;
+        }
+        #endregion
+    }
+}

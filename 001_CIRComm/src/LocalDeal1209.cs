@@ -1,0 +1,107 @@
+namespace CIRComm
+{
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Text;
+    using FensaNia;
+    using ZalteVex;
+
+    /// <summary>
+    /// 交易：容器状态信息获取交易，功能：获取控制器下的所有容器的状态信息
+    /// </summary>
+    public class LocalDeal1209 : ILocalDeal
+    {
+
+        private int svrid;
+        #region 代码部
+
+        private void GetFlowStateInfo()
+        {
+            StringBuilder flowinfo = new StringBuilder("");
+
+            // Only flows owned by controller svrid are listed; the output layout matches
+            // LocalDeal1202.
+            List<CData_Flow> AllCData_Flow = LocalDealGlobal.ZalteVex.GetAllCData_Flow().Where(c => c.Parent.Parent.CtlNode.CtlID == this.svrid).ToList();
+
+
+            for (int i = 0; i < AllCData_Flow.Count; i++)
+            {
+                CData_Flow flowobject = AllCData_Flow[i];
+
+                flowinfo.Append(flowobject.AppName);
+                flowinfo.Append("|");
+                flowinfo.Append(flowobject.FlowName);
+                flowinfo.Append("|");
+                flowinfo.Append((int)flowobject.State);
+                flowinfo.Append("|");
+                flowinfo.Append(flowobject.RunMode);//执行方式
+                flowinfo.Append("|");
+                flowinfo.Append(flowobject.MaxJob);//最大并行数
+
+                flowinfo.Append("|");
+                flowinfo.Append(flowobject.CtlBatch);//批次
+                flowinfo.Append("|");
+                flowinfo.Append(flowobject.LogSaveDays);//日志保存天数
+                flowinfo.Append("|");
+                flowinfo.Append("0B57E56505C2");
+                for (int j = 0; j < AllCData_Flow[i].DataContainer_Modul.List.Count; j++)
+                {
+                    ZalteVex.CData_Modul modleobject = AllCData_Flow[i].DataContainer_Modul.List[j];
+                    List<ZalteVex.CData_Job> jobInModel = modleobject.DataContainer_Job.AllNodes();
+                    for (int k = 0; k < jobInModel.Count; k++)
+                    {
+                        ZalteVex.CData_Job jobobject = jobInModel[k];
+                        flowinfo.Append(modleobject.ModulName);
+                        flowinfo.Append("|");
+                        flowinfo.Append(jobobject.Name);
+                        flowinfo.Append("|");
+                        flowinfo.Append((int)jobobject.RunState);
+                        flowinfo.Append("|");
+                        // No separator follows RunResult, so it joins the start time directly.
+                        flowinfo.Append(jobobject.RunResult);
+                        // Within this format string, "hh" is a 12-hour hour and "24" is emitted as
+                        // literal text.
+                        flowinfo.Append(jobobject.StartTime.ToString("yyyyMMddhh24mmss"));
+                        flowinfo.Append("|");
+                        flowinfo.Append(jobobject.EndTime.ToString("yyyyMMddhh24mmss"));
+                        flowinfo.Append("|");
+                        // These nine extra pipes leave empty fields before the last run state;
+                        // readers depend on these positions.
+                        flowinfo.Append("|");
+                        flowinfo.Append("|");
+                        flowinfo.Append("|");
+                        flowinfo.Append("|");
+                        flowinfo.Append("|");
+                        flowinfo.Append("|");
+                        flowinfo.Append("|");
+                        flowinfo.Append("|");
+                        flowinfo.Append("|");
+                        flowinfo.Append((int)jobobject.LastRunState);
+                        flowinfo.Append("|");
+                        flowinfo.Append(jobobject.RunMsg);
+                        flowinfo.Append("0B57E56505C3");
+                    }
+                }
+
+                // Each flow ends with C2, C2, C1.
+                flowinfo.Append("0B57E56505C2");
+                flowinfo.Append("0B57E56505C2");
+                flowinfo.Append("0B57E56505C1");
+
+            }
+
+            CommInfo.mRecvInfo1209.flowstateinfo = flowinfo.ToString();
+            CommInfo.mRecvInfo1209.XYM = ERetCode.success;
+            CommInfo.mRecvInfo1209.retmsg = "交易成功";
+
+        }
+        #endregion
+
+
+        public void run()
+        {
+            this.svrid = CommInfo.mSendInfo1209.svrid;
+            GetFlowStateInfo();
+        }
+    }
+}

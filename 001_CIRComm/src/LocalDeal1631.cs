@@ -1,0 +1,22 @@
+using ZalteVex;
+
+namespace CIRComm
+{
+    public class LocalDeal1631 : ILocalDeal
+    {
+        #region ILocalDeal 成员
+
+        /// <summary>
+        /// Answered locally; retmsg is set after clear() so that clear() cannot blank it.
+        /// </summary>
+        public void run()
+        {
+            CommInfo.mRecvInfo1631.XYM = ERetCode.success;
+            CommInfo.mRecvInfo1631.clear();
+            CommInfo.mRecvInfo1631.retmsg = "查询成功";
+        }
+
+        #endregion
+
+    }
+}

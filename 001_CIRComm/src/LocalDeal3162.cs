@@ -1,0 +1,11 @@
+namespace CIRComm
+{
+    public class LocalDeal3162 : ILocalDeal
+    {
+        public void run()
+        {
+            // Always reports success and does no local work.
+            CommInfo.mRecvInfo3162.XYM = FensaNia.ERetCode.success;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace CIRComm
+{
+    public class LocalDeal3169 : ILocalDeal
+    {
+        public void run()
+        {
+            // Always reports success and does no local work.
+            CommInfo.mRecvInfo3169.XYM = FensaNia.ERetCode.success;
+        }
+    }
+}

@@ -1,0 +1,39 @@
+namespace CIRComm
+{
+    using System.Linq;
+
+    /// <summary>
+    /// 交易：作业停止交易，功能：设置作业为停止
+    /// </summary>
+    public class LocalDeal3206 : ILocalDeal
+    {
+        public void run()
+        {
+            var appobject=LocalDealGlobal.ZalteVex.DataContainer_App.GetByID(CommInfo.mSendInfo3206.appid);
+            var modelobject = appobject.DataContainer_Flow.GetByID(CommInfo.mSendInfo3206.flowid);
+            // The job is matched by id, flow and project. SingleOrDefault throws if more than one
+            // job matches.
+            var jobObject = LocalDealGlobal.ZalteVex.GetAllCData_Job().SingleOrDefault(c => c.NodeID == CommInfo.mSendInfo3206.jobid && c.FlowName == modelobject.FlowName && c.AppName == modelobject.AppName);
+            if (jobObject == null)
+            {
+                CommInfo.mRecvInfo3206.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo3206.retmsg = "未找到作业";
+                return;
+            }
+            // Stop uses the same IsPause field as locking, so a locked job counts as already
+            // stopped. Any flag but "1" is a no-op that reports success.
+            if (CommInfo.mSendInfo3206.flag == "1")
+            {
+                if (jobObject.IsPause)
+                {
+                    CommInfo.mRecvInfo3206.XYM = ERetCode.failed;
+                    CommInfo.mRecvInfo3206.retmsg = "该作业已停止,无需设置";
+                    return;
+                }
+                jobObject.IsPause = true;
+            }
+
+            CommInfo.mRecvInfo3206.XYM = ERetCode.success;
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System.Data.OracleClient;
+using ZalteVex;
+namespace CIRComm
+{
+    /// <summary>
+    /// Request 3210, which names one job by server, app, flow and job.
+    /// </summary>
+    public class SendInfo3210
+    {
+        protected int JYM = 3210;
+        /// <summary>
+        /// 调度服务器编号
+        /// </summary>
+        public int svrid ;
+        /// <summary>
+        /// 应用编号
+        /// </summary>
+        public int appid ;
+        /// <summary>
+        /// 作业流编号
+        /// </summary>
+        public int flowid ;
+        /// <summary>
+        /// 作业编号
+        /// </summary>
+        public int jobid  ;
+        /// <summary>
+        /// 作业名称
+        /// </summary>
+        public string jobname  ;
+        /// <summary>
+        /// 模块名称
+        /// </summary>
+        public string modulname ;
+
+        /// <summary>
+        /// Does nothing, so every field carries over between uses.
+        /// </summary>
+        public void clear()
+        {
+        }
+    }
+
+}

@@ -1,0 +1,32 @@
+using System;
+using CCore.CTypeConvert;
+using CCore.CMessage;
+using CCore.CIOUtils;
+using CCore.CSystemInfo;
+using CCore.CStringUtils;
+using CCore.CXmlExtensions;
+using FensaNia;
+
+namespace ZalteVex
+{
+    /// <summary>
+    /// Event data for a changed module field, with the value before and after the change.
+    /// </summary>
+    [Serializable]
+    public class EventModulFieldValueChangeArgs : EventArgs
+    {
+        public EModulFieldID ModulFieldID { get; set; }
+        public string NewValue { get; set; }
+        public string OldValue { get; set; }
+    }
+
+    /// <summary>
+    /// Event data for a module being added or removed, with the change type.
+    /// </summary>
+    [Serializable]
+    public class EventModulCountChangedArgs : EventArgs
+    {
+        public CData_Modul ChangeModul { get; set; }
+        public EModulChangeType ModulChangeType { get; set; }
+    }
+}

@@ -1,0 +1,45 @@
+using ZalteVex;
+using ZalteVex.SharedAdmin;
+using ZalteVex.SharedAdmin.ResultSet;
+using FensaNia;
+using CIRResources;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Manager
+{
+    /// <summary>
+    /// Settings.xaml 的交互逻辑
+    /// </summary>
+    public partial class Settings : Page
+    {
+        /// <summary>
+        /// One view model for the page's lifetime, also used as the DataContext, so Save and Cancel
+        /// act on the same bound state.
+        /// </summary>
+        SettingsViewModel vm = new SettingsViewModel();
+        public Settings()
+        {
+            InitializeComponent();
+            btnHelp1.Text = CIRHelpCode.System.SendSettings.GetDescription();
+            btnHelp1.HelpCode = (int)CIRHelpCode.System.SendSettings;
+            btnHelp1.HelpTitle = CIRHelpCode.System.SendSettings.GetDescription();
+
+            btnSave.MECommonICON = CIRResources.ECommonICON.icon_save32x32;
+            btnCancel.MECommonICON = CIRResources.ECommonICON.icon_cancel32x32;
+            this.DataContext = vm;
+        }
+
+        private void btnSave_Click(object sender, RoutedEventArgs e)
+        {
+            vm.Saving();
+        }
+
+        private void btnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            // Cancel reloads the settings into the view model, discarding unsaved edits instead of
+            // closing the page.
+            vm.Reload();
+        }
+    }
+}

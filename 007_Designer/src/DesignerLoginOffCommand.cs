@@ -1,0 +1,9 @@
+namespace Designer
+{
+    public class DesignerLoginOffCommand : DesignerCommand
+    {
+        public override void Run()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Designer
+{
+    public class DesignerReloginCommand : DesignerCommand
+    {
+        public override void Run()
+        {
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Designer
+{
+    public class SystemReLoginCommand : DesignerCommand
+    {
+        #region override
+        /// <summary>
+        /// Has no action.
+        /// </summary>
+        public override void Run()
+        {
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,167 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Collections.ObjectModel;
+using CIRUI;
+using FensaNia;
+using CIRComm;
+using System.ComponentModel;
+using ZalteVex;
+using System.Windows;
+
+namespace Monitor.UI
+{
+    public class FlowParallelDialogWindowViewModel : INotifyPropertyChanged
+    {
+        public int SelectedMode { get; set; }
+        public ZalteVex.CData_Flow MyTcc { get; set; }
+        public int MyCustomValue { get; set; }
+
+
+        public ObservableCollection<FlowParallelDataModel> TccList { get; set; }
+        public ObservableCollection<CIRComm.RecvInfo3169Model> Results { get; private set; }
+
+        public ZalteVex.CData_App SelectedApp
+        {
+            set
+            {
+                List<ZalteVex.CData_Flow> lst = new List<ZalteVex.CData_Flow>();
+
+                // A null app lists every flow; otherwise only that app's flows are listed.
+                if (value != null)
+                {
+                    lst = value.DataContainer_Flow.List;
+                }
+                else
+                {
+                    lst = Global.ZalteVex.GetAllCData_Flow();
+                }
+
+
+                TccList.Clear();
+                // The later OrderBy is the primary key and the sort is stable, so flows group by
+                // MFlowType, then by AppName within each type.
+                foreach (ZalteVex.CData_Flow tcc in lst.OrderBy(c => c.AppName).OrderBy(c => c.MFlowType))
+                {
+                    // An empty CustomValue means no new limit for that flow.
+                    TccList.Add(new FlowParallelDataModel()
+                    {
+                        CustomValue = "",
+                        Tcc = tcc
+                    });
+                }
+            }
+        }
+
+        public void submit_one(Window _win)
+        {
+            List<CIRComm.SendInfo3169Model> slist = new List<SendInfo3169Model>();
+            slist.Add(new SendInfo3169Model()
+            {
+                parallel = this.MyCustomValue,
+                tccid = MyTcc.FlowID.ToString()
+            });
+
+            // The request holder is shared, so it is cleared before this call's list is set.
+            CIRComm.CommInfo.mSendInfo3169.clear();
+            CIRComm.CommInfo.mSendInfo3169.List = slist;
+
+            CIRComm.CIRAdapters.MAdapter3169.Run();
+            // A failed call shows the server message and leaves Results as they were.
+            if (CIRComm.CommInfo.mRecvInfo3169.XYM != CIRComm.ERetCode.SUCCESS)
+            {
+                CIRMessageBox.ShowAlert(CIRComm.CommInfo.mRecvInfo3169.retmsg);
+                return;
+            }
+
+
+            this.Results.Clear();
+            foreach (CIRComm.RecvInfo3169Model model in CIRComm.CommInfo.mRecvInfo3169.Results)
+            {
+                if (model.retcode == 0)
+                {
+                    // Keep the local flow in step with the accepted limit.
+                    this.MyTcc.MaxJob = this.MyCustomValue;
+                    CIRMessageBox.ShowInfo("修改成功！");
+                    _win.Close();
+                }
+                else
+                {
+                    CIRMessageBox.ShowAlert(model.retmsg);
+                }
+            }
+
+        }
+
+        private void submit_more()
+        {
+            if (TccList == null || TccList.Count == 0)
+            {
+                return;
+            }
+
+            List<CIRComm.SendInfo3169Model> slist = new List<SendInfo3169Model>();
+            foreach (FlowParallelDataModel model in this.TccList)
+            {
+                if (string.IsNullOrEmpty(model.CustomValue))
+                {
+                    continue;
+                }
+                slist.Add(new SendInfo3169Model()
+                {
+                    parallel = int.Parse(model.CustomValue),
+                    tccid = model.Tcc.FlowID.ToString()
+                });
+            }
+
+            if (slist.Count == 0)
+            {
+                CIRMessageBox.ShowAlert("请至少设定一个新值");
+                return;
+            }
+
+
+            CIRComm.CommInfo.mSendInfo3169.List = slist;
+
+            CIRComm.CIRAdapters.MAdapter3169.Run();
+            if (CIRComm.CommInfo.mRecvInfo3169.XYM != CIRComm.ERetCode.SUCCESS)
+            {
+                CIRMessageBox.ShowAlert(CIRComm.CommInfo.mRecvInfo3169.retmsg);
+                return;
+            }
+
+
+            // Per-flow outcomes go to Results instead of message boxes.
+            this.Results.Clear();
+            CIRComm.CommInfo.mRecvInfo3169.Results.ForEach(c => this.Results.Add(c));
+        }
+
+        public FlowParallelDialogWindowViewModel()
+        {
+            this.Results = new ObservableCollection<CIRComm.RecvInfo3169Model>();
+            this.TccList = new ObservableCollection<FlowParallelDataModel>();
+            // Both collections must exist first, since this setter clears and fills TccList.
+            this.SelectedApp = null;
+        }
+
+        private void NotifyPropertyChanged(string property)
+        {
+            if (this.PropertyChanged != null)
+                PropertyChanged(this, new PropertyChangedEventArgs(property));
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        internal void Submit(Window _win)
+        {
+            // Mode 0 submits for MyTcc alone; any other value submits the whole list.
+            if (this.SelectedMode == 0)
+            {
+                this.submit_one(_win);
+            }
+            else
+            {
+                this.submit_more();
+            }
+        }
+    }
+}
