@@ -89,10 +89,10 @@ namespace FensaNia
                 {
                     ICell cells = titleRow.CreateCell(i);
                     ICellStyle cellstyle = workbook.CreateCellStyle();
-                    cellstyle.FillForegroundColor = HSSFColor.GREY_50_PERCENT.index;
-                    cellstyle.FillPattern = FillPatternType.SOLID_FOREGROUND;
-                    cellstyle.VerticalAlignment = VerticalAlignment.CENTER;
-                    cellstyle.Alignment = HorizontalAlignment.CENTER;
+                    cellstyle.FillForegroundColor = HSSFColor.Grey50Percent.Index;
+                    cellstyle.FillPattern = FillPattern.SolidForeground;
+                    cellstyle.VerticalAlignment = NPOI.SS.UserModel.VerticalAlignment.Center;
+                    cellstyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
                     cells.CellStyle = cellstyle;
                     cells.SetCellValue(Titles[i]);
                 }
@@ -115,7 +115,7 @@ namespace FensaNia
             }
             catch (IOException ex)
             {
-                SOLROLINMessageBox.ShowAlert(ex.Message);
+                CIRMessageBox.ShowAlert(ex.Message);
             }
             catch (Exception)
             {
