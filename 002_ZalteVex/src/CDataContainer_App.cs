@@ -110,7 +110,7 @@ namespace ZalteVex
             // The list is cleared and seeded with two apps only in the init state. Otherwise the
             // current list is returned unchanged. The seeded apps bypass Add, so they keep AppID
             // -1.
-            if (mOptionState == EOptionState.ostInit)
+            if (mOptionState == EOptionState.ostClose)
             {
                 mList.Clear();
                 CData_App app1 = new CData_App(this);

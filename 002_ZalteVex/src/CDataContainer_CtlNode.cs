@@ -130,7 +130,7 @@ namespace ZalteVex
             // The list is always cleared, even when the state is not init. The seeded nodes bypass
             // Add, so they keep CtlID 0.
             mList.Clear();
-            if (mOptionState == EOptionState.ostInit)
+            if (mOptionState == EOptionState.ostClose)
             {
                 CData_CtlNode myCtlNode = new CData_CtlNode(this);
                 myCtlNode.Name = "emnode";

@@ -36,9 +36,9 @@ namespace ZalteVex
 
             List<CData_Job> lstJobReceive = mParent.Parent.Parent.GetAllCData_Job().FindAll(
                 c => c.TypeName.Equals(mParent.Parent.Parent.DataContainer_JobType.Recvevent.TypeName));
-            // For paracci, jobs match on the resolved variable value as well as the raw text.
+            // For Monitor, jobs match on the resolved variable value as well as the raw text.
             // Other system types compare the raw text only.
-            if (sysType == ECIRSysType.paracci)
+            if (sysType == ECIRSysType.Monitor)
             {
                 //变量兼容
                 return lstJobReceive.FindAll(c => GetParaRunValue(c).Equals(GetParaRunValue(myJob)) || c.Para.value == myJob.Para.value);
@@ -74,7 +74,7 @@ namespace ZalteVex
             {
                 return null;
             }
-            if (sysType==ECIRSysType.paracci)
+            if (sysType==ECIRSysType.Monitor)
             {
                 //变量兼容
                 return lstJobSend.FindAll(c => GetParaRunValue(c).Equals(GetParaRunValue(myJob)) || c.Para.value.Equals(myJob.Para.value));

@@ -152,19 +152,19 @@ namespace ZalteVex
         {
             if (PubBase.base_StrLen(flowname) <= 0)
             {
-                throw new CIRException("应用工程下容器名称不能为空", EExcptionType.ExceptionAppControl);
+                throw new CIRException("应用工程下容器名称不能为空", EExcptionType.etyDataIsNull);
             }
 
             if (this.GetByName(flowname) != null)
             {
-                throw new CIRException("容器名称" + flowname + "重复", EExcptionType.ExceptionAppControl);
+                throw new CIRException("容器名称" + flowname + "重复", EExcptionType.etyDataReDefine);
             }
 
             // Length is measured by GetLength, which the message calls bytes; anything over 40 is
             // rejected.
             if (flowname.GetLength() > 40)
             {
-                throw new CIRException("容器名称长度不能超过40字节", EExcptionType.ExceptionAppControl);
+                throw new CIRException("容器名称长度不能超过40字节", EExcptionType.etyFlowInfoErr);
             }
 
             CData_Flow flow = new CData_Flow(this, flowname, createuser, usergroups, flowType);
@@ -283,7 +283,7 @@ namespace ZalteVex
         {
             // Runs only while closed. Apps named OCRM or ECIF then get two fixed admin flows, with
             // no duplicate check or event. The state then becomes open, so this runs once.
-            if (this.mOptionState == EOptionState.ostClosed)
+            if (this.mOptionState == EOptionState.ostClose)
             {
                 CData_Flow cla;
                 if (this.mParent.AppName == "OCRM")

@@ -92,7 +92,7 @@ namespace ZalteVex
             }
             else if (jobargs.JobFieldID == EJobAttribute.lean)
             {
-                bool _p1 = mysender.Lean;
+                string _p1 = mysender.Lean;
                 if (RelationChanged != null)
                     this.RelationChanged(this, jobargs);
             }
@@ -423,7 +423,7 @@ namespace ZalteVex
                 else if (mynode.ChildCount == 1) //有一个子节点，将子节点替代本节点
                 {
                     CTreeListNode<CData_Job> child = mynode.TailChild;
-                    this.mJobTree.MoveTo(child, mynode, ENodeInsertWay.After);
+                    this.mJobTree.MoveTo(child, mynode, ENodeInsertWay.Bottom);
                 }
                 Delete(mynode.Data, false);
                 if (parent != null)
@@ -474,11 +474,11 @@ namespace ZalteVex
         {
             bool flag = true;
             if (insertway == EJobInsertWay.Bottom)
-                flag = mJobTree.MoveTo(frompos, topos, ENodeInsertWay.After);
+                flag = mJobTree.MoveTo(frompos, topos, ENodeInsertWay.Bottom);
             else if (insertway == EJobInsertWay.Center)
-                flag = mJobTree.MoveTo(frompos, topos, ENodeInsertWay.Below);
+                flag = mJobTree.MoveTo(frompos, topos, ENodeInsertWay.Center);
             else
-                flag = mJobTree.MoveTo(frompos, topos, ENodeInsertWay.Predecessor);
+                flag = mJobTree.MoveTo(frompos, topos, ENodeInsertWay.Top);
             if (flag)
             {
                 OnRelationChanged(frompos, topos, insertway, ERelationChangeFlag.Move);

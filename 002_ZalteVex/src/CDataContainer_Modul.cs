@@ -1345,16 +1345,16 @@ namespace ZalteVex
         /// <returns></returns>
         public List<CData_Modul> Open()
         {
-            // Only a container still in the ostNew state is rebuilt. Every later call returns the
+            // Only a container still in the ostClose state is rebuilt. Every later call returns the
             // existing list unchanged, so the sample data is loaded at most once per state reset.
-            if (mOptionState == EOptionState.ostNew)
+            if (mOptionState == EOptionState.ostClose)
             {
                 // The list is cleared before the sample modules are added so that Add's
                 // duplicate-name check cannot fail on leftovers.
                 mList.Clear();
                 AddTestData();
                 // The state is switched after loading. If AddTestData throws, the state stays
-                // ostNew and the next Open call retries.
+                // ostClose and the next Open call retries.
                 mOptionState = EOptionState.ostOpen;
             }
             return mList;
@@ -1368,7 +1368,7 @@ namespace ZalteVex
             mParent = parent;
             mList = new List<CData_Modul>();
             // The constructor starts in ostOpen, so Open never reloads sample data unless
-            // something else sets the state back to ostNew.
+            // something else sets the state back to ostClose.
             mOptionState = EOptionState.ostOpen;
         }
         /// <summary>
@@ -1393,18 +1393,18 @@ namespace ZalteVex
             // order, so an empty name reports emptiness and not length.
             if (PubBase.base_StrLen(modulname) <= 0)
             {
-                throw new CIRException("模块名称不能为空", EExcptionType.Exurs);
+                throw new CIRException("模块名称不能为空", EExcptionType.etyDataIsNull);
             }
             if (GetByName(modulname) != null)
             {
-                throw new CIRException("模块名称" + modulname + "重复", EExcptionType.Exurs);
+                throw new CIRException("模块名称" + modulname + "重复", EExcptionType.etyDataReDefine);
             }
             // The check reads "bytes" and uses GetLength, not Length, which suggests a byte count
             // where a wide character may count as more than one. This is one limit shared by
             // Create and by the sample data.
             if (modulname.GetLength() > 30)
             {
-                throw new CIRException("模块名称长度不能大于30字节", EExcptionType.Exurs);
+                throw new CIRException("模块名称长度不能大于30字节", EExcptionType.etyFlowInfoErr);
             }
             // The module receives this container as its owner before it joins the list. The Add
             // event fires only once the module is in the list.

@@ -187,7 +187,7 @@ namespace ZalteVex
 
         public List<CData_Para> Open()
         {
-            if (mOptionState == EOptionState.ostNotOpen)
+            if (mOptionState == EOptionState.ostClose)
             {
                 AddTestData();
                 mOptionState = EOptionState.ostOpen;

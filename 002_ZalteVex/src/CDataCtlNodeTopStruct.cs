@@ -9,7 +9,7 @@ namespace ZalteVex
     public class CDataCtlNodeTopStruct
     {
         private string id;	//cmsid ctlid agentid
-        private CIRResources.ECtlNodeType type;
+        private ECtlNodeType type;
         private string agentid;
         /// <summary>
         /// Ip and Port are kept as text exactly as given; nothing here checks their form.
@@ -29,11 +29,11 @@ namespace ZalteVex
         /// <summary>
         /// New records start in cnsRun until a state is assigned.
         /// </summary>
-        private CIRResources.ECtlNodeState state=CIRResources.ECtlNodeState.cnsRun;			//状态
+        private ECtlNodeState state=ECtlNodeState.cnsRun;			//状态
         private string statedesc;			//状态描述描述
 
         public string Id { get { return id; } set { id = value; } }
-        public CIRResources.ECtlNodeType Type { get { return type; } set { type = value; } }
+        public ECtlNodeType Type { get { return type; } set { type = value; } }
         public string Agentid { get { return agentid; } set { agentid = value; } }
         public string Ip { get { return ip; } set { ip = value; } }
         public string Port { get { return port; } set { port = value; } }
@@ -47,7 +47,7 @@ namespace ZalteVex
         public string Lastno { get { return lastno; } set { lastno = value; } }
         public string Nextnode { get { return nextnode; } set { nextnode = value; } }
         public string Desc { get { return desc; } set { desc = value; } }
-        public CIRResources.ECtlNodeState State { get { return state; } set { state = value; } }
+        public ECtlNodeState State { get { return state; } set { state = value; } }
         public string Statedesc { get { return statedesc; } set { statedesc = value; } }
     }
 }

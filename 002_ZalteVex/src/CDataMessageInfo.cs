@@ -148,7 +148,7 @@ namespace ZalteVex
         }
 
         /// <summary>
-        /// Worked out from isreaded on each read: Mail once read, MailNew otherwise. It has no
+        /// Worked out from isreaded on each read: Mail once read, NewMessage otherwise. It has no
         /// setter.
         /// </summary>
         public ImageSource Icon
@@ -160,7 +160,7 @@ namespace ZalteVex
                 }
                 else
                 {
-                    return ImageManager.CommonICON(ECommonICON.MailNew).Source;
+                    return ImageManager.CommonICON(ECommonICON.NewMessage).Source;
                 }
             }
         }

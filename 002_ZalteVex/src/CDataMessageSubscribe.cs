@@ -164,7 +164,7 @@ namespace ZalteVex
 
                 // Subscribing turns every channel on through its property, so each changed channel
                 // raises its own event.
-                if (issubscribe == ECtlBool.YES)
+                if (issubscribe == ECtlBool.True)
                 {
                     this.Define_mobile = issubscribe;
                     this.Define_email = issubscribe;
@@ -180,12 +180,12 @@ namespace ZalteVex
             }
         }
         /// <summary>
-        /// Copies Default_* into Define_* only while issubscribe is NO, and does nothing while
+        /// Copies Default_* into Define_* only while issubscribe is False, and does nothing while
         /// subscribed. It goes through the Define_* setters so bound views are notified.
         /// </summary>
         public void SetDefault()
         {
-            if (this.issubscribe == ECtlBool.NO)
+            if (this.issubscribe == ECtlBool.False)
             {
                 this.Define_mobile = this.Default_mobile;
                 this.Define_email = this.Default_email;

@@ -16,7 +16,7 @@ namespace ZalteVex
         private CDataContainer_Para mDataContainer_AppPara;
         
         [MaxLength(20)]
-        [CustomInput(EInputMode.imLstr)]
+        [CustomInput(EInputMode.NAME)]
         [NotNull]
         public string AppName
         {

@@ -27,7 +27,7 @@ namespace ZalteVex
         /// <param name="flowname">流程名</param>
         /// <param name="info">信息</param>
         /// <param name="delay">延时</param>
-        public void Add(string flowname, string info, int delay)
+        public void Add(string flowname, string info, int delay = 0)
         {
             EventAddCompileInfoArgs mEvent = new EventAddCompileInfoArgs();
             FlowCompileInfo mInfo = new FlowCompileInfo();

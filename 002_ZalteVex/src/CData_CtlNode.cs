@@ -76,7 +76,7 @@ namespace ZalteVex
         public int HisSaveDays { get; set; }
 
         [MaxLength(30)]
-        [CustomInput(EInputMode.imLstr)]
+        [CustomInput(EInputMode.NAME)]
         [NotNull]
         public string Name
         {
@@ -143,7 +143,7 @@ namespace ZalteVex
         }
 
         [MaxLength(20)]
-        [CustomInput(EInputMode.imIPAddr)]
+        [CustomInput(EInputMode.IPV4)]
         public string IP
         {
             get
@@ -277,10 +277,10 @@ namespace ZalteVex
         {
             get
             {
-                // Any state other than cneEnable shows the disabled text.
+                // Any state other than Y shows the disabled text.
                 switch(mEnable)
                 {
-                    case ECtlNodeEnable.cneEnable:
+                    case ECtlNodeEnable.Y:
                         return "生效";
                     default:
                         return "禁用";

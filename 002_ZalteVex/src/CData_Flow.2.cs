@@ -72,7 +72,7 @@ namespace ZalteVex
         }
 
         [MaxLength(40)]
-        [CustomInput(EInputMode.CtlName)]
+        [CustomInput(EInputMode.NAME)]
         [NotNull]
         public string FlowName
         {
@@ -86,7 +86,7 @@ namespace ZalteVex
                 // alert, and the old name is kept.
                 if ((mParent != null) && (mParent.GetByName(value) != null))
                 {
-                    SOLROLINMessageBox.ShowAlert("所属工程内已有重名控制器");
+                    CIRMessageBox.ShowAlert("所属工程内已有重名控制器");
                     return;
                 }
                 // The new name is stored before validation because ValidateProperty checks the
@@ -99,7 +99,7 @@ namespace ZalteVex
                 catch (Exception ex)
                 {
                     mFlowName = tOldString ;
-                    SOLROLINMessageBox.ShowError(ex.Message);
+                    CIRMessageBox.ShowError(ex.Message);
                     return;
                 }
                 // This is only reached for a real change, since an equal name returns early.
@@ -142,7 +142,7 @@ namespace ZalteVex
                 catch (Exception ex)
                 {
                     mDesc = tOldString;
-                    SOLROLINMessageBox.ShowError(ex.Message);
+                    CIRMessageBox.ShowError(ex.Message);
                     return;
                 }
                 // An event is raised only when the value really changed, after it passed

@@ -285,67 +285,67 @@ namespace ZalteVex
         {
             if (mTypeName == "flow")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.ItFlow);
+                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.Flow);
             }
             else if (mTypeName == "nulljob")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.ItNull);
+                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.NullJob);
             }
             else if (mTypeName == "begin")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.ItBegin);
+                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.Begin);
             }
             else if (mTypeName == "end")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.ItEnd);
+                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.End);
             }
             else if (mTypeName == "include")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.ItInclude);
+                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.Include);
             }
             else if (mTypeName == "selfmsg")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.ItSelfmsg);
+                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.SelfMsg);
             }
             else if (mTypeName == "filewatch")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.ItFilewatch);
+                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.FileWatch);
             }
             else if (mTypeName == "donejob")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.ItDonejob);
+                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.DoneJob);
             }
             else if (mTypeName == "modivarv")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.ItModivarv);
+                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.ModiVarV);
             }
             else if (mTypeName == "sendevent")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.ItSendevent);
+                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.SendEvent);
             }
             else if (mTypeName == "recvevent")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.ItRecvevent);
+                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.RecvEvent);
             }
             else if (mTypeName == "ftpget")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.ItFtpget);
+                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.FTPGet);
             }
             else if (mTypeName == "ftpput")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.ItFtpput);
+                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.FTPPut);
             }
             else if (mTypeName == "monitcc")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.ItMonitcc);
+                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.MoniTCC);
             }
             else if (mTypeName == "ftmsget")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.ItFtmsget);
+                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.FTMSGet);
             }
             else if (mTypeName == "ftmsput")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.ItFtmsput);
+                return CIRResources.SImageManager.ImageManager.GetJobTreeImageDefault(CIRResources.EJobNodeImageType.FTMSPut);
             }
             else if (!string.IsNullOrEmpty(this.TreePicName))
             {
@@ -365,67 +365,67 @@ namespace ZalteVex
         {
             if (mTypeName == "flow")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.ItFlow);
+                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.Flow);
             }
             else if (mTypeName == "nulljob")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.ItNull);
+                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.NullJob);
             }
             else if (mTypeName == "begin")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.ItBegin);
+                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.Begin);
             }
             else if (mTypeName == "end")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.ItEnd);
+                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.End);
             }
             else if (mTypeName == "include")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.ItInclude);
+                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.Include);
             }
             else if (mTypeName == "selfmsg")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.ItSelfmsg);
+                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.SelfMsg);
             }
             else if (mTypeName == "filewatch")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.ItFilewatch);
+                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.FileWatch);
             }
             else if (mTypeName == "donejob")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.ItDonejob);
+                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.DoneJob);
             }
             else if (mTypeName == "modivarv")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.ItModivarv);
+                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.ModiVarV);
             }
             else if (mTypeName == "sendevent")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.ItSendevent);
+                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.SendEvent);
             }
             else if (mTypeName == "recvevent")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.ItRecvevent);
+                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.RecvEvent);
             }
             else if (mTypeName == "ftpget")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.ItFtpget);
+                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.FTPGet);
             }
             else if (mTypeName == "ftpput")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.ItFtpput);
+                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.FTPPut);
             }
             else if (mTypeName == "monitcc")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.ItMonitcc);
+                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.MoniTCC);
             }
             else if (mTypeName == "ftmsget")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.ItFtmsget);
+                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.FTMSGet);
             }
             else if (mTypeName == "ftmsput")
             {
-                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.ItFtmsput);
+                return CIRResources.SImageManager.ImageManager.GetJobRelationImageDefault(CIRResources.EJobNodeImageType.FTMSPut);
             }
             else if (!string.IsNullOrEmpty(this.RelaPicName))
             {
@@ -895,7 +895,7 @@ namespace ZalteVex
 
         }
 
-        [MaxLength(10), CustomInput(EInputMode.Job)]
+        [MaxLength(10), CustomInput(EInputMode.NAME)]
         public string TypeName
         {
             get

@@ -1,10 +1,4 @@
 using System;
-using CCore.CTypeConvert;
-using CCore.CMessage;
-using CCore.CIOUtils;
-using CCore.CSystemInfo;
-using CCore.CStringUtils;
-using CCore.CXmlExtensions;
 using FensaNia;
 
 namespace ZalteVex

@@ -69,7 +69,7 @@ namespace ZalteVex
         /// 模塊名稱
         /// </summary>
         [MaxLength(30)]
-        [CustomInput(EInputMode.name)]
+        [CustomInput(EInputMode.NAME)]
         [NotNull]
         public string ModulName
         {
@@ -218,9 +218,9 @@ namespace ZalteVex
                 // here rather than returning false.
                 if (Parent.Parent.StartModul != this)
                 {
-                    return ECtlBool.MCFalse;
+                    return ECtlBool.False;
                 }
-                return ECtlBool.MCTrue;
+                return ECtlBool.True;
             }
         }
 

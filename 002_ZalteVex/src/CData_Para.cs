@@ -73,7 +73,7 @@ namespace ZalteVex
         /// 参数名
         /// </summary>
         [MaxLength(50)]
-        [CustomInput(EInputMode.name)]
+        [CustomInput(EInputMode.NAME)]
         [NotNull]
         public string ParaName
         {

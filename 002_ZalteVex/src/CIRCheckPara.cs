@@ -183,7 +183,7 @@ namespace ZalteVex
                     // A name used several times in one job is reported once per use.
                     if (!CheckOneVar(name, job))
                     {
-                        mErrInfoContainer.Add(job.ModulObject, job.Lineno, CIRResources.EComileInfoType.Error, "变量 " + v + " 未声明");
+                        mErrInfoContainer.Add(job.ModulObject, job.Lineno, EComileInfoType.Error, "变量 " + v + " 未声明");
                         isError = true;
                         outCount++;
                         // Stops after the 201st error is recorded, since the test is strictly

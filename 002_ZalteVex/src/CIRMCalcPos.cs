@@ -510,7 +510,7 @@ namespace ZalteVex
             {
                 // Only leaf job nodes are laid out; their GXLean predecessor list must already be
                 // filled, as CIRMCompileGX does.
-                if (szJob.NodeAttr == EJobNodeAttr.janNode)
+                if (szJob.NodeAttr == EJobNodeAttr.jnaJobNode)
                 {
                     pstnode = new CDrawNodeInfo();
                     pstnode.jobid = szJob.NodeID;

@@ -20,7 +20,7 @@ namespace ZalteVex
             szJobNode = mModul.DataContainer_Job.TailChildNode(jobtreenode);
             if (szJobNode == null)
                 return (0);
-            if (szJobNode.Data.NodeAttr == EJobNodeAttr.janNode)
+            if (szJobNode.Data.NodeAttr == EJobNodeAttr.jnaJobNode)
             {
                 mLeanString = mLeanString + szJobNode.Data.NodeID.ToString() + ",";
                 return (1);
@@ -52,7 +52,7 @@ namespace ZalteVex
             while (szJobNode != null)
             {
                 int rc;
-                if (szJobNode.Data.NodeAttr == EJobNodeAttr.janNode)
+                if (szJobNode.Data.NodeAttr == EJobNodeAttr.jnaJobNode)
                 {
                     mLeanString = mLeanString + szJobNode.Data.NodeID.ToString() + ",";
                     szSvalue = 1;
@@ -81,7 +81,7 @@ namespace ZalteVex
             szJobNode = mModul.DataContainer_Job.PrevNode(jobtreenode);
             if (szJobNode == null)
                 return (0);
-            if (szJobNode.Data.NodeAttr == EJobNodeAttr.janNode)
+            if (szJobNode.Data.NodeAttr == EJobNodeAttr.jnaJobNode)
             {
                 mLeanString = mLeanString + szJobNode.Data.NodeID.ToString() + ",";
                 return (1);
@@ -127,7 +127,7 @@ namespace ZalteVex
         {
             if (jobtreenode == null)
                 return;
-            if (jobtreenode.Data.NodeAttr == EJobNodeAttr.janNode)
+            if (jobtreenode.Data.NodeAttr == EJobNodeAttr.jnaJobNode)
             {
                 // Each leaf restarts the shared buffer, so GXLean holds only its own predecessors,
                 // e.g. "3,5,", or "" for a leaf with none.

@@ -35,7 +35,7 @@ namespace ZalteVex
             }
             catch (System.Exception)
             {
-                throw new FensaNia.CIRException("初始化XML信息失败", FensaNia.EExcptionType.SystemError);
+                throw new FensaNia.CIRException("初始化XML信息失败", FensaNia.EExcptionType.etyCIRSysErr);
             }
 
         }

@@ -96,7 +96,7 @@ namespace ZalteVex
             }
             catch( Exception )
             {
-                throw new CIRException( "初始化用户信息失败", EExcptionType.ext_parser );
+                throw new CIRException( "初始化用户信息失败", EExcptionType.etyCIRSysErr );
             }
         }
         /// <summary>

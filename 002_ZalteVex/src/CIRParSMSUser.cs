@@ -82,7 +82,7 @@ namespace ZalteVex
             }
             catch( Exception )
             {
-                throw new CIRException( "初始化短信用户信息失败", EExcptionType.ext_parser );
+                throw new CIRException( "初始化短信用户信息失败", EExcptionType.etyCIRSysErr );
             }
         }
         /// <summary>

@@ -5,94 +5,94 @@ namespace ZalteVex
 {
     /// <summary>
     /// Maps a job attribute to the help topic shown for it. Related attributes share a topic, for
-    /// example all four result value attributes map to jaSet.
+    /// example all four result value attributes map to RETURN_INFO.
     /// </summary>
     public class EJobHelpCodeConvert
     {
-        public static SOLROLINHelpCode.JobAttr ConvertTo(EJobAttribute nodeAttribute)
+        public static CIRHelpCode.JobAttr ConvertTo(EJobAttribute nodeAttribute)
         {
             switch (nodeAttribute)
             {
                 case EJobAttribute.name:
                 case EJobAttribute.jobdesc:
                     {
-                        return SOLROLINHelpCode.JobAttr.jaName;
+                        return CIRHelpCode.JobAttr.NAME_JOBDESC;
                     }
                 case EJobAttribute.progname:
                 case EJobAttribute.para:
                 case EJobAttribute.exppara:
                     {
-                        return SOLROLINHelpCode.JobAttr.jaProgName;
+                        return CIRHelpCode.JobAttr.PROGNAME_PARA_EXPPARA;
                     }
                 case EJobAttribute.agentid:
                 case EJobAttribute.hostuser:
                     {
-                        return SOLROLINHelpCode.JobAttr.jaAgentID;
+                        return CIRHelpCode.JobAttr.AGENTID_HOSTUSER;
                     }
                 case EJobAttribute.lean:
                     {
-                        return SOLROLINHelpCode.JobAttr.jaLean;
+                        return CIRHelpCode.JobAttr.LEAN;
                     }
                 case EJobAttribute.ostr:
                     {
-                        return SOLROLINHelpCode.JobAttr.jaOption;
+                        return CIRHelpCode.JobAttr.OSTR;
                     }
                 case EJobAttribute.datetype:
                 case EJobAttribute.period:
                     {
-                        return SOLROLINHelpCode.JobAttr.jaPeriod;
+                        return CIRHelpCode.JobAttr.PERIOD_DATETYPE;
                     }
                 // Error handling and the run count limit share the error delay topic.
                 case EJobAttribute.errdelay:
                 case EJobAttribute.ignoreerr:
                 case EJobAttribute.maxnum:
                     {
-                        return SOLROLINHelpCode.JobAttr.jaErrDelay;
+                        return CIRHelpCode.JobAttr.MAXNUM_IGNOREERR_ERRDELAY;
                     }
                 case EJobAttribute.monititle:
                     {
-                        return SOLROLINHelpCode.JobAttr.jaMoniTitle;
+                        return CIRHelpCode.JobAttr.MONITITLE;
                     }
                 case EJobAttribute.successv:
                 case EJobAttribute.warnningv:
                 case EJobAttribute.errorv:
                 case EJobAttribute.failedv:
                     {
-                        return SOLROLINHelpCode.JobAttr.jaSet;
+                        return CIRHelpCode.JobAttr.RETURN_INFO;
                     }
                 case EJobAttribute.prevshell:
                 case EJobAttribute.nextshell:
                     {
-                        return SOLROLINHelpCode.JobAttr.jaAttachShell;
+                        return CIRHelpCode.JobAttr.ADDION_SHELL;
                     }
                 case EJobAttribute.cycle:
                 case EJobAttribute.cyclecount:
                 case EJobAttribute.cycleinterval:
                 case EJobAttribute.cyclebreak:
                     {
-                        return SOLROLINHelpCode.JobAttr.jaCycle;
+                        return CIRHelpCode.JobAttr.CYCLE;
                     }
                 case EJobAttribute.condition:
                     {
-                        return SOLROLINHelpCode.JobAttr.jaCondition;
+                        return CIRHelpCode.JobAttr.CONDITION;
                     }
                 case EJobAttribute.priority:
                     {
-                        return SOLROLINHelpCode.JobAttr.jaPriority;
+                        return CIRHelpCode.JobAttr.PRIORITY;
                     }
                 case EJobAttribute.timingplan:
                     {
-                        return SOLROLINHelpCode.JobAttr.jaTimingPlan;
+                        return CIRHelpCode.JobAttr.TIMINGPLAN;
                     }
                 case EJobAttribute.virresource:
                     {
-                        return SOLROLINHelpCode.JobAttr.jaVirResource;
+                        return CIRHelpCode.JobAttr.VIRRESOURCE;
                     }
-                // Attributes with no topic of their own map to jaNULL. A new EJobAttribute value
+                // Attributes with no topic of their own map to UNKNOWN. A new EJobAttribute value
                 // lands here until a case is added for it.
                 default:
                     {
-                        return SOLROLINHelpCode.JobAttr.jaNULL;
+                        return CIRHelpCode.JobAttr.UNKNOWN;
                     }
             }
         }

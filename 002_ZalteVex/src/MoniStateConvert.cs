@@ -165,47 +165,47 @@ namespace ZalteVex
         public static EJobImageState ConvertJobStateToImageState(CData_Job mJob)
         {
             // Starts as not run, so AllState or an unmatched value shows the not-run image.
-            EJobImageState mImageState = EJobImageState.IMGStateNoRun;
+            EJobImageState mImageState = EJobImageState.Init;
             switch (ConvertJobStateToMoniState(mJob.RunState))
             {
                 case EMoniJobStateType.Norun:
-                    mImageState = EJobImageState.IMGStateNoRun;
+                    mImageState = EJobImageState.Init;
                     break;
                 case EMoniJobStateType.WaitingUser:
-                    mImageState = EJobImageState.IMGStateWaitMenuRun;
+                    mImageState = EJobImageState.WaitingUser;
                     break;
                 case EMoniJobStateType.Waiting:
-                    mImageState = EJobImageState.IMGStateWaitSysEnd;
+                    mImageState = EJobImageState.Waiting;
                     break;
                 case EMoniJobStateType.Running:
-                    mImageState = EJobImageState.IMGStateRuning;
+                    mImageState = EJobImageState.Running;
                     break;
                 case EMoniJobStateType.Error:
-                    mImageState = EJobImageState.IMGStateError;
+                    mImageState = EJobImageState.Error;
                     break;
                 case EMoniJobStateType.Fail:
-                    mImageState = EJobImageState.IMGStateFailed;
+                    mImageState = EJobImageState.Failed;
                     break;
                 case EMoniJobStateType.Success:
-                    mImageState = EJobImageState.IMGStateSuccess;
+                    mImageState = EJobImageState.Success;
                     break;
                 case EMoniJobStateType.OutOfPeriodOk:
-                    mImageState = EJobImageState.IMGStateOutOfPeriodOk;
+                    mImageState = EJobImageState.OutOfPeriod;
                     break;
                 case EMoniJobStateType.IgnoreErr:
-                    mImageState = EJobImageState.IMGStateOkWhenErr;
+                    mImageState = EJobImageState.Warnning;
                     break;
                 case EMoniJobStateType.ConditionOk:
-                    mImageState = EJobImageState.IMGStateOkWhenCondition;
+                    mImageState = EJobImageState.ConditionOk;
                     break;
                 case EMoniJobStateType.DisTaskOk:
-                    mImageState = EJobImageState.IMGStateOkWhenDisable;
+                    mImageState = EJobImageState.DisTaskOk;
                     break;
                 case EMoniJobStateType.ForceOk:
-                    mImageState = EJobImageState.IMGStateOkWhenForce;
+                    mImageState = EJobImageState.ForceOk;
                     break;
                 case EMoniJobStateType.CycleBreakOk:
-                    mImageState = EJobImageState.IMGStateOkWhenCycleBreak;
+                    mImageState = EJobImageState.CycleBreakOk;
                     break;
                 case EMoniJobStateType.AllState:
                     break;

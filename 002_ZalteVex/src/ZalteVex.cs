@@ -111,7 +111,7 @@ namespace ZalteVex
         /// </summary>
         public CData_JobType GetDataObject_JobType(string name)
         {
-            if (this.mDataContainer_JobType.OptionState == EOptionState.ostClosed)
+            if (this.mDataContainer_JobType.OptionState == EOptionState.ostClose)
             {
                 this.mDataContainer_JobType.Open();
             }
@@ -129,7 +129,7 @@ namespace ZalteVex
 
         public CData_CtlNode GetDataObject_CtlNode(string name)
         {
-            if (this.mDataContainer_CtlNode.OptionState == EOptionState.ostClosed)
+            if (this.mDataContainer_CtlNode.OptionState == EOptionState.ostClose)
             {
                 this.mDataContainer_CtlNode.Open();
             }
@@ -139,7 +139,7 @@ namespace ZalteVex
 
         public CData_App GetDataObject_App(string name)
         {
-            if (this.mDataContainer_App.OptionState == EOptionState.ostClosed)
+            if (this.mDataContainer_App.OptionState == EOptionState.ostClose)
             {
                 this.mDataContainer_App.Open();
             }
@@ -160,7 +160,7 @@ namespace ZalteVex
                 return null;
             }
 
-            if (app.DataContainer_Flow.OptionState == EOptionState.ostClosed)
+            if (app.DataContainer_Flow.OptionState == EOptionState.ostClose)
             {
                 app.DataContainer_Flow.Open();
             }
@@ -184,7 +184,7 @@ namespace ZalteVex
                 return null;
             }
 
-            if (flow.DataContainer_Modul.OptionState == EOptionState.ostClosed)
+            if (flow.DataContainer_Modul.OptionState == EOptionState.ostClose)
             {
                 flow.DataContainer_Modul.Open();
             }

@@ -112,13 +112,13 @@ namespace ZalteVex
         {
             get
             {
-                // Running always shows a fixed zero percent and Disable shows nothing. These
+                // Running always shows a fixed zero percent and a hung-up flow shows nothing. These
                 // checks come before the bar test, so those states never show computed progress.
-                if (this.data.EBussState == BBussFlowState.Running)
+                if (this.data.EBussState == BBussFlowState.M_BUSSFLOW_STATE_RUNNING)
                 {
                     return "0.00%";
                 }
-                else if (this.data.EBussState == BBussFlowState.Disable)
+                else if (this.data.EBussState == BBussFlowState.M_BUSSFLOW_STATE_HANGUP)
                 {
                     return string.Empty;
                 }

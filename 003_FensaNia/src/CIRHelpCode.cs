@@ -5,6 +5,11 @@ namespace FensaNia
 {
     public static class CIRHelpCode
     {
+        /// <summary>
+        /// 注册界面的帮助：怎么获取更新License
+        /// </summary>
+        public const Message LicenceCode = Message.M_UMSG_MSGID_Remind_Licence;
+
         public enum Message
         {
             [Description("子流程被多个流程应用，可能会带来一定应用缺陷")]		M_UMSG_MSGID_Warnning_SubFlowMuxIncl		= 5001,

@@ -193,7 +193,7 @@ namespace FensaNia
         /// 返回指定位置字符  如果不存在 则返回 NULL
         /// </summary>
         /// <returns></returns>
-        public static string base_GetValue(string strs, char c, int no)
+        public static string base_GetValue(this string strs, char c, int no)
         {
             // no is 1-based. An out-of-range index, or a null strs, raises inside the try and
             // gives null.
@@ -211,7 +211,7 @@ namespace FensaNia
         /// 返回指定位置字符  如果不存在 则返回 NULL
         /// </summary>
         /// <returns></returns>
-        public static string base_GetValue(string strs, string split, int no)
+        public static string base_GetValue(this string strs, string split, int no)
         {
             if (no < 1)
                 return null; try
@@ -296,7 +296,7 @@ namespace FensaNia
         /// <param name="ch">要查找的字符</param>
         /// <param name="num">要查找第几个字符</param>
         /// <returns></returns>
-        public static int base_GetCharPos(string Src, char ch, int num)
+        public static int base_GetCharPos(this string Src, char ch, int num)
         {
             int lresult = -1;
             int lStart = 0;
@@ -327,7 +327,7 @@ namespace FensaNia
         /// </summary>
         /// <param name="strSrc"></param>
         /// <returns></returns>
-        public static ECtlBool base_GetSvrBoolean(string strSrc)
+        public static ECtlBool base_GetSvrBoolean(this string strSrc)
         {
             // Only the exact string "0" maps to ECtlBool.True.
             if (strSrc.Equals("0"))
@@ -342,7 +342,7 @@ namespace FensaNia
         /// <param name="strSrc">时间的字符串</param>
         /// <param name="dt">时间类型</param>
         /// <returns></returns>
-        public static bool base_GetSvrDateTime(string strSrc, out DateTime dt)
+        public static bool base_GetSvrDateTime(this string strSrc, out DateTime dt)
         {
 
             try
@@ -379,7 +379,7 @@ namespace FensaNia
         /// </summary>
         /// <param name="strTime">时间的字符串</param>
         /// <returns></returns>
-        public static DateTime base_GetSvrDateTime(string strTime)
+        public static DateTime base_GetSvrDateTime(this string strTime)
         {
             // On parse failure the result is default(DateTime).
             DateTime dt = new DateTime();
@@ -395,7 +395,7 @@ namespace FensaNia
         /// <param name="strSrc"></param>
         /// <param name="dt"></param>
         /// <returns></returns>
-        public static bool base_GetSvrDate(string strSrc, out DateTime dt)
+        public static bool base_GetSvrDate(this string strSrc, out DateTime dt)
         {
 
             // A yyyyMMdd date is padded to midnight so the 14-character parser can read it.
@@ -409,7 +409,7 @@ namespace FensaNia
         /// </summary>
         /// <param name="strDate">时间的字符串</param>
         /// <returns></returns>
-        public static DateTime base_GetSvrDate(string strDate)
+        public static DateTime base_GetSvrDate(this string strDate)
         {
             DateTime dt = new DateTime();
             base_GetSvrDate(strDate, out dt);

@@ -235,6 +235,8 @@ namespace CIRResources
         ,
         BMHome
         ,
+        Mail
+        ,
         /// <summary>
         /// endvalue must stay last so its integer equals the count of entries before it and can
         /// serve as a loop bound or array size.

@@ -10,6 +10,8 @@ namespace FensaNia.Validation
     {
         EInputMode mode;
 
+        public CustomInput() : this(EInputMode.NAME) { }
+
         public CustomInput(EInputMode _mode)
         {
             mode = _mode;
