@@ -40,8 +40,11 @@ namespace ZalteVex
         [Description("正在启动")]
         cnsStarting = 10,
         [Description("启动状态")]
-        cnsRun = 11
+        cnsRun = 11,
+        [Description("正在停止")]
+        cnsStopping = 12
     }
+
 
     /// <summary>
     /// 运行模式

@@ -64,7 +64,14 @@ namespace ZalteVex
         /// <summary>
         /// xml流程图形信息
         /// </summary>
-        jnaXmlDeclaration = 3
+        jnaXmlDeclaration = 3,
+
+        /// <summary>
+        /// 子程序、子程序结束、循环组结束节点（血缘推导 SmartLineage 按此区分）
+        /// </summary>
+        子程序 = 4,
+        子程序结束 = 5,
+        循环组结束 = 6
     }
     #endregion
 }

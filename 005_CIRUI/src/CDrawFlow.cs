@@ -234,9 +234,9 @@ namespace CIRUI
             List<CData_Job> alljob = this.mModulDataObject.DataContainer_Job.AllNodes();
             for (int i = 0; i < alljob.Count; i++)
             {
-                // Only NORMAL nodes get a box. Null entries and jobs with any other node attribute
+                // Only job nodes get a box. Null entries and jobs with any other node attribute
                 // are left off the diagram.
-                if (alljob[i] != null && alljob[i].NodeAttr == EJobNodeAttr.NORMAL)
+                if (alljob[i] != null && alljob[i].NodeAttr == EJobNodeAttr.jnaJobNode)
                 {
                     CIRDrawJobNew drawjob = new CIRDrawJobNew(alljob[i]);
                     drawjob.DroppedToArrow += new EventHandler<JobDropEventArgs>(JobDraw_DroppedToArrow);
@@ -322,16 +322,16 @@ namespace CIRUI
 
             List<CData_Job> previewjob = new List<CData_Job>();
             previewjob.Add(e.BeginJob);
-            // A SERIES end job is previewed alone next to the begin job. For any other run
-            // attribute the descendants are added only when the end job is ATOMIC, and the end job
+            // A plain job as end job is previewed alone next to the begin job. For any other run
+            // attribute the descendants are added only when the end job is a group, and the end job
             // itself is not added in that case.
-            if (e.EndJob.RunAttr == EJobRunAttr.SERIES)
+            if (e.EndJob.RunAttr == EJobRunAttr.jraJobNode)
             {
                 previewjob.Add(e.EndJob);
             }
             else
             {
-                if (e.EndJob.NodeAttr == EJobNodeAttr.ATOMIC)
+                if (e.EndJob.NodeAttr == EJobNodeAttr.jnaGroupNode)
                 {
                     e.EndJob.Parent.FindNodeByJob(e.EndJob).Descendant.ForEach(n =>
                     {
@@ -479,9 +479,9 @@ namespace CIRUI
         /// <param name="e">data</param>
         private void JobDraw_DroppedToArrow(object sender, JobDropEventArgs e)
         {
-            // PARALLEL and COMPLEX drops wait for the popup to confirm. Every other insert way is
+            // Parallel drops (Left: new branch above, Right: below) wait for the popup to confirm. Every other insert way is
             // applied at once.
-            if (e.JobInsertWay == EJobInsertWay.PARALLEL || e.JobInsertWay == EJobInsertWay.COMPLEX)
+            if (e.JobInsertWay == EJobInsertWay.Left || e.JobInsertWay == EJobInsertWay.Right)
             {
                 jobParallelSet.PlacementTarget = (sender as CIRDrawJobNew);
                 jobParallelSet.Args = e;
@@ -618,9 +618,9 @@ namespace CIRUI
         private void DataContainer_Job_RelationChanged(object sender, EventArgs e)
         {
             EventJobFieldValueChangeArgs args = e as EventJobFieldValueChangeArgs;
-            // An APEND_PREJOBS_NAME change only redraws the lines. Every other relation change,
+            // A lean change only redraws the lines. Every other relation change,
             // including a plain EventArgs, rebuilds the whole diagram.
-            if (args != null && args.JobFieldID == EJobAttribute.APEND_PREJOBS_NAME && lineDrawer != null)
+            if (args != null && args.JobFieldID == EJobAttribute.lean && lineDrawer != null)
             {
                 lineDrawer.DrawLeanLine();
             }

@@ -16,7 +16,7 @@ namespace CIRUI
 
             // imgWeChat is assigned by InitializeComponent, so this line must come after that
             // call.
-            this.imgWeChat.Source = CIRResources.SImageManager.ImageManager.WelcomePicture(CIRResources.EWelcomePicture.EWeChat).Source;
+            this.imgWeChat.Source = CIRResources.SImageManager.ImageManager.WelcomePicture(CIRResources.EWelcomePicture.WeChat).Source;
         }
 
         private void UserControlLinkButton_Click(object sender, EventArgs e)

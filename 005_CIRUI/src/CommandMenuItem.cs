@@ -42,7 +42,7 @@ namespace CIRUI
             set
             {
                 // REFERENCE leaves the item without an icon.
-                if (value != ECommonICON.REFERENCE)
+                if (value != ECommonICON.NULLICON)
                 {
                     //从 cir_resources.dll 获取到对应的图片
                     ImageSource iconBasic = CIRResources.SImageManager.ImageManager.CommonICON(value).Source;

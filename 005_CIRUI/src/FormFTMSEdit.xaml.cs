@@ -115,7 +115,7 @@ namespace CIRUI
             //添加可用的ftp服务列表
             var tempList = new List<CData_CtlNode>();
             // Targets leave out Agent-type nodes and the node named as the job's own source agent.
-            list.Where(t => t.CtlNodeType != ECtlNodeType.Agent&&t.Name !=valueTran.Job.AgentID.value)
+            list.Where(t => t.CtlNodeType != ECtlNodeType.cntSAgent&&t.Name !=valueTran.Job.AgentID.value)
                 .ToList()
                 .ForEach(t => { tempList.Add(t); });
             foreach (CData_CtlNode node in tempList)

@@ -50,7 +50,7 @@ namespace CIRUI
         //递归获取父作业执行顺序之后的节点
         private void getNextNodes(CTreeListNode<CData_Job> c_node)
         {
-            // Walks up the tree, collecting later siblings of each parallel parent as possible end
+            // Walks up the tree, collecting later siblings of each serial parent as possible end
             // jobs.
             if (c_node == null || c_node.Data == null)
             {
@@ -63,16 +63,16 @@ namespace CIRUI
             }
             switch (pnode.Data.RunAttr)
             {
-                // Only a parallel parent's later siblings can close the range; other parents add
+                // Only a serial parent's later siblings can close the range; other parents add
                 // nothing at this level.
-                case EJobRunAttr.PARALLEL_JOB:
+                case EJobRunAttr.jraSerial:
                     //同级节点都可以加进来
                     var nnode = c_node.Next;
                     while (nnode != null)
                     {
                         //因为只预览四种基本作业节点类型故过滤掉不是基本类型的节点
-                        if (nnode.Data.NodeAttr == EJobNodeAttr.REALJOB
-                            || nnode.Data.NodeAttr == EJobNodeAttr.UNREALJOB)
+                        if (nnode.Data.NodeAttr == EJobNodeAttr.jnaJobNode
+                            || nnode.Data.NodeAttr == EJobNodeAttr.jnaGroupNode)
                         {
                             //判断下是否是end作业，如果是的话不添加
                             if (nnode.Data.TypeName != "end")
@@ -85,7 +85,7 @@ namespace CIRUI
                     break;
             }
             //如果父节点在后续作业中，仍需添加后续作业
-            if (c_node.Prev == null || pnode.Data.RunAttr == EJobRunAttr.RETURN_JOB)
+            if (c_node.Prev == null || pnode.Data.RunAttr == EJobRunAttr.jraParallel)
             {
                 getNextNodes(pnode);
             }

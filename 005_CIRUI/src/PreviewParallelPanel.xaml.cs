@@ -24,7 +24,7 @@ namespace CIRUI
         {
             set
             {
-                if (value == EJobInsertWay.FLAG_DIRC_BEFORE)
+                if (value == EJobInsertWay.Left)
                 {
                     // Inserting before hides row 1 and shows the top icon, so the preview sits
                     // above the target; after mirrors this.
@@ -32,7 +32,7 @@ namespace CIRUI
                     viewModel.ShowTopIcon = true;
                     viewModel.ShowBottomIcon = false;
                 }
-                else if (value == EJobInsertWay.FLAG_DIRC_AFTER)
+                else if (value == EJobInsertWay.Right)
                 {
                     viewModel.HidePanelRow = 0;
                     viewModel.ShowTopIcon = false;

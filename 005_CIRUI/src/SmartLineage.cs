@@ -34,8 +34,6 @@ namespace CIRUI
                     // The list is assigned before CalcParent runs because CalcParent adds through
                     // this property; assigning after would recurse back into this getter.
                     mPrevJobs = new List<JobLineageModel>();
-                    // CalcParent reads NextJobs, so the first read of PrevJobs also computes
-                    // NextJobs.
                     CalcParent();
                 }
 
@@ -85,7 +83,7 @@ namespace CIRUI
                 // Only real job nodes are recorded; include, flow, begin and end markers and
                 // non-job nodes are walked through but not listed.
                 if (parentNode.Data != null
-                    && parentNode.Data.NodeAttr == EJobNodeAttr.工序
+                    && parentNode.Data.NodeAttr == EJobNodeAttr.jnaJobNode
                     && parentNode.Data.TypeName != "include"
                     && parentNode.Data.TypeName != "flow"
                     && parentNode.Data.TypeName != "begin"
@@ -94,24 +92,23 @@ namespace CIRUI
                     //判断当前节点和上级节点是否同属于并行节点
                     //是则tag标记为true，否则为false
                     bool tag = false;
-                    // The parallel check compares against the last entry of NextJobs, not
-                    // PrevJobs, so it depends on the children already computed.
-                    if (this.NextJobs.Count > 0)
+                    // The parallel check compares against the last job already added to PrevJobs.
+                    if (this.PrevJobs.Count > 0)
                     {
                         //Modul.xml上一级上级节点,一直向上找
-                        CData_Job job = this.NextJobs[this.NextJobs.Count - 1].Job;
+                        CData_Job job = this.PrevJobs[this.PrevJobs.Count - 1].Job;
                         if (job.Parent != null)
                         {
-                            var parentModulNode = job.Parent.FindNodeByJob(job);
-                            var modulNode = parentNode.Parent;
-                            // Climbs both ancestor chains looking for a shared parent whose run
-                            // attribute is parallel; if none is found before the root, tag stays
-                            // false.
+                            var modulNode = parentNode;
+                            // Climbs both ancestor chains (each starting at the job itself) looking
+                            // for a shared parent whose run attribute is parallel; if none is found
+                            // before the root, tag stays false.
                             while (modulNode.Parent != null)
                             {
+                                var parentModulNode = job.Parent.FindNodeByJob(job);
                                 while (parentModulNode.Parent != null)
                                 {
-                                    if (parentModulNode.Parent == modulNode.Parent && parentModulNode.Parent.Data != null && parentModulNode.Parent.Data.RunAttr == EJobRunAttr.并行)
+                                    if (parentModulNode.Parent == modulNode.Parent && parentModulNode.Parent.Data != null && parentModulNode.Parent.Data.RunAttr == EJobRunAttr.jraParallel)
                                     {
                                         tag = true;
                                         break;
@@ -212,7 +209,7 @@ namespace CIRUI
                     // predecessors.
                     if (pnode == node.Prev.Parent
                         && node.Parent.Data != null
-                        && node.Parent.Data.RunAttr == EJobRunAttr.并行)
+                        && node.Parent.Data.RunAttr == EJobRunAttr.jraParallel)
                     {
                         return node.Prev.Parent;
                     }
@@ -227,7 +224,7 @@ namespace CIRUI
                     // sub-program start further down.
                     case EJobNodeAttr.子程序结束:
                         return null;
-                    case EJobNodeAttr.工序:
+                    case EJobNodeAttr.jnaJobNode:
                         if (prevNode.Data.TypeName == "flow")
                         {
                             // A flow reference steps into the last node of the referenced flow's
@@ -249,7 +246,7 @@ namespace CIRUI
                         }
                         return prevNode;
 
-                    case EJobNodeAttr.循环组:
+                    case EJobNodeAttr.jnaGroupNode:
                         if (prevNode.ChildCount == 0)
                         {
                             return prevNode;
@@ -322,7 +319,7 @@ namespace CIRUI
             while (childNode != null)
             {
                 if (childNode.Data != null
-                    && childNode.Data.NodeAttr == EJobNodeAttr.工序
+                    && childNode.Data.NodeAttr == EJobNodeAttr.jnaJobNode
                     && childNode.Data.TypeName != "include"
                     && childNode.Data.TypeName != "flow"
                     && childNode.Data.TypeName != "begin"
@@ -337,16 +334,16 @@ namespace CIRUI
                         CData_Job job = this.NextJobs[this.NextJobs.Count - 1].Job;
                         if (job.Parent != null)
                         {
-                            var lastParentModulNode = job.Parent.FindNodeByJob(job);
                             // Uses the same parallel-branch check as CalcParent, here against the
                             // last child already added.
-                            var modulNode = childNode.Parent;
+                            var modulNode = childNode;
 
                             while (modulNode.Parent != null)
                             {
+                                var lastParentModulNode = job.Parent.FindNodeByJob(job);
                                 while (lastParentModulNode.Parent != null)
                                 { 
-                                    if (lastParentModulNode.Parent == modulNode.Parent && lastParentModulNode.Parent.Data != null && lastParentModulNode.Parent.Data.RunAttr == EJobRunAttr.并行)
+                                    if (lastParentModulNode.Parent == modulNode.Parent && lastParentModulNode.Parent.Data != null && lastParentModulNode.Parent.Data.RunAttr == EJobRunAttr.jraParallel)
                                     {
                                         tag = true;
                                         break;
@@ -417,7 +414,7 @@ namespace CIRUI
                     // other branches are not listed as successors.
                     if (pnode == node.Next.Parent
                         && node.Parent.Data != null
-                        && node.Parent.Data.RunAttr == EJobRunAttr.并行)
+                        && node.Parent.Data.RunAttr == EJobRunAttr.jraParallel)
                     {
                         return node.Next.Parent;
                     }
@@ -430,7 +427,7 @@ namespace CIRUI
                 {
                     case EJobNodeAttr.子程序:
                         return nextNode;
-                    case EJobNodeAttr.工序:
+                    case EJobNodeAttr.jnaJobNode:
                         if (nextNode.Data.TypeName == "flow")
                         {
                             var flow = nextNode.Data.Parent.Parent.Parent.Parent.Parent.GetByName(nextNode.Data.ProgName);
@@ -450,7 +447,7 @@ namespace CIRUI
                             }
                         }
                         return nextNode;
-                    case EJobNodeAttr.循环组:
+                    case EJobNodeAttr.jnaGroupNode:
                         if (nextNode.ChildCount == 0)
                         {
                             return nextNode;

@@ -395,7 +395,7 @@ namespace CIRUI
         {
             if (mynode == null) return String.Empty;
 
-            if (mynode.Data.NodeAttr == EJobNodeAttr.job) return String.Format(",{0}", mynode.Data.Name);
+            if (mynode.Data.NodeAttr == EJobNodeAttr.jnaJobNode) return String.Format(",{0}", mynode.Data.Name);
             // A group without children contributes nothing to Lean.
             if (mynode.ChildCount == 0) return string.Empty;
 
@@ -406,7 +406,7 @@ namespace CIRUI
             String lean = string.Empty;
             foreach (var node in mynode.Children)
             {
-                if (node.Data.NodeAttr == EJobNodeAttr.job)
+                if (node.Data.NodeAttr == EJobNodeAttr.jnaJobNode)
                 {
                     lean += String.Format(",{0}", node.Data.Name);
                 }
@@ -429,7 +429,7 @@ namespace CIRUI
             // Returns the parent group when it can replace mynode: every child of a parallel
             // parent is in SimplifyNodes, or mynode is the tail of a serial parent. Otherwise
             // null.
-            if ((mynode.Parent == null) || (mynode.Parent.Data == null) || mynode.Parent.Data.NodeAttr!= EJobNodeAttr.group) return null;
+            if ((mynode.Parent == null) || (mynode.Parent.Data == null) || mynode.Parent.Data.NodeAttr!= EJobNodeAttr.jnaGroupNode) return null;
 
             if (mynode.Parent.Data.TypeName == "parallel")
             {
@@ -606,13 +606,13 @@ namespace CIRUI
             // puts the new job after the group in its parent instead of inside it.
             if (pointNode.Data.TypeName == "serial")
             {
-                if (way == EJobInsertWay.innerAsFirstItem)
+                if (way == EJobInsertWay.Top)
                 {
                     pointNode = pointNode.FirstChild;
                 }
                 else
                 {
-                    newNode = pointNode.Data.Parent.Add(pointNode, EJobInsertWay.afterTheJob, typeName);
+                    newNode = pointNode.Data.Parent.Add(pointNode, EJobInsertWay.Bottom, typeName);
                     return newNode;
                 }
             }
@@ -645,7 +645,7 @@ namespace CIRUI
             CTreeListNode<CData_Job> pointNode = selectPointNode(jobNodes);
 
             //向模块内锚点处添加新建作业
-            CTreeListNode<CData_Job> newnode = createJobNode(pointNode, EJobInsertWay.innerAsLastItem, typeName);
+            CTreeListNode<CData_Job> newnode = createJobNode(pointNode, EJobInsertWay.Bottom, typeName);
             if (newnode == null) return null;
 
             //处理lean属性
@@ -722,9 +722,9 @@ namespace CIRUI
                             // Each source node gets its own sendevent inside it and its own
                             // recvevent as the new job's first item, so n source nodes add n
                             // recvevent jobs.
-                            CTreeListNode<CData_Job> node = createJobNode(item, EJobInsertWay.innerAsLastItem, "sendevent");
+                            CTreeListNode<CData_Job> node = createJobNode(item, EJobInsertWay.Bottom, "sendevent");
 
-                            CTreeListNode<CData_Job> newJob = createJobNode(newnode, EJobInsertWay.innerAsFirstItem, "recvevent");
+                            CTreeListNode<CData_Job> newJob = createJobNode(newnode, EJobInsertWay.Top, "recvevent");
 
                             // Para is set only when both jobs were created. Example event name:
                             // source "A", new job "B" gives "SE_A_TO_B".
@@ -732,8 +732,8 @@ namespace CIRUI
                             {
                                 string eventName = string.Format("SE_{0}_TO_{1}", item.Data.Name, newnode.Data.Name);
 
-                                node.Data.Para = new CAttrValue<string>() { value = eventName, vflag = EValueFlag.value };
-                                newJob.Data.Para = new CAttrValue<string>() { value = eventName, vflag = EValueFlag.value };
+                                node.Data.Para = new CAttrValue<string>() { value = eventName, vflag = EValueFlag.vfSelf };
+                                newJob.Data.Para = new CAttrValue<string>() { value = eventName, vflag = EValueFlag.vfSelf };
                             }
                         }
                     }

@@ -83,7 +83,7 @@ namespace CIRUI
                 return newitem;
             }
 
-            if (insertway == EJobInsertWay.Child)
+            if (insertway == EJobInsertWay.Center)
                 item.Items.Add(newitem);
             else
             {
@@ -94,7 +94,7 @@ namespace CIRUI
                 {
                     CIRTreeViewItem parentItem = item.Parent as CIRTreeViewItem;
                     int nIndex = parentItem.Items.IndexOf((object)item);
-                    if (insertway == EJobInsertWay.After)
+                    if (insertway == EJobInsertWay.Bottom)
                         parentItem.Items.Insert(nIndex + 1, newitem);
                     else
                         parentItem.Items.Insert(nIndex, newitem);
@@ -161,7 +161,7 @@ namespace CIRUI
                 return;
             foreach (CTreeListNode<CData_Job> node in childNodes)
             {
-                CIRTreeViewItem cnode = AddOneItemNode(item, node, EJobInsertWay.Child);
+                CIRTreeViewItem cnode = AddOneItemNode(item, node, EJobInsertWay.Center);
                 AddNodeChilds(cnode);
             }
         }
@@ -174,7 +174,7 @@ namespace CIRUI
             CTreeListNode<CData_Job> jobrootnode = mModulObject.DataContainer_Job.RootNode();
             if (jobrootnode == null)
                 return;
-            CIRTreeViewItem item = AddOneItemNode(null, jobrootnode, EJobInsertWay.Child);
+            CIRTreeViewItem item = AddOneItemNode(null, jobrootnode, EJobInsertWay.Center);
 
             if (contextMenuJobNodeTree != null)
                 item.ContextMenu = contextMenuJobNodeTree;
@@ -284,17 +284,17 @@ namespace CIRUI
 
             // Rules for the drop position: after begin only, before end only, and no Child drops
             // on a plain (non-group) node.
-            if (mTargetNode.Data.TypeName == "begin" && mTreeDragPanle.DragWay != EJobInsertWay.After)
+            if (mTargetNode.Data.TypeName == "begin" && mTreeDragPanle.DragWay != EJobInsertWay.Bottom)
             {
                 CIRMessageBox.ShowAlert("只能对begin节点之后增加节点");
                 return;
             }
-            else if (mTargetNode.Data.TypeName == "end" && mTreeDragPanle.DragWay != EJobInsertWay.Before)
+            else if (mTargetNode.Data.TypeName == "end" && mTreeDragPanle.DragWay != EJobInsertWay.Top)
             {
                 CIRMessageBox.ShowAlert("只能对end节点之前增加节点");
                 return;
             }
-            else if (mTargetNode.Data.NodeAttr == EJobNodeAttr.Node && mTreeDragPanle.DragWay == EJobInsertWay.Child)
+            else if (mTargetNode.Data.NodeAttr == EJobNodeAttr.jnaJobNode && mTreeDragPanle.DragWay == EJobInsertWay.Center)
             {
                 CIRMessageBox.ShowAlert("不能对非组节点增加子节点");
                 return;
@@ -462,7 +462,7 @@ namespace CIRUI
                 if (args == null)
                     return;
 
-                if (args.RelationChangeFlag == ERelationChangeFlag.OnMoved)
+                if (args.RelationChangeFlag == ERelationChangeFlag.Move)
                 {
                     CIRTreeViewItem rootitem = tree.RootNode;
                     // A move keeps the existing item, with its children and handlers, and
@@ -477,7 +477,7 @@ namespace CIRUI
                         return;
                     AddTreeViewItem(toitem, child, args.JobInsertWay);
                 }
-                else if (args.RelationChangeFlag == ERelationChangeFlag.OnDeleted)
+                else if (args.RelationChangeFlag == ERelationChangeFlag.Delete)
                 {
                     CIRTreeViewItem rootitem = tree.RootNode;
                     DeleteOneItem(rootitem, args.ChangeJobTreeNode);
@@ -521,7 +521,7 @@ namespace CIRUI
 
         private void AddTreeViewItem(CIRTreeViewItem toitem, CIRTreeViewItem additem, EJobInsertWay insertway)
         {
-            if (insertway == EJobInsertWay.Child)
+            if (insertway == EJobInsertWay.Center)
                 toitem.Items.Add(additem);
             else
             {
@@ -530,7 +530,7 @@ namespace CIRUI
                 {
                     CIRTreeViewItem parentItem = toitem.Parent as CIRTreeViewItem;
                     int nIndex = parentItem.Items.IndexOf((object)toitem);
-                    if (insertway == EJobInsertWay.After)
+                    if (insertway == EJobInsertWay.Bottom)
                         parentItem.Items.Insert(nIndex + 1, additem);
                     else
                         parentItem.Items.Insert(nIndex, additem);
@@ -546,7 +546,7 @@ namespace CIRUI
             if (args == null)
                 return;
             // 只设置节点名称，其它都不设置
-            if (args.JobFieldID != EJobAttribute.Name)
+            if (args.JobFieldID != EJobAttribute.name)
                 return;
 
             // The title is taken from the event value, not read back from the job. A non-string

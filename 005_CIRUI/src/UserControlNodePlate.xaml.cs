@@ -30,8 +30,8 @@ namespace CIRUI
             this.Drop += new DragEventHandler(panel_Drop);
             this.DragEnter += new System.Windows.DragEventHandler(panel_DragEnter);
             
-            DragBottom.Source = CIRResources.SImageManager.ImageManager.CommonICON(CIRResources.ECommonICON.唯一).Source;
-            DragTop.Source = CIRResources.SImageManager.ImageManager.CommonICON(CIRResources.ECommonICON.并行).Source;
+            DragBottom.Source = CIRResources.SImageManager.ImageManager.CommonICON(CIRResources.ECommonICON.DragBottom).Source;
+            DragTop.Source = CIRResources.SImageManager.ImageManager.CommonICON(CIRResources.ECommonICON.DragTop).Source;
 		}
 		
         //注册DragEnter事件只执行一次
@@ -93,17 +93,17 @@ namespace CIRUI
             this.SourceObject = e.Data.GetData(DataFormats.Text) as String;
             if (current.Name == "top")
             {
-                this.DragWay = ZalteVex.EJobInsertWay.并行任务;
+                this.DragWay = ZalteVex.EJobInsertWay.Left;
             }
             else if (current.Name == "center")
             {
-                this.DragWay = ZalteVex.EJobInsertWay.插入任务;
+                this.DragWay = ZalteVex.EJobInsertWay.Center;
             }
             else
             {
                 // Any zone other than top and center, which in the markup is only bottom, means
                 // exclusive placement.
-                this.DragWay = ZalteVex.EJobInsertWay.唯一任务;
+                this.DragWay = ZalteVex.EJobInsertWay.Bottom;
             }
                 
 			// DragWay and SourceObject are both set before subscribers are told about the drop.

@@ -42,8 +42,8 @@ namespace CIRUI
         public ZoomButton(MyZoomBox box)
         {
             zoombox = box;
-            ToBig = ImageManager.CommonICON(ECommonICON.ForResizeToBig).Source;
-            ToSamll = ImageManager.CommonICON(ECommonICON.ForResizeToSmall).Source;
+            ToBig = ImageManager.CommonICON(ECommonICON.ToBig).Source;
+            ToSamll = ImageManager.CommonICON(ECommonICON.ToSmall).Source;
             // Starts in the shown state, which matches a navigator that begins visible.
             butimage.Width = ToSamllSize;
             butimage.Height = ToSamllSize;

@@ -30,7 +30,7 @@ namespace CIRUI.CIRRegist
         public UserControlWeChatRegister()
         {
             InitializeComponent();
-            imgWeChat.Source = SImageManager.ImageManager.WelcomePicture(EWelcomePicture.WelcomeWeChat).Source;
+            imgWeChat.Source = CIRResources.SImageManager.ImageManager.WelcomePicture(EWelcomePicture.WeChat).Source;
             // The DataContext is set after InitializeComponent so the bindings in the XAML resolve
             // against this view model.
             this.DataContext = vm;
@@ -234,7 +234,7 @@ namespace CIRUI.CIRRegist
             InstallID = data.Instid;
             HelpCode = ((int)CIRHelpCode.LicenceCode).ToString();
             // This converts the code string back to the enum to get its description text.
-            HelpTitle = ((CIRHelpCode)(int.Parse(HelpCode))).GetDescription();
+            HelpTitle = ((CIRHelpCode.Message)(int.Parse(HelpCode))).GetDescription();
 
             IsRegisted = data.IsRegisted;
             IsNoRegist = !data.IsRegisted;

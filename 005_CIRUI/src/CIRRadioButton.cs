@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace CIRUI
+{
+    /// <summary>
+    /// 单选框
+    /// </summary>
+    public class CIRRadioButton : RadioButton
+    {
+    }
+}
