@@ -1,6 +1,5 @@
 using FensaNia;
 using ZalteVex;
-using CIRException;
 
 namespace CIRComm
 {

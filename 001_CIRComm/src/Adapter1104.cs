@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using FensaNia;
 using ZalteVex;
-using CIRException;
 
 namespace CIRComm
 {

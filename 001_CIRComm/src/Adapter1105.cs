@@ -23,16 +23,16 @@ namespace CIRComm
             base.GetRemotoRecvInfo();
             mJobInfoList.Clear();
 
-            if (this.SocketComm.RetCode==0)
+            if (SocketComm.RetCode==0)
             {
                 //解析应答消息体内容
-                this.CommInfo.mRecvInfo1105.XYM = ERetCode.success;
-                this.CommInfo.mRecvInfo1105.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo1105.XYM = ERetCode.success;
+                CommInfo.mRecvInfo1105.retmsg = SocketComm.RetMsg;
                 // The record count is field 4 of the reply body. The records start after the sixth
                 // "|". A non-numeric count throws.
-                int iCnt = int.Parse(FensaNia.PubBase.base_GetValue(this.SocketComm.RecvBody, '|', 4));
+                int iCnt = int.Parse(FensaNia.PubBase.base_GetValue(SocketComm.RecvBody, '|', 4));
                 //完整查询结果集合信息
-                string strSvrRetMsg = this.SocketComm.RecvBody.Substring(FensaNia.PubBase.base_GetCharPos(this.SocketComm.RecvBody, '|', 6)+1);
+                string strSvrRetMsg = SocketComm.RecvBody.Substring(FensaNia.PubBase.base_GetCharPos(SocketComm.RecvBody, '|', 6)+1);
                 // Records are separated by "&" and indexed from 1. Each holds 12 "|" fields, and
                 // fields 1, 6, 7, 10 and 11 must be integers or parsing throws.
                 for (int i = 1; i <= iCnt;i++)
@@ -67,12 +67,12 @@ namespace CIRComm
                     this.mJobInfoList.Add(objOneSubJob);
 
 			    }
-                this.CommInfo.mRecvInfo1105.list = this.mJobInfoList;
+                CommInfo.mRecvInfo1105.list = this.mJobInfoList;
             }
             else
             {
-                this.CommInfo.mRecvInfo1105.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo1105.retmsg = this.SocketComm.RetMsg; 
+                CommInfo.mRecvInfo1105.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo1105.retmsg = SocketComm.RetMsg; 
             }
         }
 
@@ -82,27 +82,27 @@ namespace CIRComm
             base.SetRemotoSendInfo();
             // Same environment mapping as 1203/1204: 1 to 4, or 0 for any other flag.
             int DataEenTp = 0;
-            if (this.CommInfo.mSendInfo1105.DataEnvFlag == EDataEnvFlag.flowcfg) { DataEenTp = 1; }
-            if (this.CommInfo.mSendInfo1105.DataEnvFlag == EDataEnvFlag.work) { DataEenTp = 2; }
-            if (this.CommInfo.mSendInfo1105.DataEnvFlag == EDataEnvFlag.hostory) { DataEenTp = 3; }
-            if (this.CommInfo.mSendInfo1105.DataEnvFlag == EDataEnvFlag.enterp) { DataEenTp = 4; }
+            if (CommInfo.mSendInfo1105.DataEnvFlag == EDataEnvFlag.flowcfg) { DataEenTp = 1; }
+            if (CommInfo.mSendInfo1105.DataEnvFlag == EDataEnvFlag.work) { DataEenTp = 2; }
+            if (CommInfo.mSendInfo1105.DataEnvFlag == EDataEnvFlag.hostory) { DataEenTp = 3; }
+            if (CommInfo.mSendInfo1105.DataEnvFlag == EDataEnvFlag.enterp) { DataEenTp = 4; }
             // Six fields, each followed by "|": svrid, appid, flowid, groupname, environment code,
             // bussdate.
             StringBuilder sbSendMessage = new StringBuilder();
-            sbSendMessage.Append(this.CommInfo.mSendInfo1105.svrid);
+            sbSendMessage.Append(CommInfo.mSendInfo1105.svrid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1105.appid);
+            sbSendMessage.Append(CommInfo.mSendInfo1105.appid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1105.flowid);
+            sbSendMessage.Append(CommInfo.mSendInfo1105.flowid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1105.groupname);
+            sbSendMessage.Append(CommInfo.mSendInfo1105.groupname);
             sbSendMessage.Append("|");
             sbSendMessage.Append(DataEenTp);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1105.bussdate);
+            sbSendMessage.Append(CommInfo.mSendInfo1105.bussdate);
             sbSendMessage.Append("|");
             //设置消息体内容
-            this.SocketComm.SetSendMsg(1105, sbSendMessage.ToString());
+            SocketComm.SetSendMsg(1105, sbSendMessage.ToString());
           
         }
 

@@ -1,7 +1,6 @@
 using System;
 using FensaNia;
 using ZalteVex;
-using CIRException;
 
 namespace CIRComm
 {

@@ -1,7 +1,6 @@
 using System.Text;
 using FensaNia;
 using ZalteVex;
-using CIRException;
 
 namespace CIRComm
 {

@@ -18,16 +18,16 @@ namespace CIRComm
         {
             base.GetRemotoRecvInfo();
             CommInfo.mRecvInfo1122.clear();
-            if (this.SocketComm.RetCode == 0)
+            if (SocketComm.RetCode == 0)
             {
 
-                this.CommInfo.mRecvInfo1122.XYM = ERetCode.success;
-                this.CommInfo.mRecvInfo1122.filemsg = this.SocketComm.RecvBody;
+                CommInfo.mRecvInfo1122.XYM = ERetCode.success;
+                CommInfo.mRecvInfo1122.filemsg = SocketComm.RecvBody;
             }
             else
             {
-                this.CommInfo.mRecvInfo1122.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo1122.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo1122.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo1122.retmsg = SocketComm.RetMsg;
             }
         }
 
@@ -38,24 +38,24 @@ namespace CIRComm
 
             // Seven fields, each followed by "|": svrid, appid, flowid, jobid, dataflag, bizdate,
             // jobname.
-            sbSendMessage.Append(this.CommInfo.mSendInfo1122.svrid);
+            sbSendMessage.Append(CommInfo.mSendInfo1122.svrid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1122.appid);
+            sbSendMessage.Append(CommInfo.mSendInfo1122.appid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1122.flowid);
+            sbSendMessage.Append(CommInfo.mSendInfo1122.flowid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1122.jobid);
+            sbSendMessage.Append(CommInfo.mSendInfo1122.jobid);
             sbSendMessage.Append("|");
             // dataflag is sent as its integer enum value, so the enum order is part of the wire
             // format.
             sbSendMessage.Append(((int)CommInfo.mSendInfo1122.dataflag).ToString());
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1122.bizdate);
+            sbSendMessage.Append(CommInfo.mSendInfo1122.bizdate);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1122.jobname);
+            sbSendMessage.Append(CommInfo.mSendInfo1122.jobname);
             sbSendMessage.Append("|");
             //设置消息体内容
-            this.SocketComm.SetSendMsg(1122, sbSendMessage.ToString());
+            SocketComm.SetSendMsg(1122, sbSendMessage.ToString());
 
         }
 

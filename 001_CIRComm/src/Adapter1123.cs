@@ -17,16 +17,16 @@ namespace CIRComm
         {
             base.GetRemotoRecvInfo();
             CommInfo.mRecvInfo1123.clear();
-            if (this.SocketComm.RetCode == 0)
+            if (SocketComm.RetCode == 0)
             {
 
-                this.CommInfo.mRecvInfo1123.XYM = ERetCode.success;
-                this.CommInfo.mRecvInfo1123.filemsg = this.SocketComm.RecvBody;
+                CommInfo.mRecvInfo1123.XYM = ERetCode.success;
+                CommInfo.mRecvInfo1123.filemsg = SocketComm.RecvBody;
             }
             else
             {
-                this.CommInfo.mRecvInfo1123.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo1123.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo1123.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo1123.retmsg = SocketComm.RetMsg;
             }
         }
 
@@ -34,20 +34,20 @@ namespace CIRComm
         {
             base.SetRemotoSendInfo();
             StringBuilder sbSendMessage = new StringBuilder();
-            sbSendMessage.Append(this.CommInfo.mSendInfo1123.svrid);
+            sbSendMessage.Append(CommInfo.mSendInfo1123.svrid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1123.appid);
+            sbSendMessage.Append(CommInfo.mSendInfo1123.appid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1123.flowid);
+            sbSendMessage.Append(CommInfo.mSendInfo1123.flowid);
             sbSendMessage.Append("|");
             // dataflag is sent as its numeric enum value. Reordering the enum changes what is
             // sent.
             sbSendMessage.Append(((int)CommInfo.mSendInfo1123.dataflag).ToString());
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1123.bizdate);
+            sbSendMessage.Append(CommInfo.mSendInfo1123.bizdate);
             sbSendMessage.Append("|");
             // Five fields, each followed by "|": svrid, appid, flowid, data flag, bizdate.
-            this.SocketComm.SetSendMsg(1123, sbSendMessage.ToString());
+            SocketComm.SetSendMsg(1123, sbSendMessage.ToString());
 
         }
 

@@ -26,7 +26,7 @@ namespace CIRComm
                     case EExportType.App:
                         CommInfo.mRecvInfo1201.appsinfo = PubBase.base_GetValue(SocketComm.RecvBody, "0B57E56505C0", 1);
                         break;
-                    case EExportType.Flow:
+                    case EExportType.Tcc:
                         CommInfo.mRecvInfo1201.flowsinfo = PubBase.base_GetValue(SocketComm.RecvBody, "0B57E56505C0", 1);
                         break;
                     case EExportType.All:
@@ -61,15 +61,15 @@ namespace CIRComm
             temp.Append("|");
             temp.Append(CommInfo.mSendInfo1201.uniqueid);
             temp.Append("|");
-            // The server type comes from the 8030 request's system type: CT=1, IBPS=2, CICS=3,
+            // The server type comes from the 8030 request's system type: Admin=1, Designer=2, Monitor=3,
             // anything else "0". The 8030 send info must therefore be set before this request is
             // built.
             string strsvrtype = "0";
-            if (CommInfo.mSendInfo8030.systype == ECIRSysType.CT)
+            if (CommInfo.mSendInfo8030.systype == ECIRSysType.Admin)
                 strsvrtype = "1";
-            else if (CommInfo.mSendInfo8030.systype == ECIRSysType.IBPS)
+            else if (CommInfo.mSendInfo8030.systype == ECIRSysType.Designer)
                 strsvrtype = "2";
-            else if (CommInfo.mSendInfo8030.systype == ECIRSysType.CICS)
+            else if (CommInfo.mSendInfo8030.systype == ECIRSysType.Monitor)
                 strsvrtype = "3";
             temp.Append(strsvrtype);
             temp.Append("|");

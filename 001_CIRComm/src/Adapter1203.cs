@@ -17,15 +17,15 @@ namespace CIRComm
         protected override void GetRemotoRecvInfo()
         {
             base.GetRemotoRecvInfo();
-            if (this.SocketComm.RetCode == 0)
+            if (SocketComm.RetCode == 0)
             {
-                this.CommInfo.mRecvInfo1203.XYM = ERetCode.success;
-                this.CommInfo.mRecvInfo1203.flowinfo = this.SocketComm.RecvBody; 
+                CommInfo.mRecvInfo1203.XYM = ERetCode.success;
+                CommInfo.mRecvInfo1203.flowinfo = SocketComm.RecvBody; 
             }
             else
             {
-                this.CommInfo.mRecvInfo1203.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo1203.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo1203.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo1203.retmsg = SocketComm.RetMsg;
             }
         }
 
@@ -35,28 +35,28 @@ namespace CIRComm
             // Maps the data-environment flag to a wire code: flowcfg 1, work 2, hostory 3, enterp
             // 4. Any other flag value is sent as 0.
             int DateEenTp = 0;
-            if (this.CommInfo.mSendInfo1203.DataEnvFlag == EDataEnvFlag.flowcfg) { DateEenTp = 1; }
-            if (this.CommInfo.mSendInfo1203.DataEnvFlag == EDataEnvFlag.work) { DateEenTp = 2; }
-            if (this.CommInfo.mSendInfo1203.DataEnvFlag == EDataEnvFlag.hostory) { DateEenTp = 3; }
-            if (this.CommInfo.mSendInfo1203.DataEnvFlag == EDataEnvFlag.enterp) { DateEenTp = 4; }
+            if (CommInfo.mSendInfo1203.DataEnvFlag == EDataEnvFlag.flowcfg) { DateEenTp = 1; }
+            if (CommInfo.mSendInfo1203.DataEnvFlag == EDataEnvFlag.work) { DateEenTp = 2; }
+            if (CommInfo.mSendInfo1203.DataEnvFlag == EDataEnvFlag.hostory) { DateEenTp = 3; }
+            if (CommInfo.mSendInfo1203.DataEnvFlag == EDataEnvFlag.enterp) { DateEenTp = 4; }
             // The body is seven fields, each followed by a trailing "|", e.g. "1|2|3|s|a|f|2|".
             StringBuilder sbSendMessage = new StringBuilder();
-            sbSendMessage.Append(this.CommInfo.mSendInfo1203.svrid);
+            sbSendMessage.Append(CommInfo.mSendInfo1203.svrid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1203.appid);
+            sbSendMessage.Append(CommInfo.mSendInfo1203.appid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1203.flowid);
+            sbSendMessage.Append(CommInfo.mSendInfo1203.flowid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1203.svrname);
+            sbSendMessage.Append(CommInfo.mSendInfo1203.svrname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1203.appname);
+            sbSendMessage.Append(CommInfo.mSendInfo1203.appname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1203.flowname);
+            sbSendMessage.Append(CommInfo.mSendInfo1203.flowname);
             sbSendMessage.Append("|");
             sbSendMessage.Append(DateEenTp);
             sbSendMessage.Append("|");
             //设置消息体内容
-            this.SocketComm.SetSendMsg(1203, sbSendMessage.ToString());
+            SocketComm.SetSendMsg(1203, sbSendMessage.ToString());
           
         }
 

@@ -17,15 +17,15 @@ namespace CIRComm
         protected override void GetRemotoRecvInfo()
         {
             base.GetRemotoRecvInfo();
-            if (this.SocketComm.RetCode == 0)
+            if (SocketComm.RetCode == 0)
             {
-                this.CommInfo.mRecvInfo1204.XYM = ERetCode.success;
-                this.CommInfo.mRecvInfo1204.moduleinfo = this.SocketComm.RecvBody; 
+                CommInfo.mRecvInfo1204.XYM = ERetCode.success;
+                CommInfo.mRecvInfo1204.moduleinfo = SocketComm.RecvBody; 
             }
             else
             {
-                this.CommInfo.mRecvInfo1204.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo1204.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo1204.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo1204.retmsg = SocketComm.RetMsg;
             }
         }
 
@@ -34,31 +34,31 @@ namespace CIRComm
             base.SetRemotoSendInfo();
             // Same mapping as 1203: flowcfg 1, work 2, hostory 3, enterp 4, otherwise 0.
             int DateEenTp = 0;
-            if (this.CommInfo.mSendInfo1204.DataEnvFlag == EDataEnvFlag.flowcfg) { DateEenTp = 1; }
-            if (this.CommInfo.mSendInfo1204.DataEnvFlag == EDataEnvFlag.work) { DateEenTp = 2; }
-            if (this.CommInfo.mSendInfo1204.DataEnvFlag == EDataEnvFlag.hostory) { DateEenTp = 3; }
-            if (this.CommInfo.mSendInfo1204.DataEnvFlag == EDataEnvFlag.enterp) { DateEenTp = 4; }
+            if (CommInfo.mSendInfo1204.DataEnvFlag == EDataEnvFlag.flowcfg) { DateEenTp = 1; }
+            if (CommInfo.mSendInfo1204.DataEnvFlag == EDataEnvFlag.work) { DateEenTp = 2; }
+            if (CommInfo.mSendInfo1204.DataEnvFlag == EDataEnvFlag.hostory) { DateEenTp = 3; }
+            if (CommInfo.mSendInfo1204.DataEnvFlag == EDataEnvFlag.enterp) { DateEenTp = 4; }
             // Eight fields, each followed by "|". The environment code comes last, after
             // modulename.
             StringBuilder sbSendMessage = new StringBuilder();
-            sbSendMessage.Append(this.CommInfo.mSendInfo1204.svrid);
+            sbSendMessage.Append(CommInfo.mSendInfo1204.svrid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1204.appid);
+            sbSendMessage.Append(CommInfo.mSendInfo1204.appid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1204.flowid);
+            sbSendMessage.Append(CommInfo.mSendInfo1204.flowid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1204.svrname);
+            sbSendMessage.Append(CommInfo.mSendInfo1204.svrname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1204.appname);
+            sbSendMessage.Append(CommInfo.mSendInfo1204.appname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1204.flowname);
+            sbSendMessage.Append(CommInfo.mSendInfo1204.flowname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo1204.modulename);
+            sbSendMessage.Append(CommInfo.mSendInfo1204.modulename);
             sbSendMessage.Append("|");
             sbSendMessage.Append(DateEenTp);
             sbSendMessage.Append("|");
             //设置消息体内容
-            this.SocketComm.SetSendMsg(1204, sbSendMessage.ToString());
+            SocketComm.SetSendMsg(1204, sbSendMessage.ToString());
         }
 
         public Adapter1204(ILocalDeal localDeal)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using FensaNia;
 using ZalteVex;
-using CIRException;
 
 namespace CIRComm
 {

@@ -17,7 +17,7 @@ namespace CIRComm
             CommInfo.mRecvInfo1331.clear();
             if (SocketComm.RetCode == 0)
             {
-                CommInfo.mRecvInfo1331.XYM = ZalteVex.ERetCode.success;
+                CommInfo.mRecvInfo1331.XYM = ERetCode.success;
                 int count = 0;
                 string tmpvalue = FensaNia.PubBase.base_GetValue(SocketComm.RecvBody, '|', 1);
                 // When the count is zero or invalid, iscurrinfo and count stay at their cleared
@@ -60,7 +60,7 @@ namespace CIRComm
             }
             else
             {
-                CommInfo.mRecvInfo1331.XYM = ZalteVex.ERetCode.failed;
+                CommInfo.mRecvInfo1331.XYM = ERetCode.failed;
                 CommInfo.mRecvInfo1331.retmsg = SocketComm.RetMsg;
             }
         }

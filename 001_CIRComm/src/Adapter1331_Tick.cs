@@ -16,7 +16,7 @@ namespace CIRComm
             CommInfo.mRecvInfo1331_Tick.clear();
             if (SocketCommTick.RetCode == 0)
             {
-                CommInfo.mRecvInfo1331_Tick.XYM = ZalteVex.ERetCode.success;
+                CommInfo.mRecvInfo1331_Tick.XYM = ERetCode.success;
 
                 int count = 0;
                 string tmpvalue = FensaNia.PubBase.base_GetValue(SocketCommTick.RecvBody, '|', 1);
@@ -30,7 +30,7 @@ namespace CIRComm
             }
             else
             {
-                CommInfo.mRecvInfo1331_Tick.XYM = ZalteVex.ERetCode.failed;
+                CommInfo.mRecvInfo1331_Tick.XYM = ERetCode.failed;
                 CommInfo.mRecvInfo1331_Tick.retmsg = SocketCommTick.RetMsg;
             }
         }

@@ -20,7 +20,7 @@ namespace CIRComm
             CommInfo.mRecvInfo1501.clear();
             if (SocketComm.RetCode == 0)
             {
-                CommInfo.mRecvInfo1501.XYM = ZalteVex.ERetCode.success;
+                CommInfo.mRecvInfo1501.XYM = ERetCode.success;
                 string arr_line = "";
                 int count = 0;
                 string tmpvalue = FensaNia.PubBase.base_GetValue(SocketComm.RecvBody, '|', 1);
@@ -71,7 +71,7 @@ namespace CIRComm
             }
             else
             {
-                CommInfo.mRecvInfo1501.XYM = ZalteVex.ERetCode.failed;
+                CommInfo.mRecvInfo1501.XYM = ERetCode.failed;
                 CommInfo.mRecvInfo1501.retmsg = SocketComm.RetMsg;
             }
         }

@@ -19,7 +19,7 @@ namespace CIRComm
             ZalteVex.CDataJobLogContainer container = CommInfo.mRecvInfo1502.container;
             if (SocketComm.RetCode == 0)
             {
-                CommInfo.mRecvInfo1502.XYM = ZalteVex.ERetCode.success;
+                CommInfo.mRecvInfo1502.XYM = ERetCode.success;
                 string body = SocketComm.RecvBody;
                 // Starts at -1 so the first increment selects field 1.
                 int count = -1;
@@ -49,7 +49,7 @@ namespace CIRComm
             }
             else
             {
-                CommInfo.mRecvInfo1502.XYM = ZalteVex.ERetCode.failed;
+                CommInfo.mRecvInfo1502.XYM = ERetCode.failed;
                 CommInfo.mRecvInfo1502.retmsg = SocketComm.RetMsg;
             }
         }

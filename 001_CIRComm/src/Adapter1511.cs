@@ -19,7 +19,7 @@ namespace CIRComm
             CommInfo.mRecvInfo1511.clear();
             if (SocketComm.RetCode == 0)
             {
-                CommInfo.mRecvInfo1511.XYM = ZalteVex.ERetCode.success;
+                CommInfo.mRecvInfo1511.XYM = ERetCode.success;
                 string arr_line = "";
                 int count = 0;
                 string tmpvalue = FensaNia.PubBase.base_GetValue(SocketComm.RecvBody, '|', 1);
@@ -59,7 +59,7 @@ namespace CIRComm
             }
             else
             {
-                CommInfo.mRecvInfo1511.XYM = ZalteVex.ERetCode.failed;
+                CommInfo.mRecvInfo1511.XYM = ERetCode.failed;
                 CommInfo.mRecvInfo1511.retmsg = SocketComm.RetMsg;
             }
         }

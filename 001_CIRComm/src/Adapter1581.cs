@@ -17,7 +17,7 @@ namespace CIRComm
             CommInfo.mRecvInfo1581.clear();
             if (SocketComm.RetCode == 0)
             {
-                CommInfo.mRecvInfo1581.XYM = ZalteVex.ERetCode.success;
+                CommInfo.mRecvInfo1581.XYM = ERetCode.success;
 
                 string arr_line = "";
 
@@ -41,7 +41,7 @@ namespace CIRComm
             }
             else
             {
-                CommInfo.mRecvInfo1581.XYM = ZalteVex.ERetCode.failed;
+                CommInfo.mRecvInfo1581.XYM = ERetCode.failed;
                 CommInfo.mRecvInfo1581.retmsg = SocketComm.RetMsg;
             }
         }

@@ -16,7 +16,7 @@ namespace CIRComm
             CommInfo.mRecvInfo1601.clear();
             if (SocketComm.RetCode == 0)
             {
-                CommInfo.mRecvInfo1601.XYM = ZalteVex.ERetCode.success;
+                CommInfo.mRecvInfo1601.XYM = ERetCode.success;
                 string arr_line = "";
                 int count = 0;
                 string tmpvalue = FensaNia.PubBase.base_GetValue(SocketComm.RecvBody, '|', 1);
@@ -60,7 +60,7 @@ namespace CIRComm
             }
             else
             {
-                CommInfo.mRecvInfo1601.XYM = ZalteVex.ERetCode.failed;
+                CommInfo.mRecvInfo1601.XYM = ERetCode.failed;
                 CommInfo.mRecvInfo1601.retmsg = SocketComm.RetMsg;
             }
         }

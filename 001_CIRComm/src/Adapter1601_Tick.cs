@@ -18,7 +18,7 @@ namespace CIRComm
             CommInfo.mRecvInfo1601.clear();
             if (SocketCommTick2.RetCode == 0)
             {
-                CommInfo.mRecvInfo1601.XYM = ZalteVex.ERetCode.success;
+                CommInfo.mRecvInfo1601.XYM = ERetCode.success;
                 string arr_line = "";
                 int count = 0;
                 string tmpvalue = FensaNia.PubBase.base_GetValue(SocketCommTick2.RecvBody, '|', 1);
@@ -62,7 +62,7 @@ namespace CIRComm
             }
             else
             {
-                CommInfo.mRecvInfo1601.XYM = ZalteVex.ERetCode.failed;
+                CommInfo.mRecvInfo1601.XYM = ERetCode.failed;
                 CommInfo.mRecvInfo1601.retmsg = SocketCommTick2.RetMsg;
             }
         }

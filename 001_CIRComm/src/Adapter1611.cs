@@ -17,7 +17,7 @@ namespace CIRComm
             CommInfo.mRecvInfo1611.clear();
             if (SocketComm.RetCode == 0)
             {
-                CommInfo.mRecvInfo1611.XYM = ZalteVex.ERetCode.success;
+                CommInfo.mRecvInfo1611.XYM = ERetCode.success;
                 string arr_line = "";
                 int count = 0;
                 string tmpvalue = FensaNia.PubBase.base_GetValue(SocketComm.RecvBody, '|', 1);
@@ -36,7 +36,7 @@ namespace CIRComm
             }
             else
             {
-                CommInfo.mRecvInfo1611.XYM = ZalteVex.ERetCode.failed;
+                CommInfo.mRecvInfo1611.XYM = ERetCode.failed;
                 CommInfo.mRecvInfo1611.retmsg = SocketComm.RetMsg;
             }
         }

@@ -19,7 +19,7 @@ namespace CIRComm
             CommInfo.mRecvInfo1612.clear();
             if (SocketComm.RetCode == 0)
             {
-                CommInfo.mRecvInfo1612.XYM = ZalteVex.ERetCode.success;
+                CommInfo.mRecvInfo1612.XYM = ERetCode.success;
                 string arr_line = "";
                 int count = 0;
                 string tmpvalue = FensaNia.PubBase.base_GetValue(SocketComm.RecvBody, '|', 1);
@@ -64,7 +64,7 @@ namespace CIRComm
             }
             else
             {
-                CommInfo.mRecvInfo1612.XYM = ZalteVex.ERetCode.failed;
+                CommInfo.mRecvInfo1612.XYM = ERetCode.failed;
                 CommInfo.mRecvInfo1612.retmsg = SocketComm.RetMsg;
             }
         }

@@ -19,9 +19,9 @@ namespace CIRComm
 
             CommInfo.mRecvInfo1621.clear();
 
-            if (this.SocketComm.RetCode == (int)ERetCode.success)
+            if (SocketComm.RetCode == (int)ERetCode.success)
             {
-                this.CommInfo.mRecvInfo1621.XYM = ERetCode.success;
+                CommInfo.mRecvInfo1621.XYM = ERetCode.success;
 
                 #region 解析报文
 
@@ -29,9 +29,9 @@ namespace CIRComm
 
                 // A zero, negative or non-numeric count yields an empty but successful result
                 // rather than throwing.
-                if (int.TryParse(this.SocketComm.RecvBody.base_GetValue('|', 1), out itmpsum) && itmpsum > 0)
+                if (int.TryParse(SocketComm.RecvBody.base_GetValue('|', 1), out itmpsum) && itmpsum > 0)
                 {
-                    string strbuff = this.SocketComm.RecvBody.Substring(this.SocketComm.RecvBody.base_GetCharPos('|', 1) + 1);
+                    string strbuff = SocketComm.RecvBody.Substring(SocketComm.RecvBody.base_GetCharPos('|', 1) + 1);
                     for (int i = 0; i < itmpsum; i++)
                     {
                         var onestr = strbuff.base_GetValue('&', i + 1);
@@ -39,7 +39,7 @@ namespace CIRComm
                         var model = new CDataTopException();
                         // The model is added before its fields are set, so an int.Parse failure on
                         // the error count leaves a partial entry.
-                        this.CommInfo.mRecvInfo1621.container.Add(model);
+                        CommInfo.mRecvInfo1621.container.Add(model);
                         model.TccName = onestr.base_GetValue('|', 1);
                         model.JobName = onestr.base_GetValue('|', 2);
                         model.ErrCount = int.Parse(onestr.base_GetValue('|', 3));
@@ -51,8 +51,8 @@ namespace CIRComm
             }
             else
             {
-                this.CommInfo.mRecvInfo1621.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo1621.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo1621.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo1621.retmsg = SocketComm.RetMsg;
             }
 
         }
@@ -63,14 +63,14 @@ namespace CIRComm
 
             StringBuilder sendInfo = new StringBuilder();
             // Sends begin date, end date and tcc name, each followed by '|'.
-            sendInfo.Append(this.CommInfo.mSendInfo1621.begindate);
+            sendInfo.Append(CommInfo.mSendInfo1621.begindate);
             sendInfo.Append("|");
-            sendInfo.Append(this.CommInfo.mSendInfo1621.enddate);
+            sendInfo.Append(CommInfo.mSendInfo1621.enddate);
             sendInfo.Append("|");
-            sendInfo.Append(this.CommInfo.mSendInfo1621.tccname);
+            sendInfo.Append(CommInfo.mSendInfo1621.tccname);
             sendInfo.Append("|");
 
-            this.SocketComm.SetSendMsg(1621, sendInfo.ToString());
+            SocketComm.SetSendMsg(1621, sendInfo.ToString());
         }
 
         public Adapter1621(ILocalDeal localDeal)

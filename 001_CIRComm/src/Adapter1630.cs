@@ -18,7 +18,7 @@ namespace CIRComm
             CommInfo.mRecvInfo1630.clear();
             if (SocketComm.RetCode == 0)
             {
-                CommInfo.mRecvInfo1630.XYM = ZalteVex.ERetCode.success;
+                CommInfo.mRecvInfo1630.XYM = ERetCode.success;
            
                 // A missing or non-numeric count throws here, unlike the TryParse used by the
                 // other adapters.
@@ -52,7 +52,7 @@ namespace CIRComm
             }
             else
             {
-                CommInfo.mRecvInfo1630.XYM = ZalteVex.ERetCode.failed;
+                CommInfo.mRecvInfo1630.XYM = ERetCode.failed;
                 CommInfo.mRecvInfo1630.retmsg = SocketComm.RetMsg;
             }
         }

@@ -24,21 +24,21 @@ namespace CIRComm
             // Clearing first means a failed reply leaves no rows from an earlier call behind.
             CommInfo.mRecvInfo1631.clear();
 
-            if (this.SocketComm.RetCode == (int)(ERetCode.success))
+            if (SocketComm.RetCode == (int)(ERetCode.success))
             {
-                this.CommInfo.mRecvInfo1631.XYM = ERetCode.success;
+                CommInfo.mRecvInfo1631.XYM = ERetCode.success;
 
                 #region 解析报文
 
                 // Field 1 is read and discarded; the group count is taken from field 2.
-                this.SocketComm.RecvBody.base_GetValue('|', 1);
+                SocketComm.RecvBody.base_GetValue('|', 1);
 
                 // int.Parse throws on an empty or non-numeric count, so a malformed successful
                 // reply aborts parsing with an exception instead of yielding zero groups.
-                int icou = int.Parse(this.SocketComm.RecvBody.base_GetValue('|', 2));
+                int icou = int.Parse(SocketComm.RecvBody.base_GetValue('|', 2));
                 // Everything after the second '|' is the group list, so the group fields are
                 // indexed from 1 within each group string.
-                string strbuff = this.SocketComm.RecvBody.Substring(this.SocketComm.RecvBody.base_GetCharPos('|', 2) + 1);
+                string strbuff = SocketComm.RecvBody.Substring(SocketComm.RecvBody.base_GetCharPos('|', 2) + 1);
                 DateTime value;
                 for (int i = 0; i < icou; i++)
                 {
@@ -136,8 +136,8 @@ namespace CIRComm
             {
                 // On any non-success code the container stays empty and only the server message is
                 // kept.
-                this.CommInfo.mRecvInfo1631.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo1631.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo1631.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo1631.retmsg = SocketComm.RetMsg;
             }
         }
 
@@ -147,8 +147,8 @@ namespace CIRComm
 
             // The nullable cast formats a null isTotal as an empty string, giving a request of
             // just "|"; otherwise it sends the enum's integer value, for example "1|".
-            string sendInfo = string.Format("{0}|", (int?)this.CommInfo.mSendInfo1631.isTotal);
-            this.SocketComm.SetSendMsg(1631, sendInfo);
+            string sendInfo = string.Format("{0}|", (int?)CommInfo.mSendInfo1631.isTotal);
+            SocketComm.SetSendMsg(1631, sendInfo);
         }
 
         public Adapter1631(ILocalDeal localDeal)

@@ -17,20 +17,20 @@ namespace CIRComm
             // Clearing first means a failed tick leaves no rows from an earlier refresh behind.
             CommInfo.mRecvInfo1631.clear();
 
-            if (this.SocketCommTick2.RetCode == (int)ERetCode.success)
+            if (SocketCommTick2.RetCode == (int)ERetCode.success)
             {
-                this.CommInfo.mRecvInfo1631.XYM = ERetCode.success;
+                CommInfo.mRecvInfo1631.XYM = ERetCode.success;
 
                 #region 解析报文
 
                 // Field 1 is read and discarded; the group count comes from field 2.
-                this.SocketCommTick2.RecvBody.base_GetValue('|', 1);
+                SocketCommTick2.RecvBody.base_GetValue('|', 1);
 
                 // int.Parse throws on an empty or non-numeric count, so a malformed reply raises
                 // an exception during the tick.
-                int icou = int.Parse(this.SocketCommTick2.RecvBody.base_GetValue('|', 2));
+                int icou = int.Parse(SocketCommTick2.RecvBody.base_GetValue('|', 2));
                 // The group list starts after the second '|'.
-                string strbuff = this.SocketCommTick2.RecvBody.Substring(this.SocketCommTick2.RecvBody.base_GetCharPos('|', 2) + 1);
+                string strbuff = SocketCommTick2.RecvBody.Substring(SocketCommTick2.RecvBody.base_GetCharPos('|', 2) + 1);
 
                 DateTime value;
                 for (int i = 0; i < icou; i++)
@@ -127,8 +127,8 @@ namespace CIRComm
             else
             {
                 // On a non-success code only the message is stored and no rows are added.
-                this.CommInfo.mRecvInfo1631.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo1631.retmsg = this.SocketCommTick2.RetMsg;
+                CommInfo.mRecvInfo1631.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo1631.retmsg = SocketCommTick2.RetMsg;
             }
         }
 
@@ -138,8 +138,8 @@ namespace CIRComm
 
             // A null isTotal formats as empty, giving just "|"; otherwise the enum's integer value
             // is sent.
-            string sendInfo = string.Format("{0}|", (int?)this.CommInfo.mSendInfo1631.isTotal);
-            this.SocketCommTick2.SetSendMsg(1631, sendInfo);
+            string sendInfo = string.Format("{0}|", (int?)CommInfo.mSendInfo1631.isTotal);
+            SocketCommTick2.SetSendMsg(1631, sendInfo);
         }
 
         public Adapter1631_Tick(ILocalDeal localDeal)

@@ -18,7 +18,7 @@ namespace CIRComm
             CommInfo.mRecvInfo1632.clear();
             if (SocketComm.RetCode == 0)
             {
-                CommInfo.mRecvInfo1632.XYM = ZalteVex.ERetCode.success;
+                CommInfo.mRecvInfo1632.XYM = ERetCode.success;
 
                 // There is no count > 0 guard. A count of 0 skips the loop, but a non-numeric
                 // count throws.
@@ -90,7 +90,7 @@ namespace CIRComm
             }
             else
             {
-                CommInfo.mRecvInfo1632.XYM = ZalteVex.ERetCode.failed;
+                CommInfo.mRecvInfo1632.XYM = ERetCode.failed;
                 CommInfo.mRecvInfo1632.retmsg = SocketComm.RetMsg;
             }
         }

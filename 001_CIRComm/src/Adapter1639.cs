@@ -16,18 +16,18 @@ namespace CIRComm
 
             CommInfo.mRecvInfo1639.clear();
 
-            if (this.SocketComm.RetCode == (int)ERetCode.success)
+            if (SocketComm.RetCode == (int)ERetCode.success)
             {
-                this.CommInfo.mRecvInfo1639.XYM = ERetCode.success;
+                CommInfo.mRecvInfo1639.XYM = ERetCode.success;
 
                 // All parsing of a successful reply happens inside the ZalteVexSequence
                 // constructor.
-                this.CommInfo.mRecvInfo1639.DataSequence = new ZalteVexSequence(SocketComm.RecvBody);
+                CommInfo.mRecvInfo1639.DataSequence = new ZalteVexSequence(SocketComm.RecvBody);
             }
             else
             {
-                this.CommInfo.mRecvInfo1639.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo1639.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo1639.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo1639.retmsg = SocketComm.RetMsg;
             }
         }
 
@@ -37,14 +37,14 @@ namespace CIRComm
 
             // Every field, including the last, is followed by '|', for example "d|t|m|".
             StringBuilder sendInfo = new StringBuilder();
-            sendInfo.Append(this.CommInfo.mSendInfo1639.cdate);
+            sendInfo.Append(CommInfo.mSendInfo1639.cdate);
             sendInfo.Append("|");
-            sendInfo.Append(this.CommInfo.mSendInfo1639.tccname);
+            sendInfo.Append(CommInfo.mSendInfo1639.tccname);
             sendInfo.Append("|");
-            sendInfo.Append(this.CommInfo.mSendInfo1639.minsecs);
+            sendInfo.Append(CommInfo.mSendInfo1639.minsecs);
             sendInfo.Append("|");
 
-            this.SocketComm.SetSendMsg(1639, sendInfo.ToString());
+            SocketComm.SetSendMsg(1639, sendInfo.ToString());
         }
 
         public Adapter1639(ILocalDeal localDeal)

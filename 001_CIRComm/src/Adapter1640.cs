@@ -21,30 +21,30 @@ namespace CIRComm
 
             CommInfo.mRecvInfo1640.clear();
 
-            if (this.SocketComm.RetCode == (int)ERetCode.success)
+            if (SocketComm.RetCode == (int)ERetCode.success)
             {
-                this.CommInfo.mRecvInfo1640.XYM = ERetCode.success;
+                CommInfo.mRecvInfo1640.XYM = ERetCode.success;
                 //接收内容
 
-                string strBuff=this.SocketComm.RecvBody.base_GetValue("0B57E56505C1", 1);
+                string strBuff=SocketComm.RecvBody.base_GetValue("0B57E56505C1", 1);
                 // Each section is parsed on its own, so field numbers inside a section count from
                 // its start.
-                this.CommInfo.mRecvInfo1640.dayReport.Main = this.getZalteVexDayReportMain(strBuff);
+                CommInfo.mRecvInfo1640.dayReport.Main = this.getZalteVexDayReportMain(strBuff);
                 //错误信息
-                strBuff=this.SocketComm.RecvBody.base_GetValue("0B57E56505C1", 2);
-                this.CommInfo.mRecvInfo1640.dayReport.Errlist = this.getZalteVexDayReportErr(strBuff);
+                strBuff=SocketComm.RecvBody.base_GetValue("0B57E56505C1", 2);
+                CommInfo.mRecvInfo1640.dayReport.Errlist = this.getZalteVexDayReportErr(strBuff);
                 //Exception
-                strBuff = this.SocketComm.RecvBody.base_GetValue("0B57E56505C1", 3);
-                this.CommInfo.mRecvInfo1640.dayReport.Explist = this.getZalteVexDayReportExp(strBuff);
+                strBuff = SocketComm.RecvBody.base_GetValue("0B57E56505C1", 3);
+                CommInfo.mRecvInfo1640.dayReport.Explist = this.getZalteVexDayReportExp(strBuff);
                 //调度机
-                strBuff = this.SocketComm.RecvBody.base_GetValue("0B57E56505C1", 4);
-                this.CommInfo.mRecvInfo1640.dayReport.Tcclist = this.getZalteVexDayReportTcc(strBuff);
+                strBuff = SocketComm.RecvBody.base_GetValue("0B57E56505C1", 4);
+                CommInfo.mRecvInfo1640.dayReport.Tcclist = this.getZalteVexDayReportTcc(strBuff);
 
             }
             else
             {
-                this.CommInfo.mRecvInfo1640.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo1640.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo1640.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo1640.retmsg = SocketComm.RetMsg;
             }
         }
 
@@ -274,10 +274,10 @@ namespace CIRComm
 
             StringBuilder sendInfo = new StringBuilder();
             // The request is only the report date followed by '|'.
-            sendInfo.Append(this.CommInfo.mSendInfo1640.rpdate);
+            sendInfo.Append(CommInfo.mSendInfo1640.rpdate);
             sendInfo.Append("|");
 
-            this.SocketComm.SetSendMsg(1640, sendInfo.ToString());
+            SocketComm.SetSendMsg(1640, sendInfo.ToString());
         }
 
         public Adapter1640(ILocalDeal localDeal)

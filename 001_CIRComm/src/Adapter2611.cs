@@ -20,10 +20,10 @@ namespace CIRComm
             base.GetRemotoRecvInfo();
 
             CommInfo.mRecvInfo2611.clear();
-            if (this.SocketComm.RetCode == (int)ERetCode.success)
+            if (SocketComm.RetCode == (int)ERetCode.success)
             {
-                this.CommInfo.mRecvInfo2611.XYM =ERetCode.success;
-                this.CommInfo.mRecvInfo2611.retmsg = SocketComm.RetMsg;
+                CommInfo.mRecvInfo2611.XYM =ERetCode.success;
+                CommInfo.mRecvInfo2611.retmsg = SocketComm.RetMsg;
                 int sourcecode = 0;
                 // A non-numeric count becomes 0 and no records are read.
                 int.TryParse(SocketComm.RecvBody.base_GetValue('|', 1), out sourcecode);
@@ -54,8 +54,8 @@ namespace CIRComm
 
             else
             {
-                this.CommInfo.mRecvInfo2611.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo2611.retmsg = SocketComm.RetMsg;
+                CommInfo.mRecvInfo2611.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo2611.retmsg = SocketComm.RetMsg;
             }
         }
 
@@ -64,24 +64,24 @@ namespace CIRComm
             base.SetRemotoSendInfo();
 
             StringBuilder sendInfo = new StringBuilder();
-            sendInfo.Append(this.CommInfo.mSendInfo2611.svrid);
+            sendInfo.Append(CommInfo.mSendInfo2611.svrid);
             sendInfo.Append("|");
-            sendInfo.Append(this.CommInfo.mSendInfo2611.appid);
+            sendInfo.Append(CommInfo.mSendInfo2611.appid);
             sendInfo.Append("|");
             // records is sent as given and is not checked against the number of ids in flowIdList.
-            sendInfo.Append(this.CommInfo.mSendInfo2611.records);
+            sendInfo.Append(CommInfo.mSendInfo2611.records);
             sendInfo.Append("|");
-            foreach (int item in this.CommInfo.mSendInfo2611.flowIdList)
+            foreach (int item in CommInfo.mSendInfo2611.flowIdList)
             {
                 sendInfo.Append(item);
                 // Each id ends with "|&", for example ids 3 and 7 give "3|&7|&".
                 sendInfo.Append("|&");
             }
 
-            this.SocketComm.SetSendMsg(2611, sendInfo.ToString());
+            SocketComm.SetSendMsg(2611, sendInfo.ToString());
         }
 
-        public Adapter2611(LocalDeal2611 localDeal)
+        public Adapter2611(ILocalDeal localDeal)
             : base(localDeal)
         {
 

@@ -16,10 +16,10 @@ namespace CIRComm
             CommInfo.mRecvInfo2612.clear();
             // Only success and failed are handled; for any other code XYM and retmsg stay as
             // clear() left them.
-            if (this.SocketComm.RetCode == (int)ERetCode.success)
+            if (SocketComm.RetCode == (int)ERetCode.success)
             {
-                this.CommInfo.mRecvInfo2612.XYM = ERetCode.success;
-                this.CommInfo.mRecvInfo2612.retmsg = SocketComm.RetMsg;
+                CommInfo.mRecvInfo2612.XYM = ERetCode.success;
+                CommInfo.mRecvInfo2612.retmsg = SocketComm.RetMsg;
 
                 // A first field of "0" means the update succeeded; any other value, including an
                 // empty one, gives false.
@@ -29,8 +29,8 @@ namespace CIRComm
 
             else if ((int)ERetCode.failed == SocketComm.RetCode)
             {
-                this.CommInfo.mRecvInfo2612.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo2612.retmsg = SocketComm.RetMsg;
+                CommInfo.mRecvInfo2612.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo2612.retmsg = SocketComm.RetMsg;
                 CommInfo.mRecvInfo2612.update = false;
             }
         }
@@ -41,16 +41,16 @@ namespace CIRComm
 
             // Sends server, app, flow and unique id, each followed by '|'.
             StringBuilder sendInfo = new StringBuilder();
-            sendInfo.Append(this.CommInfo.mSendInfo2612.svrid);
+            sendInfo.Append(CommInfo.mSendInfo2612.svrid);
             sendInfo.Append("|");
-            sendInfo.Append(this.CommInfo.mSendInfo2612.appid);
+            sendInfo.Append(CommInfo.mSendInfo2612.appid);
             sendInfo.Append("|");
-            sendInfo.Append(this.CommInfo.mSendInfo2612.flowid);
+            sendInfo.Append(CommInfo.mSendInfo2612.flowid);
             sendInfo.Append("|");
-            sendInfo.Append(this.CommInfo.mSendInfo2612.uniqueid);
+            sendInfo.Append(CommInfo.mSendInfo2612.uniqueid);
             sendInfo.Append("|");
 
-            this.SocketComm.SetSendMsg(2612, sendInfo.ToString());
+            SocketComm.SetSendMsg(2612, sendInfo.ToString());
         }
 
         public Adapter2612(ILocalDeal localDeal)

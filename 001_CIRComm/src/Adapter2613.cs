@@ -13,28 +13,28 @@ namespace CIRComm
         {
             base.GetRemotoRecvInfo();
 
-            if (this.SocketComm.RetCode == (int)ERetCode.success)
+            if (SocketComm.RetCode == (int)ERetCode.success)
             {
-                this.CommInfo.mRecvInfo2613.XYM = ERetCode.success;
-                this.CommInfo.mRecvInfo2613.retmsg = SocketComm.RetMsg;
+                CommInfo.mRecvInfo2613.XYM = ERetCode.success;
+                CommInfo.mRecvInfo2613.retmsg = SocketComm.RetMsg;
                 // On success the raw body is kept unparsed.
-                this.CommInfo.mRecvInfo2613.flowinfo = this.SocketComm.RecvBody;
+                CommInfo.mRecvInfo2613.flowinfo = SocketComm.RecvBody;
             }
             else if ((int)ERetCode.failed == SocketComm.RetCode)
             {
-                this.CommInfo.mRecvInfo2613.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo2613.retmsg = SocketComm.RetMsg;
+                CommInfo.mRecvInfo2613.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo2613.retmsg = SocketComm.RetMsg;
             }
             else if ((int)ERetCode.nodata == SocketComm.RetCode)
             {
-                this.CommInfo.mRecvInfo2613.XYM = ERetCode.nodata;
-                this.CommInfo.mRecvInfo2613.retmsg = SocketComm.RetMsg;
+                CommInfo.mRecvInfo2613.XYM = ERetCode.nodata;
+                CommInfo.mRecvInfo2613.retmsg = SocketComm.RetMsg;
             }
             else
             {
                 // Any code other than success, failed or nodata is reported as noloadflow.
-                this.CommInfo.mRecvInfo2613.XYM = ERetCode.noloadflow;
-                this.CommInfo.mRecvInfo2613.retmsg = SocketComm.RetMsg;
+                CommInfo.mRecvInfo2613.XYM = ERetCode.noloadflow;
+                CommInfo.mRecvInfo2613.retmsg = SocketComm.RetMsg;
             }
         }
 
@@ -44,18 +44,18 @@ namespace CIRComm
 
             // Sends server, app, flow, archive name and unique id, each followed by '|'.
             StringBuilder sendInfo = new StringBuilder();
-            sendInfo.Append(this.CommInfo.mSendInfo2613.svrid);
+            sendInfo.Append(CommInfo.mSendInfo2613.svrid);
             sendInfo.Append("|");
-            sendInfo.Append(this.CommInfo.mSendInfo2613.appid);
+            sendInfo.Append(CommInfo.mSendInfo2613.appid);
             sendInfo.Append("|");
-            sendInfo.Append(this.CommInfo.mSendInfo2613.flowid);
+            sendInfo.Append(CommInfo.mSendInfo2613.flowid);
             sendInfo.Append("|");
-            sendInfo.Append(this.CommInfo.mSendInfo2613.archiveName);
+            sendInfo.Append(CommInfo.mSendInfo2613.archiveName);
             sendInfo.Append("|");
-            sendInfo.Append(this.CommInfo.mSendInfo2613.uniqueid);
+            sendInfo.Append(CommInfo.mSendInfo2613.uniqueid);
             sendInfo.Append("|");
 
-            this.SocketComm.SetSendMsg(2613, sendInfo.ToString());
+            SocketComm.SetSendMsg(2613, sendInfo.ToString());
         }
 
         public Adapter2613(ILocalDeal localDeal)

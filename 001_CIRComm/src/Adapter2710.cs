@@ -12,19 +12,19 @@ namespace CIRComm
         protected override void GetRemotoRecvInfo()
         {
             base.GetRemotoRecvInfo();
-            if (this.SocketComm.RetCode==0)
+            if (SocketComm.RetCode==0)
             {
-                this.CommInfo.mRecvInfo2710.XYM = ERetCode.success;
-                this.CommInfo.mRecvInfo2710.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo2710.XYM = ERetCode.success;
+                CommInfo.mRecvInfo2710.retmsg = SocketComm.RetMsg;
                 // The reply gives the new flow name in field 1 and its id in field 2. A
                 // non-numeric id throws and leaves newflowid unset.
-                this.CommInfo.mRecvInfo2710.newflowname = FensaNia.PubBase.base_GetValue(this.SocketComm.RecvBody,'|',1);
-                this.CommInfo.mRecvInfo2710.newflowid = int.Parse(FensaNia.PubBase.base_GetValue(this.SocketComm.RecvBody,'|',2));
+                CommInfo.mRecvInfo2710.newflowname = FensaNia.PubBase.base_GetValue(SocketComm.RecvBody,'|',1);
+                CommInfo.mRecvInfo2710.newflowid = int.Parse(FensaNia.PubBase.base_GetValue(SocketComm.RecvBody,'|',2));
             }
             else
             {
-                this.CommInfo.mRecvInfo2710.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo2710.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo2710.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo2710.retmsg = SocketComm.RetMsg;
             }
         }
 
@@ -34,23 +34,23 @@ namespace CIRComm
             StringBuilder sbSendMessage = new StringBuilder();
             // The layout sends no flowid, only the names: svrid, appid, svrname, appname,
             // flowname, flowtype, uniqueid, each followed by "|".
-            sbSendMessage.Append(this.CommInfo.mSendInfo2710.svrid);
+            sbSendMessage.Append(CommInfo.mSendInfo2710.svrid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2710.appid);
+            sbSendMessage.Append(CommInfo.mSendInfo2710.appid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2710.svrname);
+            sbSendMessage.Append(CommInfo.mSendInfo2710.svrname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2710.appname);
+            sbSendMessage.Append(CommInfo.mSendInfo2710.appname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2710.flowname);
+            sbSendMessage.Append(CommInfo.mSendInfo2710.flowname);
             sbSendMessage.Append("|");
             // flowtype is sent as its integer enum value.
-            sbSendMessage.Append((int)this.CommInfo.mSendInfo2710.flowtype);
+            sbSendMessage.Append((int)CommInfo.mSendInfo2710.flowtype);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2710.uniqueid);
+            sbSendMessage.Append(CommInfo.mSendInfo2710.uniqueid);
             sbSendMessage.Append("|");
             //设置消息体内容
-            this.SocketComm.SetSendMsg(2710, sbSendMessage.ToString());
+            SocketComm.SetSendMsg(2710, sbSendMessage.ToString());
         }
         
         public Adapter2710(ILocalDeal localDeal)

@@ -15,16 +15,16 @@ namespace CIRComm
         protected override void GetRemotoRecvInfo()
         {
             base.GetRemotoRecvInfo();
-            if (this.SocketComm.RetCode==0)
+            if (SocketComm.RetCode==0)
             {
-                this.CommInfo.mRecvInfo2711.XYM = ERetCode.success;
-                this.CommInfo.mRecvInfo2711.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo2711.XYM = ERetCode.success;
+                CommInfo.mRecvInfo2711.retmsg = SocketComm.RetMsg;
 
             }
             else
             {
-                this.CommInfo.mRecvInfo2711.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo2711.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo2711.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo2711.retmsg = SocketComm.RetMsg;
             }
         }
 
@@ -34,22 +34,22 @@ namespace CIRComm
             StringBuilder sbSendMessage = new StringBuilder();
             // Seven fields, each followed by "|": svrid, appid, flowid, svrname, appname,
             // flowname, uniqueid.
-            sbSendMessage.Append(this.CommInfo.mSendInfo2711.svrid);
+            sbSendMessage.Append(CommInfo.mSendInfo2711.svrid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2711.appid);
+            sbSendMessage.Append(CommInfo.mSendInfo2711.appid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2711.flowid);
+            sbSendMessage.Append(CommInfo.mSendInfo2711.flowid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2711.svrname);
+            sbSendMessage.Append(CommInfo.mSendInfo2711.svrname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2711.appname);
+            sbSendMessage.Append(CommInfo.mSendInfo2711.appname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2711.flowname);
+            sbSendMessage.Append(CommInfo.mSendInfo2711.flowname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2711.uniqueid);
+            sbSendMessage.Append(CommInfo.mSendInfo2711.uniqueid);
             sbSendMessage.Append("|");
             //设置消息体内容
-            this.SocketComm.SetSendMsg(2711, sbSendMessage.ToString());
+            SocketComm.SetSendMsg(2711, sbSendMessage.ToString());
           
         }
 

@@ -13,16 +13,16 @@ namespace CIRComm
         protected override void GetRemotoRecvInfo()
         {
             base.GetRemotoRecvInfo();
-            if (this.SocketComm.RetCode==0)
+            if (SocketComm.RetCode==0)
             {
-                this.CommInfo.mRecvInfo2712.XYM = ERetCode.success;
-                this.CommInfo.mRecvInfo2712.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo2712.XYM = ERetCode.success;
+                CommInfo.mRecvInfo2712.retmsg = SocketComm.RetMsg;
 
             }
             else
             {
-                this.CommInfo.mRecvInfo2712.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo2712.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo2712.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo2712.retmsg = SocketComm.RetMsg;
             }
         }
 
@@ -31,26 +31,26 @@ namespace CIRComm
             base.SetRemotoSendInfo();
             StringBuilder sbSendMessage = new StringBuilder();
             // Eight fields, each followed by "|", ending with uniqueid.
-            sbSendMessage.Append(this.CommInfo.mSendInfo2712.svrid);
+            sbSendMessage.Append(CommInfo.mSendInfo2712.svrid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2712.appid);
+            sbSendMessage.Append(CommInfo.mSendInfo2712.appid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2712.flowid);
+            sbSendMessage.Append(CommInfo.mSendInfo2712.flowid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2712.svrname);
+            sbSendMessage.Append(CommInfo.mSendInfo2712.svrname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2712.appname);
+            sbSendMessage.Append(CommInfo.mSendInfo2712.appname);
             sbSendMessage.Append("|");
             // The order is fixed: newflowname before oldflowname. Swapping them reverses the
             // meaning on the server side.
-            sbSendMessage.Append(this.CommInfo.mSendInfo2712.newflowname);
+            sbSendMessage.Append(CommInfo.mSendInfo2712.newflowname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2712.oldflowname);
+            sbSendMessage.Append(CommInfo.mSendInfo2712.oldflowname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2712.uniqueid);
+            sbSendMessage.Append(CommInfo.mSendInfo2712.uniqueid);
             sbSendMessage.Append("|");
             //设置消息体内容
-            this.SocketComm.SetSendMsg(2712, sbSendMessage.ToString());
+            SocketComm.SetSendMsg(2712, sbSendMessage.ToString());
         }
 
         public Adapter2712(ILocalDeal localDeal)

@@ -15,16 +15,16 @@ namespace CIRComm
         protected override void GetRemotoRecvInfo()
         {
             base.GetRemotoRecvInfo();
-            if (this.SocketComm.RetCode==0)
+            if (SocketComm.RetCode==0)
             {
-                this.CommInfo.mRecvInfo2713.XYM = ERetCode.success;
-                this.CommInfo.mRecvInfo2713.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo2713.XYM = ERetCode.success;
+                CommInfo.mRecvInfo2713.retmsg = SocketComm.RetMsg;
 
             }
             else
             {
-                this.CommInfo.mRecvInfo2713.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo2713.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo2713.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo2713.retmsg = SocketComm.RetMsg;
             }
         }
 
@@ -35,44 +35,44 @@ namespace CIRComm
             // Sends every flow attribute in a fixed positional order: 16 fields, each followed by
             // "|". Inserting, removing or reordering a field shifts all later ones on the server
             // side.
-            sbSendMessage.Append(this.CommInfo.mSendInfo2713.svrid);
+            sbSendMessage.Append(CommInfo.mSendInfo2713.svrid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2713.appid);
+            sbSendMessage.Append(CommInfo.mSendInfo2713.appid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2713.flowid);
+            sbSendMessage.Append(CommInfo.mSendInfo2713.flowid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2713.svrname);
+            sbSendMessage.Append(CommInfo.mSendInfo2713.svrname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2713.appname);
+            sbSendMessage.Append(CommInfo.mSendInfo2713.appname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2713.flowname);
+            sbSendMessage.Append(CommInfo.mSendInfo2713.flowname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2713.flowdesc);
+            sbSendMessage.Append(CommInfo.mSendInfo2713.flowdesc);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2713.startmodulname);
+            sbSendMessage.Append(CommInfo.mSendInfo2713.startmodulname);
             sbSendMessage.Append("|");
             // logsavedays, maxjob, CtlBatch, issubflow and privilege are appended through their
             // default ToString(). A bool such as issubflow is sent as "True" or "False".
-            sbSendMessage.Append(this.CommInfo.mSendInfo2713.logsavedays);
+            sbSendMessage.Append(CommInfo.mSendInfo2713.logsavedays);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2713.maxjob);
+            sbSendMessage.Append(CommInfo.mSendInfo2713.maxjob);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2713.CtlBatch);
+            sbSendMessage.Append(CommInfo.mSendInfo2713.CtlBatch);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2713.issubflow);
+            sbSendMessage.Append(CommInfo.mSendInfo2713.issubflow);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2713.privilege);
+            sbSendMessage.Append(CommInfo.mSendInfo2713.privilege);
             sbSendMessage.Append("|");
             // usergroups and owners are sent as they are. Any "|" inside them breaks the field
             // boundaries.
-            sbSendMessage.Append(this.CommInfo.mSendInfo2713.usergroups);
+            sbSendMessage.Append(CommInfo.mSendInfo2713.usergroups);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2713.owners);
+            sbSendMessage.Append(CommInfo.mSendInfo2713.owners);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2713.uniqueid);
+            sbSendMessage.Append(CommInfo.mSendInfo2713.uniqueid);
             sbSendMessage.Append("|");
             //设置消息体内容
-            this.SocketComm.SetSendMsg(2713, sbSendMessage.ToString());
+            SocketComm.SetSendMsg(2713, sbSendMessage.ToString());
         }
 
         public Adapter2713(ILocalDeal localDeal)

@@ -12,18 +12,18 @@ namespace CIRComm
         protected override void GetRemotoRecvInfo()
         {
             base.GetRemotoRecvInfo();
-            if (this.SocketComm.RetCode==0)
+            if (SocketComm.RetCode==0)
             {
-                this.CommInfo.mRecvInfo2720.XYM = ERetCode.success;
+                CommInfo.mRecvInfo2720.XYM = ERetCode.success;
                 // The module name is taken from the reply, not echoed from the request, so the
                 // server may return a different name.
-                this.CommInfo.mRecvInfo2720.modulname = FensaNia.PubBase.base_GetValue(this.SocketComm.RecvBody,'|',1);
-                this.CommInfo.mRecvInfo2720.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo2720.modulname = FensaNia.PubBase.base_GetValue(SocketComm.RecvBody,'|',1);
+                CommInfo.mRecvInfo2720.retmsg = SocketComm.RetMsg;
             }
             else
             {
-                this.CommInfo.mRecvInfo2720.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo2720.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo2720.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo2720.retmsg = SocketComm.RetMsg;
 
             }
         }
@@ -34,24 +34,24 @@ namespace CIRComm
             StringBuilder sbSendMessage = new StringBuilder();
             // Eight fields, each followed by "|": svrid, appid, flowid, svrname, appname,
             // flowname, modulname, uniqueid.
-            sbSendMessage.Append(this.CommInfo.mSendInfo2720.svrid);
+            sbSendMessage.Append(CommInfo.mSendInfo2720.svrid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2720.appid);
+            sbSendMessage.Append(CommInfo.mSendInfo2720.appid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2720.flowid);
+            sbSendMessage.Append(CommInfo.mSendInfo2720.flowid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2720.svrname);
+            sbSendMessage.Append(CommInfo.mSendInfo2720.svrname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2720.appname);
+            sbSendMessage.Append(CommInfo.mSendInfo2720.appname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2720.flowname);
+            sbSendMessage.Append(CommInfo.mSendInfo2720.flowname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2720.modulname);
+            sbSendMessage.Append(CommInfo.mSendInfo2720.modulname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2720.uniqueid);
+            sbSendMessage.Append(CommInfo.mSendInfo2720.uniqueid);
             sbSendMessage.Append("|");
             //设置消息体内容
-            this.SocketComm.SetSendMsg(2720, sbSendMessage.ToString());
+            SocketComm.SetSendMsg(2720, sbSendMessage.ToString());
         }
         
         public Adapter2720(ILocalDeal localDeal)

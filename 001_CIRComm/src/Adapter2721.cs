@@ -15,15 +15,15 @@ namespace CIRComm
         protected override void GetRemotoRecvInfo()
         {
             base.GetRemotoRecvInfo();
-            if (this.SocketComm.RetCode == 0)
+            if (SocketComm.RetCode == 0)
             {
-                this.CommInfo.mRecvInfo2721.XYM = ERetCode.success;
-                this.CommInfo.mRecvInfo2721.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo2721.XYM = ERetCode.success;
+                CommInfo.mRecvInfo2721.retmsg = SocketComm.RetMsg;
             }
             else
             {
-                this.CommInfo.mRecvInfo2721.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo2721.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo2721.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo2721.retmsg = SocketComm.RetMsg;
             }
         }
 
@@ -33,24 +33,24 @@ namespace CIRComm
             StringBuilder sbSendMessage = new StringBuilder();
             // Same eight-field layout as 2720, naming the module to delete, with each field
             // followed by "|".
-            sbSendMessage.Append(this.CommInfo.mSendInfo2721.svrid);
+            sbSendMessage.Append(CommInfo.mSendInfo2721.svrid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2721.appid);
+            sbSendMessage.Append(CommInfo.mSendInfo2721.appid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2721.flowid);
+            sbSendMessage.Append(CommInfo.mSendInfo2721.flowid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2721.svrname);
+            sbSendMessage.Append(CommInfo.mSendInfo2721.svrname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2721.appname);
+            sbSendMessage.Append(CommInfo.mSendInfo2721.appname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2721.flowname);
+            sbSendMessage.Append(CommInfo.mSendInfo2721.flowname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2721.modulname);
+            sbSendMessage.Append(CommInfo.mSendInfo2721.modulname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2721.uniqueid);
+            sbSendMessage.Append(CommInfo.mSendInfo2721.uniqueid);
             sbSendMessage.Append("|");
             //设置消息体内容
-            this.SocketComm.SetSendMsg(2721, sbSendMessage.ToString());
+            SocketComm.SetSendMsg(2721, sbSendMessage.ToString());
         }
         
         public Adapter2721(ILocalDeal localDeal)

@@ -12,15 +12,15 @@ namespace CIRComm
         protected override void GetRemotoRecvInfo()
         {
             base.GetRemotoRecvInfo();
-            if (this.SocketComm.RetCode==0)
+            if (SocketComm.RetCode==0)
             {
-                this.CommInfo.mRecvInfo2722.XYM = ERetCode.success;
-                this.CommInfo.mRecvInfo2722.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo2722.XYM = ERetCode.success;
+                CommInfo.mRecvInfo2722.retmsg = SocketComm.RetMsg;
             }
             else
             {
-                this.CommInfo.mRecvInfo2722.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo2722.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo2722.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo2722.retmsg = SocketComm.RetMsg;
 
             }
         }
@@ -30,28 +30,28 @@ namespace CIRComm
             base.SetRemotoSendInfo();
             StringBuilder sbSendMessage = new StringBuilder();
             // Nine fields, each followed by "|", ending with uniqueid.
-            sbSendMessage.Append(this.CommInfo.mSendInfo2722.svrid);
+            sbSendMessage.Append(CommInfo.mSendInfo2722.svrid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2722.appid);
+            sbSendMessage.Append(CommInfo.mSendInfo2722.appid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2722.flowid);
+            sbSendMessage.Append(CommInfo.mSendInfo2722.flowid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2722.svrname);
+            sbSendMessage.Append(CommInfo.mSendInfo2722.svrname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2722.appname);
+            sbSendMessage.Append(CommInfo.mSendInfo2722.appname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2722.flowname);
+            sbSendMessage.Append(CommInfo.mSendInfo2722.flowname);
             sbSendMessage.Append("|");
             // newmodulname goes before oldmodulname. This order must match the server's field
             // positions.
-            sbSendMessage.Append(this.CommInfo.mSendInfo2722.newmodulname);
+            sbSendMessage.Append(CommInfo.mSendInfo2722.newmodulname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2722.oldmodulname);
+            sbSendMessage.Append(CommInfo.mSendInfo2722.oldmodulname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2722.uniqueid);
+            sbSendMessage.Append(CommInfo.mSendInfo2722.uniqueid);
             sbSendMessage.Append("|");
             //设置消息体内容
-            this.SocketComm.SetSendMsg(2722, sbSendMessage.ToString());
+            SocketComm.SetSendMsg(2722, sbSendMessage.ToString());
         }
         
         public Adapter2722(ILocalDeal localDeal)

@@ -15,15 +15,15 @@ namespace CIRComm
         protected override void GetRemotoRecvInfo()
         {
             base.GetRemotoRecvInfo();
-            if (this.SocketComm.RetCode == 0)
+            if (SocketComm.RetCode == 0)
             {
-                this.CommInfo.mRecvInfo2723.XYM = ERetCode.success;
-                this.CommInfo.mRecvInfo2723.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo2723.XYM = ERetCode.success;
+                CommInfo.mRecvInfo2723.retmsg = SocketComm.RetMsg;
             }
             else
             {
-                this.CommInfo.mRecvInfo2723.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo2723.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo2723.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo2723.retmsg = SocketComm.RetMsg;
             }
         }
 
@@ -33,27 +33,27 @@ namespace CIRComm
             StringBuilder sbSendMessage = new StringBuilder();
             // Nine fields, each followed by "|": the flow identifiers, then modulname, moduldesc
             // and uniqueid.
-            sbSendMessage.Append(this.CommInfo.mSendInfo2723.svrid);
+            sbSendMessage.Append(CommInfo.mSendInfo2723.svrid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2723.appid);
+            sbSendMessage.Append(CommInfo.mSendInfo2723.appid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2723.flowid);
+            sbSendMessage.Append(CommInfo.mSendInfo2723.flowid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2723.svrname);
+            sbSendMessage.Append(CommInfo.mSendInfo2723.svrname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2723.appname);
+            sbSendMessage.Append(CommInfo.mSendInfo2723.appname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2723.flowname);
+            sbSendMessage.Append(CommInfo.mSendInfo2723.flowname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2723.modulname);
+            sbSendMessage.Append(CommInfo.mSendInfo2723.modulname);
             sbSendMessage.Append("|");
             // moduldesc is free text. A "|" inside it would shift uniqueid to the wrong position.
-            sbSendMessage.Append(this.CommInfo.mSendInfo2723.moduldesc);
+            sbSendMessage.Append(CommInfo.mSendInfo2723.moduldesc);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2723.uniqueid);
+            sbSendMessage.Append(CommInfo.mSendInfo2723.uniqueid);
             sbSendMessage.Append("|");
             //设置消息体内容
-            this.SocketComm.SetSendMsg(2723, sbSendMessage.ToString());
+            SocketComm.SetSendMsg(2723, sbSendMessage.ToString());
         }
 
         public Adapter2723(ILocalDeal localDeal)

@@ -15,16 +15,16 @@ namespace CIRComm
         protected override void GetRemotoRecvInfo()
         {
             base.GetRemotoRecvInfo();
-            if (this.SocketComm.RetCode == 0)
+            if (SocketComm.RetCode == 0)
             {
-                this.CommInfo.mRecvInfo2724.XYM = ERetCode.success;
-                this.CommInfo.mRecvInfo2724.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo2724.XYM = ERetCode.success;
+                CommInfo.mRecvInfo2724.retmsg = SocketComm.RetMsg;
                 
             }
             else
             {
-                this.CommInfo.mRecvInfo2724.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo2724.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo2724.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo2724.retmsg = SocketComm.RetMsg;
 
             }
         }
@@ -34,27 +34,27 @@ namespace CIRComm
             base.SetRemotoSendInfo();
             StringBuilder sbSendMessage = new StringBuilder();
             // Eight delimited fields, then the raw XML.
-            sbSendMessage.Append(this.CommInfo.mSendInfo2724.svrid);
+            sbSendMessage.Append(CommInfo.mSendInfo2724.svrid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2724.appid);
+            sbSendMessage.Append(CommInfo.mSendInfo2724.appid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2724.flowid);
+            sbSendMessage.Append(CommInfo.mSendInfo2724.flowid);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2724.svrname);
+            sbSendMessage.Append(CommInfo.mSendInfo2724.svrname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2724.appname);
+            sbSendMessage.Append(CommInfo.mSendInfo2724.appname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2724.flowname);
+            sbSendMessage.Append(CommInfo.mSendInfo2724.flowname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2724.modulname);
+            sbSendMessage.Append(CommInfo.mSendInfo2724.modulname);
             sbSendMessage.Append("|");
-            sbSendMessage.Append(this.CommInfo.mSendInfo2724.uniqueid);
+            sbSendMessage.Append(CommInfo.mSendInfo2724.uniqueid);
             sbSendMessage.Append("|");
             // The XML is the last item and has no trailing "|", unlike the other adapters.
             // Everything after uniqueid's delimiter is the XML, "|" characters included.
-            sbSendMessage.Append(this.CommInfo.mSendInfo2724.xmlinfo);
+            sbSendMessage.Append(CommInfo.mSendInfo2724.xmlinfo);
             //设置消息体内容
-            this.SocketComm.SetSendMsg(2724, sbSendMessage.ToString());
+            SocketComm.SetSendMsg(2724, sbSendMessage.ToString());
         }
 
         public Adapter2724(ILocalDeal localDeal)

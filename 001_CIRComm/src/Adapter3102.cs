@@ -22,21 +22,21 @@ namespace CIRComm
                 {
                     CommInfo.mRecvInfo3102.result = typetemp;
                     CommInfo.mRecvInfo3102.retmsg = SocketComm.RetMsg;
-                    // The result -1 maps to StopingNoUse, 0 maps to Stoped, and a positive value
-                    // also maps to StopingNoUse. Values below -1 leave the state unchanged.
+                    // The result -1 maps to fstQuitting, 0 maps to fstQuit, and a positive value
+                    // also maps to fstQuitting. Values below -1 leave the state unchanged.
                     if (typetemp == -1)
                     {
-                        CommInfo.mRecvInfo3102.flowstate = EFlowState.StopingNoUse;
+                        CommInfo.mRecvInfo3102.flowstate = EFlowState.fstQuitting;
                         //暂停中，不可以自动调度
                     }
                     else if (typetemp == 0)
                     {
-                        CommInfo.mRecvInfo3102.flowstate = EFlowState.Stoped;
+                        CommInfo.mRecvInfo3102.flowstate = EFlowState.fstQuit;
                         //停止，不可以自动调度
                     }
                     else if (typetemp > 0)
                     {
-                        CommInfo.mRecvInfo3102.flowstate = EFlowState.StopingNoUse;
+                        CommInfo.mRecvInfo3102.flowstate = EFlowState.fstQuitting;
                         //停止中，不可以自动调度
                     }
                 }

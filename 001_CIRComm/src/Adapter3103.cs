@@ -4,7 +4,7 @@ using FensaNia;
 namespace CIRComm
 {
     /// <summary>
-    /// Adapter for message 3103: pauses a flow (opflag 0) or cancels a pause (opflag 1).
+    /// Adapter for message 3103: pauses a flow (opflag 1) or cancels a pause (opflag 0).
     /// </summary>
     public class Adapter3103 : AdapterBase
     {
@@ -16,15 +16,16 @@ namespace CIRComm
                 CommInfo.mRecvInfo3103.XYM = ERetCode.success;
                 // On success the message and state are set locally from the sent opflag, not read
                 // from the reply. Any other opflag changes neither.
-                if (CommInfo.mSendInfo3103.opflag == 0)
+                if (CommInfo.mSendInfo3103.opflag == 1)
                 {
                     CommInfo.mRecvInfo3103.retmsg = "暂停成功";
-                    CommInfo.mRecvInfo3103.flowstate = EFlowState.Paused;
+                    CommInfo.mRecvInfo3103.flowstate = EFlowState.fstPause;
                 }
-                else if (CommInfo.mSendInfo3103.opflag == 1)
+                else if (CommInfo.mSendInfo3103.opflag == 0)
                 {
                     CommInfo.mRecvInfo3103.retmsg = "取消暂停成功";
-                    CommInfo.mRecvInfo3103.flowstate = EFlowState.OnlineCanuse;
+
+                    CommInfo.mRecvInfo3103.flowstate = EFlowState.fstRunning;
                 }
             }
             else

@@ -15,7 +15,7 @@ namespace CIRComm
             if (SocketComm.RetCode == 0)
             {
                 CommInfo.mRecvInfo3104.XYM = ERetCode.success;
-                CommInfo.mRecvInfo3104.flowstate = EFlowState.Normal;
+                CommInfo.mRecvInfo3104.flowstate = EFlowState.fstInit;
             }
             else
             {

@@ -15,15 +15,15 @@ namespace CIRComm
         protected override void GetRemotoRecvInfo()
         {
             base.GetRemotoRecvInfo();
-            if (this.SocketComm.RetCode==0)
+            if (SocketComm.RetCode==0)
             {
-                this.CommInfo.mRecvInfo8001.XYM = ERetCode.success;
-                this.CommInfo.mRecvInfo8001.retmsg = "保存成功";
+                CommInfo.mRecvInfo8001.XYM = ERetCode.success;
+                CommInfo.mRecvInfo8001.retmsg = "保存成功";
             }
             else
             {
-                this.CommInfo.mRecvInfo8001.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo8001.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo8001.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo8001.retmsg = SocketComm.RetMsg;
             }
         }
 
@@ -31,7 +31,7 @@ namespace CIRComm
         {
             // The XML is appended after "0|" with no trailing delimiter, so any "|" inside it ends
             // up in the body as is.
-            this.SocketComm.SetSendMsg(8001, "0|" + this.CommInfo.mSendInfo8001.ctlconfxml);
+            SocketComm.SetSendMsg(8001, "0|" + CommInfo.mSendInfo8001.ctlconfxml);
             base.SetRemotoSendInfo();
         }
 

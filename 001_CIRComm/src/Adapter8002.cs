@@ -15,39 +15,39 @@ namespace CIRComm
         protected override void GetRemotoRecvInfo()
         {
             base.GetRemotoRecvInfo();
-            if (this.SocketComm.RetCode == 0)
+            if (SocketComm.RetCode == 0)
             {
                 //解析应答消息体内容
-                this.CommInfo.mRecvInfo8002.XYM = ERetCode.success;
+                CommInfo.mRecvInfo8002.XYM = ERetCode.success;
 
-                // Field 0 maps as follows: 1 is stoping, 2 is stoped, and any other integer is
-                // abnormal. A non-integer throws. The body is split again for each comparison.
-                if (int.Parse(this.SocketComm.RecvBody.Split(new char[] { '|' })[0]) == 1)
+                // Field 0 maps as follows: 1 is stopping, 2 is stopped, and any other integer is
+                // a node error. A non-integer throws. The body is split again for each comparison.
+                if (int.Parse(SocketComm.RecvBody.Split(new char[] { '|' })[0]) == 1)
                 {
-                    this.CommInfo.mRecvInfo8002.state = ECtlNodeState.stoping;
+                    CommInfo.mRecvInfo8002.state = ECtlNodeState.cnsStopping;
                 }
-                else if (int.Parse(this.SocketComm.RecvBody.Split(new char[] { '|' })[0]) == 2)
+                else if (int.Parse(SocketComm.RecvBody.Split(new char[] { '|' })[0]) == 2)
                 {
-                    this.CommInfo.mRecvInfo8002.state = ECtlNodeState.stoped;
+                    CommInfo.mRecvInfo8002.state = ECtlNodeState.cnsStop;
                 }
                 else 
                 {
-                    this.CommInfo.mRecvInfo8002.state = ECtlNodeState.abnormal;
+                    CommInfo.mRecvInfo8002.state = ECtlNodeState.cnsCTLNErr;
                 }
-                this.CommInfo.mRecvInfo8002.info = this.SocketComm.RecvBody.Split(new char[] { '|' })[1];
-                this.CommInfo.mRecvInfo8002.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo8002.info = SocketComm.RecvBody.Split(new char[] { '|' })[1];
+                CommInfo.mRecvInfo8002.retmsg = SocketComm.RetMsg;
             }
             else
             {
-                this.CommInfo.mRecvInfo8002.XYM = ERetCode.failed;
-                this.CommInfo.mRecvInfo8002.retmsg = this.SocketComm.RetMsg;
+                CommInfo.mRecvInfo8002.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo8002.retmsg = SocketComm.RetMsg;
             }
         }
 
         protected override void SetRemotoSendInfo()
         {
             // Body: ctlnodeid|flag|. The message is set before the base call.
-            this.SocketComm.SetSendMsg(8002, this.CommInfo.mSendInfo8002.ctlnodeid.ToString() + "|" + this.CommInfo.mSendInfo8002.flag.ToString() + "|");
+            SocketComm.SetSendMsg(8002, CommInfo.mSendInfo8002.ctlnodeid.ToString() + "|" + CommInfo.mSendInfo8002.flag.ToString() + "|");
             base.SetRemotoSendInfo();
         }
 

@@ -15,14 +15,14 @@ namespace CIRComm
         protected override void GetRemotoRecvInfo()
         {
             base.GetRemotoRecvInfo();
-            if (this.SocketComm.RetCode==0)
+            if (SocketComm.RetCode==0)
             {
-                this.CommInfo.mRecvInfo8003.XYM = ERetCode.success;
-                this.CommInfo.mRecvInfo8003.cfgfile = this.SocketComm.RecvBody;
+                CommInfo.mRecvInfo8003.XYM = ERetCode.success;
+                CommInfo.mRecvInfo8003.cfgfile = SocketComm.RecvBody;
             }
             else
             {
-                this.CommInfo.mRecvInfo8003.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo8003.XYM = ERetCode.failed;
             }
         }
 
@@ -30,7 +30,7 @@ namespace CIRComm
         {
             // The body is fixed. The send message is set before the base call here, while most
             // adapters in this set call the base first.
-            this.SocketComm.SetSendMsg(8003, "0||");
+            SocketComm.SetSendMsg(8003, "0||");
             base.SetRemotoSendInfo();
         }
 

@@ -54,7 +54,7 @@ namespace CIRComm
                 string PrivilegeStr = PubBase.base_GetValue(strsvrstatus, '|', 4);
                 // For the user "admin", the privilege string from the server is replaced with
                 // all-granted "YYY".
-                if (this.SocketComm.Username == "admin")
+                if (SocketComm.Username == "admin")
                 {
                     PrivilegeStr = "YYY";
                 }
@@ -149,11 +149,11 @@ namespace CIRComm
             {
                 CommInfo.mRecvInfo8030.XYM = ERetCode.failed;
                 CommInfo.mRecvInfo8030.retmsg = SocketComm.RetMsg;
-                // Return code 50 additionally marks the server node as license-invalid, so callers
-                // can tell it apart from other failures.
+                // Return code 50 (network error) additionally marks the server node state, so
+                // callers can tell it apart from other failures.
                 if (SocketComm.RetCode == 50)
                 {
-                    CommInfo.mRecvInfo8030.svrnode_state = ECtlNodeState.LicInvalid;
+                    CommInfo.mRecvInfo8030.svrnode_state = ECtlNodeState.cnsNetErr;
                 }
             }
 
@@ -164,17 +164,17 @@ namespace CIRComm
         protected override void SetRemotoSendInfo()
         {
             StringBuilder temp = new StringBuilder();
-            // System type codes are CT=1, IBPS=2 and CICS=3. Any other type sends an empty first
+            // System type codes are Admin=1, Designer=2 and Monitor=3. Any other type sends an empty first
             // field.
-            if (CommInfo.mSendInfo8030.systype == ECIRSysType.CT)
+            if (CommInfo.mSendInfo8030.systype == ECIRSysType.Admin)
             {
                 temp.Append(1);
             }
-            else if (CommInfo.mSendInfo8030.systype == ECIRSysType.IBPS)
+            else if (CommInfo.mSendInfo8030.systype == ECIRSysType.Designer)
             {
                 temp.Append(2);
             }
-            else if (CommInfo.mSendInfo8030.systype == ECIRSysType.CICS)
+            else if (CommInfo.mSendInfo8030.systype == ECIRSysType.Monitor)
             {
                 temp.Append(3);
             }

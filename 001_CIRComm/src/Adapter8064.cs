@@ -38,7 +38,7 @@ namespace CIRComm
                         // The defined flags are read only when Issubscribe is ctl_bool_false.
                         // Otherwise they keep their defaults, although fields 7 to 9 are still
                         // present in the record.
-                        if (msg.Issubscribe == ECtlBool.ctl_bool_false)
+                        if (msg.Issubscribe == ECtlBool.False)
                         {
                             msg.Define_weixin = PubBase.base_GetSvrBoolean(PubBase.base_GetValue(infoStr, '|', 7));
                             msg.Define_mobile = PubBase.base_GetSvrBoolean(PubBase.base_GetValue(infoStr, '|', 8));

@@ -37,7 +37,7 @@ namespace CIRComm
             {
                 foreach (CDataMessageSubscribe msg in CommInfo.mSendInfo8065.MessageContainer.List)
                 {
-                    if (msg.Issubscribe == ECtlBool.ctl_bool_false)
+                    if (msg.Issubscribe == ECtlBool.False)
                     {
                         count += 1;
                         // Enums are sent as their integer values.

@@ -1,5 +1,4 @@
 using ZalteVex;
-using CIRLib;
 using FensaNia;
 using System;
 using System.Net.Sockets;
@@ -44,7 +43,7 @@ namespace CIRComm
         {
             try
             {
-                if (AdapterType.Type == EAdapterType.Remoto)
+                if (AdapterType.Type == EAdapterType.Server)
                 {
                     SetRemotoSendInfo();
                     // The remote path fills the shared send object first, then sends, then copies
@@ -68,7 +67,7 @@ namespace CIRComm
         {
             try
             {
-                if (AdapterType.Type == EAdapterType.Remoto)
+                if (AdapterType.Type == EAdapterType.Server)
                 {
                     SetRemotoSendInfo();
                     SocketCommTick.SendToSocket();
@@ -88,7 +87,7 @@ namespace CIRComm
         {
             try
             {
-                if (AdapterType.Type == EAdapterType.Remoto)
+                if (AdapterType.Type == EAdapterType.Server)
                 {
                     SetRemotoSendInfo();
                     SocketCommTick2.SendToSocket();

@@ -18,6 +18,6 @@ namespace CIRComm
     public enum EAdapterType
     {
         Local,     // 本地
-        Remoto     // 远端
+        Server     // 远端
     }
 }

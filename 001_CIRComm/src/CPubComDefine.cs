@@ -458,7 +458,7 @@ namespace CIRComm
                         string retmsg = FensaNia.PubBase.base_GetValue(oneJob, '|', 4);
                         CommInfo.mRecvInfo3162.Results.Add(new RecvInfo3162Model()
                         {
-                            result = result == 0 ? FensaNia.ECtlResult.CIR_SUCCESS : FensaNia.ECtlResult.CIR_FAILED,
+                            result = result == 0 ? FensaNia.ECtlResult.Success : FensaNia.ECtlResult.Failed,
                             retcode = retcode,
                             retmsg = retmsg,
                             tccname = tccname

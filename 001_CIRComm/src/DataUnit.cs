@@ -3,7 +3,6 @@ using ZalteVex;
 using FensaNia;
 using System.Collections.ObjectModel;
 using System.Collections.Concurrent;
-using ZalteVex.BaseUsed;
 using ZalteVex.Advanced;
 
 namespace CIRComm
@@ -425,11 +424,11 @@ namespace CIRComm
         /// Internal, so only this assembly can change it. It defaults to T, and clear restores
         /// that.
         /// </summary>
-        internal ECtlBool isauto=ECtlBool.T;
+        internal ECtlBool isauto=ECtlBool.True;
 
         public void clear()
         {
-            isauto = ECtlBool.T;
+            isauto = ECtlBool.True;
         }
     }
     public class RecvInfo1331
@@ -438,7 +437,7 @@ namespace CIRComm
 
         public int count = 0;
         public string retmsg = string.Empty;
-        public ECtlBool iscurrinfo = ECtlBool.T;
+        public ECtlBool iscurrinfo = ECtlBool.True;
         public List<CDataMessageInfo> List = new List<CDataMessageInfo>();
 
         /// <summary>
@@ -447,7 +446,7 @@ namespace CIRComm
         public void clear()
         {
             count = 0;
-            iscurrinfo = ECtlBool.T;
+            iscurrinfo = ECtlBool.True;
             List.Clear();
         }
     }

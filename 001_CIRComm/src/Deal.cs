@@ -217,7 +217,7 @@ namespace CIRComm
             string xmlDoc = LocalIOControl.ReadCtlConf();
             if (xmlDoc == null)
             {
-                if (LocalDealGlobal.MCIRSysType == ECIRSysType.ECIRcenter)
+                if (LocalDealGlobal.MCIRSysType == ECIRSysType.Admin)
                 {
                     xmlDoc = "<taskctl-cir></taskctl-cir>";
                     LocalIOControl.SaveCtlConf(xmlDoc);
@@ -271,18 +271,18 @@ namespace CIRComm
         private void InitSimulateDataState(ECIRSysType mCIRSysType)
         {
             //把所有容器置成停止，JOB置成等待
-            if (mCIRSysType == ECIRSysType.ECIRserver)
+            if (mCIRSysType == ECIRSysType.Monitor)
             {
                 foreach (CData_Flow flow in mZalteVex.GetAllCData_Flow())
                 {
-                    flow.State = EFlowState.EFLOWSTATE_STOP;
+                    flow.State = EFlowState.fstQuit;
                 }
                 foreach (CData_Job job in mZalteVex.GetAllCData_Job())
                 {
-                    job.RunState = EJobRunState.STATE_RUNSTATE_READY;
+                    job.RunState = EJobRunState.jrsINIT;
                 }
             }
-            else if (mCIRSysType == ECIRSysType.ECIRcenter)
+            else if (mCIRSysType == ECIRSysType.Admin)
             {
             }
         }
@@ -305,7 +305,7 @@ namespace CIRComm
                 for (int i = 0; i < mLocalCmd.List.Count; i++)
                 {
                     FlowCmd FCMD = mLocalCmd.List[i];
-                    FCMD.state = EFlowState.EFLOWSTATE_CMDRCV;
+                    FCMD.state = EFlowState.fstBeginning;
                     FCMD.starttime = DateTime.Now;
                     mLocalCmd.mFlow.Add(FCMD);
                     // Delete removes the first cached entry with the same app and flow name, which
@@ -321,28 +321,28 @@ namespace CIRComm
                     FlowCmd FCMD = mLocalCmd.mFlow[i];
 
                     // A start command keeps advancing the flow on every tick until StartFlow
-                    // records EFLOWstate_PASSEDAY on it.
-                    if (FCMD.cmd == EFlowCtlCmd.start && FCMD.state != EFlowState.EFLOWstate_PASSEDAY)
+                    // records fstEnd on it.
+                    if (FCMD.cmd == EFlowCtlCmd.start && FCMD.state != EFlowState.fstEnd)
                     {
                         StartFlow(FCMD);
                     }
-                    else if (FCMD.cmd == EFlowCtlCmd.start && FCMD.state == EFlowState.EFLOWstate_PASSEDAY)
+                    else if (FCMD.cmd == EFlowCtlCmd.start && FCMD.state == EFlowState.fstEnd)
                     {
                         PassDayFlow(FCMD);
                     }
-                    else if (FCMD.cmd == EFlowCtlCmd.stop && FCMD.state != EFlowState.EFLOWSTATE_STOP)
+                    else if (FCMD.cmd == EFlowCtlCmd.stop && FCMD.state != EFlowState.fstQuit)
                     {
                         StopFlow(FCMD);
                     }
-                    else if (FCMD.cmd == EFlowCtlCmd.pause && FCMD.state != EFlowState.EFLOWSTATE_PAUSE)
+                    else if (FCMD.cmd == EFlowCtlCmd.pause && FCMD.state != EFlowState.fstPause)
                     {
                         PauseFlow(FCMD);
                     }
-                    else if (FCMD.cmd == EFlowCtlCmd.recovery && FCMD.state != EFlowState.EFLOWstate_PASSEDAY)
+                    else if (FCMD.cmd == EFlowCtlCmd.recovery && FCMD.state != EFlowState.fstEnd)
                     {
                         RecoveryFlow(FCMD);
                     }
-                    else if (FCMD.cmd == EFlowCtlCmd.reset && FCMD.state != EFlowState.EFLOWstate_PASSEDAY)
+                    else if (FCMD.cmd == EFlowCtlCmd.reset && FCMD.state != EFlowState.fstEnd)
                     {
                         ResetFlow(FCMD);
                     }
@@ -362,7 +362,7 @@ namespace CIRComm
         /// </summary>
         private void DealOneJob(CData_Job job)
         {
-            if (job.RunState == EJobRunState.STATE_RUNSTATE_READY)
+            if (job.RunState == EJobRunState.jrsINIT)
             {
                 //判断所有依赖的job是否成功
                 bool ok = true;
@@ -376,7 +376,7 @@ namespace CIRComm
                             int id = int.Parse(gxjobid[i]);
                             // The GXLean ids are looked up through the job's Parent by numeric id,
                             // so every listed id has to resolve there.
-                            if (job.Parent.GetByID(id).RunState != EJobRunState.STATE_RUNSTATE_OK)
+                            if (job.Parent.GetByID(id).RunState != EJobRunState.jrsSUCCESS)
                             {
                                 ok = false;
                                 break;
@@ -387,17 +387,17 @@ namespace CIRComm
 
                 if (ok)
                 {
-                    job.RunState = EJobRunState.STATE_RUNSTATE_RUNNING;
+                    job.RunState = EJobRunState.jrsRUNNING;
                     job.StartTime = DateTime.Now;
                     CIRLogger.Debug("容器: " + job.FlowName + " 模块: [" + job.ModulName + "] JOB: [" + job.Name + "] 开始运行");
                 }
             }
-            else if (job.RunState == EJobRunState.STATE_RUNSTATE_RUNNING)
+            else if (job.RunState == EJobRunState.jrsRUNNING)
             {
                 //判断是否应该运行成功,根据系统时间控制
                 if (job.TypeName != "include" && (DateTime.Now - job.StartTime).Seconds > 20)
                 {
-                    job.RunState = EJobRunState.STATE_RUNSTATE_OK;
+                    job.RunState = EJobRunState.jrsSUCCESS;
                     job.EndTime = DateTime.Now;
                     CIRLogger.Debug("容器: " + job.FlowName + " 模块: [" + job.ModulName + "] JOB: [" + job.Name + "] 运行成功 启动时间为: " + job.StartTime.ToString() + " 结束时间为: " + job.EndTime.ToString());
                 }
@@ -418,7 +418,7 @@ namespace CIRComm
                 lastModuleEndJob = modul.LastModul.DataContainer_Job.GetByName(modul.ModulName);
                 // Returning here leaves all jobs of this module untouched on this tick, and that
                 // includes jobs that are already running.
-                if (lastModuleEndJob.RunState != EJobRunState.STATE_RUNSTATE_RUNNING) return; //上个模块运行结束前面模块名字的job才开始进入等待
+                if (lastModuleEndJob.RunState != EJobRunState.jrsRUNNING) return; //上个模块运行结束前面模块名字的job才开始进入等待
             }
 
             List<CData_Job> jobList = modul.DataContainer_Job.AllNodes();
@@ -427,7 +427,7 @@ namespace CIRComm
             {
                 // Only jobs that are not yet OK are stepped, and each one moves at most one state
                 // per tick.
-                if (jobList[i].RunState != EJobRunState.STATE_RUNSTATE_OK)
+                if (jobList[i].RunState != EJobRunState.jrsSUCCESS)
                 {
                     ok = false;
                     DealOneJob(jobList[i]);
@@ -436,14 +436,14 @@ namespace CIRComm
             //如果都运行成功。置保底job成功
             if(ok && lastModuleEndJob !=null)
             {
-                lastModuleEndJob.RunState = EJobRunState.STATE_RUNSTATE_OK;
+                lastModuleEndJob.RunState = EJobRunState.jrsSUCCESS;
                 lastModuleEndJob.EndTime = DateTime.Now;
             }
 
         }
 
         /// <summary>
-        /// Prepare flows do not walk their modules. After more than 5 seconds, every job gets a
+        /// Timer flows do not walk their modules. After more than 5 seconds, every job gets a
         /// random result in one draw. Other flows step every module, and the flow counts as
         /// finished when the last child of the start module's root is OK.
         /// </summary>
@@ -453,13 +453,13 @@ namespace CIRComm
             if (Flow == null) return;
             // Locked, paused or stopping flows are frozen: the start command stays in the queue
             // but does not advance them.
-            if (Flow.State == EFlowState.EFLOWSTATE_LOCK || Flow.State == EFlowState.EFLOWSTATE_PAUSE || Flow.State == EFlowState.EFLOWSTATE_STOPING)
+            if (Flow.State == EFlowState.fstLock || Flow.State == EFlowState.fstPause || Flow.State == EFlowState.fstQuitting)
             {
                 return;
             }
-            if (Flow.MFlowType == ETCCType.Prepare)
+            if (Flow.MFlowType == ETCCType.Timer)
             {
-                Flow.State = EFlowState.EFLOWSTATE_RUNNING;
+                Flow.State = EFlowState.fstRunning;
                 if ((System.DateTime.Now - FCMD.starttime).Seconds > 5)
                 {
                     List<CData_Job> AllJob = Flow.GetAllJob();
@@ -472,20 +472,20 @@ namespace CIRComm
                         if (ret == 0)
                         {
                             job.RunMsg = string.Format("本次自动运行成功");
-                            job.RunState = EJobRunState.STATE_RUNSTATE_OK;
-                            job.LastRunState = EJobRunState.STATE_RUNSTATE_OK;
+                            job.RunState = EJobRunState.jrsSUCCESS;
+                            job.LastRunState = EJobRunState.jrsSUCCESS;
                         }
                         else if (ret == 1)
                         {
                             job.RunMsg = string.Format("本次运行结果已忽略");
-                            job.RunState = EJobRunState.STATE_RUNSTATE_IGNOI;
-                            job.LastRunState = EJobRunState.STATE_RUNSTATE_IGNOI;
+                            job.RunState = EJobRunState.jrsIGNOREERR;
+                            job.LastRunState = EJobRunState.jrsIGNOREERR;
                         }
                         else if (ret == 2)
                         {
                             job.RunMsg = string.Format("本次自动运行失败");
-                            job.RunState = EJobRunState.STATE_RUNSTATE_RETRY;
-                            job.LastRunState = EJobRunState.STATE_RUNSTATE_RETRY;
+                            job.RunState = EJobRunState.jrsERR;
+                            job.LastRunState = EJobRunState.jrsERR;
                         }
                         else
                         {
@@ -513,18 +513,18 @@ namespace CIRComm
             CTreeListNode<CData_Job> EndNode = Flow.StartModul.DataContainer_Job.TailChildNode(RootNode);
 
             // The flow is shown as running as soon as the first child of the root has left READY.
-            if (FirstNode.Data.RunState != EJobRunState.STATE_RUNSTATE_READY) //当开始结点不为等待的时候
+            if (FirstNode.Data.RunState != EJobRunState.jrsINIT) //当开始结点不为等待的时候
             {
-                Flow.State = EFlowState.EFLOWSTATE_RUNNING;
+                Flow.State = EFlowState.fstRunning;
             }
 
             // Finishing the last child moves both the flow and its start command to
-            // EFLOWstate_PASSEDAY. The dispatcher then routes that command to PassDayFlow.
-            if (EndNode.Data.RunState == EJobRunState.STATE_RUNSTATE_OK)
+            // fstEnd. The dispatcher then routes that command to PassDayFlow.
+            if (EndNode.Data.RunState == EJobRunState.jrsSUCCESS)
             {
-                Flow.State = EFlowState.EFLOWstate_PASSEDAY;
+                Flow.State = EFlowState.fstEnd;
                 CIRLogger.Debug("===================容器： " + Flow.FlowName + "运行结束=====================");
-                FCMD.state = EFlowState.EFLOWstate_PASSEDAY;
+                FCMD.state = EFlowState.fstEnd;
                 FCMD.endtime = DateTime.Now;
                 mLocalCmd.Update(FCMD);
             }
@@ -538,18 +538,18 @@ namespace CIRComm
         {
             CData_Flow Flow = LocalDealGlobal.ZalteVex.GetDataObject_Flow(FCMD.appname, FCMD.flowname);
             if (Flow == null) return;
-            if (Flow.State != EFlowState.EFLOWSTATE_STOPING)
+            if (Flow.State != EFlowState.fstQuitting)
             {
-                Flow.State = EFlowState.EFLOWSTATE_STOPING;
+                Flow.State = EFlowState.fstQuitting;
                 CIRLogger.Debug("容器: " + Flow.FlowName + " 正在停止..............");
             }
 
             if ((System.DateTime.Now - FCMD.starttime).Seconds > 10)
             {
-                FCMD.state = EFlowState.EFLOWSTATE_STOP;
+                FCMD.state = EFlowState.fstQuit;
                 FCMD.endtime = DateTime.Now;
                 mLocalCmd.Update(FCMD);
-                Flow.State = EFlowState.EFLOWSTATE_STOP;
+                Flow.State = EFlowState.fstQuit;
                 CIRLogger.Debug("容器: " + Flow.FlowName + " 停止成功");
 
                 //停止之后把操作队列中的命令去掉
@@ -579,9 +579,9 @@ namespace CIRComm
             if (Flow == null) return;
             if ((System.DateTime.Now - FCMD.starttime).Seconds > 10)
             {
-                Flow.State = EFlowState.EFLOWSTATE_PAUSE;
+                Flow.State = EFlowState.fstPause;
                 CIRLogger.Debug("容器: " + Flow.FlowName + " 暂停成功");
-                FCMD.state = EFlowState.EFLOWSTATE_PAUSE;
+                FCMD.state = EFlowState.fstPause;
                 FCMD.endtime = DateTime.Now;
                 mLocalCmd.Update(FCMD);
             }
@@ -589,7 +589,7 @@ namespace CIRComm
 
         /// <summary>
         /// Recovery sets the flow running again after more than 5 seconds. The command is marked
-        /// EFLOWstate_PASSEDAY so the dispatcher skips it afterwards.
+        /// fstEnd so the dispatcher skips it afterwards.
         /// </summary>
         private void RecoveryFlow(FlowCmd FCMD)
         {
@@ -597,9 +597,9 @@ namespace CIRComm
             if (Flow == null) return;
             if ((System.DateTime.Now - FCMD.starttime).Seconds > 5)
             {
-                Flow.State = EFlowState.EFLOWSTATE_RUNNING;
+                Flow.State = EFlowState.fstRunning;
                 CIRLogger.Debug("容器: " + Flow.FlowName + " 恢复成功");
-                FCMD.state = EFlowState.EFLOWstate_PASSEDAY;
+                FCMD.state = EFlowState.fstEnd;
                 FCMD.endtime = DateTime.Now;
                 mLocalCmd.Update(FCMD);
             }
@@ -607,7 +607,7 @@ namespace CIRComm
         /// <summary>
         /// Reset works on the same tick: it puts every job back to READY and stops the flow, then
         /// drops every other command for this flow, the stop command included. This reset command
-        /// is kept, marked EFLOWstate_PASSEDAY.
+        /// is kept, marked fstEnd.
         /// </summary>
         private void ResetFlow(FlowCmd FCMD)
         {
@@ -615,7 +615,7 @@ namespace CIRComm
             if (dataflow == null) return;
             // ResetFlowInfo sets the flow state to NULL, so the STOP below has to come after it.
             ResetFlowInfo(dataflow);
-            dataflow.State = EFlowState.EFLOWSTATE_STOP;
+            dataflow.State = EFlowState.fstQuit;
 
             FlowCmd FCmdTemp = new FlowCmd();
             FCmdTemp.appname = FCMD.appname;
@@ -633,7 +633,7 @@ namespace CIRComm
             mLocalCmd.DeleteByCmd(FCmdTemp);
             
             FCMD.endtime = DateTime.Now;
-            FCMD.state = EFlowState.EFLOWstate_PASSEDAY;
+            FCMD.state = EFlowState.fstEnd;
             mLocalCmd.Update(FCMD);
             CIRLogger.Debug("容器: " + FCMD.flowname + " 重置成功");
         }
@@ -649,7 +649,7 @@ namespace CIRComm
                 CData_Flow dataflow = LocalDealGlobal.ZalteVex.GetDataObject_Flow(FCMD.appname, FCMD.flowname);
 
                 ResetFlowInfo(dataflow);
-                FCMD.state = EFlowState.EFLOWSTATE_NULL;
+                FCMD.state = EFlowState.fstInit;
                 FCMD.starttime = DateTime.Now;
                 mLocalCmd.Update(FCMD);
             }
@@ -661,13 +661,13 @@ namespace CIRComm
         /// </summary>
         private void ResetFlowInfo(CData_Flow flow)
         {
-            flow.State = EFlowState.EFLOWSTATE_NULL;
+            flow.State = EFlowState.fstInit;
             for (int j = 0; j < flow.DataContainer_Modul.List.Count; j++)
             {
                 for (int k = 0; k < flow.DataContainer_Modul.List[j].DataContainer_Job.AllNodes().Count; k++)
                 {
                     CData_Job job = flow.DataContainer_Modul.List[j].DataContainer_Job.AllNodes()[k];
-                    job.RunState = EJobRunState.STATE_RUNSTATE_READY;
+                    job.RunState = EJobRunState.jrsINIT;
                     job.RunMsg = "无信息";
                 }
             }
@@ -752,13 +752,13 @@ namespace CIRComm
                     FCMD.flowid == LocalDealGlobal.SimulateCtl.MLocalCmdManager.mFlow[i].flowid)
                 {
                     //判断当前容器是否存在两个队列中 存在则不响应请求
-                    if (dataflow.State == EFlowState.EFLOWSTATE_LOCK)
+                    if (dataflow.State == EFlowState.fstLock)
                     {
                         CommInfo.mRecvInfo3101.XYM = ERetCode.failed;
                         CommInfo.mRecvInfo3101.retmsg = "容器" + FCMD.flowname + "已经锁定,请解锁";
                         return;
                     }
-                    if (dataflow.State == EFlowState.EFLOWSTATE_PAUSE)
+                    if (dataflow.State == EFlowState.fstPause)
                     {
                         CommInfo.mRecvInfo3101.XYM = ERetCode.failed;
                         CommInfo.mRecvInfo3101.retmsg = "容器" + FCMD.flowname + "已经暂停，请恢复";
@@ -766,9 +766,9 @@ namespace CIRComm
                     }
                     // Only flows that are finished for the day, stopped or never run may be
                     // started again.
-                    if (dataflow.State != EFlowState.EFLOWstate_PASSEDAY &&
-                        dataflow.State != EFlowState.EFLOWSTATE_STOP &&
-                        dataflow.State != EFlowState.EFLOWSTATE_NULL)
+                    if (dataflow.State != EFlowState.fstEnd &&
+                        dataflow.State != EFlowState.fstQuit &&
+                        dataflow.State != EFlowState.fstInit)
                     {
                         CommInfo.mRecvInfo3101.XYM = ERetCode.failed;
                         CommInfo.mRecvInfo3101.retmsg = "容器" + FCMD.flowname + "已经启动";
@@ -792,9 +792,9 @@ namespace CIRComm
             CommInfo.mRecvInfo3101.retmsg = "容器" + FCMD.flowname + "启动成功";
 
             // The flow is shown as running at once, even before the timer picks up the command.
-            dataflow.State = EFlowState.EFLOWSTATE_RUNNING;
+            dataflow.State = EFlowState.fstRunning;
             dataflow.RunMode = CommInfo.mSendInfo3101.runmode;
-            CommInfo.mRecvInfo3101.flowstate = EFlowState.EFLOWSTATE_RUNNING;
+            CommInfo.mRecvInfo3101.flowstate = EFlowState.fstRunning;
 
             #endregion
         }
@@ -810,7 +810,7 @@ namespace CIRComm
             string appname = CommInfo.mSendInfo1105.appname;
             string flowname = CommInfo.mSendInfo1105.flowname;
             string groupname = CommInfo.mSendInfo1105.groupname;
-            string dataenvflag = CommInfo.mSendInfo1105.DataEnvFlag;
+            EDataEnvFlag dataenvflag = CommInfo.mSendInfo1105.DataEnvFlag;
 
             List<CData_Job> joblist = LocalDealGlobal.ZalteVex.GetAllCData_Job();
             JobInfo jobInfo;
@@ -851,7 +851,7 @@ namespace CIRComm
             string appname = CommInfo.mSendInfo1205.appname;
             string flowname = CommInfo.mSendInfo1205.flowname;
             string groupname = CommInfo.mSendInfo1205.groupname;
-            string dataenvflag = CommInfo.mSendInfo1205.DataEnvFlag;
+            EDataEnvFlag dataenvflag = CommInfo.mSendInfo1205.DataEnvFlag;
             JobInfo jobInfo;
             List<CData_Job> joblist = LocalDealGlobal.ZalteVex.GetAllCData_Job();
             for (int i = 0; i < joblist.Count; i++)
@@ -914,11 +914,26 @@ namespace CIRComm
     //查询服务器端设置
     public class LocalDeal8002 : ILocalDeal
     {
+        /// <summary>
+        /// 启停控制节点：flag 1 启动，2 停止，改模拟模型中节点的状态
+        /// </summary>
         public void run()
         {
-
+            CommInfo.mRecvInfo8002.clear();
+            CData_CtlNode node = LocalDealGlobal.ZalteVex.DataContainer_CtlNode.GetByID(CommInfo.mSendInfo8002.ctlnodeid);
+            if (node == null)
+            {
+                CommInfo.mRecvInfo8002.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo8002.retmsg = "未找到控制节点";
+                return;
+            }
+            node.State = CommInfo.mSendInfo8002.flag == 1 ? ECtlNodeState.cnsRun : ECtlNodeState.cnsStop;
+            CommInfo.mRecvInfo8002.state = node.State;
+            CommInfo.mRecvInfo8002.info = "节点" + node.Name + (CommInfo.mSendInfo8002.flag == 1 ? "启动成功" : "停止成功");
+            CommInfo.mRecvInfo8002.XYM = ERetCode.success;
         }
     }
+
      #endregion
     #region 1122和1123文件交易
     public class LocalDeal1123 : ILocalDeal
@@ -942,13 +957,34 @@ namespace CIRComm
     }
     public class LocalDeal1122 : ILocalDeal
     {
+        /// <summary>
+        /// 作业日志：按模拟模型中作业的运行情况写出，行格式与模拟运行的日志相同
+        /// </summary>
         public void run()
         {
+            CData_Flow flow = LocalDealGlobal.ZalteVex.GetDataObject_Flow(CommInfo.mSendInfo1122.appname, CommInfo.mSendInfo1122.flowname);
+            CData_Job job = flow == null ? null : flow.GetJobByName(CommInfo.mSendInfo1122.jobname);
+            if (job == null)
+            {
+                CommInfo.mRecvInfo1122.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo1122.retmsg = "未找到作业" + CommInfo.mSendInfo1122.jobname;
+                return;
+            }
+            string head = " 流程: " + job.FlowName + " 模块: [" + job.ModulName + "] JOB: [" + job.Name + "] ";
+            string log = "作业尚未运行";
+            if (job.RunState != EJobRunState.jrsINIT)
+            {
+                log = job.StartTime.ToString() + head + "开始运行";
+                if (job.RunState != EJobRunState.jrsRUNNING)
+                {
+                    log += "\r\n" + job.EndTime.ToString() + head + "运行结束 状态: " + job.RunState.ToString() + " " + job.RunMsg;
+                }
+            }
             CommInfo.mRecvInfo1122.XYM = ERetCode.success;
-            CommInfo.mRecvInfo1122.filemsg = "JOB: [Flow_main_ParallelNode0] 开始运行" +
-            "JOB: [Flow_rootnode] 运行成功 启动时间为: 2012/5/7 20:36:59 结束时间为: 2012/5/7 20:37:20";
+            CommInfo.mRecvInfo1122.filemsg = log;
         }
     }
+
     #endregion
 
     #region  用户权限交易
@@ -961,6 +997,9 @@ namespace CIRComm
             CommInfo.mRecvInfo8030.ctlconf = LocalIOControl.ReadCtlConf();
             CommInfo.mRecvInfo8030.uniqueid = GenUniqueID();
             CommInfo.mRecvInfo8030.license.IsAdvance = ECtlBool.True;
+            //本地登录的用户即下面的admin（admin_pri=Y），与服务端登录时admin一样拥有全部通道权限
+            CommInfo.mRecvInfo8030.privilege.loadChannelPrivilege("YYY");
+
             CommInfo.mRecvInfo8030.XYM = ERetCode.success;
             CommInfo.mRecvInfo8030.retmsg = "交易成功";
             CommInfo.mRecvInfo8030.userinfo = "<groupuser>\r\n" +

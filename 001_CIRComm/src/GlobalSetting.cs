@@ -55,11 +55,10 @@ namespace CIRComm
                 dirName = System.IO.Directory.GetDirectories(dir, "flow*", System.IO.SearchOption.TopDirectoryOnly);
                 for (int i = 0; i < dirName.Length; i++)
                 {
-                    int slashPos = dirName[i].LastIndexOf("\\");
                     // Takes the four characters after "flow" in the folder name, so "flow0012"
                     // gives "0012"; the result is a "|" separated list with a trailing "|", for
                     // example "0003|0012|".
-                    string fntemp = dirName[i].Substring(slashPos + 5, 4);
+                    string fntemp = System.IO.Path.GetFileName(dirName[i]).Substring(4, 4);
                     flowNameList.Append(fntemp);
                     flowNameList.Append("|");
                 }
@@ -220,8 +219,54 @@ namespace CIRComm
             return true;
         }
 
+        //发布归档：把流程定义和模块文件复制到 flowNNNN\archive\<归档名>\，返回归档名
+        public static string ArchiveFlow(string appname, int flowid)
+        {
+            string fdir = etcFileDir + appname + @"\" + "flow" + flowid.ToString().PadLeft(4, '0') + @"\";
+            string archivename = DateTime.Now.ToString("yyyyMMddHHmmss");
+            string adir = fdir + @"archive\" + archivename + @"\";
+            System.IO.Directory.CreateDirectory(adir);
+            foreach (string file in System.IO.Directory.GetFiles(fdir))
+            {
+                System.IO.File.Copy(file, adir + System.IO.Path.GetFileName(file), true);
+            }
+            return archivename;
+        }
+
+        //归档清单，新的在前
+        public static string[] GetArchiveList(string appname, int flowid)
+        {
+            string adir = etcFileDir + appname + @"\" + "flow" + flowid.ToString().PadLeft(4, '0') + @"\archive\";
+            if (!System.IO.Directory.Exists(adir))
+            {
+                return new string[0];
+            }
+            return System.IO.Directory.GetDirectories(adir).Select(c => System.IO.Path.GetFileName(c)).OrderByDescending(c => c).ToArray();
+        }
+
+        //装载归档：用归档中的文件替换流程定义和模块文件
+        public static bool LoadArchive(string appname, int flowid, string archivename)
+        {
+            string fdir = etcFileDir + appname + @"\" + "flow" + flowid.ToString().PadLeft(4, '0') + @"\";
+            string adir = fdir + @"archive\" + archivename + @"\";
+            if (string.IsNullOrEmpty(archivename) || !IsPathInDir(fdir + @"archive\", adir) || !System.IO.Directory.Exists(adir))
+            {
+                return false;
+            }
+            foreach (string file in System.IO.Directory.GetFiles(fdir, "*.mxm"))
+            {
+                System.IO.File.Delete(file);
+            }
+            foreach (string file in System.IO.Directory.GetFiles(adir))
+            {
+                System.IO.File.Copy(file, fdir + System.IO.Path.GetFileName(file), true);
+            }
+            return true;
+        }
+
         /// <summary>
         /// Resolves both paths to full form and compares them by prefix, ignoring case; a path that
+
         /// cannot be resolved counts as outside.
         /// </summary>
         private static bool IsPathInDir(string dir, string path)

@@ -49,7 +49,7 @@ namespace CIRComm
                             flowinfo.Append(strFlowInfoInXml);
                             flowinfo.Append("0B57E56505C2");
 
-                            ZalteVex.CData_Flow flowobject = LocalDealGlobal.ZalteVex.ParFlowFile.ConvertFromXML(strFlowInfoInXml);
+                            CData_Flow flowobject = LocalDealGlobal.ZalteVex.ParFlowFile.ConvertFromXML(strFlowInfoInXml);
 
                             if (flowobject == null)
                             {
@@ -113,7 +113,7 @@ namespace CIRComm
                     flowinfo.Append("0B57E56505C2");
                     for (int j = 0; j < DataFlow[i].DataContainer_Modul.List.Count; j++)
                     {
-                        ZalteVex.CData_Modul modleobject = DataFlow[i].DataContainer_Modul.List[j];
+                        CData_Modul modleobject = DataFlow[i].DataContainer_Modul.List[j];
                         flowinfo.Append(modleobject.ModulName);
                         flowinfo.Append("0B57E56505C4");
                         flowinfo.Append(modleobject.XMLString);
@@ -131,6 +131,27 @@ namespace CIRComm
             CommInfo.mRecvInfo1201.retmsg = "交易成功";
         }
 
+        /// <summary>
+        /// 导出工程及其变量：每个工程为 工程名|描述| C2 {变量名|值|类型|是否加密(1/0)|描述| C3}* C1，即2751导入的格式
+        /// </summary>
+        private void GetAppsInfo()
+        {
+            StringBuilder appsinfo = new StringBuilder("");
+            foreach (CData_App app in LocalDealGlobal.ZalteVex.GetAllCData_App().Where(c => c.CtlNode.CtlID == svrid && (this.appid <= 0 || c.AppID == this.appid)))
+            {
+                appsinfo.Append(app.AppName).Append("|").Append(app.AppBZ).Append("|").Append("0B57E56505C2");
+                foreach (CData_Para para in app.DataContainer_AppPara.List)
+                {
+                    appsinfo.Append(para.ParaName).Append("|").Append(para.ParaValue).Append("|").Append(para.Type).Append("|");
+                    appsinfo.Append(para.IsEncryption ? "1" : "0").Append("|").Append(para.Desc).Append("|").Append("0B57E56505C3");
+                }
+                appsinfo.Append("0B57E56505C1");
+            }
+            CommInfo.mRecvInfo1201.appsinfo = appsinfo.ToString();
+            CommInfo.mRecvInfo1201.XYM = ERetCode.success;
+            CommInfo.mRecvInfo1201.retmsg = "交易成功";
+        }
+
         public void run()
         {
             this.svrid = CommInfo.mSendInfo1201.svrid;
@@ -139,8 +160,18 @@ namespace CIRComm
             this.envflag = CommInfo.mSendInfo1201.envflag;
             this.uniqueid = CommInfo.mSendInfo1201.uniqueid;
             this.systype = CommInfo.mSendInfo1201.systype;
+            CommInfo.mRecvInfo1201.clear();
 
-            // Any other envflag writes no response fields at all.
+            // 导出类型：App只导出工程，Tcc只导出容器，All两者都导出
+            if (CommInfo.mSendInfo1201.exportType != EExportType.Tcc)
+            {
+                GetAppsInfo();
+            }
+            if (CommInfo.mSendInfo1201.exportType == EExportType.App)
+            {
+                return;
+            }
+            // Any other envflag writes no flow fields at all.
             if (this.envflag == EDataEnvFlag.flowcfg)
             {
                 GetConfFlowInfo();
@@ -149,7 +180,7 @@ namespace CIRComm
             {
                 GetWorkFlowInfo();
             }
-            
         }
+
     }
 }

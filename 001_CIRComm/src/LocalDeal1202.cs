@@ -44,11 +44,11 @@ namespace CIRComm
                 flowinfo.Append("0B57E56505C2");
                 for (int j = 0; j < AllCData_Flow[i].DataContainer_Modul.List.Count; j++)
                 {
-                    ZalteVex.CData_Modul modleobject = AllCData_Flow[i].DataContainer_Modul.List[j];
-                    List<ZalteVex.CData_Job> jobInModel = modleobject.DataContainer_Job.AllNodes();
+                    CData_Modul modleobject = AllCData_Flow[i].DataContainer_Modul.List[j];
+                    List<CData_Job> jobInModel = modleobject.DataContainer_Job.AllNodes();
                     for (int k = 0; k < jobInModel.Count; k++)
                     {
-                       ZalteVex.CData_Job jobobject = jobInModel[k];
+                       CData_Job jobobject = jobInModel[k];
                        flowinfo.Append(modleobject.ModulName);
                         flowinfo.Append("|");
                         flowinfo.Append(jobobject.Name);

@@ -28,7 +28,7 @@ namespace CIRComm
             string flowxml = LocalDealGlobal.ZalteVex.ParFlowFile.ConvertToXML(mCData_Flow);
 
             //查询完毕的时候编译下流程
-            if (LocalDealGlobal.MCIRSysType == ECIRSysType.BSIntegrated)//一体化检查流程,RPC，命令，流程文件，直接下发由后台检查流程，RPC方式流程在服务端检查
+            if (LocalDealGlobal.LoginType == ELoginType.Local)//一体化检查流程,RPC，命令，流程文件，直接下发由后台检查流程，RPC方式流程在服务端检查
             {
                 // Errors from an earlier compile are cleared first, so only this flow's results
                 // are tested.
@@ -36,7 +36,7 @@ namespace CIRComm
                 LocalDealGlobal.ZalteVex.CIRCompile.CompileFlow(mCData_Flow);
                 // Warnings block loading as well as errors.
                 if (LocalDealGlobal.ZalteVex.DataContainer_CompileErrInfo
-                    .List.Exists(c => c.InfoType == EComileInfoType.warn || c.InfoType == EComileInfoType.error))
+                    .List.Exists(c => c.InfoType == EComileInfoType.Warnning || c.InfoType == EComileInfoType.Error))
                 {
                     CommInfo.mRecvInfo1203.XYM = ERetCode.noloadflow;
                     CommInfo.mRecvInfo1203.retmsg = "流程包含有警告或者错误,不能加载"; //流程包含有警告或者错误
@@ -44,7 +44,7 @@ namespace CIRComm
                 }
             }
 
-            CommInfo.mRecvInfo1203.XYM = FensaNia.ERetCode.success;
+            CommInfo.mRecvInfo1203.XYM = ERetCode.success;
             CommInfo.mRecvInfo1203.flowinfo = flowxml;
         }
     }

@@ -14,26 +14,22 @@ namespace CIRComm
         /// </summary>
         public void run()
         {
-            // The result code is set to success before any work, so this handler reports success
-            // even when the tag holds no flows.
+            // The result code is set to success before any work; each flow of flowIdList in the
+            // project is compiled from its saved files.
             CommInfo.mRecvInfo2611.XYM = ERetCode.success;
             List<CompileInfo> l = new List<CompileInfo>();
-            // Only a List<CData_Flow> tag produces entries. Any other tag, or a null one, leaves
-            // the result as an empty list rather than null.
-            if (CommInfo.mSendInfo2611.tag is List<ZalteVex.CData_Flow>)
+            ZalteVex.CData_App app = LocalDealGlobal.ZalteVex.DataContainer_App.GetByID(CommInfo.mSendInfo2611.appid);
+            foreach (int flowid in CommInfo.mSendInfo2611.flowIdList)
             {
-                List<ZalteVex.CData_Flow> lb = CommInfo.mSendInfo2611.tag as List<ZalteVex.CData_Flow>;
-                for (int i = 0; i < lb.Count; i++)
+                ZalteVex.CData_Flow flow = app == null ? null : app.DataContainer_Flow.GetByID(flowid);
+                if (flow == null)
                 {
-                    CompileInfo ci = new CompileInfo();
-                    ci.isSuccess = true;
-                    ci.flowName = lb[i].FlowName;
-                    // MaxJob is passed through unchanged as the job count.
-                    ci.compileJobCount = lb[i].MaxJob;
-                    ci.compileDescription = "编译成功";
-                    l.Add(ci);
+                    l.Add(new CompileInfo() { flowName = flowid.ToString(), compileDescription = "未找到容器" });
+                    continue;
                 }
+                l.Add(LocalDeal2601.ReloadFlow(flow));
             }
+
 
             // The list is always assigned, so callers can read compileInfoList without a null
             // check.

@@ -71,6 +71,10 @@ namespace CIRComm
 
                 checkoutInfo.flowName = flowobject.FlowName;
                 checkoutInfo.isSuccess = true;
+                //模拟模型中记为已签出，签入（2741）时清除
+                ZalteVex.CData_Flow workflow = dataflow.DataContainer_Flow.GetByID(this.FlowIdList[i]);
+                if (workflow != null) workflow.IsCheckOut = true;
+
 
                 // Only flows that read and parse are added, so records always equals the number of
                 // flows successfully processed.

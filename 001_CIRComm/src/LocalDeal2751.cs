@@ -70,6 +70,8 @@ namespace CIRComm
                 ZalteVex.CData_App app = LocalDealGlobal.ZalteVex.GetDataObject_App(strappname);
                 if (app == null)
                 {
+                    //新工程建在服务节点下，编号由容器分配
+                    app = new ZalteVex.CData_App() { AppName = strappname, AppBZ = PubBase.base_GetValue(stdappinfo, '|', 2), CtlNode = LocalDealGlobal.ZalteVex.GetDataObject_SvrNode() };
                     LocalDealGlobal.ZalteVex.DataContainer_App.Add(app);
                 }
 
@@ -98,8 +100,10 @@ namespace CIRComm
             }
             #endregion
 
-
+            //工程写入控制配置文件，2751之后客户端重新登录(8030)读取
+            LocalIOControl.SaveCtlConf(LocalDealGlobal.ZalteVex.ParCTLConfig.ConvertToXml());
         }
+
         #endregion
     }
 }

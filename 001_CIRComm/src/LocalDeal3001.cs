@@ -1,5 +1,4 @@
 using ZalteVex;
-using CIRLib;
 using System.Net.Sockets;
 using FensaNia;
 

@@ -1,5 +1,4 @@
 using ZalteVex;
-using CIRLib;
 using System.Net.Sockets;
 using FensaNia;
 
@@ -62,7 +61,7 @@ namespace CIRComm
                 {
                     //已经在停止容器
                     #region flowstate
-                    if (flow.State == EFlowState.STOPPING)
+                    if (flow.State == EFlowState.fstQuitting)
                     {
                         CommInfo.mRecvInfo3102.XYM = ERetCode.failed;
 
@@ -73,7 +72,7 @@ namespace CIRComm
                     #endregion
                     //已经停止容器
                     #region flowstate
-                    if (flow.State == EFlowState.STOPED)
+                    if (flow.State == EFlowState.fstQuit)
                     {
                         CommInfo.mRecvInfo3102.XYM = ERetCode.failed;
 
@@ -97,7 +96,7 @@ namespace CIRComm
 
             // The state is set after the reply is filled in, and the reply's state is read back
             // through a lookup by flow name.
-            flow.State = EFlowState.STOPING;
+            flow.State = EFlowState.fstQuitting;
             CommInfo.mRecvInfo3102.flowstate = app.DataContainer_Flow.GetByName(nfc.flowname).State;
         }
 

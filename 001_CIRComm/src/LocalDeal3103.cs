@@ -12,7 +12,7 @@ namespace CIRComm
             cmd.appid = CommInfo.mSendInfo3103.appid;
             cmd.flowid = CommInfo.mSendInfo3103.flowid;
             // An opflag other than 1 or 0 leaves cmd.cmd at its default, yet the flow is still
-            // marked paused below.
+            // marked running below.
             if (CommInfo.mSendInfo3103.opflag == 1)
             {
                 cmd.cmd = EFlowCtlCmd.pause;
@@ -41,7 +41,7 @@ namespace CIRComm
             // A resume is accepted only from the pause state.
             if (CommInfo.mSendInfo3103.opflag == 0)
             {
-                if (container.State != ZalteVex.EFlowState.pause)
+                if (container.State != ZalteVex.EFlowState.fstPause)
                 {
                     CommInfo.mRecvInfo3103.XYM = ERetCode.failed;
                     CommInfo.mRecvInfo3103.retmsg = "容器" + cmd.flowname + "不处于暂停状态，无法执行恢复操作";
@@ -57,25 +57,25 @@ namespace CIRComm
                 {
                     if (CommInfo.mSendInfo3103.opflag == 1)
                     {
-                        if (container.State == ZalteVex.EFlowState.pause)
+                        if (container.State == ZalteVex.EFlowState.fstPause)
                         {
                             CommInfo.mRecvInfo3103.XYM = ERetCode.failed;
                             CommInfo.mRecvInfo3103.retmsg = "容器" + cmd.flowname + "已经暂停";
                             return;
                         }
-                        else if (container.State == ZalteVex.EFlowState.stopping)
+                        else if (container.State == ZalteVex.EFlowState.fstQuitting)
                         {
                             CommInfo.mRecvInfo3103.XYM = ERetCode.failed;
                             CommInfo.mRecvInfo3103.retmsg = "容器" + cmd.flowname + "正在停止";
                             return;
                         }
-                        else if (container.State == ZalteVex.EFlowState.stop)
+                        else if (container.State == ZalteVex.EFlowState.fstQuit)
                         {
                             CommInfo.mRecvInfo3103.XYM = ERetCode.failed;
                             CommInfo.mRecvInfo3103.retmsg = "容器" + cmd.flowname + "已经停止";
                             return;
                         }
-                        else if (container.State == ZalteVex.EFlowState.locked)
+                        else if (container.State == ZalteVex.EFlowState.fstLock)
                         {
                             CommInfo.mRecvInfo3103.XYM = ERetCode.failed;
                             CommInfo.mRecvInfo3103.retmsg = "容器" + cmd.flowname + "已经锁定";
@@ -91,12 +91,12 @@ namespace CIRComm
             LocalDealGlobal.SimulateCtl.MLocalCmdManager.Add(cmd);
 
             CommInfo.mRecvInfo3103.XYM = ERetCode.success;
-            // Both pause and resume end here, so a resume also reports the pause message and
-            // leaves the flow in the pause state.
-            CommInfo.mRecvInfo3103.retmsg = "容器" + cmd.flowname + "暂停成功";
+            // Both pause and resume end here; a resume shows the flow running again at once.
+            CommInfo.mRecvInfo3103.retmsg = "容器" + cmd.flowname + (cmd.cmd == EFlowCtlCmd.pause ? "暂停成功" : "恢复成功");
             // The flow is fetched again by name; this assumes flow names are unique within the
             // project.
-            appObject.DataContainer_Flow.GetByName(cmd.flowname).State = ZalteVex.EFlowState.pause;
+            appObject.DataContainer_Flow.GetByName(cmd.flowname).State = cmd.cmd == EFlowCtlCmd.pause ? ZalteVex.EFlowState.fstPause : ZalteVex.EFlowState.fstRunning;
+
             CommInfo.mRecvInfo3103.flowstate = appObject.DataContainer_Flow.GetByName(cmd.flowname).State;
 
         }

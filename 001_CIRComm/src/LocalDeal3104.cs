@@ -36,8 +36,8 @@ namespace CIRComm
 
             CommInfo.mRecvInfo3104.XYM = ERetCode.success;
             CommInfo.mRecvInfo3104.retmsg = "容器" + cmd.flowname + "重置成功";
-            // Reset returns the flow to none, whatever its current state.
-            appObject.DataContainer_Flow.GetByName(cmd.flowname).State = ZalteVex.EFlowState.none;
+            // Reset returns the flow to fstInit, whatever its current state.
+            appObject.DataContainer_Flow.GetByName(cmd.flowname).State = EFlowState.fstInit;
             CommInfo.mRecvInfo3104.flowstate = appObject.DataContainer_Flow.GetByName(cmd.flowname).State;
 
             //作业状态更新
@@ -45,7 +45,7 @@ namespace CIRComm
                 .ForEach(c=>{
                     // Jobs are matched only by flow name, so a flow of the same name in another
                     // project is also reset.
-                    c.RunState=ZalteVex.EJobRunState.waitting;
+                    c.RunState=EJobRunState.jrsINIT;
                 });
         }
     }

@@ -5,7 +5,7 @@ namespace CIRComm
         public void run()
         {
             // Always reports success and does no local work.
-            CommInfo.mRecvInfo3161.XYM = FensaNia.ERetCode.success;
+            CommInfo.mRecvInfo3161.XYM = ERetCode.success;
         }
     }
 }

@@ -5,7 +5,7 @@ namespace CIRComm
         public void run()
         {
             // Always reports success and does no local work.
-            CommInfo.mRecvInfo3169.XYM = FensaNia.ERetCode.success;
+            CommInfo.mRecvInfo3169.XYM = ERetCode.success;
         }
     }
 }

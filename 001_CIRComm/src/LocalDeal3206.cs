@@ -11,9 +11,9 @@ namespace CIRComm
         {
             var appobject=LocalDealGlobal.ZalteVex.DataContainer_App.GetByID(CommInfo.mSendInfo3206.appid);
             var modelobject = appobject.DataContainer_Flow.GetByID(CommInfo.mSendInfo3206.flowid);
-            // The job is matched by id, flow and project. SingleOrDefault throws if more than one
-            // job matches.
-            var jobObject = LocalDealGlobal.ZalteVex.GetAllCData_Job().SingleOrDefault(c => c.NodeID == CommInfo.mSendInfo3206.jobid && c.FlowName == modelobject.FlowName && c.AppName == modelobject.AppName);
+            // The job is matched by name and module within the flow and project; both callers send
+            // them (job ids repeat across modules).
+            var jobObject = LocalDealGlobal.ZalteVex.GetAllCData_Job().FirstOrDefault(c => c.Name == CommInfo.mSendInfo3206.jobname && c.ModulName == CommInfo.mSendInfo3206.modulname && c.FlowName == modelobject.FlowName && c.AppName == modelobject.AppName);
             if (jobObject == null)
             {
                 CommInfo.mRecvInfo3206.XYM = ERetCode.failed;
@@ -21,7 +21,8 @@ namespace CIRComm
                 return;
             }
             // Stop uses the same IsPause field as locking, so a locked job counts as already
-            // stopped. Any flag but "1" is a no-op that reports success.
+            // stopped. Flag "2" stops a job run by hand (3901); any other flag is a no-op that
+            // reports success.
             if (CommInfo.mSendInfo3206.flag == "1")
             {
                 if (jobObject.IsPause)
@@ -32,6 +33,13 @@ namespace CIRComm
                 }
                 jobObject.IsPause = true;
             }
+            else if (CommInfo.mSendInfo3206.flag == "2" && jobObject.RunState == ZalteVex.EJobRunState.jrsRUNNING)
+            {
+                jobObject.RunState = ZalteVex.EJobRunState.jrsBRKERR;
+                jobObject.EndTime = System.DateTime.Now;
+                jobObject.RunMsg = "作业已被停止";
+            }
+
 
             CommInfo.mRecvInfo3206.XYM = ERetCode.success;
         }

@@ -6,7 +6,7 @@ namespace CIRComm
     {
         public void run()
         {
-            CommInfo.mRecvInfo3230.XYM = FensaNia.ERetCode.success;
+            CommInfo.mRecvInfo3230.XYM = ERetCode.success;
             // clear runs after XYM is set, so it must leave XYM alone for success to be returned.
             CommInfo.mRecvInfo3230.clear();
 

@@ -10,7 +10,7 @@ namespace CIRComm
         {
             CommInfo.mRecvInfo3310.clear();
 
-            CommInfo.mRecvInfo3310.XYM = FensaNia.ERetCode.failed;
+            CommInfo.mRecvInfo3310.XYM = ERetCode.failed;
 
             // Matches on flow id only; a matching flow and job only report success, and nothing
             // else changes.
@@ -20,7 +20,7 @@ namespace CIRComm
                 CData_Job job = tmpflow.GetJobByName(CommInfo.mSendInfo3310.jobname);
                 if (job != null)
                 {
-                    CommInfo.mRecvInfo3310.XYM = FensaNia.ERetCode.success;
+                    CommInfo.mRecvInfo3310.XYM = ERetCode.success;
                     CommInfo.mRecvInfo3310.retmsg = "中断循环成功！";
                 }
             }

@@ -39,9 +39,9 @@ namespace CIRComm
             get
             {
                 if (retcode != 0)
-                    return ECtlResult.failed;
+                    return ECtlResult.Failed;
                 else
-                    return ECtlResult.success;
+                    return ECtlResult.Success;
             }
         }
         public string retmsg { get; set; }

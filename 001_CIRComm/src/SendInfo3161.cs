@@ -31,7 +31,7 @@ namespace CIRComm
         /// <summary>
         /// 是否强制退出
         /// </summary>
-        public ECtlBool isquit = ECtlBool.yes;
+        public ECtlBool isquit = ECtlBool.True;
         /// <summary>
         /// 虚拟资源控制
         /// </summary>

@@ -84,9 +84,11 @@ namespace CIRComm
         private static int mRetCount;
 
         /// <summary>
-        /// 进度条
+        /// 进度条（按object保存，未用状态栏时本类不加载WPF）
         /// </summary>
-        public static CIRStatusBar MCIRStatusBar { get; set; }
+        private static object mStatusBar;
+        public static CIRStatusBar MCIRStatusBar { get { return (CIRStatusBar)mStatusBar; } set { mStatusBar = value; } }
+
         public static bool NeedReport = true;//是否需要进度反馈
 
         private static Socket mSocket = null;

@@ -19,11 +19,11 @@ namespace CIRComm
         /// <summary>
         /// clear sets the export type back to this same default.
         /// </summary>
-        public EExportType exportType = EExportType.model2;//默认选择模式二，兼容1.0.0以前的调用
+        public EExportType exportType = EExportType.Tcc;//默认选择模式二，兼容1.0.0以前的调用
 
         public void clear()
         {
-            this.exportType = EExportType.model2;//默认选择模式二，兼容1.0.0以前的调用
+            this.exportType = EExportType.Tcc;//默认选择模式二，兼容1.0.0以前的调用
         }
     }
     public class RecvInfo1201

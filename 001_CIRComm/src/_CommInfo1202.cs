@@ -18,7 +18,7 @@ namespace CIRComm
    
     public class RecvInfo1202
     {
-        public FensaNia.ERetCode XYM;
+        public ERetCode XYM;
         public string retmsg;
         public string flowstateinfo;
 
