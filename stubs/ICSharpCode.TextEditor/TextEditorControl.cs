@@ -53,6 +53,30 @@ namespace ICSharpCode.TextEditor
 
         // The menu sits on the text area, which has the focus, so its shortcuts fire while typing.
         public override ContextMenu ContextMenu { get => ActiveTextAreaControl.TextArea.ContextMenu; set => ActiveTextAreaControl.TextArea.ContextMenu = value; }
+
+        private RichTextBox splitView;
+
+        public bool IsSplited => splitView != null;
+
+        /// <summary>Shows or hides a second view of the same text above the editor, scrolled on its own.</summary>
+        public void Split()
+        {
+            if (splitView == null)
+            {
+                splitView = new RichTextBox { Dock = DockStyle.Top, Height = Height / 2, ReadOnly = true, WordWrap = false, Font = Font, Text = Text };
+                ActiveTextAreaControl.TextArea.TextChanged += SyncSplitView;
+                Controls.Add(splitView);
+            }
+            else
+            {
+                ActiveTextAreaControl.TextArea.TextChanged -= SyncSplitView;
+                Controls.Remove(splitView);
+                splitView.Dispose();
+                splitView = null;
+            }
+        }
+
+        private void SyncSplitView(object sender, EventArgs e) { splitView.Text = Text; }
     }
 
     public class TextEditorControl : TextEditorControlBase { }
