@@ -19,7 +19,7 @@ namespace CIRComm
             CData_App app = int.TryParse(CommInfo.mSendInfo1104.appid, out id) ? LocalDealGlobal.ZalteVex.DataContainer_App.GetByID(id) : null;
             if (app != null)
             {
-                AddParas(l, app.DataContainer_AppPara, ParaScope.GLOBAL);
+                AddParas(l, app.DataContainer_AppPara, ParaScope.PROJECT);
                 CData_Flow flow = int.TryParse(CommInfo.mSendInfo1104.tccid, out id) ? app.DataContainer_Flow.GetByID(id) : null;
                 if (flow != null) AddParas(l, flow.DataContainer_FlowPara, ParaScope.PRIVATE);
             }

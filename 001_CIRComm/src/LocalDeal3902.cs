@@ -27,7 +27,8 @@ namespace CIRComm
                 job.RunMsg = "本次手工运行成功";
             }
             CommInfo.mRecvInfo3902.XYM = ERetCode.success;
-            CommInfo.mRecvInfo3902.runstate = job.RunState;
+            // 未完成的作业以复位状态应答，设计器据此继续查询
+            CommInfo.mRecvInfo3902.runstate = job.RunState == EJobRunState.jrsRUNNING ? EJobRunState.jrsINIT : job.RunState;
             CommInfo.mRecvInfo3902.result = job.RunResult.ToString();
             CommInfo.mRecvInfo3902.retmsg = job.RunMsg;
         }

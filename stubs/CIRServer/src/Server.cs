@@ -113,6 +113,7 @@ namespace CIRServer
         {
             listener.Stop();
             thread.Join();
+            Store.Runs.Dispose();
         }
 
         private void Loop()

@@ -27,7 +27,7 @@ namespace CIRServer
         }
     }
 
-    public class Store
+    public partial class Store
     {
         public const string C0 = "0B57E56505C0", C1 = "0B57E56505C1", C2 = "0B57E56505C2", C3 = "0B57E56505C3", C4 = "0B57E56505C4";
 
