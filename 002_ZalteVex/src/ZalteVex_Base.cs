@@ -141,5 +141,7 @@ namespace ZalteVex
         M_Anly_BEFlag_Begin = 0x0005,
         [Description("结束节点")]
         M_Anly_BEFlag_End = 0x0006,
+        [Description("自定义节点")]
+        CUS = 0x0007,
     }
 }

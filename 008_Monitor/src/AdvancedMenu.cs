@@ -14,16 +14,16 @@ namespace Monitor
         {
             // Each item binds a shared command, so its enabled state comes from that command's
             // CanExecute, and several items reuse the same icon.
-            base.AddCommandMenuItem("概要监控", Commands.CMDGlobalMoni, ECommonICON.CMDGlobalMoni);
+            base.AddCommandMenuItem("概要监控", Commands.CMDGlobalMoni, ECommonICON.BMHome);
             base.AddSeparator();
-            base.AddCommandMenuItem("节点拓扑图", Commands.CMDShowCtlNodeMoni, ECommonICON.CMDShowCtlNodeMoni);
-            base.AddCommandMenuItem("时间窗口图", Commands.CMDShowTimeWindow, ECommonICON.CMDShowCtlNodeMoni);
-            base.AddCommandMenuItem("排程分布图", Commands.CMDShowScheduleDistribute, ECommonICON.CMDShowCtlNodeMoni);
-            base.AddCommandMenuItem("作业时序图", Commands.CMDShowJobSequence, ECommonICON.CMDShowJobMoni);
+            base.AddCommandMenuItem("节点拓扑图", Commands.CMDShowCtlNodeMoni, ECommonICON.BMFlowMonitor);
+            base.AddCommandMenuItem("时间窗口图", Commands.CMDShowTimeWindow, ECommonICON.BMFlowMonitor);
+            base.AddCommandMenuItem("排程分布图", Commands.CMDShowScheduleDistribute, ECommonICON.BMFlowMonitor);
+            base.AddCommandMenuItem("作业时序图", Commands.CMDShowJobSequence, ECommonICON.BMJobMonitor);
             base.AddSeparator();
-            base.AddCommandMenuItem("异常作业分析", Commands.CMDShowJobException, ECommonICON.Monitor_JobHistory);
-            base.AddCommandMenuItem("长时作业分析", Commands.CMDShowTopCost, ECommonICON.CMDShowCtlNodeMoni);
-            base.AddCommandMenuItem("调度日报统计", Commands.CMDShowDayReport, ECommonICON.CMDShowCtlNodeMoni);
+            base.AddCommandMenuItem("异常作业分析", Commands.CMDShowJobException, ECommonICON.BMHistory);
+            base.AddCommandMenuItem("长时作业分析", Commands.CMDShowTopCost, ECommonICON.BMFlowMonitor);
+            base.AddCommandMenuItem("调度日报统计", Commands.CMDShowDayReport, ECommonICON.BMFlowMonitor);
         }
         #endregion
 

@@ -44,7 +44,7 @@ namespace Monitor
 
             CIRAdapters.MAdapter8057.Run();
 
-            if (CommInfo.mRecvInfo8057.XYM == ERetCode.TCC_RTN_SUCCESS)
+            if (CommInfo.mRecvInfo8057.XYM == ERetCode.success)
             {             
                 // Only after the server accepts the change are the three socket clients given the
                 // new password, so a failed request leaves them with the one that still works.

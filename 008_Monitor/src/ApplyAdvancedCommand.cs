@@ -24,7 +24,7 @@ namespace Monitor
             // The outcome is read from the shared receive info after Run. XYM True means success;
             // otherwise the returned message is shown.
             CIRAdapters.MAdapter8045.Run();
-            if (CommInfo.mRecvInfo8045.XYM == ERetCode.True)
+            if (CommInfo.mRecvInfo8045.XYM == ERetCode.success)
             {
                 CIRMessageBox.ShowInfo("已成功为您开通Monitor高级功能！请重启客户端立即体验！");
             }

@@ -62,11 +62,11 @@ namespace Monitor
             Global.MainForm.MStatusBar.Reset();
             if (!string.IsNullOrEmpty(mEndText))
             {
-                Global.MainForm.MStatusBar.HeaderText = mEndText;
+                Global.MainForm.MStatusBar.SetWaitText(mEndText);
             }
             else
             {
-                Global.MainForm.MStatusBar.HeaderText = "就绪";
+                Global.MainForm.MStatusBar.SetWaitText("就绪");
             }
         }
 

@@ -246,15 +246,15 @@ namespace Monitor
             // Rows are added in a fixed order, and each row's Tag holds its state so a
             // double-click can tell which list to open; the counts shown here are those held in
             // info at construction and change from the first tick on.
-            AddItemToListBox(FensaNia.Extensions.GetDescription( EMoniJobStateType.NORUN), norun, info.NorunCount, EMoniJobStateType.NORUN);
-            AddItemToListBox(FensaNia.Extensions.GetDescription(EMoniJobStateType.WAITING_USER), waitingUser, info.WaitingUserCount, EMoniJobStateType.WAITING_USER);
-            AddItemToListBox(FensaNia.Extensions.GetDescription(EMoniJobStateType.WAITING), waiting, info.WaitingCount, EMoniJobStateType.WAITING);
-            AddItemToListBox(FensaNia.Extensions.GetDescription(EMoniJobStateType.RUNNING), running, info.RunningCount, EMoniJobStateType.RUNNING);
-            AddItemToListBox(FensaNia.Extensions.GetDescription(EMoniJobStateType.ERROR), error, info.ErrorCount, EMoniJobStateType.ERROR);
-            AddItemToListBox(FensaNia.Extensions.GetDescription(EMoniJobStateType.FAIL), fail, info.FailCount, EMoniJobStateType.FAIL);
-            AddItemToListBox(FensaNia.Extensions.GetDescription(EMoniJobStateType.SUCCESS), success, info.SuccessCount, EMoniJobStateType.SUCCESS);
-            AddItemToListBox(FensaNia.Extensions.GetDescription(EMoniJobStateType.IGNORE_ERR), ignoreErr, info.IgnoreErrCount, EMoniJobStateType.IGNORE_ERR);
-            AddItemToListBox(FensaNia.Extensions.GetDescription(EMoniJobStateType.OTHER), other, info.OtherCount, EMoniJobStateType.OTHER);
+            AddItemToListBox(FensaNia.Extensions.GetDescription( EMoniJobStateType.Norun), norun, info.NorunCount, EMoniJobStateType.Norun);
+            AddItemToListBox(FensaNia.Extensions.GetDescription(EMoniJobStateType.WaitingUser), waitingUser, info.WaitingUserCount, EMoniJobStateType.WaitingUser);
+            AddItemToListBox(FensaNia.Extensions.GetDescription(EMoniJobStateType.Waiting), waiting, info.WaitingCount, EMoniJobStateType.Waiting);
+            AddItemToListBox(FensaNia.Extensions.GetDescription(EMoniJobStateType.Running), running, info.RunningCount, EMoniJobStateType.Running);
+            AddItemToListBox(FensaNia.Extensions.GetDescription(EMoniJobStateType.Error), error, info.ErrorCount, EMoniJobStateType.Error);
+            AddItemToListBox(FensaNia.Extensions.GetDescription(EMoniJobStateType.Fail), fail, info.FailCount, EMoniJobStateType.Fail);
+            AddItemToListBox(FensaNia.Extensions.GetDescription(EMoniJobStateType.Success), success, info.SuccessCount, EMoniJobStateType.Success);
+            AddItemToListBox(FensaNia.Extensions.GetDescription(EMoniJobStateType.IgnoreErr), ignoreErr, info.IgnoreErrCount, EMoniJobStateType.IgnoreErr);
+            AddItemToListBox(FensaNia.Extensions.GetDescription(EMoniJobStateType.Other), other, info.OtherCount, EMoniJobStateType.Other);
         }
         /// <summary>
         /// 添加列表项
@@ -324,33 +324,33 @@ namespace Monitor
             int jobCount = 0;
             switch (tag)
             {
-                case EMoniJobStateType.NORUN:
+                case EMoniJobStateType.Norun:
                     // The count is read back from the label text, so it equals the value of the
                     // last refresh and not a fresh query.
                     jobCount = int.Parse(norun.Content.ToString());
                     break;
-                case EMoniJobStateType.WAITING_USER:
+                case EMoniJobStateType.WaitingUser:
                     jobCount = int.Parse(waitingUser.Content.ToString());
                     break;
-                case EMoniJobStateType.WAITING:
+                case EMoniJobStateType.Waiting:
                     jobCount = int.Parse(waiting.Content.ToString());
                     break;
-                case EMoniJobStateType.RUNNING:
+                case EMoniJobStateType.Running:
                     jobCount = int.Parse(running.Content.ToString());
                     break;
-                case EMoniJobStateType.ERROR:
+                case EMoniJobStateType.Error:
                     jobCount = int.Parse(error.Content.ToString());
                     break;
-                case EMoniJobStateType.FAIL:
+                case EMoniJobStateType.Fail:
                     jobCount = int.Parse(fail.Content.ToString());
                     break;
-                case EMoniJobStateType.SUCCESS:
+                case EMoniJobStateType.Success:
                     jobCount = int.Parse(success.Content.ToString());
                     break;
-                case EMoniJobStateType.IGNORE_ERR:
+                case EMoniJobStateType.IgnoreErr:
                     jobCount = int.Parse(ignoreErr.Content.ToString());
                     break;
-                case EMoniJobStateType.OTHER:
+                case EMoniJobStateType.Other:
                     jobCount = int.Parse(other.Content.ToString());
                     break;
                 default:
@@ -446,31 +446,31 @@ namespace Monitor
             switch (pdc[index - 1].Name)
             {
                 case "NorunCount":
-                    infoStr = FensaNia.Extensions.GetDescription(EMoniJobStateType.NORUN);
+                    infoStr = FensaNia.Extensions.GetDescription(EMoniJobStateType.Norun);
                     break;
                 case "WaitingUserCount":
-                    infoStr = FensaNia.Extensions.GetDescription(EMoniJobStateType.WAITING_USER);
+                    infoStr = FensaNia.Extensions.GetDescription(EMoniJobStateType.WaitingUser);
                     break;
                 case "WaitingCount":
-                    infoStr =  FensaNia.Extensions.GetDescription(EMoniJobStateType.WAITING);
+                    infoStr =  FensaNia.Extensions.GetDescription(EMoniJobStateType.Waiting);
                     break;
                 case "RunningCount":
-                    infoStr = FensaNia.Extensions.GetDescription(EMoniJobStateType.RUNNING);
+                    infoStr = FensaNia.Extensions.GetDescription(EMoniJobStateType.Running);
                     break;
                 case "SuccessCount":
-                    infoStr = FensaNia.Extensions.GetDescription(EMoniJobStateType.SUCCESS); 
+                    infoStr = FensaNia.Extensions.GetDescription(EMoniJobStateType.Success); 
                     break;
                 case "ErrorCount":
-                    infoStr = FensaNia.Extensions.GetDescription(EMoniJobStateType.ERROR);
+                    infoStr = FensaNia.Extensions.GetDescription(EMoniJobStateType.Error);
                     break;
                 case "FailCount":
-                    infoStr = FensaNia.Extensions.GetDescription(EMoniJobStateType.FAIL); 
+                    infoStr = FensaNia.Extensions.GetDescription(EMoniJobStateType.Fail); 
                     break;
                 case "IgnoreErrCount":
-                    infoStr = FensaNia.Extensions.GetDescription(EMoniJobStateType.IGNORE_ERR);
+                    infoStr = FensaNia.Extensions.GetDescription(EMoniJobStateType.IgnoreErr);
                     break;
                 case "OtherCount":
-                    infoStr = FensaNia.Extensions.GetDescription(EMoniJobStateType.OTHER);
+                    infoStr = FensaNia.Extensions.GetDescription(EMoniJobStateType.Other);
                     break;
             }
             if (index == pdc.Count)

@@ -13,9 +13,9 @@ namespace Monitor
         {
             // Both buttons are bound to the same command, so the icon and tooltip are all that
             // tell them apart.
-            this.AddCommandToolButton(Commands.CMDResourceTreeRefresh, ECommonICON.REMOVEALLEVENT, "删除所选项");
+            this.AddCommandToolButton(Commands.CMDResourceTreeRefresh, ECommonICON.BMDelelteItem, "删除所选项");
             this.AddChild(new UserControlSeparator());
-            this.AddCommandToolButton(Commands.CMDResourceTreeRefresh, ECommonICON.DELECT_REMOVEALLEVENT_CHOICE, "全部删除");
+            this.AddCommandToolButton(Commands.CMDResourceTreeRefresh, ECommonICON.MsgMsgClear, "全部删除");
         }
 
         public FlowCustomGridToolBar()

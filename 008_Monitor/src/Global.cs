@@ -38,8 +38,8 @@ namespace Monitor
 			{
 				// The login type and license checks are exclusive, so at most one suffix is added,
 				// and local file login takes precedence.
-				var mTitle = string.Format("{0} {1}", MCIRSysType.ToString(), "8.0.010");
-                if (CIRGlobal.LoginType == ELoginType.File)
+				var mTitle = CIRGlobal.GetAppTitle(MCIRSysType);
+                if (CIRGlobal.LoginType == ELoginType.Local)
                     mTitle += "【本地登录】";
                 else if (!CIRGlobal.License.IsRegisted)
                     mTitle += "【未授权】";
@@ -99,7 +99,7 @@ namespace Monitor
                         var mType = (FensaNia.EProcessMessage)Enum.Parse(typeof(FensaNia.EProcessMessage), msgHead);
                         switch (mType)
                         {
-                            case FensaNia.EProcessMessage.NewMoni:
+                            case FensaNia.EProcessMessage.OPEN_MODUL_VIEW:
                                 var varFlowModulName = FensaNia.PubBase.base_GetValue(msgBody, '|', 1);
                                 var varFlowName = FensaNia.PubBase.base_GetValue(msgBody, '|', 2);
                                 var varJobModulName = FensaNia.PubBase.base_GetValue(msgBody, '|', 3);
@@ -135,7 +135,7 @@ namespace Monitor
         }
         #endregion
 
-        public static FensaNia.ECIRSysType MCIRSysType = FensaNia.ECIRSysType.GUI;
+        public static FensaNia.ECIRSysType MCIRSysType = FensaNia.ECIRSysType.Monitor;
 
         public static Monitor.Model.UserMessageModel Message = new Model.UserMessageModel();
     }

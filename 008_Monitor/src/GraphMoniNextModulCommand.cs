@@ -16,7 +16,7 @@ namespace Monitor
                 CData_Job job = graphwin.MModul.DataContainer_Job.SelectedJob;
                 // Only operator nodes of type "include" refer to another module, found by the
                 // job's name in the app's modules.
-                if (job.NodeAttr == EJobNodeAttr.OperatorNode && job.TypeName == "include")
+                if (job.NodeAttr == EJobNodeAttr.jnaJobNode && job.TypeName == "include")
                 {
                      CData_Modul module = job.Parent.Parent.Parent.GetByName(job.Name);
                      if (module == null)
@@ -42,7 +42,7 @@ namespace Monitor
             // Enabled only when an include operator node is selected.
             CData_Modul module = graphwin.MModul;
             CData_Job job = module.DataContainer_Job.SelectedJob;
-            if (job.NodeAttr == EJobNodeAttr.OperatorNode && job.TypeName == "include")
+            if (job.NodeAttr == EJobNodeAttr.jnaJobNode && job.TypeName == "include")
             {
                  if (module.DataContainer_Job.GetByName(job.Name) != null)
                  {

@@ -55,7 +55,7 @@ namespace Monitor
             }
             
             // Return 0 means success; every other path shows a message and returns 1.
-            if (CommInfo.mRecvInfo8030.XYM == ERetCode.Ok)
+            if (CommInfo.mRecvInfo8030.XYM == ERetCode.success)
             {
                 CIRGlobal.UniqueID   = CommInfo.mRecvInfo8030.uniqueid;
                 CIRGlobal.License    = CommInfo.mRecvInfo8030.license;
@@ -81,13 +81,13 @@ namespace Monitor
 
                 // A simulated login is accepted even when the node is not Running; a server login
                 // needs a Running node.
-                if (node == null || node.State == ECtlNodeState.Running || CIRGlobal.LoginType == ELoginType.Simulate) return 0;
+                if (node == null || node.State == ECtlNodeState.cnsRun || CIRGlobal.LoginType == ELoginType.Local) return 0;
 
                 // svrnode开启模式   
-                if (node.State != ECtlNodeState.Running) 
+                if (node.State != ECtlNodeState.cnsRun) 
                 {
-                    pupop_alert.HelpCode  = (int)CIRHelpCode.System.M2601;
-                    pupop_alert.HelpTitle = "登录失败！请先启动服务节点svrnode.\n" + ((CIRHelpCode.System)CIRHelpCode.System.M2601).GetDescription();
+                    pupop_alert.HelpCode  = (int)CIRHelpCode.System.SVRNODE_NOT_START;
+                    pupop_alert.HelpTitle = "登录失败！请先启动服务节点svrnode.\n" + ((CIRHelpCode.System)CIRHelpCode.System.SVRNODE_NOT_START).GetDescription();
 
                     // If the help popup cannot open, a plain alert shows the same failure instead.
                     if (!pupop_alert.Open())
@@ -97,10 +97,10 @@ namespace Monitor
                 }
             }
             // 如果返回svrnode: 4 启动中
-            else if (CommInfo.mRecvInfo8030.svrnode_state == ECtlNodeState.WaitInit) 
+            else if (CommInfo.mRecvInfo8030.svrnode_state == ECtlNodeState.cnsStarting) 
             {
-                pupop_alert.HelpCode  = (int)CIRHelpCode.System.M4101;
-                pupop_alert.HelpTitle = string.Format("{0}\n{1}", CommInfo.mRecvInfo8030.retmsg, ((CIRHelpCode.System)CIRHelpCode.System.M4101).GetDescription());
+                pupop_alert.HelpCode  = (int)CIRHelpCode.System.SVRNODE_NOT_CONN;
+                pupop_alert.HelpTitle = string.Format("{0}\n{1}", CommInfo.mRecvInfo8030.retmsg, ((CIRHelpCode.System)CIRHelpCode.System.SVRNODE_NOT_CONN).GetDescription());
 
                 if (!pupop_alert.Open())
                     CIRMessageBox.ShowAlert(CommInfo.mRecvInfo8030.retmsg);
@@ -119,7 +119,7 @@ namespace Monitor
             // Index 0 is 模拟登录 and index 1 is 服务端登录, matching the item order in the XAML.
             if (mLoginTypeComboBox.SelectedIndex == 0)
             {
-                CIRGlobal.LoginType = ELoginType.Simulate;
+                CIRGlobal.LoginType = ELoginType.Local;
 
                 // Simulated login copies the login type and paths to LocalDealGlobal and switches
                 // the adapter to Local; the IP, port and credentials are left as they are.
@@ -161,7 +161,7 @@ namespace Monitor
             // empty data.
             Global.InitZalteVex(new ZalteVex.ZalteVex());
 
-            if (CIRGlobal.LoginType == ELoginType.Simulate)
+            if (CIRGlobal.LoginType == ELoginType.Local)
             {
                 // Simulation gets its own separate ZalteVex instance for LocalDealGlobal, not the
                 // one held by Global.
@@ -202,8 +202,8 @@ namespace Monitor
             }
             else if (!CIRGlobal.IsSessionLogin)
             {
-                pupop_info.HelpCode = (int)CIRHelpCode.System.M4102;
-                pupop_info.HelpTitle = ((CIRHelpCode.System)CIRHelpCode.System.M4102).GetDescription();
+                pupop_info.HelpCode = (int)CIRHelpCode.System.LOCAL_DIFF_SERVER;
+                pupop_info.HelpTitle = ((CIRHelpCode.System)CIRHelpCode.System.LOCAL_DIFF_SERVER).GetDescription();
                 pupop_info.Open();
             }
             SetUserMenuEnable();

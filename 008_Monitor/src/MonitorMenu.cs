@@ -56,7 +56,7 @@ namespace Monitor
             Items.Add(mQueryMenu);
             // The advanced menu joins the bar only when License.IsAdvance equals CTL_FALSE,
             // placing it between Query and View.
-            if (CIRGlobal.License.IsAdvance == ECtlBool.CTL_FALSE)
+            if (CIRGlobal.License.IsAdvance == ECtlBool.False)
             {
                 Items.Add(mAdvancedMenu);
             }

@@ -17,15 +17,15 @@ namespace Monitor
         /// </summary>
         private void MoniButton()
         {
-            AddCommandToolButton(Commands.CMDFlowStart, ECommonICON.通用_启动, "启动");
-            AddCommandToolButton(Commands.CMDFlowStop, ECommonICON.通用_停止, "停止");
+            AddCommandToolButton(Commands.CMDFlowStart, ECommonICON.BMFlowStart, "启动");
+            AddCommandToolButton(Commands.CMDFlowStop, ECommonICON.BMFlowStop, "停止");
             AddChild(new UserControlSeparator());
-            AddCommandToolButton(Commands.CMDFlowPause, ECommonICON.通用_暂停, "暂停");
-            AddCommandToolButton(Commands.CMDFlowUnPause, ECommonICON.通用_取消暂停, "暂停取消");
+            AddCommandToolButton(Commands.CMDFlowPause, ECommonICON.BMFlowPause, "暂停");
+            AddCommandToolButton(Commands.CMDFlowUnPause, ECommonICON.BMFlowUnPause, "暂停取消");
             AddChild(new UserControlSeparator());
-            AddCommandToolButton(Commands.CMDFlowReload, ECommonICON.通用_刷新, "重载");
-            AddCommandToolButton(Commands.CMDFlowReset, ECommonICON.重置, "重置");
-            AddCommandToolButton(Commands.CMDFlowParallel, ECommonICON.监控_修改并行度, "修改并行度");
+            AddCommandToolButton(Commands.CMDFlowReload, ECommonICON.BMFlowReload, "重载");
+            AddCommandToolButton(Commands.CMDFlowReset, ECommonICON.BMFlowReset, "重置");
+            AddCommandToolButton(Commands.CMDFlowParallel, ECommonICON.BMFlowParallel, "修改并行度");
         }
         #endregion
 
@@ -38,14 +38,14 @@ namespace Monitor
         {
             CommandContextMenu menu = new CommandContextMenu();
 
-            menu.Items.Add(new CommandMenuItem("工程监控", Commands.CMDNewAppMoni, ECommonICON.工程));
+            menu.Items.Add(new CommandMenuItem("工程监控", Commands.CMDNewAppMoni, ECommonICON.BMAppMonitor));
             menu.Items.Add(new CommandMenuItem("容器监控", Commands.CMDNewFlowMoni));
             menu.Items.Add(new CIRMenuSplider());
             menu.Items.Add(new CommandMenuItem("模块监控", Commands.CMDNewModulMoni));
-            menu.Items.Add(new CommandMenuItem("视图监控", Commands.CMDNewGraphMoni, ECommonICON.视图));
+            menu.Items.Add(new CommandMenuItem("视图监控", Commands.CMDNewGraphMoni, ECommonICON.BMRelationMonitor));
             menu.Items.Add(new CIRMenuSplider());
             menu.Items.Add(new CommandMenuItem("作业监控", Commands.CMDNewJobMoni));
-            CommandMenuButton menuButton = new CommandMenuButton("新建监控", Commands.CMDNewMoniFromTree, ECommonICON.监控);
+            CommandMenuButton menuButton = new CommandMenuButton("新建监控", Commands.CMDNewMoniFromTree, ECommonICON.BMNewMoniWin);
             menuButton.Menu = menu;
             return menuButton;
         }

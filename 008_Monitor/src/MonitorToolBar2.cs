@@ -17,19 +17,19 @@ namespace Monitor
             AddBlank(3);
             // Order of addition is display order: lock, enable, date check, skip/rerun/break, then
             // priority, split by separators.
-            AddCommandToolButton(Commands.CMDJobLock, ECommonICON.监控_作业锁定, "作业锁定");
-            AddCommandToolButton(Commands.CMDJobLockCancel, ECommonICON.监控_锁定取消, "锁定取消");
+            AddCommandToolButton(Commands.CMDJobLock, ECommonICON.BMJobLock, "作业锁定");
+            AddCommandToolButton(Commands.CMDJobLockCancel, ECommonICON.BMJobLockCancel, "锁定取消");
             AddChild(new UserControlSeparator());
-            AddCommandToolButton(Commands.CMDJobEnable, ECommonICON.监控_启用作业, "启用作业");
-            AddCommandToolButton(Commands.CMDJobDisable, ECommonICON.监控_禁用作业, "禁用作业");
+            AddCommandToolButton(Commands.CMDJobEnable, ECommonICON.BMJobEnable, "启用作业");
+            AddCommandToolButton(Commands.CMDJobDisable, ECommonICON.BMJobDisable, "禁用作业");
             AddChild(new UserControlSeparator());
-            AddCommandToolButton(Commands.CMDJobPeriodEnable, ECommonICON.监控_启用日期判断, "启用日期判断");
-            AddCommandToolButton(Commands.CMDJobPeriodDisable, ECommonICON.监控_禁用日期判断, "禁用日期判断");
+            AddCommandToolButton(Commands.CMDJobPeriodEnable, ECommonICON.BMJobPeriodEnable, "启用日期判断");
+            AddCommandToolButton(Commands.CMDJobPeriodDisable, ECommonICON.BMJobPeriodDisable, "禁用日期判断");
             AddChild(new UserControlSeparator());
-            AddCommandToolButton(Commands.CMDJobSkip, ECommonICON.监控_强制通过, "强制通过");
+            AddCommandToolButton(Commands.CMDJobSkip, ECommonICON.BMJobSkip, "强制通过");
             // The button face runs CMDJobReRun, the same command as the first dropdown entry; the
             // second entry runs CMDJobReRunForLean for all depended-on jobs.
-            CommandMenuButton rerun_menubutton = new CommandMenuButton("运行作业", Commands.CMDJobReRun, ECommonICON.监控_运行作业);
+            CommandMenuButton rerun_menubutton = new CommandMenuButton("运行作业", Commands.CMDJobReRun, ECommonICON.BMJobReRun);
             CommandContextMenu rerun_contextmenu = new CommandContextMenu();
             rerun_contextmenu.Items.Add(new CommandMenuItem("运行当前作业", Commands.CMDJobReRun));
             rerun_contextmenu.Items.Add(new CommandMenuItem("运行所有被依赖作业", Commands.CMDJobReRunForLean));
@@ -37,11 +37,11 @@ namespace Monitor
             // Added with AddChild because it is built by hand rather than through
             // AddCommandToolButton.
             AddChild(rerun_menubutton);
-            AddCommandToolButton(Commands.CMDJobBreak, ECommonICON.监控_作业中断, "作业中断");
-            AddCommandToolButton(Commands.CMDJobBreakCycle, ECommonICON.监控_作业中断取消, "中断循环");
+            AddCommandToolButton(Commands.CMDJobBreak, ECommonICON.BMJobBreak, "作业中断");
+            AddCommandToolButton(Commands.CMDJobBreakCycle, ECommonICON.BMJobBreak, "中断循环");
             AddChild(new UserControlSeparator());
-            AddCommandToolButton(Commands.CMDPriorityTop, ECommonICON.监控_置顶优先级, "置顶优先级");
-            AddCommandToolButton(Commands.CMDPriorityModify, ECommonICON.监控_修改优先级, "修改优先级");
+            AddCommandToolButton(Commands.CMDPriorityTop, ECommonICON.BMJobStickyPriority, "置顶优先级");
+            AddCommandToolButton(Commands.CMDPriorityModify, ECommonICON.BMJobStickyPriority, "修改优先级");
         }
 
         #endregion

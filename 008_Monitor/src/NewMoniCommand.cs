@@ -235,10 +235,7 @@ namespace Monitor
                 // 如果点击Run状态 则要包含相应的子节点
                 if (iState == EMoniJobStateType.Running)
                 {                    
-                    stateList.Add(EMoniJobStateType.PreRun);
-                    stateList.Add(EMoniJobStateType.PreOut);
-                    stateList.Add(EMoniJobStateType.PreIn);
-                    stateList.Add(EMoniJobStateType.Runing);
+                    stateList.Add(EMoniJobStateType.Running);
                 }
                 else
                 {
@@ -390,7 +387,7 @@ namespace Monitor
         public override bool CanExecute(object parameter)
         {
             // The command is enabled only when the license is not Advance (IsAdvance == No).
-            return CIRGlobal.License.IsAdvance == ECtlBool.No;
+            return CIRGlobal.License.IsAdvance == ECtlBool.False;
         }
     }
 }

@@ -32,8 +32,8 @@ namespace Monitor
                     // Fail, RunFail and Unsuccess all count as failed; include nodes are excluded
                     // because they stand for sub-modules, not jobs.
                     List<CData_Job> alljobs = Global.ZalteVex.GetAllCData_Job().FindAll(c =>
-                        (c.RunState == EJobRunState.Fail || c.RunState == EJobRunState.RunFail || c.RunState == EJobRunState.Unsuccess) &&
-                     c.FlowName == mFlow.FlowName && c.AppName == mFlow.AppName && c.TypeName != "include" && c.NodeAttr == EJobNodeAttr.OperatorNode);
+                        (c.RunState == EJobRunState.jrsFAILED || c.RunState == EJobRunState.jrsERR || c.RunState == EJobRunState.jrsBRKERR) &&
+                     c.FlowName == mFlow.FlowName && c.AppName == mFlow.AppName && c.TypeName != "include" && c.NodeAttr == EJobNodeAttr.jnaJobNode);
                     if (alljobs.Count == 0)
                     {
                         return;

@@ -37,8 +37,8 @@ namespace Monitor
                     // Waiting jobs count as active too; include nodes are left out because they
                     // represent sub-modules.
                     List<CData_Job> alljobs = Global.ZalteVex.GetAllCData_Job().FindAll(c =>
-                        (c.RunState == EJobRunState.Waiting || c.RunState == EJobRunState.Running) &&
-                     c.FlowName == mFlow.FlowName && c.AppName == mFlow.AppName && c.TypeName != "include" && c.NodeAttr == EJobNodeAttr.OperatorNode);
+                        (c.RunState == EJobRunState.jrsSYSBUSS || c.RunState == EJobRunState.jrsRUNNING) &&
+                     c.FlowName == mFlow.FlowName && c.AppName == mFlow.AppName && c.TypeName != "include" && c.NodeAttr == EJobNodeAttr.jnaJobNode);
                     if (alljobs.Count == 0)
                     {
                         return;

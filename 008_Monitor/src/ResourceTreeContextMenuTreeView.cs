@@ -26,10 +26,10 @@ namespace Monitor
         {
             CommandMenuItem itemRoot = null;
             //展开选中节点
-            itemSelectedNodeExpand = new CommandMenuItem("展开选中节点", Commands.CMDResourceTreeExpandAll, ECommonICON.CMDResourceTreeExpandAll);
+            itemSelectedNodeExpand = new CommandMenuItem("展开选中节点", Commands.CMDResourceTreeExpandAll, ECommonICON.BMResourceExpand);
             this.Items.Add(itemSelectedNodeExpand);
             //收缩选中节点
-            itemSelectedNodeCollapse = new CommandMenuItem("收缩选中节点", Commands.CMDResourceTreeCollapseAll, ECommonICON.CMDResourceTreeCollapseAll);
+            itemSelectedNodeCollapse = new CommandMenuItem("收缩选中节点", Commands.CMDResourceTreeCollapseAll, ECommonICON.BMResourceCollapse);
             this.Items.Add(itemSelectedNodeCollapse);
             this.Items.Add(new CIRMenuSplider());
             //展开所有节点

@@ -13,16 +13,16 @@ namespace Monitor
         private void InitToolBar()
         {
             //展开/折叠
-            base.AddCommandToolButton(Commands.CMDResourceTreeExpandAll, ECommonICON.CMDResourceTreeExpandAll, "展开");
-            base.AddCommandToolButton(Commands.CMDResourceTreeCollapseAll, ECommonICON.CMDResourceTreeCollapseAll, "折叠");
+            base.AddCommandToolButton(Commands.CMDResourceTreeExpandAll, ECommonICON.BMResourceExpand, "展开");
+            base.AddCommandToolButton(Commands.CMDResourceTreeCollapseAll, ECommonICON.BMResourceCollapse, "折叠");
             base.AddChild(new UserControlSeparator());
             //服务端资源同步/刷新
-            base.AddCommandToolButton(Commands.CMDFlowAllReload, ECommonICON.btnReload, "服务端资源同步");
-            base.AddCommandToolButton(Commands.CMDShowResourceQuery, ECommonICON.CMDShowResourceQuery, "对象查询(Ctrl+F)");
+            base.AddCommandToolButton(Commands.CMDFlowAllReload, ECommonICON.BMResourceRefresh, "服务端资源同步");
+            base.AddCommandToolButton(Commands.CMDShowResourceQuery, ECommonICON.BMResourceSearch, "对象查询(Ctrl+F)");
             base.AddChild(new UserControlSeparator());
             //显示名称/Code
             btnShowDescription = new CommandToolButton();
-            base.AddCMDButton(btnShowDescription, ECommonICON.CommandToolBar_触发器CodeService_ShowDescription);
+            base.AddCMDButton(btnShowDescription, ECommonICON.BMShowDesc);
             btnShowDescription.HasSelect = true;//设置能否选中
             btnShowDescription.IsSelect = true; //设置是否选中
             btnShowDescription.ToolTip = "显示名称";//重写悬停提示

@@ -21,7 +21,7 @@ namespace Monitor
         private string getMessage()
         {
             var msg = new System.Text.StringBuilder();
-            msg.Append(EProcessMessage.FindAttribute);
+            msg.Append(EProcessMessage.OPEN_MODUL_VIEW);
             msg.Append("0B57E56505C1");
             if (SelectedJob != null)
             {
@@ -185,7 +185,7 @@ namespace Monitor
         {
             // CanExecute also enables the command for the NotPower login type, but RunWithReport
             // still rejects users without Admin_pri and shows an alert.
-            return CIRGlobal.LoginType == ELoginType.NotPower || CIRGlobal.Privileges.Admin_pri;
+            return CIRGlobal.LoginType == ELoginType.Local || CIRGlobal.Privileges.Admin_pri;
         }
     }
 } 

@@ -23,7 +23,7 @@ namespace Monitor
         public override bool CanExecute(object parameter)
         {
             // Only database logins have a password to change here.
-            return CIRGlobal.LoginType == ELoginType.DatabaseLogin;
+            return CIRGlobal.LoginType == ELoginType.Server;
         }
     }
 }

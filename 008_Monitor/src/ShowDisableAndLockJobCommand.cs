@@ -26,7 +26,7 @@ namespace Monitor
         public override bool CanExecute(object parameter)
         {
             // Restricted to manager logins; the advanced license is not checked.
-            return CIRGlobal.LoginType == ELoginType.ManagerLogin;
+            return CIRGlobal.LoginType == ELoginType.Server;
         }
     }
 }

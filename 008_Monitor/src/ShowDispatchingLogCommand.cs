@@ -29,11 +29,11 @@ namespace Monitor
                 CommInfo.mSendInfo1123.svrid = flow.Parent.Parent.CtlNode.CtlID;
                 CommInfo.mSendInfo1123.appid = flow.Parent.Parent.AppID;
                 CommInfo.mSendInfo1123.flowid = flow.FlowID;
-                CommInfo.mSendInfo1123.dataflag = EDataEnvFlag.EDefaultEnv;
+                CommInfo.mSendInfo1123.dataflag = EDataEnvFlag.work;
                 CIRAdapters.MAdapter1123.Run();
                 
                 //窗体
-                if (CommInfo.mRecvInfo1123.XYM == ERetCode.ROK)
+                if (CommInfo.mRecvInfo1123.XYM == ERetCode.success)
                 {
                     DispatchingLogDialogWindow logDialog = new DispatchingLogDialogWindow(CommInfo.mRecvInfo1123.filemsg, flow.FlowName);
                     logDialog.ShowDialog();

@@ -87,7 +87,7 @@ namespace Monitor
         public override bool CanExecute(object parameter)
         {
             // Requires both a manager login and the advanced license.
-            return CIRGlobal.LoginType == ELoginType.ManagerLogin && CIRGlobal.License.IsAdvance == ECtlBool.True;
+            return CIRGlobal.LoginType == ELoginType.Server && CIRGlobal.License.IsAdvance == ECtlBool.True;
         }
     }
 }

@@ -27,7 +27,7 @@ namespace Monitor
         public override bool CanExecute(object parameter)
         {
             // Only manager logins may open the operation log; no advanced license is needed.
-            return CIRGlobal.LoginType == ELoginType.ManagerLogin;
+            return CIRGlobal.LoginType == ELoginType.Server;
         }
     }
 }

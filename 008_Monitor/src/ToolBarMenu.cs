@@ -11,7 +11,6 @@ using CIRResources;
 using FensaNia;
 using Monitor.UI;
 using WPF.MDI;
-using CIRResources.Monitor;
 using System.ComponentModel;
 
 namespace Monitor
@@ -25,9 +24,9 @@ namespace Monitor
             this.Name = "MonitorToolBar0";
             this.SetValue(Grid.RowProperty, 1);
             this.SetValue(Grid.ColumnProperty, 0);
-            this.AddCommandToolButton(Commands.CMDMonitorToAdmin, ECommonICON.Admin, "打开 Admin 【管理员】");
+            this.AddCommandToolButton(Commands.CMDMonitorToAdmin, ECommonICON.BMAdmin, "打开 Admin 【管理员】");
             this.AddChild(new UserControlSeparator());
-            this.AddCommandToolButton(Commands.CMDMonitorToDesigner, ECommonICON.Designer, "打开 Designer");
+            this.AddCommandToolButton(Commands.CMDMonitorToDesigner, ECommonICON.BMDesigner, "打开 Designer");
         }
     }
 
@@ -73,23 +72,23 @@ namespace Monitor
         void MoniButton()
         {
             CommandToolButton btn1;
-            btn1 = this.AddCMDButton(null, ECommonICON.CIRFind, "从文件中查找");
+            btn1 = this.AddCMDButton(null, ECommonICON.BMSearchFromFile, "从文件中查找");
             btn1.Click += new EventHandler(SearchBox_Entered);
             this.AddBlank(5);
             searchBox = new ToolBarSearchTextBlock();
             searchBox.Width = 240;
             searchBox.Height = 20;
             searchBox.Margin = new Thickness(2);
-            searchBox.ICONSource = Global.ImageManager.CommonICON(ECommonICON.QueryQuick).Source;
+            searchBox.ICONSource = CIRResources.SImageManager.ImageManager.CommonICON(ECommonICON.BMSearch).Source;
             searchBox.IconClick += new EventHandler(SearchBox_Entered);
             searchBox.Entered += new EventHandler(SearchBox_Entered);
             this.AddChild(searchBox);
             this.AddChild(new UserControlSeparator());
             // The overview monitor button is only added when the license is not the advanced kind,
             // so mbtnHome stays null under an advanced license.
-            if (Global.License.IsAdvance == ECtlBool.BoolFalse)
-                this.mbtnHome = this.AddCommandToolButton(Commands.CMDGlobalMoni, ECommonICON.SettingGlobal, "概要监控");
-            this.mbtnMessage = this.AddCommandToolButton(Commands.CMDShowMessage, ECommonICON.QuicklyView, "没有新消息");
+            if (CIRGlobal.License.IsAdvance == ECtlBool.False)
+                this.mbtnHome = this.AddCommandToolButton(Commands.CMDGlobalMoni, ECommonICON.BMHome, "概要监控");
+            this.mbtnMessage = this.AddCommandToolButton(Commands.CMDShowMessage, ECommonICON.NewMessage, "没有新消息");
             // Subscribes to the global message source for the toolbar's lifetime and is never
             // unsubscribed. The handler touches mbtnMessage, which is why the button is created
             // before this line.
@@ -189,21 +188,21 @@ namespace Monitor
             this.AddBlank(3);
             // The select button swaps between two tooltips; it starts selected because the toolbar
             // starts visible.
-            this.mBtnToolBar = this.AddCommandSelectButton(Commands.CMDShowModuleToolBar, ECommonICON.ToolBar, "隐藏工具栏", "显示工具栏");
+            this.mBtnToolBar = this.AddCommandSelectButton(Commands.CMDShowModuleToolBar, ECommonICON.BMToolBar, "隐藏工具栏", "显示工具栏");
             this.mBtnToolBar.HasSelect = true;
             this.mBtnToolBar.IsSelect = true;
 
-            this.AddCommandToolButton(Commands.CMDShowModuleFlowResource, ECommonICON.FlowResource, "在线资源视图");
-            this.AddCommandToolButton(Commands.CMDShowModuleWindowsList, ECommonICON.WindowsList, "窗口列表");
+            this.AddCommandToolButton(Commands.CMDShowModuleFlowResource, ECommonICON.BMResourceTree, "在线资源视图");
+            this.AddCommandToolButton(Commands.CMDShowModuleWindowsList, ECommonICON.BMWindowsList, "窗口列表");
             // Starts selected because the status bar starts visible. It should stay in step with
             // the checked status bar item in ViewMenu.
-            this.mBtnStatusBar = this.AddCommandSelectButton(Commands.CMDShowModuleStatusBar, ECommonICON.StatusBar, "隐藏状态栏", "显示状态栏");
+            this.mBtnStatusBar = this.AddCommandSelectButton(Commands.CMDShowModuleStatusBar, ECommonICON.BMStatusBar, "隐藏状态栏", "显示状态栏");
             this.mBtnStatusBar.HasSelect = true;
             this.mBtnStatusBar.IsSelect = true;
             this.AddChild(new UserControlSeparator());
-            this.AddCommandToolButton(Commands.CMDMdiHorizontal, ECommonICON.MidHorizontal, "横向排列");
-            this.AddCommandToolButton(Commands.CMDMdiVertical, ECommonICON.MidVertical, "纵向排列");
-            this.AddCommandToolButton(Commands.CMDMdiCascade, ECommonICON.MidCascade, "层叠");
+            this.AddCommandToolButton(Commands.CMDMdiHorizontal, ECommonICON.BMMdiHorizontal, "横向排列");
+            this.AddCommandToolButton(Commands.CMDMdiVertical, ECommonICON.BMMdiVertical, "纵向排列");
+            this.AddCommandToolButton(Commands.CMDMdiCascade, ECommonICON.BMMdiCascade, "层叠");
         }
 
         void InitToolBar()
@@ -393,7 +392,7 @@ namespace Monitor
 
             // A filter is always passed, so the dialog never gets null.
             filter = filter ?? new JobLogDialogFilterPara();
-            JobLogDialogWindow dialog = new JobLogDialogWindow(tempJob, filter);
+            Monitor.UI.JobLogDialogWindow dialog = new Monitor.UI.JobLogDialogWindow(tempJob, filter);
             dialog.ShowDialog();
         }
     }
@@ -405,24 +404,24 @@ namespace Monitor
     {
         void InitMenu()
         {
-            mNewMoniMenuItem = this.AddCommandMenuItem("新建监控(N)", null, ECommonICON.NewMoni);
-            mNewMoniMenuItem.AddCommandMenuItem("工程监控", Commands.CMDNewAppMoni, ECommonICON.AppMoni);
-            mNewMoniMenuItem.AddCommandMenuItem("容器监控", Commands.CMDNewFlowMoni);
+            mNewMoniMenuItem = this.AddCommandMenuItem("新建监控(N)", null, ECommonICON.BMNewMoniWin);
+            mNewMoniMenuItem.AddCommandMenuItem("工程监控", Commands.CMDNewAppMoni, ECommonICON.BMAppMonitor);
+            mNewMoniMenuItem.AddCommandMenuItem("容器监控", Commands.CMDNewFlowMoni, ECommonICON.NULLICON);
             mNewMoniMenuItem.AddSeparator();
-            mNewMoniMenuItem.AddCommandMenuItem("模块监控", Commands.CMDNewModulMoni, ECommonICON.ModulMoni);
-            mNewMoniMenuItem.AddCommandMenuItem("视图监控", Commands.CMDNewGraphMoni, ECommonICON.GraphMoni);
+            mNewMoniMenuItem.AddCommandMenuItem("模块监控", Commands.CMDNewModulMoni, ECommonICON.BMModuleMonitor);
+            mNewMoniMenuItem.AddCommandMenuItem("视图监控", Commands.CMDNewGraphMoni, ECommonICON.BMRelationMonitor);
             mNewMoniMenuItem.AddSeparator();
-            mNewMoniMenuItem.AddCommandMenuItem("作业监控", Commands.CMDNewJobMoni, ECommonICON.JobMoni);
+            mNewMoniMenuItem.AddCommandMenuItem("作业监控", Commands.CMDNewJobMoni, ECommonICON.BMJobMonitor);
 
-            this.AddCommandMenuItem("服务端同步", Commands.CMDFlowAllReload, ECommonICON.FlowAllReload);
+            this.AddCommandMenuItem("服务端同步", Commands.CMDFlowAllReload, ECommonICON.BMResourceRefresh);
             this.AddSeparator();
-            this.AddCommandMenuItem("打开 Admin【管理员】", Commands.CMDMonitorToAdmin, ECommonICON.Admin);
-            this.AddCommandMenuItem("打开 Designer", Commands.CMDMonitorToDesigner, ECommonICON.Designer);
+            this.AddCommandMenuItem("打开 Admin【管理员】", Commands.CMDMonitorToAdmin, ECommonICON.BMAdmin);
+            this.AddCommandMenuItem("打开 Designer", Commands.CMDMonitorToDesigner, ECommonICON.BMDesigner);
             this.AddSeparator();
-            mMdiCloseMenuItem = this.AddCommandMenuItem("关闭", Commands.CMDMdiCloseCurrent);
-            mMdiCloseAllMenuItem = this.AddCommandMenuItem("关闭所有", Commands.CMDMdiCloseAll, ECommonICON.MdiCloseAll);
+            mMdiCloseMenuItem = this.AddCommandMenuItem("关闭", Commands.CMDMdiCloseCurrent, ECommonICON.NULLICON);
+            mMdiCloseAllMenuItem = this.AddCommandMenuItem("关闭所有", Commands.CMDMdiCloseAll, ECommonICON.BMCloseAll);
             this.AddSeparator();
-            mMoniSystemCloseMenuItem = this.AddCommandMenuItem("退出(X)", new SystemCloseCommand(), ECommonICON.SystemClose);
+            mMoniSystemCloseMenuItem = this.AddCommandMenuItem("退出(X)", new SystemCloseCommand(), ECommonICON.BMSysQuit);
             this.KeyUp += new System.Windows.Input.KeyEventHandler(MoniMenu_KeyUp);
         }
 
@@ -473,22 +472,22 @@ namespace Monitor
     {
         void InitMenu()
         {
-            mControlFileMenuItem = this.AddCommandMenuItem("模块代码", Commands.CMDShowModulCode, ECommonICON.ControlFile);
+            mControlFileMenuItem = this.AddCommandMenuItem("模块代码", Commands.CMDShowModulCode, ECommonICON.BMModulCode);
             mControlFileMenuItem.InputGestureText = "F12";
 
-            mJobLogMenuItem = this.AddCommandMenuItem("作业日志", Commands.CMDShowJobLog);
+            mJobLogMenuItem = this.AddCommandMenuItem("作业日志", Commands.CMDShowJobLog, ECommonICON.NULLICON);
             mJobLogMenuItem.InputGestureText = "Ctrl+O";
 
-            mDispatchingLogMenuItem = this.AddCommandMenuItem("调度日志", Commands.CMDShowDispatchingLog);
+            mDispatchingLogMenuItem = this.AddCommandMenuItem("调度日志", Commands.CMDShowDispatchingLog, ECommonICON.NULLICON);
             this.AddSeparator();
-            mResourceQueryMenuItem = this.AddCommandMenuItem("资源查询", Commands.CMDShowResourceQuery, ECommonICON.ResourceQuery);
+            mResourceQueryMenuItem = this.AddCommandMenuItem("资源查询", Commands.CMDShowResourceQuery, ECommonICON.BMResourceSearch);
             mResourceQueryMenuItem.InputGestureText = "Ctrl+F";
             this.AddSeparator();
-            this.AddCommandMenuItem("操作记录", Commands.CMDShowOperateLog, ECommonICON.Operate).InputGestureText = "Ctrl+U";
-            this.AddCommandMenuItem("平台消息", Commands.CMDShowMessage, ECommonICON.QuicklyView).InputGestureText = "Ctrl+M";
+            this.AddCommandMenuItem("操作记录", Commands.CMDShowOperateLog, ECommonICON.BMHistory).InputGestureText = "Ctrl+U";
+            this.AddCommandMenuItem("平台消息", Commands.CMDShowMessage, ECommonICON.NewMessage).InputGestureText = "Ctrl+M";
             this.AddSeparator();
-            this.AddCommandMenuItem("禁用/断点作业", Commands.CMDShowDisableAndLockJob).InputGestureText = "Ctrl+W";
-            this.AddCommandMenuItem("作业历史记录", Commands.CMDShowJobHistory);
+            this.AddCommandMenuItem("禁用/断点作业", Commands.CMDShowDisableAndLockJob, ECommonICON.NULLICON).InputGestureText = "Ctrl+W";
+            this.AddCommandMenuItem("作业历史记录", Commands.CMDShowJobHistory, ECommonICON.NULLICON);
 
         }
 
@@ -517,21 +516,21 @@ namespace Monitor
     {
         void InitMenu()
         {
-            mModulToolBarMenuItem = this.AddCommandMenuItem("工具栏", Commands.CMDShowModuleToolBar);
+            mModulToolBarMenuItem = this.AddCommandMenuItem("工具栏", Commands.CMDShowModuleToolBar, ECommonICON.NULLICON);
             mModulToolBarMenuItem.IsChecked = true;
             mModulToolBarMenuItem.InputGestureText = "F6";
 
-            mModulStatusBarMenuItem = this.AddCommandMenuItem("状态栏", Commands.CMDShowModuleStatusBar);
+            mModulStatusBarMenuItem = this.AddCommandMenuItem("状态栏", Commands.CMDShowModuleStatusBar, ECommonICON.NULLICON);
             mModulStatusBarMenuItem.IsChecked = true;
             mModulStatusBarMenuItem.InputGestureText = "F7";
 
-            mModulFlowResourceMenuItem = this.AddCommandMenuItem("解决方案资源视图", Commands.CMDShowModuleFlowResource, ECommonICON.FlowResource);
+            mModulFlowResourceMenuItem = this.AddCommandMenuItem("解决方案资源视图", Commands.CMDShowModuleFlowResource, ECommonICON.BMResourceTree);
             mModulFlowResourceMenuItem.InputGestureText = "F8";
 
-            mModulWindowsListMenuItem = this.AddCommandMenuItem("窗口列表", Commands.CMDShowModuleWindowsList);
+            mModulWindowsListMenuItem = this.AddCommandMenuItem("窗口列表", Commands.CMDShowModuleWindowsList, ECommonICON.NULLICON);
             mModulWindowsListMenuItem.InputGestureText = "F9";
             this.AddSeparator();
-            mSettingMenuItem = this.AddCommandMenuItem("设置", Commands.CMDShowToolSetting);
+            mSettingMenuItem = this.AddCommandMenuItem("设置", Commands.CMDShowToolSetting, ECommonICON.NULLICON);
 
         }
 
@@ -566,17 +565,17 @@ namespace Monitor
         {
             mMdiMenuItemList = new List<CommandMenuItem>();
 
-            mMidHorizontalMenuItem = this.AddCommandMenuItem("横向排列", Commands.CMDMdiHorizontal, ECommonICON.MidHorizontal);
-            mMidVerticalMenuItem = this.AddCommandMenuItem("纵向排列", Commands.CMDMdiVertical, ECommonICON.MidVertical);
-            mMdiCascadeMenuItem = this.AddCommandMenuItem("窗口层叠", Commands.CMDMdiCascade, ECommonICON.MidCascade);
+            mMidHorizontalMenuItem = this.AddCommandMenuItem("横向排列", Commands.CMDMdiHorizontal, ECommonICON.BMMdiHorizontal);
+            mMidVerticalMenuItem = this.AddCommandMenuItem("纵向排列", Commands.CMDMdiVertical, ECommonICON.BMMdiVertical);
+            mMdiCascadeMenuItem = this.AddCommandMenuItem("窗口层叠", Commands.CMDMdiCascade, ECommonICON.BMMdiCascade);
             this.AddSeparator();
 
-            mMdiCloseMenuItem = this.AddCommandMenuItem("关闭", Commands.CMDMdiCloseCurrent);
-            mMdiCloseAllMenuItem = this.AddCommandMenuItem("关闭所有", Commands.CMDMdiCloseAll, ECommonICON.MdiCloseAll);
+            mMdiCloseMenuItem = this.AddCommandMenuItem("关闭", Commands.CMDMdiCloseCurrent, ECommonICON.NULLICON);
+            mMdiCloseAllMenuItem = this.AddCommandMenuItem("关闭所有", Commands.CMDMdiCloseAll, ECommonICON.BMCloseAll);
             mMdiCloseAllMenuItem.InputGestureText = "Ctrl+E";
             this.AddSeparator();
 
-            mMdiWindowListDialogMenuItem = this.AddCommandMenuItem("窗口(W)...", new MdiListDialogWindowOpenCommand());
+            mMdiWindowListDialogMenuItem = this.AddCommandMenuItem("窗口(W)...", new MdiListDialogWindowOpenCommand(), ECommonICON.NULLICON);
 
             // Subscribes before any MDI child exists, so every window opened later gets a menu
             // entry.
@@ -600,7 +599,7 @@ namespace Monitor
             // Items.Count minus the number of tracked entries.
             int firstIndex = GetMdiWindowListFirstIndex();
 
-            CommandMenuItem temp = this.InsertCommandMenuItem(firstIndex, newMdiChild.Title, null);
+            CommandMenuItem temp = this.InsertCommandMenuItem(firstIndex, newMdiChild.Title, null, ECommonICON.NULLICON);
             // The list order does not matter; lookups go through Tag.
             mMdiMenuItemList.Insert(0, temp);
             temp.Tag = newMdiChild;
@@ -754,7 +753,7 @@ namespace Monitor
         {
             // Moves the container command items the same way as JobMenu does, removing each from
             // the source menu before adding it here.
-            TccCommandMenu ctlFlowMenu = new TccCommandMenu(ETCCType.FunAll);
+            TccCommandMenu ctlFlowMenu = new TccCommandMenu(ETCCType.Undefined);
             while (ctlFlowMenu.Items.Count > 0)
             {
                 object item = ctlFlowMenu.Items[0];
@@ -774,15 +773,15 @@ namespace Monitor
     {
         void InitMenu()
         {
-            this.AddCommandMenuItem("密码修改", Commands.CMDShowAlterPassword);
+            this.AddCommandMenuItem("密码修改", Commands.CMDShowAlterPassword, ECommonICON.NULLICON);
             this.AddSeparator();
             // The software license item appears only for client logins.
-            if (Global.LoginType == ELoginType.Client)
+            if (CIRGlobal.LoginType == ELoginType.Server)
             {
-                this.AddCommandMenuItem("软件授权", Commands.CMDShowRegister);
+                this.AddCommandMenuItem("软件授权", Commands.CMDShowRegister, ECommonICON.NULLICON);
                 this.AddSeparator();
             }
-            this.mAboutMenuItem = this.AddCommandMenuItem("关于", Commands.CMDShowSysAboutCommand);
+            this.mAboutMenuItem = this.AddCommandMenuItem("关于", Commands.CMDShowSysAboutCommand, ECommonICON.NULLICON);
 
         }
 

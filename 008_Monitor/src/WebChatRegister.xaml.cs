@@ -35,7 +35,7 @@ namespace Monitor
 
             CIRAdapters.MAdapter8042.Run();
 
-            if (CommInfo.mRecvInfo8042.XYM == ERetCode.TCC_RTN_SUCCESS)
+            if (CommInfo.mRecvInfo8042.XYM == ERetCode.success)
             {
                 CIRMessageBox.ShowInfo(String.Format("{0},{1}", CommInfo.mRecvInfo8042.retmsg, "请重新登录客户端"));
             }

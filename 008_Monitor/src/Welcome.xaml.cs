@@ -36,7 +36,7 @@ namespace Monitor
             // Fixed 500x335 image; the window uses SizeToContent, so this sets the size of the
             // splash.
             this.DesignerWelcomePicture.Width  = 500;     this.DesignerWelcomePicture.Height = 335;
-            this.DesignerWelcomePicture.Source = ImageManager.WelcomePicture(EWelcomePicture.PwBrabeLix).Source ;
+            this.DesignerWelcomePicture.Source = ImageManager.WelcomePicture(EWelcomePicture.Monitor).Source ;
            
             this.mTimer = new DispatcherTimer();
             this.mTimer.Tick += new EventHandler(mTimer_Tick);
@@ -57,7 +57,7 @@ namespace Monitor
 
         private void Init1()
         {
-            if (CIRGlobal.LoginType == ELoginType.Simulate)
+            if (CIRGlobal.LoginType == ELoginType.Local)
             {
                 AddReport("初始化模拟端数据... ...");
                 // Only the simulation path loads data here; the server branch only reports its
@@ -77,7 +77,7 @@ namespace Monitor
             AddReport("校验登录用户权限... ..");
             CIRAdapters.MAdapter8052.Run();
             // On failure CurrentUser is not set, yet Init3 still calls it for server logins.
-            if (CommInfo.mRecvInfo8052.XYM != ERetCode.Ok) { return; }
+            if (CommInfo.mRecvInfo8052.XYM != ERetCode.success) { return; }
             Global.ZalteVex.ParGroupUser.LoadXML(CommInfo.mRecvInfo8052.userInfoXML);
             Global.CurrentUser = Global.ZalteVex.CDataContainer_User.GetByName(CIRGlobal.LoginUser);
         }
@@ -125,7 +125,7 @@ namespace Monitor
         private void LoadAppAndTask(CData_CtlNode ctlNode)
         {
             // Only SvrNode containers are requested from the server; other node types are skipped.
-            if (ctlNode.CtlNodeType != ECtlNodeType.SvrNode) { return; }
+            if (ctlNode.CtlNodeType != ECtlNodeType.cntServer) { return; }
 
             // Clear first because mSendInfo1201 is shared and reused for each node; ids 0 for flow
             // and app mean all of them.
@@ -133,13 +133,13 @@ namespace Monitor
             CommInfo.mSendInfo1201.svrid = ctlNode.CtlID;
             CommInfo.mSendInfo1201.flowid = 0;
             CommInfo.mSendInfo1201.appid = 0;
-            CommInfo.mSendInfo1201.envflag = EDataEnvFlag.envRun;
+            CommInfo.mSendInfo1201.envflag = EDataEnvFlag.work;
             CommInfo.mSendInfo1201.uniqueid = CIRGlobal.UniqueID;
             CommInfo.mSendInfo1201.systype = Global.MCIRSysType;
-            CommInfo.mSendInfo1201.exportType = EExportType.Flow;
+            CommInfo.mSendInfo1201.exportType = EExportType.All;
             CIRAdapters.MAdapter1201.Run();
 
-            if (CommInfo.mRecvInfo1201.XYM != ERetCode.Ok) { return; }
+            if (CommInfo.mRecvInfo1201.XYM != ERetCode.success) { return; }
             string appsinfo = CommInfo.mRecvInfo1201.appsinfo;
             LoadAppsInfo(appsinfo);
             string flowsinfo = CommInfo.mRecvInfo1201.flowsinfo;

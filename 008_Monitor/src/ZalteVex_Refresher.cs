@@ -187,11 +187,11 @@ namespace Monitor
                             // The count is only taken when the server reports the info as not
                             // current and count is above zero. IsCurrInfo is then forced to Y on
                             // the client.
-                            if (mRecvInfo != null && mRecvInfo.iscurrinfo == ECtlBool.N && mRecvInfo.count > 0)
+                            if (mRecvInfo != null && mRecvInfo.iscurrinfo == ECtlBool.False && mRecvInfo.count > 0)
                             {
                                 Global.Message.Count = mRecvInfo.count;
                                 Global.Message.IsCurrInfo = mRecvInfo.iscurrinfo;
-                                Global.Message.IsCurrInfo = ECtlBool.Y;
+                                Global.Message.IsCurrInfo = ECtlBool.True;
                             }
                         }
                         break; 
@@ -234,13 +234,13 @@ namespace Monitor
             // cleared before each request so fields from the previous server do not carry over.
             foreach (var itemNode in Global.ZalteVex.DataContainer_CtlNode.List)
             {
-                if (itemNode.CtlNodeType == ECtlNodeType.Svr)
+                if (itemNode.CtlNodeType == ECtlNodeType.cntServer)
                 {
                     CommInfo.mSendInfo1209.clear();
                     CommInfo.mSendInfo1209.uniqueid = CIRGlobal.UniqueID;
                     CommInfo.mSendInfo1209.svrid = itemNode.CtlID;
                     CIRAdapters.MAdapter1209.RunTick();
-                    if (CommInfo.mRecvInfo1209.XYM == ERetCode.Succeed)
+                    if (CommInfo.mRecvInfo1209.XYM == ERetCode.success)
                     {
                         // The initial download uses the lite layout, which carries only a run
                         // state per job.
@@ -257,7 +257,7 @@ namespace Monitor
         {            
             foreach (var itemNode in Global.ZalteVex.DataContainer_CtlNode.List)
             {
-                if (itemNode.CtlNodeType == ECtlNodeType.Svr)
+                if (itemNode.CtlNodeType == ECtlNodeType.cntServer)
                 {
                     CommInfo.mSendInfo1202.clear();
                     CommInfo.mSendInfo1202.uniqueid = CIRGlobal.UniqueID;
@@ -269,7 +269,7 @@ namespace Monitor
                     var _ticktime = DateTime.Now;
                     CIRLogger.Debug(string.Format("[{0}]请求状态刷新交易", _ticktime.ToString("HHmmss")));
                     CIRAdapters.MAdapter1202.RunTick();
-                    if (CommInfo.mRecvInfo1202.XYM != ERetCode.Succeed)
+                    if (CommInfo.mRecvInfo1202.XYM != ERetCode.success)
                     {
                         CIRLogger.Debug(string.Format("[{0}]请求状态刷新交易错误：{1}", _ticktime.ToString("HHmmss"), CommInfo.mRecvInfo1202.retmsg));
                         // If any server's request fails, the next poll asks every server for
@@ -480,10 +480,10 @@ namespace Monitor
                 CommInfo.mSendInfo1121.appid = flowObj.Parent.Parent.AppID;
                 CommInfo.mSendInfo1121.tccidOrName = flowObj.FlowName;
                 CommInfo.mSendInfo1121.jobidOrName = mJob.Name;
-                CommInfo.mSendInfo1121.dataflag = EDataEnvFlag.Test;
+                CommInfo.mSendInfo1121.dataflag = EDataEnvFlag.work;
                 CommInfo.mSendInfo1121.bizdate = "";
                 CIRAdapters.MAdapter1121.RunTick2();
-                if (CommInfo.mRecvInfo1121.XYM != ERetCode.Succeed)
+                if (CommInfo.mRecvInfo1121.XYM != ERetCode.success)
                     return null;
 
                 var mRefresh = new ZalteVexRefresherJob(mJob);
@@ -664,7 +664,7 @@ namespace Monitor
                 mJob.CtlBatch = CtlBatch;
                 mJob.RunMsg = RunMsg;
                 mJob.LastRunState = LastRunState;
-                mJob.Priority = new CAttrValue<int>() { value = Priority, vflag = EValueFlag.Local };
+                mJob.Priority = new CAttrValue<int>() { value = Priority, vflag = EValueFlag.vfSelf };
                 mJob.InQueTime = InQueTime;
                 mJob.RunAgent = RunAgent;
 

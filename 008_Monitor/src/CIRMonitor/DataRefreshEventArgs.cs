@@ -1,7 +1,7 @@
 using System;
-using CIRMonitor;
+using Monitor.UI;
 
-namespace CIRMonitor
+namespace Monitor.UI
 {
     /// <summary>
     /// 数据刷新事件触发器
@@ -21,6 +21,24 @@ namespace CIRMonitor
         {
             RunType = executeType;           
         }
+
+        /// <summary>
+        /// 分页刷新：页号、每页行数、总行数、当前页数据、选中行（处理方设置 RowCount 与 DataSource）
+        /// </summary>
+        public DataRefreshEventArgs(int currentPage, int rowsPerPage, ref int rowCount, object dataSource, int selectedIndex)
+        {
+            CurrentPage = currentPage;
+            RowsPerPage = rowsPerPage;
+            RowCount = rowCount;
+            DataSource = dataSource;
+            SelectedIndex = selectedIndex;
+        }
+
+        public int CurrentPage { get; set; }
+        public int RowsPerPage { get; set; }
+        public int RowCount { get; set; }
+        public object DataSource { get; set; }
+        public int SelectedIndex { get; set; }
     }
 }
 

@@ -30,7 +30,7 @@ namespace Monitor.Control
 
             // The request goes to the first control node of dispatch type. Without one there is no
             // server to ask, so the reload stops before anything local is touched.
-            CData_CtlNode ctlnode = Global.ZalteVex.DataContainer_CtlNode.List.Find(c => c.CtlNodeType == ECtlNodeType.enumDispatch);
+            CData_CtlNode ctlnode = Global.ZalteVex.DataContainer_CtlNode.List.Find(c => c.CtlNodeType == ECtlNodeType.cntServer);
             if (ctlnode == null) {
                 EndText = "操作异常";
                 return;
@@ -42,14 +42,14 @@ namespace Monitor.Control
             CommInfo.mSendInfo1201.svrid = ctlnode.CtlID;
             CommInfo.mSendInfo1201.flowid = 0;
             CommInfo.mSendInfo1201.appid = 0;
-            CommInfo.mSendInfo1201.envflag = EDataEnvFlag.enumWork;
+            CommInfo.mSendInfo1201.envflag = EDataEnvFlag.work;
             CommInfo.mSendInfo1201.uniqueid = CIRGlobal.UniqueID;
             CommInfo.mSendInfo1201.systype = Global.MCIRSysType;
 
             CIRAdapters.MAdapter1201.Run();
             // On a failed reply this returns before the refresher is stopped or any window is
             // closed, so the current view stays as it was.
-            if (CommInfo.mRecvInfo1201.XYM != ERetCode.enumSuccess) 
+            if (CommInfo.mRecvInfo1201.XYM != ERetCode.success) 
             {
                 return;
             }

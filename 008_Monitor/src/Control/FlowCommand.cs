@@ -47,7 +47,7 @@ namespace Monitor.Control
             CommInfo.mSendInfo3103.opflag = 1;
 
             CIRAdapters.MAdapter3103.Run();
-            if (CommInfo.mRecvInfo3103.XYM != ERetCode.Success)
+            if (CommInfo.mRecvInfo3103.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowInfo(CommInfo.mRecvInfo3103.retmsg);
                 this.EndText = "暂停操作失败:" + CommInfo.mRecvInfo3103.retmsg;
@@ -100,12 +100,12 @@ namespace Monitor.Control
             CommInfo.mSendInfo2602.uniqueid = CIRGlobal.UniqueID;
             CIRAdapters.MAdapter2602.Run();
 
-            if (CommInfo.mRecvInfo2602.XYM != ERetCode.Success)
+            if (CommInfo.mRecvInfo2602.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowInfo(CommInfo.mRecvInfo2602.retmsg);
                 // A failed connect is shown as "no container data in the background" instead of
                 // the raw server message.
-                if (CommInfo.mRecvInfo2602.XYM == ERetCode.FailedConnect)
+                if (CommInfo.mRecvInfo2602.XYM == ERetCode.neterr)
                 {
                     this.EndText = "重载控制容器数据失败,原因是:后台无容器数据";
                     return;
@@ -242,7 +242,7 @@ namespace Monitor.Control
             CommInfo.mSendInfo3104.flowid = data.FlowID;
 
             CIRAdapters.MAdapter3104.Run();
-            if (CommInfo.mRecvInfo3104.XYM != ERetCode.Success)
+            if (CommInfo.mRecvInfo3104.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowInfo(CommInfo.mRecvInfo3104.retmsg);
                 this.EndText = "重置操作失败:" + CommInfo.mRecvInfo3104.retmsg;
@@ -255,7 +255,7 @@ namespace Monitor.Control
 
             data.GetAllJob().ForEach(j =>
                 {
-                    j.RunState = EJobRunState.Wait;
+                    j.RunState = EJobRunState.jrsINIT;
                 });
         }
 

@@ -36,7 +36,7 @@ namespace Monitor.Control
             // The request sent is whatever the dialog wrote into mSendInfo3101, and nothing is
             // added here.
             CIRAdapters.MAdapter3101.Run();
-            if (CommInfo.mRecvInfo3101.XYM != ERetCode.enumSuccess)
+            if (CommInfo.mRecvInfo3101.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowInfo(CommInfo.mRecvInfo3101.retmsg);
                 EndText = "启动操作失败:" + CommInfo.mRecvInfo3101.retmsg;

@@ -39,7 +39,7 @@ namespace Monitor.Control
             CommInfo.mSendInfo3310.flowid = job.Parent.Parent.Parent.Parent.FlowID;
             CommInfo.mSendInfo3310.jobname = job.Name;
             CIRAdapters.MAdapter3310.Run();
-            if (CommInfo.mRecvInfo3310.XYM != ERetCode.Succeed)
+            if (CommInfo.mRecvInfo3310.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowInfo("中断循环作业操作失败");
                 this.EndText = "中断循环作业操作失败";
@@ -55,7 +55,7 @@ namespace Monitor.Control
             // or waiting.
             if (job == null || job.CycleCount == 1)
                 return false;
-            if (job.RunState == EJobRunState.X1_执行中 || job.RunState==EJobRunState.X0_等待中)
+            if (job.RunState == EJobRunState.jrsRUNNING || job.RunState==EJobRunState.jrsCYCLE)
             {
                 return true;
             }
@@ -94,7 +94,7 @@ namespace Monitor.Control
                 return;
             }
             CIRAdapters.MAdapter3151.Run();
-            if (CommInfo.mRecvInfo3151.XYM != ERetCode.Succeed)
+            if (CommInfo.mRecvInfo3151.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowInfo(CommInfo.mRecvInfo3151.retmsg);
                 this.EndText = "修改控制器并行度失败:"+CommInfo.mRecvInfo3151.retmsg;

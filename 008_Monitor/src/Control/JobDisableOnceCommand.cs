@@ -31,9 +31,9 @@ namespace Monitor.Control
 			CommInfo.mSendInfo3208.flowid = job.Parent.Parent.Parent.Parent.FlowID;
 			CommInfo.mSendInfo3208.jobname = job.Name;
 			CommInfo.mSendInfo3208.modulname = job.ModulName;
-			CommInfo.mSendInfo3208.enable = EJobEnable.enableOnce;
+			CommInfo.mSendInfo3208.enable = EJobEnable.OnceDisable;
 			CIRAdapters.MAdapter3208.Run();
-			if (CommInfo.mRecvInfo3208.XYM != ERetCode.enumSuccess)
+			if (CommInfo.mRecvInfo3208.XYM != ERetCode.success)
 			{
 				CIRMessageBox.ShowInfo(CommInfo.mRecvInfo3208.retmsg);
 				EndText = "禁用作业操作失败:" + CommInfo.mRecvInfo3208.retmsg;
@@ -41,7 +41,7 @@ namespace Monitor.Control
 			}
 
 			// The local state is changed only after the server accepts the request.
-			job.IsEnable = EJobEnable.enableOnce;
+			job.IsEnable = EJobEnable.OnceDisable;
 			EndText = "禁用作业操作成功";
 		}
 

@@ -56,7 +56,7 @@ namespace Monitor.Control
 
             // The reply is read from the shared receive buffer right after Run, so nothing else
             // may issue a 3205 request in between.
-            if (CommInfo.mRecvInfo3205.XYM == ERetCode.Success)
+            if (CommInfo.mRecvInfo3205.XYM == ERetCode.success)
             {
                 // The job is marked paused locally only when the server confirms it, so the view
                 // never shows a lock that failed.
@@ -129,7 +129,7 @@ namespace Monitor.Control
             CommInfo.mSendInfo3203.flag = 0;
             CIRAdapters.MAdapter3203.Run();
 
-            if (CommInfo.mRecvInfo3203.XYM != ERetCode.Success)
+            if (CommInfo.mRecvInfo3203.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowInfo(CommInfo.mRecvInfo3203.retmsg);
                 this.EndText = "运行作业操作失败:" + CommInfo.mRecvInfo3203.retmsg;
@@ -151,7 +151,7 @@ namespace Monitor.Control
             if (data == null)
                 return false;
             // Flow children and include jobs cannot be rerun on their own.
-            if (data.NodeAttr == EJobNodeAttr.FlowChild ||
+            if (data.NodeAttr == EJobNodeAttr.jnaGroupNode ||
                 data.TypeName == "include")
                 return false;
             return true;
@@ -201,7 +201,7 @@ namespace Monitor.Control
             CommInfo.mSendInfo3204.modulname = data.ModulName;
             CIRAdapters.MAdapter3204.Run();
 
-            if (CommInfo.mRecvInfo3204.XYM != ERetCode.Success)
+            if (CommInfo.mRecvInfo3204.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowInfo(CommInfo.mRecvInfo3204.retmsg);
                 this.EndText = "作业强制通过操作失败:" + CommInfo.mRecvInfo3204.retmsg;
@@ -225,7 +225,7 @@ namespace Monitor.Control
 
             CData_Flow flow = data.Parent.Parent.Parent.Parent;
             // Force-pass is only offered for jobs whose flow is of the Temporary type.
-            if (flow.MFlowType != ETCCType.Temporary)
+            if (flow.MFlowType != ETCCType.Flow)
                 return false;
             return true;
         }

@@ -35,7 +35,7 @@ namespace Monitor.Control
             // Flag "0" disables the date check and flag "1" enables it, in the same 3209 request.
             CommInfo.mSendInfo3209.flag = "0";
             CIRAdapters.MAdapter3209.Run();
-            if (CommInfo.mRecvInfo3209.XYM != ERetCode.enumSuccess)
+            if (CommInfo.mRecvInfo3209.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowInfo(CommInfo.mRecvInfo3209.retmsg);
                 EndText = "禁用作业日期判断操作失败:" + CommInfo.mRecvInfo3209.retmsg;
@@ -51,7 +51,7 @@ namespace Monitor.Control
         {
             CData_Job job = parameter as CData_Job ?? CommandBase.SelectedJob;
             // Offered only for jobs inside a flow of the enumTCC type.
-            return job == null ? false : job.Parent.Parent.Parent.Parent.MFlowType == ETCCType.enumTCC;
+            return job == null ? false : job.Parent.Parent.Parent.Parent.MFlowType == ETCCType.Flow;
         }
     }
 }

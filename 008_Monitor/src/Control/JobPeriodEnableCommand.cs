@@ -33,7 +33,7 @@ namespace Monitor.Control
             // JobPeriodDisableCommand.
             CommInfo.mSendInfo3209.flag = "1";
             CIRAdapters.MAdapter3209.Run();
-            if (CommInfo.mRecvInfo3209.XYM != ERetCode.enumSuccess)
+            if (CommInfo.mRecvInfo3209.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowInfo(CommInfo.mRecvInfo3209.retmsg);
                 EndText = "启用日期判断操作失败:" + CommInfo.mRecvInfo3209.retmsg;
@@ -50,7 +50,7 @@ namespace Monitor.Control
         {
             CData_Job job = parameter as CData_Job ?? CommandBase.SelectedJob;
             // Offered only for jobs inside a flow of the enumTCC type.
-            return job == null ? false : job.Parent.Parent.Parent.Parent.MFlowType == ETCCType.enumTCC;
+            return job == null ? false : job.Parent.Parent.Parent.Parent.MFlowType == ETCCType.Flow;
         }
     }
 }

@@ -38,7 +38,7 @@ namespace Monitor.Control
                 CIRComm.CommInfo.mSendInfo3302.jobname = job.Name;
                 CIRComm.CommInfo.mSendInfo3302.priority = win.Priority;
                 CIRComm.CIRAdapters.MAdapter3302.Run();
-                if (CommInfo.mRecvInfo3302.XYM != ERetCode.enumSuccess)
+                if (CommInfo.mRecvInfo3302.XYM != ERetCode.success)
                 {
                     CIRMessageBox.ShowInfo(CommInfo.mRecvInfo3302.retmsg);
                     EndText = "修改作业优先级操作失败:" + CommInfo.mRecvInfo3302.retmsg;
@@ -47,7 +47,7 @@ namespace Monitor.Control
 
                 // The value is marked as edited, so it stays distinct from a priority that came
                 // from the definition.
-                job.Priority = new ZalteVex.CAttrValue<int> { value = win.Priority, vflag = ZalteVex.EValueFlag.enumEdit };
+                job.Priority = new ZalteVex.CAttrValue<int> { value = win.Priority, vflag = ZalteVex.EValueFlag.vfSelf };
                 EndText = "修改作业优先级成功!";
             }
             else

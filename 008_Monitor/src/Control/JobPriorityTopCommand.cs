@@ -37,7 +37,7 @@ namespace Monitor.Control
 			CIRComm.CommInfo.mSendInfo3302.jobname = job.Name;
 			CIRComm.CommInfo.mSendInfo3302.priority = 0;
 			CIRComm.CIRAdapters.MAdapter3302.Run();
-			if (CommInfo.mRecvInfo3302.XYM != ERetCode.enumSuccess)
+			if (CommInfo.mRecvInfo3302.XYM != ERetCode.success)
 			{
 				CIRMessageBox.ShowInfo(CommInfo.mRecvInfo3302.retmsg);
 				EndText = "置顶作业优先级操作失败:" + CommInfo.mRecvInfo3302.retmsg;
@@ -54,7 +54,7 @@ namespace Monitor.Control
 		public override bool CanExecute(object parameter)
 		{
 			// The job type rules are the same as in JobPriorityModifyCommand.
-			if (CommandBase.SelectedJob != null && CommandBase.SelectedJob.RunState == EJobRunState.enumQueued)
+			if (CommandBase.SelectedJob != null && CommandBase.SelectedJob.RunState == EJobRunState.jrsSYSBUSS)
 			{
 				CData_JobType jt = Global.ZalteVex.DataContainer_JobType.GetByName(CommandBase.SelectedJob.TypeName);
 				if (jt != null)
@@ -75,7 +75,7 @@ namespace Monitor.Control
 			if (parameter is CData_Job)
 			{
 				CData_Job job = parameter as CData_Job;
-				if (job.RunState == EJobRunState.enumQueued)
+				if (job.RunState == EJobRunState.jrsSYSBUSS)
 				{
 					CData_JobType jt = Global.ZalteVex.DataContainer_JobType.GetByName(job.TypeName);
 					if (jt != null)

@@ -44,7 +44,7 @@ namespace Monitor.Control
             CommInfo.mSendInfo3203.flag = 1;
             CIRAdapters.MAdapter3203.Run();
             // No local job state is changed here. The result appears through later data refreshes.
-            if (CommInfo.mRecvInfo3203.XYM != ERetCode.enumSuccess)
+            if (CommInfo.mRecvInfo3203.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowInfo(CommInfo.mRecvInfo3203.retmsg);
                 EndText = "运行作业操作失败:" + CommInfo.mRecvInfo3203.retmsg;
@@ -57,7 +57,7 @@ namespace Monitor.Control
         {
             CData_Job job = parameter as CData_Job ?? CommandBase.SelectedJob;
             // Offered only for jobs inside a flow of the enumTCC type.
-            return job == null ? false : job.Parent.Parent.Parent.Parent.MFlowType == ETCCType.enumTCC;
+            return job == null ? false : job.Parent.Parent.Parent.Parent.MFlowType == ETCCType.Flow;
         }
     }
 }

@@ -1,5 +1,4 @@
 using Monitor.UI;
-using CIRMonitor;
 using System.Windows;
 using CIRComm;
 using WPF.MDI;

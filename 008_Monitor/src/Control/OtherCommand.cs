@@ -103,7 +103,7 @@ namespace Monitor.Control
         public override bool CanExecute(object parameter)
         {
             // The command is enabled only when the login type is the monitor login.
-            return CIRGlobal.LoginType == ELoginType.Mointor;
+            return CIRGlobal.LoginType == ELoginType.Server;
         }
     }
     public class ShowFlowAttributeCommand : CommandBase
@@ -309,7 +309,7 @@ namespace Monitor.Control
 			CIRAdapters.MAdapter3210.Run();
 			// Any return code other than Comm00 counts as a failure, and the server message is
 			// appended to the end text.
-			if (CommInfo.mRecvInfo3210.XYM != CIRComm.ERetCode.Comm00)
+			if (CommInfo.mRecvInfo3210.XYM != CIRComm.ERetCode.success)
 			{
 				this.EndText = "查询条件分析失败:" + CommInfo.mRecvInfo3210.retmsg;
 			}
@@ -369,7 +369,7 @@ namespace Monitor.Control
 			CommInfo.mSendInfo3206.flag = "1";
 
 			CIRAdapters.MAdapter3206.Run();
-			if (CommInfo.mRecvInfo3206.XYM != CIRComm.ERetCode.Comm00)
+			if (CommInfo.mRecvInfo3206.XYM != CIRComm.ERetCode.success)
 			{
 			    CIRMessageBox.ShowInfo(CommInfo.mRecvInfo3206.retmsg);
 				this.EndText = "中断作业操作失败:" + CommInfo.mRecvInfo3206.retmsg;
@@ -446,9 +446,9 @@ namespace Monitor.Control
 			CommInfo.mSendInfo3208.flowid = job.Parent.Parent.Parent.Parent.FlowID;
 			CommInfo.mSendInfo3208.jobname = job.Name;
 			CommInfo.mSendInfo3208.modulname = job.ModulName;
-			CommInfo.mSendInfo3208.enable = ZalteVex.EJobEnable.Disable;
+			CommInfo.mSendInfo3208.enable = ZalteVex.EJobEnable.Disabled;
 			CIRAdapters.MAdapter3208.Run();
-			if (CommInfo.mRecvInfo3208.XYM != CIRComm.ERetCode.Comm00)
+			if (CommInfo.mRecvInfo3208.XYM != CIRComm.ERetCode.success)
 			{
 				CIRMessageBox.ShowInfo(CommInfo.mRecvInfo3208.retmsg);
 				this.EndText = "禁用作业操作失败:" + CommInfo.mRecvInfo3208.retmsg;
@@ -456,7 +456,7 @@ namespace Monitor.Control
 			}
 			// The local job state changes only after the server returns Comm00, so a failed
 			// request leaves the displayed state as it was.
-			job.IsEnable = EJobEnable.Disable;
+			job.IsEnable = EJobEnable.Disabled;
 			this.EndText = "禁用作业操作成功";
 		}
 
@@ -491,16 +491,16 @@ namespace Monitor.Control
 			CommInfo.mSendInfo3208.flowid = job.Parent.Parent.Parent.Parent.FlowID;
 			CommInfo.mSendInfo3208.jobname = job.Name;
 			CommInfo.mSendInfo3208.modulname = job.ModulName;
-			CommInfo.mSendInfo3208.enable = ZalteVex.EJobEnable.Enable;
+			CommInfo.mSendInfo3208.enable = ZalteVex.EJobEnable.Enabled;
 			CIRAdapters.MAdapter3208.Run();
-			if (CommInfo.mRecvInfo3208.XYM != CIRComm.ERetCode.Comm00)
+			if (CommInfo.mRecvInfo3208.XYM != CIRComm.ERetCode.success)
 			{
 				CIRMessageBox.ShowInfo(CommInfo.mRecvInfo3208.retmsg);
 				this.EndText = "启用作业操作失败:" + CommInfo.mRecvInfo3208.retmsg;
 				return;
 			}
 			// As with disabling, the local enable state is updated only after the server confirms.
-			job.IsEnable = EJobEnable.Enable;
+			job.IsEnable = EJobEnable.Enabled;
 			this.EndText = "启用作业操作成功";
 		}
 
@@ -539,7 +539,7 @@ namespace Monitor.Control
 			CommInfo.mSendInfo3205.flag = "0";
 
 			CIRAdapters.MAdapter3205.Run();
-			if (CommInfo.mRecvInfo3205.XYM != CIRComm.ERetCode.Comm00)
+			if (CommInfo.mRecvInfo3205.XYM != CIRComm.ERetCode.success)
 			{
 				CIRMessageBox.ShowInfo(CommInfo.mRecvInfo3205.retmsg);
 				this.EndText = "解锁作业操作失败:" + CommInfo.mRecvInfo3205.retmsg;

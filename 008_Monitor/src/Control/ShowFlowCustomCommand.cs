@@ -25,7 +25,7 @@ namespace Monitor.Control
             win.MTreeFlow = flow;
             win.ShowDialog();
             // The list the dialog returns is read here but not used further in this method.
-            List<CFlowInfoOnce.CJobInExec> tmpData = win.JobList;
+            List<CData_Job> tmpData = win.JobList;
         }
 
         public override bool CanExecute(object parameter)

@@ -4,7 +4,7 @@ using CIRComm;
 using ZalteVex;
 using FensaNia;
 using CIRUI;
-using BRABELIX.MDIWindow;
+using WPF.MDI;
 using Monitor.UI;
 using CIRResources;
 namespace Monitor.UI
@@ -21,16 +21,16 @@ namespace Monitor.UI
         /// </summary>
         void Init()
         {
-            item = new CommandMenuItem("容器监控", Commands.CMDNewFlowMoni, mApp, ECommonICON.Menu_Edit_Flow_MNT);
+            item = new CommandMenuItem("容器监控", Commands.CMDNewFlowMoni, mApp, ECommonICON.BMFlowMonitor);
             this.Items.Add(item);
-            item = new CommandMenuItem("模块监控", Commands.CMDNewModulMoni, mApp, ECommonICON.Menu_Edit_MOD);
+            item = new CommandMenuItem("模块监控", Commands.CMDNewModulMoni, mApp, ECommonICON.BMModuleMonitor);
             this.Items.Add(item);
-            item = new CommandMenuItem("作业监控", Commands.CMDNewJobMoni, mApp, ECommonICON.Menu_Edit_ShowData);
+            item = new CommandMenuItem("作业监控", Commands.CMDNewJobMoni, mApp, ECommonICON.BMJobMonitor);
             this.Items.Add(item);
             Items.Add(new CIRMenuSplider());
-            item = new CommandMenuItem("工程变量", Commands.CMDShowAppVariable, mApp, ECommonICON.Menu_Edit_Variable);
+            item = new CommandMenuItem("工程变量", Commands.CMDShowAppVariable, mApp, ECommonICON.BMFlowVariable);
             this.Items.Add(item);
-            item = new CommandMenuItem("工程属性", Commands.CMDShowAppAttribute, mApp, ECommonICON.Menu_Toolbar_ShowWindow);
+            item = new CommandMenuItem("工程属性", Commands.CMDShowAppAttribute, mApp, ECommonICON.BMAllProperty);
             this.Items.Add(item);
         }
 

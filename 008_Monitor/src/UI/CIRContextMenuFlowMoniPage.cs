@@ -13,10 +13,10 @@ namespace Monitor.UI
 		{
 			CIRUI.CommandMenuItem menu = null;
 
-			menu = new CIRUI.CommandMenuItem("模块监控", Commands.CMDNewModulMoni, ECommonICON.common_modulmoni);
+			menu = new CIRUI.CommandMenuItem("模块监控", Commands.CMDNewModulMoni, ECommonICON.BMModuleMonitor);
 			this.Items.Add(menu);
 
-			menu = new CIRUI.CommandMenuItem("作业监控", Commands.CMDNewJobMoni, ECommonICON.common_taskmoni);
+			menu = new CIRUI.CommandMenuItem("作业监控", Commands.CMDNewJobMoni, ECommonICON.BMJobMonitor);
 			this.Items.Add(menu);
 
 			this.Items.Add(new CIRMenuSplider());

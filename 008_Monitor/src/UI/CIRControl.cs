@@ -20,14 +20,14 @@ namespace Monitor.UI
         private void InitContext()
         {
             this.Items.Add(new CIRMenuSplider());
-            CommandMenuItem menu1 = new CommandMenuItem("工程监控", Commands.CMDNewAppMoni, ECommonICON.ICON_M_A0016);
+            CommandMenuItem menu1 = new CommandMenuItem("工程监控", Commands.CMDNewAppMoni, ECommonICON.BMNewMoniWin);
             this.Items.Add(menu1);
-            CommandMenuItem menu2 = new CommandMenuItem("容器监控", Commands.CMDNewFlowMoni, ECommonICON.ICON_M_A0016);
+            CommandMenuItem menu2 = new CommandMenuItem("容器监控", Commands.CMDNewFlowMoni, ECommonICON.BMNewMoniWin);
             this.Items.Add(menu2);
-            CommandMenuItem menu3 = new CommandMenuItem("模块监控", Commands.CMDNewModulMoni, ECommonICON.ICON_M_A0016);
+            CommandMenuItem menu3 = new CommandMenuItem("模块监控", Commands.CMDNewModulMoni, ECommonICON.BMNewMoniWin);
             this.Items.Add(menu3);
             this.Items.Add(new CIRMenuSplider());
-            CommandMenuItem menu4 = new CommandMenuItem("作业监控", Commands.CMDNewJobMoni, ECommonICON.ICON_M_A0016);
+            CommandMenuItem menu4 = new CommandMenuItem("作业监控", Commands.CMDNewJobMoni, ECommonICON.BMNewMoniWin);
             this.Items.Add(menu4);
         }
 
@@ -54,11 +54,11 @@ namespace Monitor.UI
         private void InitContext()
         {
             this.Items.Add(new CIRMenuSplider());
-            CommandMenuItem menu2 = new CommandMenuItem("容器监控", Commands.CMDNewFlowMoni, ECommonICON.ICON_M_A0016);
+            CommandMenuItem menu2 = new CommandMenuItem("容器监控", Commands.CMDNewFlowMoni, ECommonICON.BMNewMoniWin);
             this.Items.Add(menu2);
-            CommandMenuItem menu3 = new CommandMenuItem("模块监控", Commands.CMDNewModulMoni, ECommonICON.ICON_S_A0017);
+            CommandMenuItem menu3 = new CommandMenuItem("模块监控", Commands.CMDNewModulMoni, ECommonICON.BMModuleMonitor);
             this.Items.Add(menu3);
-            CommandMenuItem menu4 = new CommandMenuItem("作业监控", Commands.CMDNewJobMoni, ECommonICON.ICON_sa0089);
+            CommandMenuItem menu4 = new CommandMenuItem("作业监控", Commands.CMDNewJobMoni, ECommonICON.BMJobMonitor);
             this.Items.Add(menu4);
         }
 
@@ -372,40 +372,40 @@ namespace Monitor.UI
         //修改节点对应的图标
         private void SetFlowState(CData_Flow flow, CIRTreeViewItem item)
         {
-            ECommonICON co = ECommonICON.ICON_M_A0016;
+            ECommonICON co = ECommonICON.BMNewMoniWin;
             switch (flow.State)
             {
-                case EFlowState.ELockedManual:
-                    if (flow.MFlowType == ETCCType.taskctl_tcc_tcc)
-                        co = ECommonICON.ICON_M_A0009;
+                case EFlowState.fstLock:
+                    if (flow.MFlowType == ETCCType.Flow)
+                        co = ECommonICON.BMTreeFlowPause;
                     else if (flow.IsSubFlow)
-                        co = ECommonICON.ICON_M_A0012;
+                        co = ECommonICON.BMTreeSubFlowPause;
                     else
-                        co = ECommonICON.ICON_M_A0006;
+                        co = ECommonICON.BMTreeTimerPause;
                     break;
-                case EFlowState.Stand:
-                    if (flow.MFlowType == ETCCType.taskctl_tcc_tcc)
-                        co = ECommonICON.ICON_M_A0008;
+                case EFlowState.fstQuit:
+                    if (flow.MFlowType == ETCCType.Flow)
+                        co = ECommonICON.BMTreeFlowEnd;
                     else if (flow.IsSubFlow)
-                        co = ECommonICON.ICON_M_A0011;
+                        co = ECommonICON.BMTreeSubFlowEnd;
                     else
-                        co = ECommonICON.ICON_M_A0005;
+                        co = ECommonICON.BMTreeTimerEnd;
                     break;
-                case EFlowState.Raise:
-                    if (flow.MFlowType == ETCCType.taskctl_tcc_tcc)
-                        co = ECommonICON.ICON_M_A0010;
+                case EFlowState.fstRunning:
+                    if (flow.MFlowType == ETCCType.Flow)
+                        co = ECommonICON.BMTreeFlowRunning;
                     else if (flow.IsSubFlow)
-                        co = ECommonICON.ICON_M_A0013;
+                        co = ECommonICON.BMTreeSubFlowRunning;
                     else
-                        co = ECommonICON.ICON_M_A0007;
+                        co = ECommonICON.BMTreeTimerRunning;
                     break;
                 default:
-                    if (flow.MFlowType == ETCCType.taskctl_tcc_tcc)
-                        co = ECommonICON.ICON_M_A0008;
+                    if (flow.MFlowType == ETCCType.Flow)
+                        co = ECommonICON.BMTreeFlowEnd;
                     else if (flow.IsSubFlow)
-                        co = ECommonICON.ICON_M_A0011;
+                        co = ECommonICON.BMTreeSubFlowEnd;
                     else
-                        co = ECommonICON.ICON_M_A0005;
+                        co = ECommonICON.BMTreeTimerEnd;
                     break;
             }
             // Changing the icon is the only visible sign of a state change, since the title is
@@ -468,11 +468,11 @@ namespace Monitor.UI
                     {
                         CData_TCC tcc = oneitem.Tag as CData_TCC;
                         // Both container-group kinds share the same menu type.
-                        if (tcc.EFlowType == ETCCType.taskctl_tcc_tcc && contextMenu is ResourceTreeContextMenuTCC)
+                        if (tcc.EFlowType == ETCCType.Flow && contextMenu is ResourceTreeContextMenuTCC)
                         {
                             oneitem.ContextMenu = contextMenu;
                         }
-                        else if (tcc.EFlowType == ETCCType.taskctl_tcc_tm && contextMenu is ResourceTreeContextMenuTCC)
+                        else if (tcc.EFlowType == ETCCType.Timer && contextMenu is ResourceTreeContextMenuTCC)
                         {
                             oneitem.ContextMenu = contextMenu;
                         }
@@ -494,7 +494,7 @@ namespace Monitor.UI
             if (data is ZalteVex.ZalteVex)
             {
                 var item = data as ZalteVex.ZalteVex;
-                node = new CIRTreeViewItem(ImageManager.CommonICON(ECommonICON.ICON_M_A0001).Source, item.CIRName);
+                node = new CIRTreeViewItem(ImageManager.CommonICON(ECommonICON.BMResourceNodeCIR).Source, item.CIRName);
                 // The placeholder Grid gives the node an expander arrow without loading children;
                 // item_Expanded removes it and fills the real children on first expand.
                 node.Items.Add(new Grid());//先加一个空的容器，点击后展开子的树，可以减少对内存的占用
@@ -505,19 +505,19 @@ namespace Monitor.UI
             else if ((data is ZalteVex.CData_App))
             {
                 CData_App item = data as ZalteVex.CData_App;
-                node = new CIRTreeViewItem(ImageManager.CommonICON(ECommonICON.ICON_M_A0002).Source, item.AppName);
+                node = new CIRTreeViewItem(ImageManager.CommonICON(ECommonICON.BMResourceNodeApp).Source, item.AppName);
                 node.Items.Add(new Grid());//先加一个空的容器，点击后展开子的树，可以减少对内存的占用
                 node.ContextMenu = appCIRContextMenu;//创建空间之后立即赋菜单，不然顶级菜单将不能显示
             }
             else if ((data is ZalteVex.CData_TCC))
             {
-                if ((data as ZalteVex.CData_TCC).EFlowType == ETCCType.taskctl_tcc_tcc)
+                if ((data as ZalteVex.CData_TCC).EFlowType == ETCCType.Flow)
                 {
-                    node = new CIRTreeViewItem(ImageManager.CommonICON(ECommonICON.ICON_L_A0016).Source, ImageManager.CommonICON(ECommonICON.ICON_M_A0017).Source, ETCCType.taskctl_tcc_tcc.GetDescription());
+                    node = new CIRTreeViewItem(ImageManager.CommonICON(ECommonICON.BMFolderClosed).Source, ImageManager.CommonICON(ECommonICON.BMFolderOpened).Source, ETCCType.Flow.GetDescription());
                 }
                 else
                 {
-                    node = new CIRTreeViewItem(ImageManager.CommonICON(ECommonICON.ICON_L_A0016).Source, ImageManager.CommonICON(ECommonICON.ICON_M_A0017).Source, ETCCType.taskctl_tcc_tm.GetDescription());
+                    node = new CIRTreeViewItem(ImageManager.CommonICON(ECommonICON.BMFolderClosed).Source, ImageManager.CommonICON(ECommonICON.BMFolderOpened).Source, ETCCType.Timer.GetDescription());
                 }
 
                 node.ContextMenu = tccCIRContextMenu;
@@ -527,17 +527,17 @@ namespace Monitor.UI
             {
                 ZalteVex.CData_Flow item = data as ZalteVex.CData_Flow;
                 ECommonICON ico;
-                if (item.MFlowType == ETCCType.taskctl_tcc_tcc)
+                if (item.MFlowType == ETCCType.Flow)
                 {
-                    ico = ECommonICON.ICON_L_A0009;
+                    ico = ECommonICON.BMResourceNodeFlow;
                 }
                 else if (item.IsSubFlow)
                 {
-                    ico = ECommonICON.ICON_L_A0010;
+                    ico = ECommonICON.BMResourceNodeSubFlow;
                 }
                 else
                 {
-                    ico = ECommonICON.ICON_L_A0008;
+                    ico = ECommonICON.BMResourceNodeTimer;
                 }
                 
                 node = new CIRTreeViewItem(ImageManager.CommonICON(ico).Source, item.FlowName);
@@ -552,7 +552,7 @@ namespace Monitor.UI
             else if ((data is CData_Modul))
             {
                 CData_Modul item = data as CData_Modul;
-                node = new CIRTreeViewItem(ImageManager.CommonICON(ECommonICON.ICON_M_A0015).Source, item.ModulName);
+                node = new CIRTreeViewItem(ImageManager.CommonICON(ECommonICON.BMResourceNodeModule).Source, item.ModulName);
                 node.ContextMenu = modulCIRContextMenu;   
                 node.MouseDoubleClick += node_MouseDoubleClick;
             }
@@ -727,10 +727,10 @@ namespace Monitor.UI
 
                     // Each app gets two synthetic container-group nodes, one per ETCCType, built
                     // fresh on each load rather than taken from stored data.
-                    CData_TCC floatproc = new CData_TCC(ETCCType.taskctl_tcc_tm, app);
+                    CData_TCC floatproc = new CData_TCC(ETCCType.Timer, app);
                     this.AddOneNode(item, floatproc);
 
-                    CData_TCC forthprocs = new CData_TCC(ETCCType.taskctl_tcc_tcc, app);
+                    CData_TCC forthprocs = new CData_TCC(ETCCType.Flow, app);
                     this.AddOneNode(item, forthprocs);
                 }
                 else if (tag is CData_TCC)
@@ -751,7 +751,7 @@ namespace Monitor.UI
                     // The module container is opened only while still in its INIT state. The
                     // sorted list is thrown away; the call is made for the loading it triggers, so
                     // GetRootModul below can find the root.
-                    if (flow.DataContainer_Modul.OptionState == EOptionState.INIT)
+                    if (flow.DataContainer_Modul.OptionState == EOptionState.ostClose)
                     {
                         flow.DataContainer_Modul.Open().OrderBy(t => t.ModulName).ToList<CData_Modul>();
                     }

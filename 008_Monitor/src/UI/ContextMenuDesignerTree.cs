@@ -65,13 +65,13 @@ namespace Monitor.UI
         public ContextMenuDesignerTree()
         {
             #region 展开任务
-            itemSelectedNodeExpand = new CommandMenuItem("展开选中节点", null, ECommonICON.ICON_NEW);
+            itemSelectedNodeExpand = new CommandMenuItem("展开选中节点", null, ECommonICON.BMNewItem);
             itemSelectedNodeExpand.Click += new System.Windows.RoutedEventHandler(itemExpand_Click);
             this.Items.Add(itemSelectedNodeExpand);
             #endregion
 
             #region 收缩任务
-            itemSelectedNodeCollapse = new CommandMenuItem("收缩选中节点", null, ECommonICON.ICON_REFRESH);
+            itemSelectedNodeCollapse = new CommandMenuItem("收缩选中节点", null, ECommonICON.BMResourceRefresh);
             itemSelectedNodeCollapse.Click += new System.Windows.RoutedEventHandler(itemCollpse_Click);
             this.Items.Add(itemSelectedNodeCollapse);
             #endregion
@@ -80,11 +80,11 @@ namespace Monitor.UI
             this.Items.Add(new CIRMenuSplider());
             #endregion
 
-            item = new CommandMenuItem("展开所有节点", null, ECommonICON.ICON_PLAY_GREEN);
+            item = new CommandMenuItem("展开所有节点", null, ECommonICON.BMFlowStart);
             item.Click += new System.Windows.RoutedEventHandler(itemExpandAll_Click);
             this.Items.Add(item);
 
-            item = new CommandMenuItem("收缩所有节点", null, ECommonICON.ICON_PLAY_GREEN);
+            item = new CommandMenuItem("收缩所有节点", null, ECommonICON.BMFlowStart);
             item.Click += new System.Windows.RoutedEventHandler(itemCollpseAll_Click);
             this.Items.Add(item);
 
@@ -94,23 +94,23 @@ namespace Monitor.UI
 
             // These entries run through commands, not Click handlers. Their IsEnabled is set by
             // the Opened handler below.
-            itemMainModul = new CommandMenuItem("主模块", Commands.CMDGraphMoniMainModul, ECommonICON.ICON_ARROW_PURPLE_TOP);
+            itemMainModul = new CommandMenuItem("主模块", Commands.CMDGraphMoniMainModul, ECommonICON.BMMainModule);
             this.Items.Add(itemMainModul);
 
-            itemLastModul = new CommandMenuItem("上级模块", Commands.CMDGraphMoniLastModul, ECommonICON.ICON_ARROW_PURPLE_LEFT);
+            itemLastModul = new CommandMenuItem("上级模块", Commands.CMDGraphMoniLastModul, ECommonICON.BMLastModul);
             this.Items.Add(itemLastModul);
 
-            itemNextModul = new CommandMenuItem("子模块", Commands.CMDGraphMoniNextModul, ECommonICON.ICON_PLAY_GREEN);
+            itemNextModul = new CommandMenuItem("子模块", Commands.CMDGraphMoniNextModul, ECommonICON.BMFlowStart);
             this.Items.Add(itemNextModul);
 
             this.Items.Add(new CIRMenuSplider());
-            item = new CommandMenuItem("查看代码", Commands.CMDShowModulCode, ECommonICON.ICON_PLAY_GREEN);
+            item = new CommandMenuItem("查看代码", Commands.CMDShowModulCode, ECommonICON.BMFlowStart);
             this.Items.Add(item);
             this.Items.Add(new CIRMenuSplider());
 
-            item = new CommandMenuItem("到当前项", Commands.CMDRelationAndTreeToSelected, ECommonICON.ICON_LOCATION);
+            item = new CommandMenuItem("到当前项", Commands.CMDRelationAndTreeToSelected, ECommonICON.BMRelationCurrItem);
             this.Items.Add(item);
-            item = new CommandMenuItem("当前节点属性", Commands.CMDShowJobAttribute, ECommonICON.ICON_PLAY_GREEN);
+            item = new CommandMenuItem("当前节点属性", Commands.CMDShowJobAttribute, ECommonICON.BMFlowStart);
             this.Items.Add(item);
 
             // The shared field is cleared after setup so it keeps no reference to the last entry.
@@ -154,11 +154,11 @@ namespace Monitor.UI
                 // Expand and collapse apply only to jobs whose NodeAttr is not None, which are
                 // nodes with children in the tree. With no selected job they stay disabled from
                 // the reset above.
-                itemSelectedNodeExpand.IsEnabled = job.NodeAttr != ZalteVex.EJobNodeAttr.None;
-                itemSelectedNodeCollapse.IsEnabled = job.NodeAttr != ZalteVex.EJobNodeAttr.None;
+                itemSelectedNodeExpand.IsEnabled = job.NodeAttr != ZalteVex.EJobNodeAttr.jnaJobNode;
+                itemSelectedNodeCollapse.IsEnabled = job.NodeAttr != ZalteVex.EJobNodeAttr.jnaJobNode;
                 // Moving to a child module needs a plain job (NodeAttr None) whose TypeName is
                 // exactly "include". The comparison is case-sensitive.
-                itemNextModul.IsEnabled = job.NodeAttr == ZalteVex.EJobNodeAttr.None && job.TypeName == "include";
+                itemNextModul.IsEnabled = job.NodeAttr == ZalteVex.EJobNodeAttr.jnaJobNode && job.TypeName == "include";
             }
 
             // Both main-module and parent-module stay disabled while the shown module is the start

@@ -112,13 +112,13 @@ namespace Monitor.UI
         {
             mCIRContextMenuRow = new CommandContextMenu();
 
-            CommandMenuItem item = new CommandMenuItem("删除所选项                 Del", null, ECommonICON.ICONGDI_DELETE);
+            CommandMenuItem item = new CommandMenuItem("删除所选项                 Del", null, ECommonICON.BMDelelteItem);
             mCIRContextMenuRow.Items.Add(item);
             item.Click += itemDeleteSelected_Click;
 
             mCIRContextMenuRow.Items.Add(new CIRMenuSplider());
 
-            CommandMenuItem item1 = new CommandMenuItem("删除全部", null, ECommonICON.ICONGDI_ZHONGQINGCHU);
+            CommandMenuItem item1 = new CommandMenuItem("删除全部", null, ECommonICON.MsgMsgClear);
             mCIRContextMenuRow.Items.Add(item1);
             item1.Click += itemDeleteAll_Click;
         }
@@ -270,11 +270,11 @@ namespace Monitor.UI
             set { desc = value; }
         }
 
-        private ZalteVex.CData_Job job;
+        private CData_Job job;
         /// <summary>
         /// 作业数据对象
         /// </summary>
-        public ZalteVex.CData_Job Job
+        public CData_Job Job
         {
             get { return job; }
             set { job = value; }

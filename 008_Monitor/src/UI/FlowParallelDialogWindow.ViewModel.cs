@@ -67,7 +67,7 @@ namespace Monitor.UI
 
             CIRComm.CIRAdapters.MAdapter3169.Run();
             // A failed call shows the server message and leaves Results as they were.
-            if (CIRComm.CommInfo.mRecvInfo3169.XYM != CIRComm.ERetCode.SUCCESS)
+            if (CIRComm.CommInfo.mRecvInfo3169.XYM != CIRComm.ERetCode.success)
             {
                 CIRMessageBox.ShowAlert(CIRComm.CommInfo.mRecvInfo3169.retmsg);
                 return;
@@ -123,7 +123,7 @@ namespace Monitor.UI
             CIRComm.CommInfo.mSendInfo3169.List = slist;
 
             CIRComm.CIRAdapters.MAdapter3169.Run();
-            if (CIRComm.CommInfo.mRecvInfo3169.XYM != CIRComm.ERetCode.SUCCESS)
+            if (CIRComm.CommInfo.mRecvInfo3169.XYM != CIRComm.ERetCode.success)
             {
                 CIRMessageBox.ShowAlert(CIRComm.CommInfo.mRecvInfo3169.retmsg);
                 return;

@@ -85,7 +85,7 @@ namespace Monitor.UI
             try
             {
                 CIRAdapters.MAdapter1601_Tick.RunTick2();
-                if (CommInfo.mRecvInfo1601.XYM == ERetCode.IsSuccess)
+                if (CommInfo.mRecvInfo1601.XYM == ERetCode.success)
                 {
                     List<CDataDisableAndLockJob> List = CommInfo.mRecvInfo1601.container.List;
                     if (List != null && List.Count > 0)
@@ -113,7 +113,7 @@ namespace Monitor.UI
         private void JY_1611()
         {
             CIRAdapters.MAdapter1611.Run();
-            if (CommInfo.mRecvInfo1611.XYM == ERetCode.IsSuccess)
+            if (CommInfo.mRecvInfo1611.XYM == ERetCode.success)
             {
                 if (CommInfo.mRecvInfo1611.container.List.Count > 0)
                     this.Schedule = CommInfo.mRecvInfo1611.container.List[0];
@@ -131,7 +131,7 @@ namespace Monitor.UI
         private void JY_1109()
         {
             CIRAdapters.MAdapter1109.Run();
-            if (CommInfo.mRecvInfo1109.XYM == ERetCode.IsSuccess)
+            if (CommInfo.mRecvInfo1109.XYM == ERetCode.success)
             {
                 this.CtlNodes = CommInfo.mRecvInfo1109.container.Nodes;
             }
@@ -150,7 +150,7 @@ namespace Monitor.UI
                     CIRAdapters.MAdapter1157_Tick.RunTick2();
                 else
                     CIRAdapters.MAdapter1157.Run();
-                if (CommInfo.mRecvInfo1157.XYM == ERetCode.IsSuccess)
+                if (CommInfo.mRecvInfo1157.XYM == ERetCode.success)
                     return CommInfo.mRecvInfo1157.List;
             }
             catch { }
@@ -164,13 +164,13 @@ namespace Monitor.UI
                 // The send block is reset and isTotal set before any run, so no filter left from
                 // an earlier request carries over.
                 CommInfo.mSendInfo1631.clear();
-                CommInfo.mSendInfo1631.isTotal = ECtlBool.IsTrue;
+                CommInfo.mSendInfo1631.isTotal = ECtlBool.True;
                 CIRAdapters.MAdapter1631_Tick.RunTick2();
                 if (isrefresh)
                     CIRAdapters.MAdapter1631_Tick.RunTick2();
                 else
                     CIRAdapters.MAdapter1631.Run();
-                if (CommInfo.mRecvInfo1631.XYM == ERetCode.IsSuccess)
+                if (CommInfo.mRecvInfo1631.XYM == ERetCode.success)
                     return CommInfo.mRecvInfo1631.dataTimeWindow.Roots;
             }
             catch { }

@@ -137,7 +137,7 @@ namespace Monitor.UI
             
             // The diagram's designer menu is built from the module's grandparent, so modul and
             // both parents must be non-null here.
-            ContextMenu designer = new ContextMenuDesignerGraph(modul.Parent.Parent);
+            ContextMenu designer = new TccCommandContextMenu(modul.Parent.Parent);
             mContextMenuGraphJob = new JobCommandContextMenu();
             mJobRelation = new UserControlModulJobRelation(mContextMenuGraphJob, designer,CIRGlobal.License.IsExpired);
             mJobRelation.SetValue(Grid.ColumnProperty, 0);

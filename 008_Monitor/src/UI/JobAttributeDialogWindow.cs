@@ -39,7 +39,7 @@ namespace Monitor.UI
             mBaseAttributeTabItem.Content = new UserControlBaseAttribute(mJob);
             // Jobs whose flow type is 定时作业控制策略 get the timer control-method view; all others get
             // the general one.
-            if (mJob.Parent.Parent.Parent.Parent.MFlowType == ETCCType.定时作业控制策略)
+            if (mJob.Parent.Parent.Parent.Parent.MFlowType == ETCCType.Timer)
             {
                 mControlMethodTabItem.Content = new UserControlControlMethodForTimer(mJob);
             }

@@ -97,18 +97,18 @@ namespace Monitor.UI
         {
             InitCommon();
             this.Items.Add(new CIRMenuSplider());            
-            item = new CommandMenuItem("查看作业日志", Commands.CMDShowJobLog, mJob, ECommonICON.monilog) { InputGestureText = "Ctrl+O" };
+            item = new CommandMenuItem("查看作业日志", Commands.CMDShowJobLog, mJob, ECommonICON.BMJobLog) { InputGestureText = "Ctrl+O" };
             this.Items.Add(item);
-            item = new CommandMenuItem("作业历史记录", Commands.CMDShowJobHistory, mJob, ECommonICON.TimerHistory);
+            item = new CommandMenuItem("作业历史记录", Commands.CMDShowJobHistory, mJob, ECommonICON.BMHistory);
             this.Items.Add(item);
             this.Items.Add(new CIRMenuSplider());           
-            item = new CommandMenuItem("转到视图", Commands.CMDJobToGraphMoni, mJob, ECommonICON.t_graph_task);
+            item = new CommandMenuItem("转到视图", Commands.CMDJobToGraphMoni, mJob, ECommonICON.BMRelationMonitor);
             this.Items.Add(item);
             // Built without a job parameter; loadDoneJobRef fills CommandParameter when the menu
             // opens.
-            itemDoneJobRef = new CommandMenuItem("转到引用作业", Commands.CMDDoneJobToGraphMoni, ECommonICON.TimerHistory);
+            itemDoneJobRef = new CommandMenuItem("转到引用作业", Commands.CMDDoneJobToGraphMoni, ECommonICON.BMHistory);
             this.Items.Add(itemDoneJobRef);
-            item = new CommandMenuItem("作业属性", Commands.CMDShowJobAttribute, mJob, ECommonICON.folder);
+            item = new CommandMenuItem("作业属性", Commands.CMDShowJobAttribute, mJob, ECommonICON.BMJobAttribute);
             this.Items.Add(item);
         }
 
@@ -116,46 +116,46 @@ namespace Monitor.UI
         private void InitCommon()
         {
             //诊断
-            item = new CommandMenuItem("作业不运行原因分析",Commands.CMDJobAnalyse, mJob, ECommonICON.lightbulb) { InputGestureText = "Ctrl+Q" };
+            item = new CommandMenuItem("作业不运行原因分析",Commands.CMDJobAnalyse, mJob, ECommonICON.BMJobAnalyse) { InputGestureText = "Ctrl+Q" };
             this.Items.Add(item);
-            item = new CommandMenuItem("作业血缘关系分析", Commands.CMDJobLineage, mJob, ECommonICON.TimerHistory) { InputGestureText = "Ctrl+B" };
+            item = new CommandMenuItem("作业血缘关系分析", Commands.CMDJobLineage, mJob, ECommonICON.BMHistory) { InputGestureText = "Ctrl+B" };
             this.Items.Add(item);
             itemEventRef = new CommandMenuItem("运行时事件关联", Commands.CMDJobEventRelation, mJob);
             this.Items.Add(itemEventRef);
             //触发与通过
             this.Items.Add(new CIRMenuSplider());
-            item = new CommandMenuItem("运行当前作业", Commands.CMDJobReRun, mJob, ECommonICON.process_accept);
+            item = new CommandMenuItem("运行当前作业", Commands.CMDJobReRun, mJob, ECommonICON.BMJobReRun);
             this.Items.Add(item);
-            item = new CommandMenuItem("运行依赖作业", Commands.CMDJobReRunForLean, mJob, ECommonICON.TimerHistory);
+            item = new CommandMenuItem("运行依赖作业", Commands.CMDJobReRunForLean, mJob, ECommonICON.BMHistory);
             this.Items.Add(item);
-            item = new CommandMenuItem("强制通过", Commands.CMDJobSkip, mJob, ECommonICON.process_lightning);
+            item = new CommandMenuItem("强制通过", Commands.CMDJobSkip, mJob, ECommonICON.BMJobSkip);
             this.Items.Add(item);
-            item = new CommandMenuItem("作业中断", Commands.CMDJobBreak, mJob, ECommonICON.process_stop);
+            item = new CommandMenuItem("作业中断", Commands.CMDJobBreak, mJob, ECommonICON.BMJobBreak);
             this.Items.Add(item);
-            item = new CommandMenuItem("中断循环", Commands.CMDJobBreakCycle, mJob, ECommonICON.TimerHistory);
+            item = new CommandMenuItem("中断循环", Commands.CMDJobBreakCycle, mJob, ECommonICON.BMHistory);
             this.Items.Add(item);
             this.Items.Add(new CIRMenuSplider());
             //优先级
-            item = new CommandMenuItem("置顶优先级", Commands.CMDPriorityTop, mJob, ECommonICON.top);
+            item = new CommandMenuItem("置顶优先级", Commands.CMDPriorityTop, mJob, ECommonICON.BMJobStickyPriority);
             this.Items.Add(item);
-            item = new CommandMenuItem("修改优先级", Commands.CMDPriorityModify, mJob, ECommonICON.TimerHistory);
+            item = new CommandMenuItem("修改优先级", Commands.CMDPriorityModify, mJob, ECommonICON.BMHistory);
             this.Items.Add(item);
             //控制符
             this.Items.Add(new CIRMenuSplider());
-            item = new CommandMenuItem("作业锁定", Commands.CMDJobLock, mJob, ECommonICON.lock_51) { InputGestureText = "Ctrl+L" };
+            item = new CommandMenuItem("作业锁定", Commands.CMDJobLock, mJob, ECommonICON.BMJobLock) { InputGestureText = "Ctrl+L" };
             this.Items.Add(item);
-            item = new CommandMenuItem("取消锁定", Commands.CMDJobLockCancel, mJob, ECommonICON.unlock_51);
+            item = new CommandMenuItem("取消锁定", Commands.CMDJobLockCancel, mJob, ECommonICON.BMJobLockCancel);
             this.Items.Add(item);
             this.Items.Add(new CIRMenuSplider());
-            item = new CommandMenuItem("禁用一次", Commands.CMDJobDisableOnce, mJob, ECommonICON.disable_f2);
+            item = new CommandMenuItem("禁用一次", Commands.CMDJobDisableOnce, mJob, ECommonICON.BMJobDisable);
             this.Items.Add(item);
-            item = new CommandMenuItem("永久禁用", Commands.CMDJobDisable, mJob, ECommonICON.TimerHistory) { InputGestureText = "Ctrl+D" };
+            item = new CommandMenuItem("永久禁用", Commands.CMDJobDisable, mJob, ECommonICON.BMHistory) { InputGestureText = "Ctrl+D" };
             this.Items.Add(item);
-            item = new CommandMenuItem("取消禁用", Commands.CMDJobEnable, mJob, ECommonICON.enable_f2);
+            item = new CommandMenuItem("取消禁用", Commands.CMDJobEnable, mJob, ECommonICON.BMJobEnable);
             this.Items.Add(item);
-            item = new CommandMenuItem("禁用日期判断", Commands.CMDJobPeriodDisable, mJob, ECommonICON.disable_51);
+            item = new CommandMenuItem("禁用日期判断", Commands.CMDJobPeriodDisable, mJob, ECommonICON.BMJobPeriodDisable);
             this.Items.Add(item);
-            item = new CommandMenuItem("启用日期判断", Commands.CMDJobPeriodEnable, mJob, ECommonICON.enable_51);
+            item = new CommandMenuItem("启用日期判断", Commands.CMDJobPeriodEnable, mJob, ECommonICON.BMJobPeriodEnable);
             this.Items.Add(item);
         }
 
@@ -230,7 +230,7 @@ namespace Monitor.UI
             }
             else
             {
-                InitMethod(ETCCType.UnKnow);
+                InitMethod(ETCCType.Undefined);
             }
         }
     }
@@ -293,14 +293,14 @@ namespace Monitor.UI
 
         private void loadItem()
         {
-            item = new CommandMenuItem("转到视图", Commands.CMDJobToGraphMoni, mJob, ECommonICON.t_graph_task);
+            item = new CommandMenuItem("转到视图", Commands.CMDJobToGraphMoni, mJob, ECommonICON.BMRelationMonitor);
             this.Items.Add(item);
-            item = new CommandMenuItem("节点日志", Commands.CMDShowJobLog, mJob, ECommonICON.monilog) { InputGestureText = "Ctrl+O" };
+            item = new CommandMenuItem("节点日志", Commands.CMDShowJobLog, mJob, ECommonICON.BMJobLog) { InputGestureText = "Ctrl+O" };
             this.Items.Add(item);
-            item = new CommandMenuItem("历史记录", Commands.CMDShowJobHistory, mJob, ECommonICON.TimerHistory);
+            item = new CommandMenuItem("历史记录", Commands.CMDShowJobHistory, mJob, ECommonICON.BMHistory);
             this.Items.Add(item);
             this.Items.Add(new CIRMenuSplider());
-            item = new CommandMenuItem("节点属性", Commands.CMDShowJobAttribute, mJob, ECommonICON.folder);
+            item = new CommandMenuItem("节点属性", Commands.CMDShowJobAttribute, mJob, ECommonICON.BMJobAttribute);
             this.Items.Add(item);
         }
     }

@@ -1,6 +1,6 @@
 using ZalteVex;
 using FensaNia;
-using CIRResource;
+using CIRResources;
 using CIRUI;
 using System;
 using System.Collections.Generic;
@@ -41,7 +41,7 @@ namespace Monitor.UI
             JobStateList = new List<EMoniJobStateType>();
             // All stands for "every state". SetParam_JobState selects the whole list when it sees
             // this value.
-            JobStateList.Add(EMoniJobStateType.All);
+            JobStateList.Add(EMoniJobStateType.AllState);
             CurrentTcc = null;
             CurrentJob = null;
         }
@@ -227,7 +227,7 @@ namespace Monitor.UI {
         {
             cboRunState.ClearSelected();
             //全部
-            if (stateType.Exists(c => c == EMoniJobStateType.All))
+            if (stateType.Exists(c => c == EMoniJobStateType.AllState))
             {
                 cboRunState.SetAllSelected();
                 return;
@@ -256,18 +256,18 @@ namespace Monitor.UI {
             // this count with the selected count to detect "all selected".
             var ds = new Dictionary<string, object>();
             ds.Add(EMoniJobStateType.Waiting.GetDescription(), EMoniJobStateType.Waiting);
-            ds.Add(EMoniJobStateType.StartingFlow.GetDescription(), EMoniJobStateType.StartingFlow);
+            ds.Add(EMoniJobStateType.Norun.GetDescription(), EMoniJobStateType.Norun);
             ds.Add(EMoniJobStateType.Running.GetDescription(), EMoniJobStateType.Running);
-            ds.Add(EMoniJobStateType.Abnormal.GetDescription(), EMoniJobStateType.Abnormal);
-            ds.Add(EMoniJobStateType.Completed.GetDescription(), EMoniJobStateType.Completed);
-            ds.Add(EMoniJobStateType.Skipped.GetDescription(), EMoniJobStateType.Skipped);
-            ds.Add(EMoniJobStateType.Locked.GetDescription(), EMoniJobStateType.Locked);
-            ds.Add(EMoniJobStateType.Aborted.GetDescription(), EMoniJobStateType.Aborted);
-            ds.Add(EMoniJobStateType.Failure.GetDescription(), EMoniJobStateType.Failure);
-            ds.Add(EMoniJobStateType.Retry.GetDescription(), EMoniJobStateType.Retry);
-            ds.Add(EMoniJobStateType.Restarting.GetDescription(), EMoniJobStateType.Restarting);
-            ds.Add(EMoniJobStateType.Paused.GetDescription(), EMoniJobStateType.Paused);
-            ds.Add(EMoniJobStateType.Stopped.GetDescription(), EMoniJobStateType.Stopped);
+            ds.Add(EMoniJobStateType.Error.GetDescription(), EMoniJobStateType.Error);
+            ds.Add(EMoniJobStateType.Success.GetDescription(), EMoniJobStateType.Success);
+            ds.Add(EMoniJobStateType.ForceOk.GetDescription(), EMoniJobStateType.ForceOk);
+            ds.Add(EMoniJobStateType.WaitingUser.GetDescription(), EMoniJobStateType.WaitingUser);
+            ds.Add(EMoniJobStateType.CycleBreakOk.GetDescription(), EMoniJobStateType.CycleBreakOk);
+            ds.Add(EMoniJobStateType.Fail.GetDescription(), EMoniJobStateType.Fail);
+            ds.Add(EMoniJobStateType.ConditionOk.GetDescription(), EMoniJobStateType.ConditionOk);
+            ds.Add(EMoniJobStateType.OutOfPeriodOk.GetDescription(), EMoniJobStateType.OutOfPeriodOk);
+            ds.Add(EMoniJobStateType.IgnoreErr.GetDescription(), EMoniJobStateType.IgnoreErr);
+            ds.Add(EMoniJobStateType.DisTaskOk.GetDescription(), EMoniJobStateType.DisTaskOk);
 
             cboRunState.ItemsSource = ds;
             cboRunState.SetAllSelected();

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using System.ExtensionMethods;
 using ZalteVex;
 using FensaNia;
 using CIRComm;
-using System.ExtensionMethods;
 
 namespace Monitor.UI
 {

@@ -137,7 +137,7 @@ namespace Monitor.UI
             CIRAdapters.MAdapter1502.Run();
 
 
-            if (CommInfo.mRecvInfo1502.XYM == ERetCode.SUCC_SUCCESS)
+            if (CommInfo.mRecvInfo1502.XYM == ERetCode.success)
             {
 
                 this.Title = mJob.Name;

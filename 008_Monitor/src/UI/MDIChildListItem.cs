@@ -3,6 +3,7 @@ using CIRUI;
 using System.Windows.Controls;
 using System.Windows;
 using CIRResources;
+using SImageManager = CIRResources.SImageManager;
 using WPF.MDI;
 using System.Windows.Media;
 
@@ -183,12 +184,12 @@ namespace Monitor.UI
             ContextMenu = menu;
 
             //关闭当前项菜单
-            mCIRMenuItemClose = new CommandMenuItem("关闭当前项", null, ECommonICON.o_closetask);
+            mCIRMenuItemClose = new CommandMenuItem("关闭当前项", null, ECommonICON.BMClose);
             menu.Items.Add(mCIRMenuItemClose);
             mCIRMenuItemClose.Click += new RoutedEventHandler(mCIRMenuItemClose_Click);
             menu.Items.Add(new CIRMenuSplider());
 
-            CommandMenuItem closeallitem = new CommandMenuItem("关闭所有", null, ECommonICON.m_close);
+            CommandMenuItem closeallitem = new CommandMenuItem("关闭所有", null, ECommonICON.BMCloseAll);
             menu.Items.Add(closeallitem);
             closeallitem.Click += new RoutedEventHandler(closeallitem_Click);
             CommandMenuItem closeotheritem = new CommandMenuItem("除此之外全部关闭");
@@ -211,13 +212,13 @@ namespace Monitor.UI
 
             // The Vertical command is labelled 横向 and Horizontal is labelled 纵向; the labels and
             // commands are paired as written.
-            CommandMenuItem itemVertical = new CommandMenuItem("横向排列", null, ECommonICON.win_tile_vertical);
+            CommandMenuItem itemVertical = new CommandMenuItem("横向排列", null, ECommonICON.BMMdiVertical);
             menu.Items.Add(itemVertical);
             itemVertical.Click += new RoutedEventHandler(itemVertical_Click);
-            CommandMenuItem itemHorizontal = new CommandMenuItem("纵向排列", null, ECommonICON.win_tile_horizontal);
+            CommandMenuItem itemHorizontal = new CommandMenuItem("纵向排列", null, ECommonICON.BMMdiHorizontal);
             menu.Items.Add(itemHorizontal);
             itemHorizontal.Click += new RoutedEventHandler(itemHorizontal_Click);
-            CommandMenuItem itemCascade = new CommandMenuItem("窗口层叠", null, ECommonICON.win_cascade);
+            CommandMenuItem itemCascade = new CommandMenuItem("窗口层叠", null, ECommonICON.BMMdiCascade);
             menu.Items.Add(itemCascade);
             itemCascade.Click += new RoutedEventHandler(itemCascade_Click);
 
@@ -243,7 +244,7 @@ namespace Monitor.UI
             this.mImage.Width = 16;
             // Every new item starts with the selected icon; WindowsListModule resets icons through
             // SetItemStyle when selection changes.
-            this.mImage.Source = SImageManager.ImageManager.CommonICON(ECommonICON.win_select).Source;
+            this.mImage.Source = SImageManager.ImageManager.CommonICON(ECommonICON.WindowsListSelected).Source;
             this.mImage.VerticalAlignment = VerticalAlignment.Center;
             this.mImage.HorizontalAlignment = HorizontalAlignment.Right;
 
@@ -279,14 +280,14 @@ namespace Monitor.UI
         /// </summary>
         public void SetSelectedStyle()
         {
-            this.mImage.Source = SImageManager.ImageManager.CommonICON(ECommonICON.win_select).Source;
+            this.mImage.Source = SImageManager.ImageManager.CommonICON(ECommonICON.WindowsListSelected).Source;
         }
         /// <summary>
         /// 设置未选中的背景样式
         /// </summary>
         public void SetNotSelectedStyle()
         {
-            this.mImage.Source = SImageManager.ImageManager.CommonICON(ECommonICON.not_selectedl).Source;
+            this.mImage.Source = SImageManager.ImageManager.CommonICON(ECommonICON.WindowsListNotSelected).Source;
         }
     }
 }

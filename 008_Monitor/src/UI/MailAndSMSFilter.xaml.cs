@@ -1,5 +1,5 @@
 using ZalteVex;
-using CIRResource;
+using CIRResources;
 using CIRUI;
 using System;
 using System.Linq;

@@ -4,7 +4,7 @@ using CIRComm;
 using ZalteVex;
 using FensaNia;
 using CIRUI;
-using BRABELIX.MDIWindow;
+using WPF.MDI;
 using Monitor.UI;
 using CIRResources;
 namespace Monitor.UI
@@ -22,16 +22,16 @@ namespace Monitor.UI
         /// </summary>
         void Init()
         {
-            item = new CommandMenuItem("视图监控", Commands.CMDNewGraphMoni, mModul, ECommonICON.Menu_Process_Monitor);
+            item = new CommandMenuItem("视图监控", Commands.CMDNewGraphMoni, mModul, ECommonICON.BMRelationMonitor);
             this.Items.Add(item);
             Items.Add(new CIRMenuSplider());
-            item = new CommandMenuItem("作业监控", Commands.CMDNewJobMoni, mModul, ECommonICON.Menu_Edit_ShowData);
+            item = new CommandMenuItem("作业监控", Commands.CMDNewJobMoni, mModul, ECommonICON.BMJobMonitor);
             this.Items.Add(item);
             Items.Add(new CIRMenuSplider());
             // F12 here is only the displayed shortcut text; this menu item does not bind the key.
-            var item1 = new CommandMenuItem("模块代码", Commands.CMDShowModulCode, mModul, ECommonICON.Menu_Toolbar_ShowWindow) { InputGestureText = "F12" };
+            var item1 = new CommandMenuItem("模块代码", Commands.CMDShowModulCode, mModul, ECommonICON.BMAllProperty) { InputGestureText = "F12" };
             this.Items.Add(item1);
-            item = new CommandMenuItem("模块属性", Commands.CMDShowModulAttribute, mModul, ECommonICON.Menu_Toolbar_ShowWindow);
+            item = new CommandMenuItem("模块属性", Commands.CMDShowModulAttribute, mModul, ECommonICON.BMAllProperty);
             this.Items.Add(item);
         }
         

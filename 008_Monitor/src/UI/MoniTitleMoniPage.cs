@@ -9,7 +9,7 @@ using System.Collections.ObjectModel;
 using FensaNia;
 using ZalteVex;
 using System.Windows.Input;
-using BRABELIX.MDIWindow;
+using WPF.MDI;
 using CIRResources;
 
 namespace Monitor.UI
@@ -22,9 +22,9 @@ namespace Monitor.UI
     {
         public CIRContextMenuMoniTitleMoniPage()
         {
-            var item = new CommandMenuItem("模块监控", Commands.CMDNewModulMoni, ECommonICON.Menu_Toolbar_ShowWindow);
+            var item = new CommandMenuItem("模块监控", Commands.CMDNewModulMoni, ECommonICON.BMAllProperty);
             this.Items.Add(item);
-            item = new CommandMenuItem("作业监控", Commands.CMDNewJobMoni, ECommonICON.Menu_Edit_ShowData);
+            item = new CommandMenuItem("作业监控", Commands.CMDNewJobMoni, ECommonICON.BMJobMonitor);
             this.Items.Add(item);
         }
     }
@@ -110,15 +110,15 @@ namespace Monitor.UI
                              g.Key.value,
                              g.Key.MoniRunState,
                              g.Key.MoniFlowType,
-                             RunningCount = g.Count(c => ZalteVex.MoniStateConvert.ConvertJobStateToMoniState(c.RunState) == ZalteVex.EMoniJobStateType.运行),
-                             FailCount = g.Count(c => ZalteVex.MoniStateConvert.ConvertJobStateToMoniState(c.RunState) == ZalteVex.EMoniJobStateType.失败),
-                             ErrorCount = g.Count(c => ZalteVex.MoniStateConvert.ConvertJobStateToMoniState(c.RunState) == ZalteVex.EMoniJobStateType.错误),
-                             WaitingCount = g.Count(c => ZalteVex.MoniStateConvert.ConvertJobStateToMoniState(c.RunState) == ZalteVex.EMoniJobStateType.等待),
-                             WaitingUserCount = g.Count(c => ZalteVex.MoniStateConvert.ConvertJobStateToMoniState(c.RunState) == ZalteVex.EMoniJobStateType.等待用户),
-                             SuccessCount = g.Count(c => ZalteVex.MoniStateConvert.ConvertJobStateToMoniState(c.RunState) == ZalteVex.EMoniJobStateType.成功),
-                             NorunCount = g.Count(c => ZalteVex.MoniStateConvert.ConvertJobStateToMoniState(c.RunState) == ZalteVex.EMoniJobStateType.没运行),
-                             IgnoreErrCount = g.Count(c => ZalteVex.MoniStateConvert.ConvertJobStateToMoniState(c.RunState) == ZalteVex.EMoniJobStateType.忽略错误),
-                             OtherCount = g.Count(c => ZalteVex.MoniStateConvert.ConvertJobStateToMoniState(c.RunState) == ZalteVex.EMoniJobStateType.其它),
+                             RunningCount = g.Count(c => ZalteVex.MoniStateConvert.ConvertJobStateToMoniState(c.RunState) == ZalteVex.EMoniJobStateType.Running),
+                             FailCount = g.Count(c => ZalteVex.MoniStateConvert.ConvertJobStateToMoniState(c.RunState) == ZalteVex.EMoniJobStateType.Fail),
+                             ErrorCount = g.Count(c => ZalteVex.MoniStateConvert.ConvertJobStateToMoniState(c.RunState) == ZalteVex.EMoniJobStateType.Error),
+                             WaitingCount = g.Count(c => ZalteVex.MoniStateConvert.ConvertJobStateToMoniState(c.RunState) == ZalteVex.EMoniJobStateType.Waiting),
+                             WaitingUserCount = g.Count(c => ZalteVex.MoniStateConvert.ConvertJobStateToMoniState(c.RunState) == ZalteVex.EMoniJobStateType.WaitingUser),
+                             SuccessCount = g.Count(c => ZalteVex.MoniStateConvert.ConvertJobStateToMoniState(c.RunState) == ZalteVex.EMoniJobStateType.Success),
+                             NorunCount = g.Count(c => ZalteVex.MoniStateConvert.ConvertJobStateToMoniState(c.RunState) == ZalteVex.EMoniJobStateType.Norun),
+                             IgnoreErrCount = g.Count(c => ZalteVex.MoniStateConvert.ConvertJobStateToMoniState(c.RunState) == ZalteVex.EMoniJobStateType.IgnoreErr),
+                             OtherCount = g.Count(c => ZalteVex.MoniStateConvert.ConvertJobStateToMoniState(c.RunState) == ZalteVex.EMoniJobStateType.Other),
                              TotalCount = g.Count(),
                          };
             // Row numbers start at 1 and follow the grouping order, not the paging.

@@ -144,7 +144,7 @@ namespace Monitor.UI
                     mDataList = mJobList2
                         .Where(c => (mTCCType == null || (c.Parent.Parent.Parent.Parent.MFlowType == mTCCType)))
                         .Where(c => mJobTypeList.Exists(s => s.TypeName == c.TypeName))
-                        .Where(c => mMoniJobStateList.Exists(s => s == EMoniJobStateType.全部) || mMoniJobStateList.Exists(s => s == MoniStateConvert.ConvertJobStateToMoniState(c.RunState)))
+                        .Where(c => mMoniJobStateList.Exists(s => s == EMoniJobStateType.AllState) || mMoniJobStateList.Exists(s => s == MoniStateConvert.ConvertJobStateToMoniState(c.RunState)))
                         .Where(c => string.IsNullOrEmpty(MoniTitle) || c.MoniTitle.value == MoniTitle)
                         .Where(c => string.IsNullOrEmpty(RunAgent) || c.RunAgent == RunAgent).ToList();
                     break;
@@ -380,7 +380,7 @@ namespace Monitor.UI
             this.PageType = type;
             // Starts with 全部 so the job page shows every state until a state filter is set.
             this.mMoniJobStateList = new List<EMoniJobStateType>();
-            this.mMoniJobStateList.Add(EMoniJobStateType.全部);
+            this.mMoniJobStateList.Add(EMoniJobStateType.AllState);
             this.grid = new Grid() { Margin = new Thickness(10, 0, 10, 10) };
             this.Content = grid;
             grid.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(1, GridUnitType.Auto) });

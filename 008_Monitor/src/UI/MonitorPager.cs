@@ -348,13 +348,13 @@ namespace Monitor.UI
             //每页记录数提示等信息
             MonitorTextBlock textBlockPrompt1 = new MonitorTextBlock() { Text = "每页记录数:", VerticalAlignment = VerticalAlignment.Center };
             textBoxRowsPerPage = new MonitorTextBox() { Height = 18, Width = 38, VerticalContentAlignment = VerticalAlignment.Center, Margin = new Thickness(2, 0, 0, 0) };
-            buttonRefresh = new UserContrlPageButton(ECommonICON.M97) { ToolTip = "刷新", Margin = new Thickness(4, 0, 0, 0) };
+            buttonRefresh = new UserContrlPageButton(ECommonICON.BMPagerRefresh) { ToolTip = "刷新", Margin = new Thickness(4, 0, 0, 0) };
             MonitorTextBlock textBlockPrompt2 = new MonitorTextBlock() { Text = "总记录数:", VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(4, 0, 0, 0) }; textBlockRowCount = new MonitorTextBlock() { VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(2, 0, 0, 0) };
 
             //“首页”按钮
-            buttonFirst = new UserContrlPageButton(ECommonICON.M96) { ToolTip = "首页", Margin = new Thickness(8, 0, 0, 0) };
+            buttonFirst = new UserContrlPageButton(ECommonICON.BMPagerFirstPage) { ToolTip = "首页", Margin = new Thickness(8, 0, 0, 0) };
             //“上一页”按钮
-            buttonPrevious = new UserContrlPageButton(ECommonICON.M95) { ToolTip = "上一页" };
+            buttonPrevious = new UserContrlPageButton(ECommonICON.BMPagerPrevPage) { ToolTip = "上一页" };
             //使用户可以跳转到指定的数据页
 
             MonitorTextBlock textBlock = new MonitorTextBlock() { Text = "第", VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(8, 0, 0, 0) };
@@ -367,9 +367,9 @@ namespace Monitor.UI
             MonitorTextBlock textBlock4 = new MonitorTextBlock() { Text = "页", VerticalAlignment = VerticalAlignment.Center };
 
             //“下一页”按钮
-            buttonNext = new UserContrlPageButton(ECommonICON.M94) { ToolTip = "下一页", Margin = new Thickness(8, 0, 0, 0) };
+            buttonNext = new UserContrlPageButton(ECommonICON.BMPagerNextPage) { ToolTip = "下一页", Margin = new Thickness(8, 0, 0, 0) };
             //“尾页”按钮
-            buttonLast = new UserContrlPageButton(ECommonICON.M93) { ToolTip = "转到尾页" };
+            buttonLast = new UserContrlPageButton(ECommonICON.BMPagerLastPage) { ToolTip = "转到尾页" };
 
             //设置提示信息面板(水平方向，靠右)
             mPanel.Orientation = Orientation.Horizontal;

@@ -20,29 +20,29 @@ namespace Monitor.UI
         {
             CommandMenuItem item = null;
 
-            itemSelectedNodeExpand = new CommandMenuItem("展开选中节点", Commands.CMDResourceTreeExpandAll, ECommonICON.t_expandall);
+            itemSelectedNodeExpand = new CommandMenuItem("展开选中节点", Commands.CMDResourceTreeExpandAll, ECommonICON.BMResourceExpand);
             this.Items.Add(itemSelectedNodeExpand);
-            itemSelectedNodeCollapse = new CommandMenuItem("收缩选中节点", Commands.CMDResourceTreeCollapseAll, ECommonICON.t_merge);
+            itemSelectedNodeCollapse = new CommandMenuItem("收缩选中节点", Commands.CMDResourceTreeCollapseAll, ECommonICON.BMResourceCollapse);
             this.Items.Add(itemSelectedNodeCollapse);
             this.Items.Add(new CIRMenuSplider());
             // No command is bound; the click handlers select the root first, then expand or
             // collapse its whole subtree.
-            item = new CommandMenuItem("展开所有节点",null,ECommonICON.TimerHistory);
+            item = new CommandMenuItem("展开所有节点",null,ECommonICON.BMHistory);
             item.Click += itemExpandRoot_Click;
             this.Items.Add(item);
-            item = new CommandMenuItem("收缩所有节点", null, ECommonICON.TimerHistory);
+            item = new CommandMenuItem("收缩所有节点", null, ECommonICON.BMHistory);
             item.Click += itemCollapseRoot_Click;
             this.Items.Add(item);
             this.Items.Add(new CIRMenuSplider());
-            CommandMenuItem itemModulMoni = new CommandMenuItem("视图监控", Commands.CMDNewGraphMoni,ECommonICON.t_graph_task);
+            CommandMenuItem itemModulMoni = new CommandMenuItem("视图监控", Commands.CMDNewGraphMoni,ECommonICON.BMRelationMonitor);
             this.Items.Add(itemModulMoni);
-            CommandMenuItem itemModulCode = new CommandMenuItem("模块代码", Commands.CMDShowModulCode, ECommonICON.TimerHistory);
+            CommandMenuItem itemModulCode = new CommandMenuItem("模块代码", Commands.CMDShowModulCode, ECommonICON.BMHistory);
             this.Items.Add(itemModulCode);
             this.Items.Add(new CIRMenuSplider());
-            CommandMenuItem itemJobMoni = new CommandMenuItem("作业监控", Commands.CMDNewJobMoni, ECommonICON.TimerHistory);
+            CommandMenuItem itemJobMoni = new CommandMenuItem("作业监控", Commands.CMDNewJobMoni, ECommonICON.BMHistory);
             this.Items.Add(itemJobMoni);
             this.Items.Add(new CIRMenuSplider());
-            CommandMenuItem itemModulAttr = new CommandMenuItem("模块属性", Commands.CMDShowModulAttribute, ECommonICON.TimerHistory);
+            CommandMenuItem itemModulAttr = new CommandMenuItem("模块属性", Commands.CMDShowModulAttribute, ECommonICON.BMHistory);
             this.Items.Add(itemModulAttr);
             this.Opened += new RoutedEventHandler(ContextMenuTreeView_Opened);
         }

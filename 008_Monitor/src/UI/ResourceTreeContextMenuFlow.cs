@@ -18,9 +18,9 @@ namespace Monitor.UI
         public ResourceTreeContextMenuFlow(CData_Flow flow)
         {
             this.Items.Add(new CIRMenuSplider());
-            item = new CommandMenuItem("模块监控", Commands.CMDNewModulMoni,ECommonICON.flow);
+            item = new CommandMenuItem("模块监控", Commands.CMDNewModulMoni,ECommonICON.BMFlowMonitor);
             this.Items.Add(item);
-            item = new CommandMenuItem("作业监控", Commands.CMDNewJobMoni,ECommonICON.t_traces);
+            item = new CommandMenuItem("作业监控", Commands.CMDNewJobMoni,ECommonICON.BMJobMonitor);
             this.Items.Add(item);
             this.Items.Add(new CIRMenuSplider());
             this.Merge(new TccCommandContextMenu(flow));

@@ -13,7 +13,7 @@ namespace Monitor.UI
     {
         public TccCommandContextMenu()
         {
-            Extensions.Merge(this, new TccCommandMenu(ETCCType.UnKnow));
+            Extensions.Merge(this, new TccCommandMenu(ETCCType.Undefined));
         }
 
         public TccCommandContextMenu(CData_Flow flow)

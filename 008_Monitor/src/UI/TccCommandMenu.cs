@@ -20,46 +20,46 @@ namespace Monitor.UI
         //容器通用
         private void InitCommand()
         {
-            item = new CommandMenuItem("启动控制器", Commands.CMDFlowStart, mTcc, ECommonICON.play)
+            item = new CommandMenuItem("启动控制器", Commands.CMDFlowStart, mTcc, ECommonICON.BMFlowStart)
             { InputGestureText = "Ctrl+R" };
             this.Items.Add(item);
-            item = new CommandMenuItem("停止控制器", Commands.CMDFlowStop, mTcc, ECommonICON.stop);
+            item = new CommandMenuItem("停止控制器", Commands.CMDFlowStop, mTcc, ECommonICON.BMFlowStop);
             this.Items.Add(item);
             this.Items.Add(new CIRMenuSplider());
-            item = new CommandMenuItem("重载控制器", Commands.CMDFlowReload, mTcc, ECommonICON.flow_reload);
+            item = new CommandMenuItem("重载控制器", Commands.CMDFlowReload, mTcc, ECommonICON.BMFlowReload);
             this.Items.Add(item);
-            item = new CommandMenuItem("重置控制器", Commands.CMDFlowReset, mTcc, ECommonICON.flow_cancel);
-            this.Items.Add(item);
-            this.Items.Add(new CIRMenuSplider());
-            item = new CommandMenuItem("暂停控制器", Commands.CMDFlowPause, mTcc, ECommonICON.timer_pause);
-            this.Items.Add(item);
-            item = new CommandMenuItem("取消暂停", Commands.CMDFlowUnPause, mTcc, ECommonICON.timer_continue);
+            item = new CommandMenuItem("重置控制器", Commands.CMDFlowReset, mTcc, ECommonICON.BMFlowReset);
             this.Items.Add(item);
             this.Items.Add(new CIRMenuSplider());
-            item = new CommandMenuItem("修改并行度", Commands.CMDFlowParallel, mTcc, ECommonICON.monidate) { InputGestureText = "Ctrl+P" };
+            item = new CommandMenuItem("暂停控制器", Commands.CMDFlowPause, mTcc, ECommonICON.BMFlowPause);
+            this.Items.Add(item);
+            item = new CommandMenuItem("取消暂停", Commands.CMDFlowUnPause, mTcc, ECommonICON.BMFlowUnPause);
+            this.Items.Add(item);
+            this.Items.Add(new CIRMenuSplider());
+            item = new CommandMenuItem("修改并行度", Commands.CMDFlowParallel, mTcc, ECommonICON.BMFlowParallel) { InputGestureText = "Ctrl+P" };
             this.Items.Add(item);
         }
 
         //定时器
         private void InitTimerCommand()
         {
-            item = new CommandMenuItem("启动定时器", Commands.CMDFlowStart, mTcc, ECommonICON.play)
+            item = new CommandMenuItem("启动定时器", Commands.CMDFlowStart, mTcc, ECommonICON.BMFlowStart)
             { InputGestureText = "Ctrl+R" };
             this.Items.Add(item);
-            item = new CommandMenuItem("停止定时器", Commands.CMDFlowStop, mTcc, ECommonICON.stop);
+            item = new CommandMenuItem("停止定时器", Commands.CMDFlowStop, mTcc, ECommonICON.BMFlowStop);
             this.Items.Add(item);
             this.Items.Add(new CIRMenuSplider());
-            item = new CommandMenuItem("重载定时器", Commands.CMDFlowReload, mTcc, ECommonICON.flow_reload);
+            item = new CommandMenuItem("重载定时器", Commands.CMDFlowReload, mTcc, ECommonICON.BMFlowReload);
             this.Items.Add(item);
-            item = new CommandMenuItem("重置定时器", Commands.CMDFlowReset, mTcc, ECommonICON.flow_cancel);
-            this.Items.Add(item);
-            this.Items.Add(new CIRMenuSplider());
-            item = new CommandMenuItem("暂停定时器", Commands.CMDFlowPause, mTcc, ECommonICON.timer_pause);
-            this.Items.Add(item);
-            item = new CommandMenuItem("取消暂停", Commands.CMDFlowUnPause, mTcc, ECommonICON.timer_continue);
+            item = new CommandMenuItem("重置定时器", Commands.CMDFlowReset, mTcc, ECommonICON.BMFlowReset);
             this.Items.Add(item);
             this.Items.Add(new CIRMenuSplider());
-            item = new CommandMenuItem("修改并行度", Commands.CMDFlowParallel, mTcc, ECommonICON.monidate) { InputGestureText = "Ctrl+P" };
+            item = new CommandMenuItem("暂停定时器", Commands.CMDFlowPause, mTcc, ECommonICON.BMFlowPause);
+            this.Items.Add(item);
+            item = new CommandMenuItem("取消暂停", Commands.CMDFlowUnPause, mTcc, ECommonICON.BMFlowUnPause);
+            this.Items.Add(item);
+            this.Items.Add(new CIRMenuSplider());
+            item = new CommandMenuItem("修改并行度", Commands.CMDFlowParallel, mTcc, ECommonICON.BMFlowParallel) { InputGestureText = "Ctrl+P" };
             this.Items.Add(item);
             BaseMethod();
         }
@@ -67,23 +67,23 @@ namespace Monitor.UI
         //流程
         private void InitFlowCommand()
         {
-            item = new CommandMenuItem("启动流程", Commands.CMDFlowStart, mTcc, ECommonICON.play)
+            item = new CommandMenuItem("启动流程", Commands.CMDFlowStart, mTcc, ECommonICON.BMFlowStart)
             { InputGestureText = "Ctrl+R" };
             this.Items.Add(item);
-            item = new CommandMenuItem("停止流程", Commands.CMDFlowStop, mTcc, ECommonICON.stop);
+            item = new CommandMenuItem("停止流程", Commands.CMDFlowStop, mTcc, ECommonICON.BMFlowStop);
             this.Items.Add(item);
             this.Items.Add(new CIRMenuSplider());
-            item = new CommandMenuItem("重载流程", Commands.CMDFlowReload, mTcc, ECommonICON.flow_reload);
+            item = new CommandMenuItem("重载流程", Commands.CMDFlowReload, mTcc, ECommonICON.BMFlowReload);
             this.Items.Add(item);
-            item = new CommandMenuItem("重置流程", Commands.CMDFlowReset, mTcc, ECommonICON.flow_cancel);
-            this.Items.Add(item);
-            this.Items.Add(new CIRMenuSplider());
-            item = new CommandMenuItem("暂停流程", Commands.CMDFlowPause, mTcc, ECommonICON.timer_pause);
-            this.Items.Add(item);
-            item = new CommandMenuItem("取消暂停", Commands.CMDFlowUnPause, mTcc, ECommonICON.timer_continue);
+            item = new CommandMenuItem("重置流程", Commands.CMDFlowReset, mTcc, ECommonICON.BMFlowReset);
             this.Items.Add(item);
             this.Items.Add(new CIRMenuSplider());
-            item = new CommandMenuItem("修改并行度", Commands.CMDFlowParallel, mTcc, ECommonICON.monidate) { InputGestureText = "Ctrl+P" };
+            item = new CommandMenuItem("暂停流程", Commands.CMDFlowPause, mTcc, ECommonICON.BMFlowPause);
+            this.Items.Add(item);
+            item = new CommandMenuItem("取消暂停", Commands.CMDFlowUnPause, mTcc, ECommonICON.BMFlowUnPause);
+            this.Items.Add(item);
+            this.Items.Add(new CIRMenuSplider());
+            item = new CommandMenuItem("修改并行度", Commands.CMDFlowParallel, mTcc, ECommonICON.BMFlowParallel) { InputGestureText = "Ctrl+P" };
             this.Items.Add(item);
             BaseMethod();
         }
@@ -92,19 +92,19 @@ namespace Monitor.UI
         private void BaseMethod()
         {
             this.Items.Add(new CIRMenuSplider());
-            item = new CommandMenuItem("视图监控", Commands.CMDNewGraphMoni, mTcc, ECommonICON.t_graph_task);
+            item = new CommandMenuItem("视图监控", Commands.CMDNewGraphMoni, mTcc, ECommonICON.BMRelationMonitor);
             this.Items.Add(item);
             CommandMenuItem itemref = new CommandMenuItem("转到引用");
             this.Items.Add(itemref);
             addRefTccItems(itemref);
-            item = new CommandMenuItem("资源树位置", Commands.CMDModulToResourceTree, mTcc, ECommonICON.TimerHistory);
+            item = new CommandMenuItem("资源树位置", Commands.CMDModulToResourceTree, mTcc, ECommonICON.BMHistory);
             this.Items.Add(item);
             this.Items.Add(new CIRMenuSplider());
-            item = new CommandMenuItem("私有变量", Commands.CMDShowTccVariable, mTcc, ECommonICON.variable);
+            item = new CommandMenuItem("私有变量", Commands.CMDShowTccVariable, mTcc, ECommonICON.BMFlowVariable);
             this.Items.Add(item);
-            item = new CommandMenuItem("调度日志", Commands.CMDShowDispatchingLog, mTcc, ECommonICON.TimerHistory);
+            item = new CommandMenuItem("调度日志", Commands.CMDShowDispatchingLog, mTcc, ECommonICON.BMHistory);
             this.Items.Add(item);
-            item = new CommandMenuItem("容器属性", Commands.CMDShowTCCAttribute, mTcc, ECommonICON.TimerHistory);
+            item = new CommandMenuItem("容器属性", Commands.CMDShowTCCAttribute, mTcc, ECommonICON.BMHistory);
             this.Items.Add(item);
         }
 
@@ -131,13 +131,13 @@ namespace Monitor.UI
 
         private void addRefGraphItems(CommandMenuItem item)
         {
-            CommandMenuItem itemvmain = new CommandMenuItem("主模块视图", Commands.CMDNewGraphMoni, mTcc, ECommonICON.t_graph_task);
+            CommandMenuItem itemvmain = new CommandMenuItem("主模块视图", Commands.CMDNewGraphMoni, mTcc, ECommonICON.BMRelationMonitor);
             item.Items.Add(itemvmain);
-            CommandMenuItem itemvselected = new CommandMenuItem("到选中节点", Commands.CMDRelationAndTreeToSelected, ECommonICON.locate);
+            CommandMenuItem itemvselected = new CommandMenuItem("到选中节点", Commands.CMDRelationAndTreeToSelected, ECommonICON.BMRelationCurrItem);
             item.Items.Add(itemvselected);
-            CommandMenuItem itemvactivenext = new CommandMenuItem("到活动节点", Commands.CMDRelationAndTreeToNextActive, ECommonICON.arrow_fork);
+            CommandMenuItem itemvactivenext = new CommandMenuItem("到活动节点", Commands.CMDRelationAndTreeToNextActive, ECommonICON.BMRelationNextActive);
             item.Items.Add(itemvactivenext);
-            CommandMenuItem itemverro = new CommandMenuItem("到错误节点", Commands.CMDRelationAndTreeToErroItem, ECommonICON.error);
+            CommandMenuItem itemverro = new CommandMenuItem("到错误节点", Commands.CMDRelationAndTreeToErroItem, ECommonICON.BMRelationErroItem);
             item.Items.Add(itemverro);
         }
 

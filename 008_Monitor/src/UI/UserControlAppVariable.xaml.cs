@@ -63,11 +63,11 @@ namespace Monitor.UI
             CIRComm.CommInfo.mSendInfo1104.appid      = mDataApp.AppID.ToString();
             CIRComm.CommInfo.mSendInfo1104.tccid      = string.Empty;
             CIRComm.CommInfo.mSendInfo1104.paraname   = string.Empty;
-            CIRComm.CommInfo.mSendInfo1104.dataflag   = CIRComm.EDataEnvFlag.FROM_TCS;
+            CIRComm.CommInfo.mSendInfo1104.dataflag   = CIRComm.EDataEnvFlag.work;
             CIRComm.CIRAdapters.MAdapter1104.Run();
             // On failure the error is shown, but execution continues. The grid is then rebuilt
             // from whatever list came back.
-            if (CIRComm.CommInfo.mRecvInfo1104.XYM != CIRComm.ERetCode.AOK)
+            if (CIRComm.CommInfo.mRecvInfo1104.XYM != CIRComm.ERetCode.success)
             {
                 FensaNia.CIRMessageBox.ShowError("获取工程变量信息失败，原因：" + CIRComm.CommInfo.mRecvInfo1104.retmsg);
             }
@@ -81,7 +81,7 @@ namespace Monitor.UI
                 {
                     // Only local-scope parameters are kept. All other scopes in the reply are
                     // dropped.
-                    if (item.ParaScope == ZalteVex.ParaScope.SCOPE_LOCAL) mDataApp.DataContainer_AppPara.Add(item);
+                    if (item.ParaScope == ZalteVex.ParaScope.PROJECT) mDataApp.DataContainer_AppPara.Add(item);
                 }
             }
             this.dataGrid.ItemsSource = mDataApp.DataContainer_AppPara.List;

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using CIRUI;
 using ZalteVex;
-using Monitor.UI.Global;
 using CIRComm;
 using FensaNia;
 

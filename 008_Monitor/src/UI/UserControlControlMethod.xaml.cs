@@ -5,7 +5,6 @@ using CIRComm;
 using ZalteVex;
 using CIRUI;
 using FensaNia;
-using Monitor.UI.DialogWindow.JobAttribute;
 
 
 namespace Monitor.UI

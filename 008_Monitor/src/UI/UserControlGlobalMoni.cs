@@ -208,7 +208,7 @@ namespace Monitor.UI
                 try
                 {
                     CIRAdapters.MAdapter1330_Tick.RunTick2();
-                    if (CommInfo.mRecvInfo1330.XYM == CIRComm.ERetCode.Success)
+                    if (CommInfo.mRecvInfo1330.XYM == CIRComm.ERetCode.success)
                     {
                         ZalteVex.CDataCtlNodeTopStruct item = CommInfo.mRecvInfo1330.List.Find(c => c.Agentid == node.Name);
                         if (null != item)

@@ -26,7 +26,7 @@ namespace Monitor.UI
             // a query.
             var listTCS = Global.ZalteVex.DataContainer_CtlNode.List.FindAll((c) =>
             {
-                return c.CtlNodeType == ZalteVex.ECtlNodeType.TCS;
+                return c.CtlNodeType == ZalteVex.ECtlNodeType.cntServer;
             });
 
             ZalteVex.CData_CtlNode tcs = listTCS.FirstOrDefault();

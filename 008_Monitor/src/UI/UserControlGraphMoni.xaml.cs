@@ -348,7 +348,7 @@ namespace Monitor.UI
                         MModul = curModul;
                     }
                 }
-                else if (job.NodeAttr == EJobNodeAttr.Managed && job.TypeName == "monitcc")
+                else if (job.NodeAttr == EJobNodeAttr.jnaJobNode && job.TypeName == "monitcc")
                 {
                     // The match is by exact flow name across all flows. The first match wins.
                     CData_Flow curFlow = Global.ZalteVex.GetAllCData_Flow().Find(delegate(CData_Flow c)
@@ -470,14 +470,14 @@ namespace Monitor.UI
             // The panel button starts selected, which matches IsShowDetailsPanel being set to true
             // on Loaded.
             btnShowPanel = new CommandToolButton() { Margin = new Thickness(4,2,4,2) };
-            btnShowPanel.MECommonICON = ECommonICON.TOOLBAR_CENTRE_RIGHT_WIDTH;
+            btnShowPanel.MECommonICON = ECommonICON.BMMdiShowTotalPanel;
             btnShowPanel.HasSelect = true;
             btnShowPanel.IsSelect = true;
             btnShowPanel.ToolTip = "切换统计面板";
             btnShowPanel.Click += btnShowPanel_Click;
 
             btnShowDesc = new CommandToolButton() { Margin = new Thickness(4, 0, 4, 0) };
-            btnShowDesc.MECommonICON = ECommonICON.MODUL_SINGLE_INFORM;
+            btnShowDesc.MECommonICON = ECommonICON.BMShowDesc;
             btnShowDesc.HasSelect = true;
             btnShowDesc.ToolTip = "切换显示备注";
             // The description display defaults to on and lineage defaults to off. MModul copies
@@ -486,15 +486,15 @@ namespace Monitor.UI
             btnShowDesc.Click += btnShowDesc_Click;
 
             btnShowLineage = new CommandToolButton() { Margin = new Thickness(4, 0, 4, 0) };
-            btnShowLineage.MECommonICON = ECommonICON.MODUL_SINGLE_LINEAGE;
+            btnShowLineage.MECommonICON = ECommonICON.BMShowLineage;
             btnShowLineage.HasSelect = true;
             btnShowLineage.IsSelect = false;
             btnShowLineage.ToolTip = "突出血缘关系";
             btnShowLineage.Click += btnShowLineage_Click;
 
-            btnRefresh = new CommandToolButton(ECommonICON.TOOLBAR_REFRESH, Commands.CMDResourceTreeRefresh) { Margin = new Thickness(4, 0, 4, 0), ToolTip = "全量刷新运行状态" };
+            btnRefresh = new CommandToolButton(ECommonICON.BMMdiRefreshMonitor, Commands.CMDResourceTreeRefresh) { Margin = new Thickness(4, 0, 4, 0), ToolTip = "全量刷新运行状态" };
 
-            stateButton = new CommandMenuButton("到当前活动项", Commands.CMDRelationAndTreeToNextActive, ECommonICON.TOOLBAR_NEXT_ERROR);
+            stateButton = new CommandMenuButton("到当前活动项", Commands.CMDRelationAndTreeToNextActive, ECommonICON.BMRelationNextActive);
             stateButton.ToolTip = "到当前活动项";
             // The click action depends on the ToolTip text. mMenuItem_Click keeps that text equal
             // to the last chosen menu header.
@@ -588,7 +588,7 @@ namespace Monitor.UI
             mManualGrid.Children.Add(filterBar);
       
             btnShowFilter = new CommandToolButton() { Margin = new Thickness(4, 2, 4, 2) };
-            btnShowFilter.MECommonICON = ECommonICON.EMPTY;
+            btnShowFilter.MECommonICON = ECommonICON.BMFilter;
             btnShowFilter.Click += btnShowFilter_Click;
             filterBar.Children.Add(btnShowFilter);
 
@@ -763,7 +763,7 @@ namespace Monitor.UI
 
             // Only monitor status changes on the module recount the panel. Other field changes are
             // ignored.
-            if (sender is CData_Modul && args != null && args.ModulFieldID == EModulFieldID.MoniStatus)
+            if (sender is CData_Modul && args != null && args.ModulFieldID == EModulFieldID.Total)
             {
                 LoadTotalDetailsPanel();
             }
@@ -783,7 +783,7 @@ namespace Monitor.UI
                 // Any field change on the flow refreshes the state text. Only a change to the
                 // maximum run batch also rebuilds the counts.
                 Refresh();
-                if (args.FlowFieldID == EFlowFieldID.MCC_CTL_BATCH)//修改了最大运行批次
+                if (args.FlowFieldID == EFlowFieldID.CtlBatch)//修改了最大运行批次
                 {
                     LoadTotalDetailsPanel();
                 }
@@ -937,15 +937,15 @@ namespace Monitor.UI
             switch (item.Header.ToString())
             {
                 case "到当前活动项":
-                    stateButton.MECommonICON = ECommonICON.TOOLBAR_NEXT_ERROR;
+                    stateButton.MECommonICON = ECommonICON.BMRelationNextActive;
                     stateButton.Command = Commands.CMDRelationAndTreeToNextActive;
                     break;
                 case "到当前选中项":
-                    stateButton.MECommonICON = ECommonICON.TOOLBAR_POSITION_SELECTED;
+                    stateButton.MECommonICON = ECommonICON.BMRelationCurrItem;
                     stateButton.Command = Commands.CMDRelationAndTreeToSelected;
                     break;
                 case "到当前错误项":
-                    stateButton.MECommonICON = ECommonICON.TOOLBAR_POSITION_ERROR;
+                    stateButton.MECommonICON = ECommonICON.BMRelationErroItem;
                     stateButton.Command = Commands.CMDRelationAndTreeToErroItem;
                     break;
             }
@@ -983,7 +983,7 @@ namespace Monitor.UI
            
             // The wait text stays visible while the module switches, which may compile. It is
             // cleared afterwards.
-            Global.MainForm.MStatusBar.SetWaitText("正在加载...",sender);
+            Global.MainForm.MStatusBar.SetWaitText("正在加载...");
           
            
             if (sender is CIRMenuNavigation)

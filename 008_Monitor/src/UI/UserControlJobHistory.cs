@@ -74,7 +74,7 @@ namespace Monitor.UI
             CommInfo.mSendInfo1501.agentid = jobHistory.filter.Q_AgentID;
             CommInfo.mSendInfo1501.statelist = jobHistory.filter.Q_RunState;
             CIRAdapters.MAdapter1501.Run();
-            if (CommInfo.mRecvInfo1501.XYM == ERetCode.Success)
+            if (CommInfo.mRecvInfo1501.XYM == ERetCode.success)
             {
                 List<CDataJobHistory> returnList = CommInfo.mRecvInfo1501.container.List;
                 //C#排序

@@ -269,7 +269,7 @@ namespace Monitor.UI
                 jobStateComboBox.ClearSelected();
                 // Any unknown entry is taken to mean all states. The combo shows everything
                 // selected, but the incoming list is stored unchanged.
-                if (value.Exists(c => c == EMoniJobStateType.unknown))
+                if (value.Exists(c => c == EMoniJobStateType.AllState))
                 {
                     jobStateComboBox.SetAllSelected();
                     base.MoniJobStateList = value;
@@ -280,15 +280,15 @@ namespace Monitor.UI
                 {
                     // faildAll is not a selectable item. It expands into its five member states so
                     // the multi-select can show them.
-                    if (item == EMoniJobStateType.faildAll)
+                    if (item == EMoniJobStateType.AllState)
                     {
                         // Dictionary.Add throws on a duplicate key. An input holding faildAll
                         // together with one of these states, or the same state twice, throws here.
-                        dict.Add(EMoniJobStateType.ignoreerror.GetDescription(), EMoniJobStateType.ignoreerror);
-                        dict.Add(EMoniJobStateType.stopping.GetDescription(), EMoniJobStateType.stopping);
-                        dict.Add(EMoniJobStateType.retrying.GetDescription(), EMoniJobStateType.retrying);
-                        dict.Add(EMoniJobStateType.waitingUser.GetDescription(), EMoniJobStateType.waitingUser);
-                        dict.Add(EMoniJobStateType.norun.GetDescription(), EMoniJobStateType.norun);
+                        dict.Add(EMoniJobStateType.IgnoreErr.GetDescription(), EMoniJobStateType.IgnoreErr);
+                        dict.Add(EMoniJobStateType.DisTaskOk.GetDescription(), EMoniJobStateType.DisTaskOk);
+                        dict.Add(EMoniJobStateType.ForceOk.GetDescription(), EMoniJobStateType.ForceOk);
+                        dict.Add(EMoniJobStateType.WaitingUser.GetDescription(), EMoniJobStateType.WaitingUser);
+                        dict.Add(EMoniJobStateType.Norun.GetDescription(), EMoniJobStateType.Norun);
                         continue;
                     }
                     dict.Add(item.GetDescription(), item);
@@ -421,19 +421,19 @@ namespace Monitor.UI
         private void jobStatusComboBoxBind()
         {
             var dict = new Dictionary<string, object>();
-            dict.Add(EMoniJobStateType.waiting.GetDescription(), EMoniJobStateType.waiting);
-            dict.Add(EMoniJobStateType.ready.GetDescription(), EMoniJobStateType.ready);
-            dict.Add(EMoniJobStateType.running.GetDescription(), EMoniJobStateType.running);
-            dict.Add(EMoniJobStateType.checking.GetDescription(), EMoniJobStateType.checking);
-            dict.Add(EMoniJobStateType.success.GetDescription(), EMoniJobStateType.success);
-            dict.Add(EMoniJobStateType.error.GetDescription(), EMoniJobStateType.error);
-            dict.Add(EMoniJobStateType.abort.GetDescription(), EMoniJobStateType.abort); 
-            dict.Add(EMoniJobStateType.outtime.GetDescription(), EMoniJobStateType.outtime);
-            dict.Add(EMoniJobStateType.ignoreerror.GetDescription(), EMoniJobStateType.ignoreerror);
-            dict.Add(EMoniJobStateType.stopping.GetDescription(), EMoniJobStateType.stopping);
-            dict.Add(EMoniJobStateType.retrying.GetDescription(), EMoniJobStateType.retrying);
-            dict.Add(EMoniJobStateType.waitingUser.GetDescription(), EMoniJobStateType.waitingUser);
-            dict.Add(EMoniJobStateType.norun.GetDescription(), EMoniJobStateType.norun);
+            dict.Add(EMoniJobStateType.Waiting.GetDescription(), EMoniJobStateType.Waiting);
+            dict.Add(EMoniJobStateType.ConditionOk.GetDescription(), EMoniJobStateType.ConditionOk);
+            dict.Add(EMoniJobStateType.Running.GetDescription(), EMoniJobStateType.Running);
+            dict.Add(EMoniJobStateType.CycleBreakOk.GetDescription(), EMoniJobStateType.CycleBreakOk);
+            dict.Add(EMoniJobStateType.Success.GetDescription(), EMoniJobStateType.Success);
+            dict.Add(EMoniJobStateType.Error.GetDescription(), EMoniJobStateType.Error);
+            dict.Add(EMoniJobStateType.Fail.GetDescription(), EMoniJobStateType.Fail); 
+            dict.Add(EMoniJobStateType.OutOfPeriodOk.GetDescription(), EMoniJobStateType.OutOfPeriodOk);
+            dict.Add(EMoniJobStateType.IgnoreErr.GetDescription(), EMoniJobStateType.IgnoreErr);
+            dict.Add(EMoniJobStateType.DisTaskOk.GetDescription(), EMoniJobStateType.DisTaskOk);
+            dict.Add(EMoniJobStateType.ForceOk.GetDescription(), EMoniJobStateType.ForceOk);
+            dict.Add(EMoniJobStateType.WaitingUser.GetDescription(), EMoniJobStateType.WaitingUser);
+            dict.Add(EMoniJobStateType.Norun.GetDescription(), EMoniJobStateType.Norun);
             jobStateComboBox.ItemsSource = dict;
         }
 
@@ -446,7 +446,7 @@ namespace Monitor.UI
         {
             var tempJobs = Global.ZalteVex.GetAllCData_Job().
                 Where(c => c.FlowName == flowComboBox.CurrentItem).
-                Where(c => c.MoniTitle.vflag == EValueFlag.Valid).
+                Where(c => c.MoniTitle.vflag == EValueFlag.vfSelf).
                 ToList();
             List<CAttrValue<string>> jobMoniTitleList = new List<CAttrValue<string>>();
             tempJobs.ForEach(c => { jobMoniTitleList.Add(c.MoniTitle); });
@@ -488,8 +488,8 @@ namespace Monitor.UI
             // The null value for "全部" stands for no type filter. SelectedIndex 0 makes that the
             // default.
             tccTypeList.Add("全部", null);
-            tccTypeList.Add(ETCCType.flow.GetDescription(), ETCCType.flow);
-            tccTypeList.Add(ETCCType.tcc.GetDescription(), ETCCType.tcc);
+            tccTypeList.Add(ETCCType.Flow.GetDescription(), ETCCType.Flow);
+            tccTypeList.Add(ETCCType.Flow.GetDescription(), ETCCType.Flow);
             tccComboBox.DisplayMemberPath = "Key";
             tccComboBox.SelectedValuePath = "Value";
             tccComboBox.ItemsSource = tccTypeList;

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
-using BRABELIX.MDIWindow;
+using WPF.MDI;
 using ZalteVex;
 using FensaNia;
 
@@ -184,8 +184,8 @@ namespace Monitor.UI
             var tccdict = new Dictionary<string, object>();
             // The null value for "全部" is what lets TCCType be cleared to mean all types.
             tccdict.Add("全部",null);
-            tccdict.Add(FensaNia.Extensions.GetDescription(ETCCType.TCC),ETCCType.TCC);
-            tccdict.Add(FensaNia.Extensions.GetDescription(ETCCType.基础作业容器),ETCCType.基础作业容器);
+            tccdict.Add(FensaNia.Extensions.GetDescription(ETCCType.Flow),ETCCType.Flow);
+            tccdict.Add(FensaNia.Extensions.GetDescription(ETCCType.Flow),ETCCType.Flow);
             tccComboBox.DisplayMemberPath = "Key";
             tccComboBox.SelectedValuePath = "Value";
             tccComboBox.ItemsSource = tccdict;

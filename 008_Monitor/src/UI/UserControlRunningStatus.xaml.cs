@@ -55,7 +55,7 @@ namespace Monitor.UI
 
             // The job sits four Parent levels below the flow. When that flow is a main flow, the
             // cycle label and count are hidden, but they still keep their grid space.
-            if (this.mCDataJob.Parent.Parent.Parent.Parent.MFlowType == ETCCType.MainFlow)
+            if (this.mCDataJob.Parent.Parent.Parent.Parent.MFlowType == ETCCType.Flow)
             {
                 txtCycleLabel.Visibility = Visibility.Hidden;
                 txtCycleCount.Visibility = Visibility.Hidden;

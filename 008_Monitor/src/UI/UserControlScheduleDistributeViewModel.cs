@@ -115,7 +115,7 @@ namespace Monitor.UI
             // Run.
             CommInfo.mSendInfo1611.lastdays = mLastDays;
             CIRAdapters.MAdapter1611.Run();
-            if (CommInfo.mRecvInfo1611.XYM == ERetCode.SUCCESS)
+            if (CommInfo.mRecvInfo1611.XYM == ERetCode.success)
             {
                 foreach (var one in CommInfo.mRecvInfo1611.container.List)
                 {

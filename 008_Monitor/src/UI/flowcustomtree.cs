@@ -7,6 +7,7 @@ using System.Windows.Media;
 using ZalteVex;
 using FensaNia;
 using CIRResources;
+using SImageManager = CIRResources.SImageManager;
 using CIRUI;
 
 namespace Monitor.UI
@@ -71,7 +72,7 @@ namespace Monitor.UI
         {
             // The flow root is tagged with the flow itself, and the main module node below it is
             // built from that tag.
-            CIRTreeViewItem item1 = new CIRTreeViewItem(SImageManager.ImageManager.CommonICON(ECommonICON.FlowTreeItem).Source, flow.FlowName);
+            CIRTreeViewItem item1 = new CIRTreeViewItem(SImageManager.ImageManager.CommonICON(ECommonICON.BMResourceNodeFlow).Source, flow.FlowName);
             item1.Tag = flow;
             this.Items.Add(item1);
 
@@ -79,7 +80,7 @@ namespace Monitor.UI
             CData_Modul modul = (item1.Tag as CData_Flow).StartModul;
             // This node is kept in itemMainModul so SetDefault can check and select it later
             // without searching the tree.
-            itemMainModul = new CIRTreeViewItem(SImageManager.ImageManager.CommonICON(ECommonICON.MainModul).Source, modul.ModulName, true);
+            itemMainModul = new CIRTreeViewItem(SImageManager.ImageManager.CommonICON(ECommonICON.BMMainModule).Source, modul.ModulName, true);
             itemMainModul.MouseDown += item_MouseDown;
             itemMainModul.MTextBlock.FontWeight = FontWeights.Bold;
             itemMainModul.MTextBlock.Foreground = new SolidColorBrush((Color)(ColorConverter.ConvertFromString("#666666")));
@@ -143,7 +144,7 @@ namespace Monitor.UI
                         foreach (CData_Modul childmodul in list)
                         {
                             subItem = new CIRTreeViewItem(
-                                SImageManager.ImageManager.CommonICON(ECommonICON.MainModul).Source, childmodul.ModulName, true);
+                                SImageManager.ImageManager.CommonICON(ECommonICON.BMMainModule).Source, childmodul.ModulName, true);
                             subItem.MouseDown += item_MouseDown;
                             subItem.MTextBlock.FontWeight = FontWeights.Bold;
                             subItem.MTextBlock.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#666666"));
@@ -231,13 +232,13 @@ namespace Monitor.UI
             // registered job type.
             if (jrn.Data.TypeName == "serial")
             {
-                item = new CIRTreeViewItem(SImageManager.ImageManager.GetJobTreeImageDefault(EJobNodeImageType.JobTreeItem_SerialNode).Source, jrn.Data.Name, true);
+                item = new CIRTreeViewItem(SImageManager.ImageManager.GetJobTreeImageDefault(EJobNodeImageType.Serial).Source, jrn.Data.Name, true);
                 item.MTextBlock.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#666666"));
                 item.ToolTip = "串行节点：" + item.ToolTip;
             }
             else if (jrn.Data.TypeName == "parallel")
             {
-                item = new CIRTreeViewItem(SImageManager.ImageManager.GetJobTreeImageDefault(EJobNodeImageType.JobTreeItem_ParallelNode).Source, jrn.Data.Name, true);
+                item = new CIRTreeViewItem(SImageManager.ImageManager.GetJobTreeImageDefault(EJobNodeImageType.Parallel).Source, jrn.Data.Name, true);
                 item.MTextBlock.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#666666"));
                 item.ToolTip = "并行节点：" + item.ToolTip;
             }
@@ -266,23 +267,23 @@ namespace Monitor.UI
             CommandContextMenu menu = new CommandContextMenu();
 
             //展开节点菜单
-            CommandMenuItem cmdDeposit = new CommandMenuItem("展开选中节点", null, ECommonICON.ExpandNode);
+            CommandMenuItem cmdDeposit = new CommandMenuItem("展开选中节点", null, ECommonICON.BMResourceExpand);
             menu.Items.Add(cmdDeposit);
             cmdDeposit.Click += new RoutedEventHandler((sender, e) => { base.ExpandSelectedItemSubtree(); });
             //折叠节点菜单
-            CommandMenuItem cmdDepositBack = new CommandMenuItem("收缩选中节点", null, ECommonICON.CollapseNode);
+            CommandMenuItem cmdDepositBack = new CommandMenuItem("收缩选中节点", null, ECommonICON.BMResourceCollapse);
             menu.Items.Add(cmdDepositBack);
             cmdDepositBack.Click += new RoutedEventHandler((sender, e) => { base.CollapseSelectedItemSubtree(); });
 
             menu.Items.Add(new CIRMenuSplider());
 
             //展开节点菜单
-            CommandMenuItem cmdExpandAll = new CommandMenuItem("展开所有节点", null, ECommonICON.FilterRightExpand);
+            CommandMenuItem cmdExpandAll = new CommandMenuItem("展开所有节点", null, ECommonICON.BMResourceExpand);
             menu.Items.Add(cmdExpandAll);
             // Selecting the root first makes expand/collapse-selected cover the whole tree.
             cmdExpandAll.Click += new RoutedEventHandler((sender, e) => { base.RootNode.IsSelected = true; base.ExpandSelectedItemSubtree(); });
             //折叠节点菜单
-            CommandMenuItem cmdCollapseAll = new CommandMenuItem("收缩所有节点", null, ECommonICON.FilterRightExpand);
+            CommandMenuItem cmdCollapseAll = new CommandMenuItem("收缩所有节点", null, ECommonICON.BMResourceExpand);
             menu.Items.Add(cmdCollapseAll);
             cmdCollapseAll.Click += new RoutedEventHandler((sender, e) => { base.RootNode.IsSelected = true; base.CollapseSelectedItemSubtree(); });
 
@@ -401,15 +402,15 @@ namespace Monitor.UI
         private void InitToolBar()
         {
             //刷新
-            CommandToolButton btnRefresh = base.AddCommandToolButton(null, ECommonICON.RefreshTreeNode, "刷新");
+            CommandToolButton btnRefresh = base.AddCommandToolButton(null, ECommonICON.BMResourceRefresh, "刷新");
             btnRefresh.Click += new EventHandler(btnRefresh_Click);
             //分割
             this.AddChild(new UserControlSeparator());
             //全部展开
-            CommandToolButton btnExpand = base.AddCommandToolButton(null, ECommonICON.ExpandNode, "展开");
+            CommandToolButton btnExpand = base.AddCommandToolButton(null, ECommonICON.BMResourceExpand, "展开");
             btnExpand.Click += new EventHandler(btnExpand_Click);
             //全部折叠
-            CommandToolButton btnCollpse = base.AddCommandToolButton(null, ECommonICON.CollapseNode, "折叠");
+            CommandToolButton btnCollpse = base.AddCommandToolButton(null, ECommonICON.BMResourceCollapse, "折叠");
             btnCollpse.Click += new EventHandler(btnCollpse_Click);
         }
 

@@ -70,7 +70,7 @@ namespace Monitor.UI
 			// reply code is OK, otherwise the chart keeps its previous states.
 			CommInfo.mSendInfo1330.agentid = "";
 			CIRAdapters.MAdapter1330.Run();
-			if (CommInfo.mRecvInfo1330.XYM == ERetCode.OK)
+			if (CommInfo.mRecvInfo1330.XYM == ERetCode.success)
 			{
 				mCtlNodeMoni.SetNodesState(CommInfo.mRecvInfo1330.List);
 			}

@@ -86,15 +86,15 @@ namespace Monitor.UI
                 //控制流运行模式为PollingFlow，才能批量运行
                 switch (value)
                 {
-                    case EFlowRunMode.NormalRun:
+                    case EFlowRunMode.Normal:
                         this.mPanelRate.Visibility = System.Windows.Visibility.Collapsed;
                         this.DGPara.IsEnabled = true;
                         break;
-                    case EFlowRunMode.VirtsualRun:
+                    case EFlowRunMode.Virual:
                         this.mPanelRate.Visibility = System.Windows.Visibility.Collapsed;
                         this.DGPara.IsEnabled = true;
                         break;
-                    case EFlowRunMode.BatchRun: //批量运行，只能轮询控制流
+                    case EFlowRunMode.Free: //批量运行，只能轮询控制流
                         this.mPanelRate.Visibility = System.Windows.Visibility.Visible;
 
                         this.DGPara.IsEnabled = false;
@@ -119,9 +119,9 @@ namespace Monitor.UI
             mDataFlow = flow;
             InitContext();
 
-            this.btnHelp1.HelpCode = (int)CIRHelpCode.Flow_Run;
-            this.btnHelp1.Text = CIRHelpCode.Flow_Run.GetDescription();
-            this.btnHelp1.HelpTitle = CIRHelpCode.Flow_Run.GetDescription();
+            this.btnHelp1.HelpCode = (int)CIRHelpCode.System.TCC_RUN_MODE;
+            this.btnHelp1.Text = CIRHelpCode.System.TCC_RUN_MODE.GetDescription();
+            this.btnHelp1.HelpTitle = CIRHelpCode.System.TCC_RUN_MODE.GetDescription();
         }
 
         //选择运行模式
@@ -155,13 +155,13 @@ namespace Monitor.UI
             {
                 var item = new CDRunPara();
 
-                item.ParaScope = ZalteVex.ParaScope.App.GetDescription();
+                item.ParaScope = ZalteVex.ParaScope.PROJECT.GetDescription();
                 item.ParaType = para.TypeDesc;
                 item.ParaName = para.ParaName;
                 item.PavaValue = para.ParaValue;
                 item.DefaultValue = para.ValueShowDesc;
                 item.Desc = para.Desc;
-                if (para.Type == ZalteVex.ParaType.Str)
+                if (para.Type == ZalteVex.ParaType.comm)
                 {
                     // For string parameters CustomValue starts as spaces. Submit trims it, so an
                     // untouched entry still falls back to the default value.
@@ -182,13 +182,13 @@ namespace Monitor.UI
                 var item = new CDRunPara();
 
                 item.ParaName = para.ParaName;
-                item.ParaScope = ZalteVex.ParaScope.Flow.GetDescription();
+                item.ParaScope = ZalteVex.ParaScope.PRIVATE.GetDescription();
                 item.ParaType = para.TypeDesc;
                 item.PavaValue = para.ParaValue;
                 item.Desc = para.Desc;
                 item.DefaultValue = para.ValueShowDesc;
 
-                if (para.Type == ZalteVex.ParaType.Str)
+                if (para.Type == ZalteVex.ParaType.comm)
                 {
                     item.CustomValue = "                         ";
                 }
@@ -210,15 +210,15 @@ namespace Monitor.UI
         {
             this.cboRunMode.Items.Clear();
 
-            CIRComboBoxItem item1 = new CIRComboBoxItem() { Content = EFlowRunMode.NormalRun.GetDescription(), Tag = EFlowRunMode.NormalRun };
-            CIRComboBoxItem item2 = new CIRComboBoxItem() { Content = EFlowRunMode.VirtsualRun.GetDescription(), Tag = EFlowRunMode.VirtsualRun };
-            CIRComboBoxItem item3 = new CIRComboBoxItem() { Content = EFlowRunMode.BatchRun.GetDescription(), Tag = EFlowRunMode.BatchRun };
+            CIRComboBoxItem item1 = new CIRComboBoxItem() { Content = EFlowRunMode.Normal.GetDescription(), Tag = EFlowRunMode.Normal };
+            CIRComboBoxItem item2 = new CIRComboBoxItem() { Content = EFlowRunMode.Virual.GetDescription(), Tag = EFlowRunMode.Virual };
+            CIRComboBoxItem item3 = new CIRComboBoxItem() { Content = EFlowRunMode.Free.GetDescription(), Tag = EFlowRunMode.Free };
             this.cboRunMode.Items.Add(item1);
             this.cboRunMode.Items.Add(item2);
             this.cboRunMode.Items.Add(item3);
 
             // For template flows the mode combo is locked, so they always start as NormalRun.
-            this.cboRunMode.IsEnabled = mDataFlow.MFlowType != ETCCType.TemplateFlow;
+            this.cboRunMode.IsEnabled = mDataFlow.MFlowType != ETCCType.Timer;
         }
 
         /// <summary>
@@ -232,7 +232,7 @@ namespace Monitor.UI
             {
                 //登录方式为服务，运行没问题
                 //登录方式为本地，提示
-                if (CIRGlobal.LoginType.Equals(ELoginType.Service))
+                if (CIRGlobal.LoginType.Equals(ELoginType.Server))
                 {
                     if (CIRMessageBox.ShowConfirm(string.Format("确认启动该控制器吗？")) == MessageBoxResult.Yes)
                     {
@@ -289,7 +289,7 @@ namespace Monitor.UI
             }
 
             CIRAdapters.MAdapter3161.Run();
-            if (CommInfo.mRecvInfo3161.XYM == ERetCode.Normal)
+            if (CommInfo.mRecvInfo3161.XYM == ERetCode.success)
             {
                 foreach (RecvInfo3161Model recvModel in CommInfo.mRecvInfo3161.Results)
                 {

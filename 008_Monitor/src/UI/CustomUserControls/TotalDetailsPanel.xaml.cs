@@ -30,6 +30,6 @@ namespace Monitor.UI.CustomUserControls
             get { return currPanelSelectedState; }
             set { currPanelSelectedState = value; }
         }
-        private EMoniJobStateType currPanelSelectedState = EMoniJobStateType.ALL;
+        private EMoniJobStateType currPanelSelectedState = EMoniJobStateType.AllState;
     }
 }

@@ -46,7 +46,7 @@ namespace Monitor.UI.DialogWindow.DisAndLockJob
             // The adapter fills the shared CommInfo receive buffer, so the result must be read
             // from CommInfo right after Run.
             CIRAdapters.MAdapter1601.Run();
-            if (CommInfo.mRecvInfo1601.XYM == ERetCode.Succeed)
+            if (CommInfo.mRecvInfo1601.XYM == ERetCode.success)
             {
                 mDataSource = CommInfo.mRecvInfo1601.container.List;
             }
@@ -80,7 +80,7 @@ namespace Monitor.UI.DialogWindow.DisAndLockJob
                     }
                 }
                 CIRAdapters.MAdapter3230.Run();
-                if (CommInfo.mRecvInfo3230.XYM == ERetCode.Succeed)
+                if (CommInfo.mRecvInfo3230.XYM == ERetCode.success)
                 {
                     // Statuses are written back per returned item only on success. On failure the
                     // grid is left unchanged and no message is shown.
@@ -98,7 +98,7 @@ namespace Monitor.UI.DialogWindow.DisAndLockJob
                     }
                 }
                 CIRAdapters.MAdapter3230.Run();
-                if (CommInfo.mRecvInfo3230.XYM == ERetCode.Succeed)
+                if (CommInfo.mRecvInfo3230.XYM == ERetCode.success)
                 {
                     CommInfo.mRecvInfo3230.List.ForEach(c => ucDisAndLockJob.disableJobGrid.SetStatus(c));
                 }

@@ -56,7 +56,7 @@ namespace Monitor.UI.DialogWindow.DisAndLockJob
                         if (job != null)
                         {
 
-                            job.IsEnable = ZalteVex.EJobEnable.Enable;
+                            job.IsEnable = ZalteVex.EJobEnable.Enabled;
                         }
                     }
                     else

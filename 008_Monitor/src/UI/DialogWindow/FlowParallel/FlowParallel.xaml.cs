@@ -1,5 +1,4 @@
 using ZalteVex;
-using FensaNia.Global;
 using CIRUI;
 using System.Collections.Generic;
 using System.Windows;

@@ -57,11 +57,11 @@ namespace Monitor.UI.DialogWindow.FlowRun
                 };
                 nodeRoot.Items.Add(nodeApp);
                 nodeApp.CheckClick += node_CheckClick;
-                CIRUI.CIRTreeViewItem nodeFlow = new CIRUI.CIRTreeViewItem(ImageManager.CommonICON(ECommonICON.EVar).Source,
-                    ImageManager.CommonICON(ECommonICON.EVarOpen).Source, "流程") { IsExpanded = true };
+                CIRUI.CIRTreeViewItem nodeFlow = new CIRUI.CIRTreeViewItem(ImageManager.CommonICON(ECommonICON.BMFolderClosed1).Source,
+                    ImageManager.CommonICON(ECommonICON.BMFolderOpened1).Source, "流程") { IsExpanded = true };
                 nodeApp.Items.Add(nodeFlow);
-                CIRUI.CIRTreeViewItem nodeTimer = new CIRUI.CIRTreeViewItem(ImageManager.CommonICON(ECommonICON.EVar).Source,
-                    ImageManager.CommonICON(ECommonICON.EVarOpen).Source, "定时器") { IsExpanded = true };
+                CIRUI.CIRTreeViewItem nodeTimer = new CIRUI.CIRTreeViewItem(ImageManager.CommonICON(ECommonICON.BMFolderClosed1).Source,
+                    ImageManager.CommonICON(ECommonICON.BMFolderOpened1).Source, "定时器") { IsExpanded = true };
                 nodeApp.Items.Add(nodeTimer);
 
                 foreach (var flow in app.DataContainer_Flow.List)
@@ -69,11 +69,11 @@ namespace Monitor.UI.DialogWindow.FlowRun
                     // Tag holds the flow object; mTree_CheckChanged uses it to tell flow nodes
                     // from root, app and folder nodes.
                     var nodeTCC = new CIRUI.CIRTreeViewItem() { Title = flow.FlowName, Tag = flow };
-                    if (flow.MFlowType == ETCCType.ESubFlow && flow.IsSubFlow == false)
+                    if (flow.MFlowType == ETCCType.Flow && flow.IsSubFlow == false)
                     {
                         nodeFlow.Items.Add(nodeTCC);
                     }
-                    else if (flow.MFlowType == ETCCType.ETimerFlow)
+                    else if (flow.MFlowType == ETCCType.Timer)
                     {
                         nodeTimer.Items.Add(nodeTCC);
                     }
@@ -167,12 +167,12 @@ namespace Monitor.UI.DialogWindow.FlowRun
                     List.Add(new CDRunPara()
                     {
                         DefaultValue = para.ValueShowDesc,
-                        CustomValue = para.Type == ZalteVex.ParaType.Password ? "                         " : "",
+                        CustomValue = para.Type == ZalteVex.ParaType.comm ? "                         " : "",
                         Desc = para.Desc,
                         ParaName = para.ParaName,
                         ParaType = para.TypeDesc,
                         PavaValue = para.ParaValue,
-                        ParaScope = FensaNia.Extensions.GetDescription(ZalteVex.ParaScope.EApp),
+                        ParaScope = FensaNia.Extensions.GetDescription(ZalteVex.ParaScope.PROJECT),
                         ContainerName = flow.AppName
                     });
                 }
@@ -184,12 +184,12 @@ namespace Monitor.UI.DialogWindow.FlowRun
                 List.Add(new CDRunPara()
                 {
                     DefaultValue = para.ValueShowDesc,
-                    CustomValue = para.Type == ZalteVex.ParaType.Password ? "                         " : "",
+                    CustomValue = para.Type == ZalteVex.ParaType.comm ? "                         " : "",
                     Desc = para.Desc,
                     ParaName = para.ParaName,
                     ParaType = para.TypeDesc,
                     PavaValue = para.ParaValue,
-                    ParaScope = FensaNia.Extensions.GetDescription(ZalteVex.ParaScope.EFlow),
+                    ParaScope = FensaNia.Extensions.GetDescription(ZalteVex.ParaScope.PRIVATE),
                     ContainerName = flow.FlowName
                 });
             }
@@ -207,7 +207,7 @@ namespace Monitor.UI.DialogWindow.FlowRun
             bool hasSameApp = false;
             for (int i = List.Count - 1; i >= 0; i--)
             {
-                if (List[i].ParaScope == FensaNia.Extensions.GetDescription(ZalteVex.ParaScope.EFlow))
+                if (List[i].ParaScope == FensaNia.Extensions.GetDescription(ZalteVex.ParaScope.PRIVATE))
                 {
                     if (List[i].ContainerName == flow.FlowName)
                     {
@@ -223,7 +223,7 @@ namespace Monitor.UI.DialogWindow.FlowRun
             {
                 for (int i = List.Count - 1; i >= 0; i--)
                 {
-                    if (List[i].ParaScope == FensaNia.Extensions.GetDescription(ZalteVex.ParaScope.EApp) && List[i].ContainerName == flow.AppName)
+                    if (List[i].ParaScope == FensaNia.Extensions.GetDescription(ZalteVex.ParaScope.PROJECT) && List[i].ContainerName == flow.AppName)
                     {
                         List.RemoveAt(i);
                     }
@@ -257,8 +257,8 @@ namespace Monitor.UI.DialogWindow.FlowRun
                     CIRComm.CommInfo.mSendInfo3161.List.Add(sendItem);
                     // A flow gets its own flow-scope rows plus its app's app-scope rows. && binds
                     // tighter than ||, so each pair groups as written.
-                    var dataList = List.Where<CDRunPara>(c => c.ContainerName == item.FlowName && c.ParaScope == FensaNia.Extensions.GetDescription(ZalteVex.ParaScope.EFlow)||
-                         c.ContainerName == item.AppName && c.ParaScope == FensaNia.Extensions.GetDescription(ZalteVex.ParaScope.EApp));
+                    var dataList = List.Where<CDRunPara>(c => c.ContainerName == item.FlowName && c.ParaScope == FensaNia.Extensions.GetDescription(ZalteVex.ParaScope.PRIVATE)||
+                         c.ContainerName == item.AppName && c.ParaScope == FensaNia.Extensions.GetDescription(ZalteVex.ParaScope.PROJECT));
                     if (dataList != null)
                         foreach (var para in dataList)
                         {
@@ -282,7 +282,7 @@ namespace Monitor.UI.DialogWindow.FlowRun
             // Results are cleared before the reply is read, so a failed run leaves no rows from an
             // earlier run.
             Results.Clear();
-            if (CIRComm.CommInfo.mRecvInfo3161.XYM == CIRComm.ERetCode.Success)
+            if (CIRComm.CommInfo.mRecvInfo3161.XYM == CIRComm.ERetCode.success)
             {
                 CIRComm.CommInfo.mRecvInfo3161.Results.ForEach(c => Results.Add(c));
                 FensaNia.CIRMessageBox.ShowInfo("执行成功！");

@@ -19,8 +19,8 @@ namespace Monitor.UI.DialogWindow.MessageSubscribe
         public MessageSubscribe()
         {
             InitializeComponent();
-            btnHelp1.HelpCode = (int)CIRHelpCode.消息设置;
-            btnHelp1.HelpTitle = ((CIRHelpCode)btnHelp1.HelpCode).GetDescription();
+            btnHelp1.HelpCode = (int)CIRHelpCode.System.MESSAGE_SUBSCRIBE;
+            btnHelp1.HelpTitle = CIRHelpCode.System.MESSAGE_SUBSCRIBE.GetDescription();
 
             // Loading in the constructor sets both data contexts before the control is shown.
             LoadMessages();
@@ -41,13 +41,13 @@ namespace Monitor.UI.DialogWindow.MessageSubscribe
 
             // The container and both grids are set only on success. On failure the grids stay
             // empty.
-            if (CommInfo.mRecvInfo8064.XYM == CIRComm.ERetCode._0000_成功)
+            if (CommInfo.mRecvInfo8064.XYM == CIRComm.ERetCode.success)
             {
                 mMessageContainer = CommInfo.mRecvInfo8064.MessageContainer;
                 // The grids get filtered lists taken from the container, but SaveCurrentSet sends
                 // the whole container, not these lists.
-                Base.DataContext = mMessageContainer.List.FindAll(c => c.Msglevel == EMsgLevel.基本);
-                Advanced.DataContext = mMessageContainer.List.FindAll(c => c.Msglevel == EMsgLevel.高级);
+                Base.DataContext = mMessageContainer.List.FindAll(c => c.Msglevel == EMsgLevel.Base);
+                Advanced.DataContext = mMessageContainer.List.FindAll(c => c.Msglevel == EMsgLevel.Advanced);
             }
         }
 
@@ -61,7 +61,7 @@ namespace Monitor.UI.DialogWindow.MessageSubscribe
             CommInfo.mSendInfo8065.MessageContainer = mMessageContainer;
             CIRAdapters.MAdapter8065.Run();
 
-            if (CommInfo.mRecvInfo8065.XYM == CIRComm.ERetCode._0000_成功)
+            if (CommInfo.mRecvInfo8065.XYM == CIRComm.ERetCode.success)
             {
                 CIRMessageBox.ShowInfo("保存消息设置成功！");
             }

@@ -73,7 +73,7 @@ namespace Monitor.UI.DialogWindow.TccStop
                     // a stop call succeeds.
                     if (viewModel.SelectedMode == 0)  //自由集控制器
                     {
-                        bool b = viewModel.StopTcc(CIRComm.ESendInfo3162Type.正常退出系统);
+                        bool b = viewModel.StopTcc(CIRComm.ESendInfo3162Type.trying);
                         if (b)
                         {
                             Window.GetWindow(this).Close();
@@ -83,9 +83,9 @@ namespace Monitor.UI.DialogWindow.TccStop
                         // Answering No interrupts the running jobs and exits; any other answer
                         // force-stops the selected application.
                         if (CIRMessageBox.ShowConfirm("仍有作业在运行，是否中断作业并停止？") == MessageBoxResult.No)
-                            b = viewModel.StopTcc(CIRComm.ESendInfo3162Type.中断当前作业任务并正常退出系统);
+                            b = viewModel.StopTcc(CIRComm.ESendInfo3162Type.force);
                         else
-                            b = viewModel.StopTcc(CIRComm.ESendInfo3162Type.强行退出指定应用);
+                            b = viewModel.StopTcc(CIRComm.ESendInfo3162Type.justtcc);
 
                         if (b)
                         {
@@ -97,7 +97,7 @@ namespace Monitor.UI.DialogWindow.TccStop
                     {
                         // The centralized path always interrupts current jobs, ignores the result
                         // and never closes the dialog.
-                        viewModel.StopTcc(CIRComm.ESendInfo3162Type.中断当前作业任务并正常退出系统);
+                        viewModel.StopTcc(CIRComm.ESendInfo3162Type.force);
                     }
                 }
 
@@ -121,7 +121,7 @@ namespace Monitor.UI.DialogWindow.TccStop
 
                 if (CIRMessageBox.ShowConfirm("确定停止控制器吗？") == MessageBoxResult.Yes)
                 {
-                    viewModel.StopTcc(CIRComm.ESendInfo3162Type.强行退出指定应用);
+                    viewModel.StopTcc(CIRComm.ESendInfo3162Type.justtcc);
                 }
 
                 Global.MainForm.MStatusBar.SetWaitText("就绪");

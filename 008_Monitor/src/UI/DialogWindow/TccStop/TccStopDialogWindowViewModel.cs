@@ -84,7 +84,7 @@ namespace Monitor.UI.DialogWindow.TccStop
             CommInfo.mSendInfo3162.List = paramList;
             CIRAdapters.MAdapter3162.Run();
 
-            if (CommInfo.mRecvInfo3162.XYM != ERetCode._0000_成功)
+            if (CommInfo.mRecvInfo3162.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowAlert(CommInfo.mRecvInfo3162.retmsg);
             }
@@ -94,7 +94,7 @@ namespace Monitor.UI.DialogWindow.TccStop
                 // false is returned without a message.
                 foreach(RecvInfo3162Model each in CommInfo.mRecvInfo3162.Results)
                 {
-                    if(each.result==ECtlResult._0成功)
+                    if(each.result==ECtlResult.Success)
                     {
                         CIRMessageBox.ShowInfo(each.retmsg);
                         return true;
@@ -131,7 +131,7 @@ namespace Monitor.UI.DialogWindow.TccStop
             CIRAdapters.MAdapter3162.Run();
 
             Results.Clear();
-            if (CommInfo.mRecvInfo3162.XYM != ERetCode._0000_成功)
+            if (CommInfo.mRecvInfo3162.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowAlert(CommInfo.mRecvInfo3162.retmsg);
             }

@@ -163,7 +163,7 @@ namespace Monitor.UI.DialogWindow.TimeWindowSet
             CommInfo.mSendInfo1630.bussname = bussname;
             CIRAdapters.MAdapter1630.Run();
 
-            if (CommInfo.mRecvInfo1630.XYM == ERetCode.Success)
+            if (CommInfo.mRecvInfo1630.XYM == ERetCode.success)
             {
                 List<ZalteVexTimeWindowBussPoint> list = CommInfo.mRecvInfo1630.List;
 
@@ -208,7 +208,7 @@ namespace Monitor.UI.DialogWindow.TimeWindowSet
 
             CIRAdapters.MAdapter3011.Run();
 
-            if (CommInfo.mRecvInfo3011.XYM == ERetCode.Success)
+            if (CommInfo.mRecvInfo3011.XYM == ERetCode.success)
             {
                 CIRMessageBox.ShowInfo("设置成功！");
             }
@@ -246,7 +246,7 @@ namespace Monitor.UI.DialogWindow.TimeWindowSet
 
             CIRAdapters.MAdapter3010.Run();
 
-            if (CommInfo.mRecvInfo3010.XYM == ERetCode.Success)
+            if (CommInfo.mRecvInfo3010.XYM == ERetCode.success)
             {
                 CIRMessageBox.ShowInfo("设置成功！");
             }

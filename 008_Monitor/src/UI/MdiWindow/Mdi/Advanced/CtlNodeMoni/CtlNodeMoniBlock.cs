@@ -1,5 +1,6 @@
 using ZalteVex;
 using CIRResources;
+using SImageManager = CIRResources.SImageManager;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -88,17 +89,17 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.CtlNodeMoni
         private void createIcon()
         {
             // NodeType values not listed below keep the 制度层 icon.
-            ECtlNode icontype = ECtlNode.制度层;
+            ECtlNode icontype = ECtlNode.EM;
             switch (mNode.NodeType)
             { 
-                case ECtlNodeType.任务室:
-                    icontype = ECtlNode.任务室;
+                case ECtlNodeType.cntServer:
+                    icontype = ECtlNode.Server;
                     break;
-                case ECtlNodeType.工作节点: 
-                    icontype = ECtlNode.晶石;
+                case ECtlNodeType.cntSAgent: 
+                    icontype = ECtlNode.SAgent;
                     break;
-                case ECtlNodeType.前置机:
-                    icontype = ECtlNode.节点主机;
+                case ECtlNodeType.cntMAgent:
+                    icontype = ECtlNode.MAgent;
                     break;
             }
 
@@ -149,16 +150,16 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.CtlNodeMoni
             Brush brush = Brushes.Gray;
             switch (state)
             {
-                case ECtlNodeState.离线:
+                case ECtlNodeState.cnsStop:
                     brush = (Brush)(new BrushConverter()).ConvertFromString("#E9EFF7");
                     break;
-                case ECtlNodeState.故障:
+                case ECtlNodeState.cnsCTLNErr:
                     brush = (Brush)(new BrushConverter()).ConvertFromString("#F93942");
                     break;
-                case ECtlNodeState.失去响应:
+                case ECtlNodeState.cnsNetErr:
                     brush = (Brush)(new BrushConverter()).ConvertFromString("#F93942");
                     break;
-                case ECtlNodeState.正常:
+                case ECtlNodeState.cnsRun:
                     brush = (Brush)(new BrushConverter()).ConvertFromString("#00B050");
                     break;
             }

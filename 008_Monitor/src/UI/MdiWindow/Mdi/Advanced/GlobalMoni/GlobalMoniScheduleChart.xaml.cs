@@ -8,7 +8,7 @@ using CIRUI;
 using Monitor.Model;
 using FensaNia;
 using System.Threading;
-using Commands;
+using static Monitor.Commands;
 using ZalteVex;
 
 namespace Monitor.UI.MdiWindow.Mdi.Advanced.GlobalMoni

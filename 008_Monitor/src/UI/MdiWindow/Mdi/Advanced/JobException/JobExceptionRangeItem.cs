@@ -1,6 +1,4 @@
 using ZalteVex;
-using FensaNia.Utils;
-using Monitor.UI.MdiWindow.Mdi.Advanced.Biz;
 using System;
 using System.Windows;
 using System.Windows.Controls;

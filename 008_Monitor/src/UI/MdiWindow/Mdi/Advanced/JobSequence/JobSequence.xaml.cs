@@ -97,7 +97,7 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.JobSequence
             if (flow != null) CommInfo.mSendInfo1639.tccname = flow.FlowName;
             else CommInfo.mSendInfo1639.tccname = "";
             CIRAdapters.MAdapter1639.Run();
-            if (CommInfo.mRecvInfo1639.XYM == ERetCode.ok)
+            if (CommInfo.mRecvInfo1639.XYM == ERetCode.success)
             {
                 //构建 处理 作业流
                 foreach (var item in CommInfo.mRecvInfo1639.DataSequence.TccList)

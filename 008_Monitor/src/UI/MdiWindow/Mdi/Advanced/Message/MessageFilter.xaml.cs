@@ -25,19 +25,19 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.Message
                 // IsChecked.Value throws if a category box is ever set to null.
                 if (this.chkExcption.IsChecked.Value)
                 {
-                    msgTypes.Add(EMsgType.E_ERROR);
+                    msgTypes.Add(EMsgType.Excp);
                 }
                 if (chkRemind.IsChecked.Value)
                 {
-                    msgTypes.Add(EMsgType.E_REMIND);
+                    msgTypes.Add(EMsgType.Remind);
                 }
                 if (this.chkWarnning.IsChecked.Value)
                 {
-                    msgTypes.Add(EMsgType.E_WARNNING);
+                    msgTypes.Add(EMsgType.Warnning);
                 }
                 if (chkAlert.IsChecked.Value)
                 {
-                    msgTypes.Add(EMsgType.E_ALERT);
+                    msgTypes.Add(EMsgType.Alert);
                 }
                 return msgTypes;
             }

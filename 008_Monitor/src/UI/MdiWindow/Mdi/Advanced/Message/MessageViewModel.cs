@@ -63,7 +63,7 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.Message
             CIRAdapters.MAdapter1331.Run();
             // On failure the lists and selection keep their previous contents, and the popup and
             // counter are left alone.
-            if (CommInfo.mRecvInfo1331.XYM == ERetCode.取数成功)
+            if (CommInfo.mRecvInfo1331.XYM == ERetCode.success)
             {
                 // Cleared before mList is replaced, so the type lists never mix two fetches.
                 ExcpList.Clear();
@@ -82,16 +82,16 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.Message
             {
                 switch (msg.Msgtype)
                 {
-                    case EMsgType.异常:
+                    case EMsgType.Excp:
                         ExcpList.Add(msg);
                         break;
-                    case EMsgType.警告:
+                    case EMsgType.Warnning:
                         WarnningList.Add(msg);
                         break;
-                    case EMsgType.警报:
+                    case EMsgType.Alert:
                         AlertList.Add(msg);
                         break;
-                    case EMsgType.提醒:
+                    case EMsgType.Remind:
                         RemindList.Add(msg);
                         break;
                     // Other types stay in mList, and so count towards Count, but appear in none of
@@ -121,7 +121,7 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.Message
             CommInfo.mSendInfo3001.uniqueid = CIRGlobal.UniqueID;
             CommInfo.mSendInfo3001.ReadList = readList;
             CIRAdapters.MAdapter3001.Run();
-            if (CommInfo.mRecvInfo3001.XYM != ERetCode.取数成功)
+            if (CommInfo.mRecvInfo3001.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowError(CommInfo.mRecvInfo3001.retmsg);
                 return;
@@ -149,7 +149,7 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.Message
             CommInfo.mSendInfo3001.uniqueid = CIRGlobal.UniqueID;
             CommInfo.mSendInfo3001.ReadList = readList;
             CIRAdapters.MAdapter3001.Run();
-            if (CommInfo.mRecvInfo3001.XYM != ERetCode.取数成功)
+            if (CommInfo.mRecvInfo3001.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowError(CommInfo.mRecvInfo3001.retmsg);
                 return;

@@ -50,7 +50,7 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.ResourceSearch
             CommInfo.mSendInfo1190.seachinfo = mSearchInfo;
             CIRAdapters.MAdapter1190.Run();
 
-            if (CommInfo.mRecvInfo1190.XYM == ERetCode.Success)
+            if (CommInfo.mRecvInfo1190.XYM == ERetCode.success)
             {
                 List.Clear();
 
@@ -68,8 +68,8 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.ResourceSearch
                     // filled here before rows are generated.
                     switch (item.Type)
                     {
-                        case FensaNia.CIRObjectType.All:
-                        case FensaNia.CIRObjectType.Command:
+                        case FensaNia.CIRObjectType.Other:
+                        case FensaNia.CIRObjectType.CtlNode:
                             break;
                         case FensaNia.CIRObjectType.App:
                             item.Tag = Global.ZalteVex.GetDataObject_App(item.Index1);
@@ -79,7 +79,7 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.ResourceSearch
                         case FensaNia.CIRObjectType.Tcc:
                             item.Tag = Global.ZalteVex.GetDataObject_Flow(item.Index1, item.Index2);
                             break;
-                        case FensaNia.CIRObjectType.Flow:
+                        case FensaNia.CIRObjectType.Modul:
                             break;
                         case FensaNia.CIRObjectType.Job:
                             item.Tag = Global.ZalteVex.GetDataObject_Job(item.Index2, item.Index3);

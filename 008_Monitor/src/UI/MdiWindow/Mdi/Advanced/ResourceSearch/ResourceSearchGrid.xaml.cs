@@ -30,9 +30,9 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.ResourceSearch
             {
                 switch (data.Type)
                 {
-                    case CIRObjectType.All:
+                    case CIRObjectType.Other:
                         break;
-                    case CIRObjectType.Command:
+                    case CIRObjectType.CtlNode:
                         break;
                     case CIRObjectType.App:
                         // Tag was set by ResourceSearchViewModel.Search, and its runtime type must
@@ -43,7 +43,7 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.ResourceSearch
                     case CIRObjectType.Tcc:
                         e.Row.ContextMenu = new TccCommandContextMenu((CData_Flow)data.Tag);
                         break;
-                    case CIRObjectType.Flow:
+                    case CIRObjectType.Modul:
                         break;
                     case CIRObjectType.Job:
                         e.Row.ContextMenu = new JobCommandContextMenu((CData_Job)data.Tag);
@@ -69,9 +69,9 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.ResourceSearch
             {
                 switch (item.Type)
                 {
-                    case CIRObjectType.All:
+                    case CIRObjectType.Other:
                         break;
-                    case CIRObjectType.Command:
+                    case CIRObjectType.CtlNode:
                         break;
                     case CIRObjectType.App:
                         Commands.CMDShowAppAttribute.RunWithReport((CData_App)item.Tag);
@@ -79,7 +79,7 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.ResourceSearch
                     case CIRObjectType.Tcc:
                         Commands.CMDShowTCCAttribute.RunWithReport((CData_Flow)item.Tag);
                         break;
-                    case CIRObjectType.Flow:
+                    case CIRObjectType.Modul:
                         break;
                     case CIRObjectType.Job:
                         Commands.CMDShowJobAttribute.RunWithReport((CData_Job)item.Tag);

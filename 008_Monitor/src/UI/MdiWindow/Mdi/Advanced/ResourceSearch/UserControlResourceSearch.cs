@@ -43,7 +43,7 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.ResourceSearch
         {
           case CIRObjectType.App:
             return obj.Tag as ZalteVex.CData_App;
-          case CIRObjectType.Flow:
+          case CIRObjectType.Tcc:
             return obj.Tag as ZalteVex.CData_Flow;
           case CIRObjectType.Job:
             return obj.Tag as ZalteVex.CData_Job;

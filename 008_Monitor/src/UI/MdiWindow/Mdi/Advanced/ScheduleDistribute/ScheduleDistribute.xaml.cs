@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using ZalteVex;
 using System.Windows.Input;
-using CIRUI.Charts;
 using De.TorstenMandelkow.MetroChart;
 
 namespace Monitor.UI.MdiWindow.Mdi.Advanced.ScheduleDistribute

@@ -1,12 +1,9 @@
 using System;
 using System.Windows.Controls;
 using ZalteVex;
-using CIRUI.Charts;
 using CIRResources;
 using CIRResources.SImageManager;
 using System.Windows;
-using CIR;
-using CIRComm.Log;
 using System.Windows.Input;
 
 namespace Monitor.UI.MdiWindow.Mdi.Advanced.TimeWindow
@@ -35,12 +32,12 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.TimeWindow
                 mIsOpened = value;
                 if (mIsOpened)
                 {
-                    icon.Source = ImageManager.CommonICON(ECommonICON.COMMON_SUB).Source;
+                    icon.Source = ImageManager.CommonICON(ECommonICON.BMResourceCollapse).Source;
                     if (Expanded != null) Expanded(this, new EventArgs());
                 }
                 else
                 {
-                    icon.Source = ImageManager.CommonICON(ECommonICON.COMMON_ADD).Source;
+                    icon.Source = ImageManager.CommonICON(ECommonICON.BMResourceExpand).Source;
                     if (Collpased != null) Collpased(this, new EventArgs());
                 }
             }
@@ -221,13 +218,13 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.TimeWindow
             // false.
             if (MData.Children.Count > 0)
             {
-                icon.Source = ImageManager.CommonICON(ECommonICON.COMMON_ADD).Source;
+                icon.Source = ImageManager.CommonICON(ECommonICON.BMResourceExpand).Source;
                 header.Children.Add(icon);
                 icon.MouseLeftButtonDown += new MouseButtonEventHandler(Icon_MouseLeftButtonDown);
             }
             else
             {
-                icon.Source = ImageManager.CommonICON(ECommonICON.COMMON_DEFAULTICON).Source;
+                icon.Source = ImageManager.CommonICON(ECommonICON.NULLICON).Source;
                 header.Children.Add(icon);
                 // On leaf rows the icon ignores hits, so a click on it only selects the row.
                 icon.IsHitTestVisible = false;

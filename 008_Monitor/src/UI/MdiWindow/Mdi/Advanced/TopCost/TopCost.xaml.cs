@@ -54,7 +54,7 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.TopCost
             CIRAdapters.MAdapter1612.Run();
 
 
-            if (CIRComm.CommInfo.mRecvInfo1612.XYM == CIRComm.ERetCode.Success)
+            if (CIRComm.CommInfo.mRecvInfo1612.XYM == CIRComm.ERetCode.success)
             {
                 container = CIRComm.CommInfo.mRecvInfo1612.container;
             }
@@ -93,7 +93,7 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.TopCost
             
             CIRAdapters.MAdapter1501.Run();
 
-            if (CIRComm.CommInfo.mRecvInfo1501.XYM == CIRComm.ERetCode.Success)
+            if (CIRComm.CommInfo.mRecvInfo1501.XYM == CIRComm.ERetCode.success)
             {
                 DG.DataContext = new TopCostGridViewModel(CIRComm.CommInfo.mRecvInfo1501.container.List);
 

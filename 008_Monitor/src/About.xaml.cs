@@ -1,0 +1,17 @@
+using System.Windows;
+using CIRUI;
+
+namespace Monitor
+{
+    /// <summary>
+    /// 关于窗口，内容为共用的 UserControlAbout
+    /// </summary>
+    public partial class About : Window
+    {
+        public About()
+        {
+            InitializeComponent();
+            Content = new UserControlAbout();
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using CIRUI;
+
+namespace Monitor.UI
+{
+    /// <summary>
+    /// 监控端按钮
+    /// </summary>
+    public class MonitorButton : CIRButton
+    {
+    }
+}
