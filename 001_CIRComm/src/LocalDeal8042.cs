@@ -7,9 +7,9 @@ namespace CIRComm
     {
         public void run()
         {
-            // Always succeeds and returns no configuration.
-            CommInfo.mRecvInfo8042.XYM = ERetCode.success;
-            CommInfo.mRecvInfo8042.retmsg = "";
+            // 本地登录没有服务端可注册，注册码一律不受理
+            CommInfo.mRecvInfo8042.XYM = ERetCode.failed;
+            CommInfo.mRecvInfo8042.retmsg = "本地登录不能注册";
         }
     }
 }

@@ -55,6 +55,18 @@ namespace CIR.Tests
 
 
         [Fact]
+        public void LocalRegistrationIsRefusedAndTheLicenceStaysUnregistered()
+        {
+            AdapterType.Type = EAdapterType.Local;
+            CommInfo.mSendInfo8042.licence = "any licence text";
+
+            CIRAdapters.MAdapter8042.Run(false);
+
+            Assert.Equal(ERetCode.failed, CommInfo.mRecvInfo8042.XYM);
+            Assert.False(CIRGlobal.License.IsRegisted);
+        }
+
+        [Fact]
         public void LocalFilesKeepEachFlowInItsNumberedFolderWithItsModules()
         {
             Assert.True(LocalIOControl.SaveFlowConf("demo", 12, "<flow12/>"));
