@@ -6,7 +6,6 @@ using FensaNia;
 using CIRUI;
 using CIRResources;
 using AvalonDock;
-using CIRComm.Command;
 using System.Windows;
 
 namespace Designer

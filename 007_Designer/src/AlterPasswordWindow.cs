@@ -48,10 +48,11 @@ namespace Designer
             // Run is called synchronously; the reply is read from the shared receive buffer right
             // after it returns.
             CIRAdapters.MAdapter8057.Run();
-            if (CommInfo.mRecvInfo8057.XYM == ERetCode.ERetCode_OK)
+            if (CommInfo.mRecvInfo8057.XYM == ERetCode.success)
             {
-                // The cached socket password is updated only on success, so later connections use
-                // the new password.
+                // The login and socket passwords are updated only on success, so later connections
+                // and the next change use the new password.
+                CIRGlobal.LoginPassword = uc1.Password;
                 SocketComm.Password = uc1.Password;
                 FensaNia.CIRMessageBox.ShowInfo("密码修改成功!");
             }

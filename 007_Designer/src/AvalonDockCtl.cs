@@ -132,7 +132,7 @@ namespace Designer
                             isStart = true;
                         }
 
-                        if (isStart && alljobs[i].NodeAttr == EJobNodeAttr.JOB)
+                        if (isStart && alljobs[i].NodeAttr == EJobNodeAttr.jnaJobNode)
                         {
                             tmp_UserControlModulDesigner.MDataModul.DataContainer_Job.SelectedJob = alljobs[i];
                             Commands.CMDRelationAndTreeToSelected.Run();
@@ -405,7 +405,7 @@ namespace Designer
             CIRComm.CommInfo.mSendInfo2730.flowname = vareditor.MDataFlow.FlowName;
             CIRComm.CommInfo.mSendInfo2730.paralist = newparas;
             CIRComm.CIRAdapters.MAdapter2730.Run();
-            if (CIRComm.CommInfo.mRecvInfo2730.XYM == CIRComm.ERetCode.RET_FAIL)
+            if (CIRComm.CommInfo.mRecvInfo2730.XYM == CIRComm.ERetCode.failed)
             {
                 vareditor.MDataFlow.DataContainer_FlowPara.List.Clear();
                 for (int i = 0; i < oldparas.Count; i++)
@@ -429,8 +429,8 @@ namespace Designer
         /// <param name="designer"></param>
         public bool SaveModulDesignerDocument(DocumentContentModulDesigner designer)
         {
-            // Always returns true unless the server reports failure in edit-client login; other
-            // login types proceed as saved.
+            // Always returns true unless the server reports failure in a server login; a local
+            // login proceeds as saved.
             designer.MDataModul.XMLString = designer.ModulDesigner.XMLEditor.MEditor.Text;
             if (designer.MDataModul.IsXMLChanged)
             {
@@ -447,8 +447,8 @@ namespace Designer
                 CIRComm.CommInfo.mSendInfo2724.xmlinfo = designer.MDataModul.XMLString;
                 CIRComm.CIRAdapters.MAdapter2724.Run();
 
-                if (CIRComm.CommInfo.mRecvInfo2724.XYM == CIRComm.ERetCode.RET_FAIL &&
-                    FensaNia.CIRGlobal.LoginType == FensaNia.ELoginType.CIR_EDIT_CLIENT)
+                if (CIRComm.CommInfo.mRecvInfo2724.XYM == CIRComm.ERetCode.failed &&
+                    FensaNia.CIRGlobal.LoginType == FensaNia.ELoginType.Server)
                 {
                     FensaNia.CIRMessageBox.ShowError(string.Format("模块{0}保存失败,\r\n\r\n原因:{1}", designer.MDataModul.ModulName,
                                                                  CIRComm.CommInfo.mRecvInfo2724.retmsg));

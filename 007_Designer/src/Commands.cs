@@ -39,7 +39,7 @@ namespace Designer
 
         public static NewItemFlowCommand CMDNewItemFlow = new NewItemFlowCommand();
         public static NewItemSubFlowCommand CMDNewItemSubFlow = new NewItemSubFlowCommand();
-        public static Designer.Control.Commands.NewItemTimerCommand CMDNewItemTimer = new Control.Commands.NewItemTimerCommand();
+        public static NewItemTimerCommand CMDNewItemTimer = new NewItemTimerCommand();
         public static NewItemModulCommand CMDNewItemModul = new NewItemModulCommand();
         public static NewItemJobCommand CMDNewItemJob = new NewItemJobCommand();
 
@@ -583,7 +583,7 @@ namespace Designer
 
                     // Any code other than RET_OK stops here, before the editor text is touched, so
                     // a rejected name leaves the selection unchanged.
-                    if (CIRComm.CommInfo.mRecvInfo2720.XYM != CIRComm.ERetCode.RET_OK)
+                    if (CIRComm.CommInfo.mRecvInfo2720.XYM != CIRComm.ERetCode.success)
                     {
                         FensaNia.CIRMessageBox.ShowError(CIRComm.CommInfo.mRecvInfo2720.retmsg);
                         return;

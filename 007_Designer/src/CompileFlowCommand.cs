@@ -19,7 +19,7 @@ namespace Designer
         private void AddFlowToList(CData_Flow flowobject)
         {
             //如果工单已存在，或者工单已经操作完成，则不要加入列表
-            if (flowlist.IndexOf(flowobject) >= 0 || flowobject.State == EFlowState.StateComplete)
+            if (flowlist.IndexOf(flowobject) >= 0 || flowobject.State == EFlowState.fstEnd)
                 return;
             flowlist.Add(flowobject);
         }
@@ -63,14 +63,14 @@ namespace Designer
             {
                 Designer.Global.ZalteVex.CIRCompile.CompileFlow(flowobject);
                 //获取当前工单id的编译信息
-                var flowlistTemp = Designer.Global.ZalteVex.DataContainer_CompileErrInfo.List.Where(j => j.AppName == flowobject.AppName && j.FlowName == flowobject.FlowName && j.InfoType == ZalteVex.EComileInfoType.EError).ToList();
+                var flowlistTemp = Designer.Global.ZalteVex.DataContainer_CompileErrInfo.List.Where(j => j.AppName == flowobject.AppName && j.FlowName == flowobject.FlowName && j.InfoType == ZalteVex.EComileInfoType.Error).ToList();
                 if (flowlistTemp.Count > 0)
                 {
                     errRecords++;
                 }
                 else
                 {
-                    Designer.Global.ZalteVex.MCompileInfo.Add(flowobject.FlowName, string.Format("{0}前台编译成功", flowobject.FlowName), EComileInfoType.ESuccess);
+                    Designer.Global.ZalteVex.MCompileInfo.Add(flowobject.FlowName, string.Format("{0}前台编译成功", flowobject.FlowName), 2);
                     flowIDList.Add(flowobject.FlowID);
                 }
                 Designer.Global.MainForm.MAvalonDockCtl.MDockableContentFlowCompileInfo.CompileForm.ComboBox.Items.Add(flowobject.FlowName);
@@ -79,7 +79,7 @@ namespace Designer
             if (errRecords < flowlist.Count)
             {
                 Designer.Global.MainForm.MStatusBar.SetWaitText(string.Format("后台正在编译..."));
-                Designer.Global.ZalteVex.MCompileInfo.Add(string.Format("\n----------------前台编译完成,准备后台编译----------------\n"));
+                Designer.Global.ZalteVex.MCompileInfo.Add(string.Format("\n----------------前台编译完成,准备后台编译----------------\n"), 0);
 
                 CIRComm.CommInfo.mSendInfo2611.clear();
                 // Server and application come from the first container only, so all containers in
@@ -90,7 +90,7 @@ namespace Designer
                 CIRComm.CommInfo.mSendInfo2611.records = flowIDList.Count;
                 CIRComm.CommInfo.mSendInfo2611.tag = flowlist;
                 CIRComm.CIRAdapters.MAdapter2611.Run();
-                if (CIRComm.CommInfo.mRecvInfo2611.XYM == CIRComm.ERetCode.Succ)
+                if (CIRComm.CommInfo.mRecvInfo2611.XYM == CIRComm.ERetCode.success)
                 {
                     foreach (CIRComm.CompileInfo info in CIRComm.CommInfo.mRecvInfo2611.compileInfoList)
                     {
@@ -104,26 +104,26 @@ namespace Designer
                             // and 2 server failures out of 3 the summary shows 3 failed.
                             errRecords++;
                         }
-                        Designer.Global.ZalteVex.MCompileInfo.Add(info.flowName, string.Format("{0}后台{1}\r\n", info.flowName, info.compileDescription), EComileInfoType.EBackendlResult);
+                        Designer.Global.ZalteVex.MCompileInfo.Add(info.flowName, string.Format("{0}后台{1}\r\n", info.flowName, info.compileDescription), 5);
                     }
-                    Designer.Global.ZalteVex.MCompileInfo.Add(string.Format("\n---------------------后台编译完成------------------------\n"));
+                    Designer.Global.ZalteVex.MCompileInfo.Add(string.Format("\n---------------------后台编译完成------------------------\n"), 0);
                 }
                 else
                 {
-                    Designer.Global.ZalteVex.MCompileInfo.Add("\n后台编译异常\n", CIRComm.CommInfo.mRecvInfo2611.retmsg, EComileInfoType.EError);
+                    Designer.Global.ZalteVex.MCompileInfo.Add("\n后台编译异常\n", CIRComm.CommInfo.mRecvInfo2611.retmsg, 0);
                     // On a rejected request every container counts as failed, replacing earlier
                     // counts; successes stay at zero.
                     errRecords = flowlist.Count;
                 }
             }
-            Designer.Global.ZalteVex.MCompileInfo.Add("=============================================================");
-            Designer.Global.ZalteVex.MCompileInfo.Add("本次编译完成");
-            Designer.Global.ZalteVex.MCompileInfo.Add("    编译控制容器数：" + flowlist.Count.ToString());
-            Designer.Global.ZalteVex.MCompileInfo.Add("    成功控制容器数：" + okRecords.ToString());
-            Designer.Global.ZalteVex.MCompileInfo.Add("    失败控制容器数：" + errRecords.ToString());
-            Designer.Global.ZalteVex.MCompileInfo.Add("=============================================================");
-            Designer.Global.ZalteVex.MCompileInfo.Add("注意：编译成功后，请发布到Monitor监控工作区！");
-            Designer.Global.ZalteVex.MCompileInfo.Add("  ", EComileInfoType.EBackendlResult);
+            Designer.Global.ZalteVex.MCompileInfo.Add("=============================================================", 0);
+            Designer.Global.ZalteVex.MCompileInfo.Add("本次编译完成", 0);
+            Designer.Global.ZalteVex.MCompileInfo.Add("    编译控制容器数：" + flowlist.Count.ToString(), 0);
+            Designer.Global.ZalteVex.MCompileInfo.Add("    成功控制容器数：" + okRecords.ToString(), 0);
+            Designer.Global.ZalteVex.MCompileInfo.Add("    失败控制容器数：" + errRecords.ToString(), 0);
+            Designer.Global.ZalteVex.MCompileInfo.Add("=============================================================", 0);
+            Designer.Global.ZalteVex.MCompileInfo.Add("注意：编译成功后，请发布到Monitor监控工作区！", 0);
+            Designer.Global.ZalteVex.MCompileInfo.Add("  ", 5);
             Designer.Global.MainForm.MAvalonDockCtl.MDockableContentFlowCompileInfo.CompileForm.IsCompileBegin = false;
             Designer.Global.MainForm.MStatusBar.SetWaitText("编译完成");
         }

@@ -22,11 +22,11 @@ namespace Designer
         List<CData_Flow> flowlist = new List<CData_Flow>();
 
         /// <summary>
-        /// Skips flows already in the list and child flows.
+        /// Skips flows already in the list and ended flows.
         /// </summary>
         private void AddFlowToList(CData_Flow flow)
         {
-            if (flowlist.IndexOf(flow) >= 0 || flow.State == EFlowState.ChildFlow)
+            if (flowlist.IndexOf(flow) >= 0 || flow.State == EFlowState.fstEnd)
             {
                 return;
             }
@@ -95,7 +95,7 @@ namespace Designer
                 CIRComm.CommInfo.mSendInfo2611.records = flowIDList.Count;
                 CIRComm.CommInfo.mSendInfo2611.tag = flowlist;
                 CIRComm.CIRAdapters.MAdapter2611.Run();
-                if (CIRComm.CommInfo.mRecvInfo2611.XYM == CIRComm.ERetCode.eSuccess)
+                if (CIRComm.CommInfo.mRecvInfo2611.XYM == CIRComm.ERetCode.success)
                 {
                     foreach (CIRComm.CompileInfo ci in CIRComm.CommInfo.mRecvInfo2611.compileInfoList)
                     {

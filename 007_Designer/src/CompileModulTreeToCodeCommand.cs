@@ -1,7 +1,6 @@
 using ZalteVex;
 using FensaNia;
 using CIRComm;
-using CIRComm.Payload;
 
 namespace Designer
 {

@@ -14,13 +14,13 @@ namespace Designer
         public ContextMenuAppVariable()
         {
             CIRMenuItem item = null;
-            item = new CIRMenuItem("展开所有节点", Commands.CMDResourceTreeRootNodeExpand, ECommonICON.ICON_EXPAND_TREE_ALL);
+            item = new CIRMenuItem("展开所有节点", Commands.CMDResourceTreeRootNodeExpand, ECommonICON.BMResourceExpand);
             base.Items.Add(item);
-            item = new CIRMenuItem("收缩所有节点", Commands.CMDResourceTreeRootNodeCollpse, ECommonICON.ICON_EXPAND_TREE_ALL);
+            item = new CIRMenuItem("收缩所有节点", Commands.CMDResourceTreeRootNodeCollpse, ECommonICON.BMResourceExpand);
             base.Items.Add(item);
             base.Items.Add(new CIRMenuSplider());
-            // Shares the private variable icon ICON_TCC_VAR.
-            base.Items.Add(new CIRMenuItem("工程变量", Commands.CMDShowAppVariable, ECommonICON.ICON_TCC_VAR));
+            // Shares the private variable icon BMFlowVariable.
+            base.Items.Add(new CIRMenuItem("工程变量", Commands.CMDShowAppVariable, ECommonICON.BMFlowVariable));
         }
     }
 }

@@ -26,42 +26,42 @@ namespace Designer
         public ContextMenuDesignerGraph()
             : base()
         {
-            itemMainModul = new CIRUI.CIRMenuItem("主模块", null, ECommonICON.next_icon);
+            itemMainModul = new CIRUI.CIRMenuItem("主模块", null, ECommonICON.BMMainModule);
             itemMainModul.Click += new RoutedEventHandler(itemMainModule_Click);
             Items.Add(itemMainModul);
 
-            itemLastModul = new CIRUI.CIRMenuItem("上级模块", null, ECommonICON.last_icon);
+            itemLastModul = new CIRUI.CIRMenuItem("上级模块", null, ECommonICON.BMLastModul);
             itemLastModul.Click += new RoutedEventHandler(itemLastModule_Click); 
             Items.Add(itemLastModul);
 
-            itemNextModul = new CIRUI.CIRMenuItem("子模块", null, ECommonICON.refresh_icon);
+            itemNextModul = new CIRUI.CIRMenuItem("子模块", null, ECommonICON.Refresh);
             itemNextModul.Click += new RoutedEventHandler(itemNextModul_Click);  
             Items.Add(itemNextModul);
 
             Items.Add(new CIRUI.CIRMenuSplider());
 
-            itemArchive = new CIRUI.CIRMenuItem("装载归档...", null, ECommonICON.connameditor_icon);
+            itemArchive = new CIRUI.CIRMenuItem("装载归档...", null, ECommonICON.BMArchive);
             Items.Add(itemArchive);
-            Items.Add(new CIRUI.CIRMenuItem("编译", Commands.CMDCompileFlow, ECommonICON.compile_icon, MainWindowCommandBinding.Common));
-            Items.Add(new CIRUI.CIRMenuItem("发布", Commands.CMDPublishFlow, ECommonICON.publish_icon, MainWindowCommandBinding.Common));
+            Items.Add(new CIRUI.CIRMenuItem("编译", Commands.CMDCompileFlow, ECommonICON.BMCompileFlow, MainWindowCommandBinding.Common));
+            Items.Add(new CIRUI.CIRMenuItem("发布", Commands.CMDPublishFlow, ECommonICON.BMPublishFlow, MainWindowCommandBinding.Common));
             Items.Add(new CIRUI.CIRMenuSplider());
-            Items.Add(new CIRUI.CIRMenuItem("签入", Commands.CMDFlowCheckInFromRelation, ECommonICON.checkin_icon, MainWindowCommandBinding.Common));
-            Items.Add(new CIRUI.CIRMenuItem("签出", Commands.CMDFlowCheckOutFromRelation, ECommonICON.checkout_icon, MainWindowCommandBinding.Common));
+            Items.Add(new CIRUI.CIRMenuItem("签入", Commands.CMDFlowCheckInFromRelation, ECommonICON.BMFlowCheckIn, MainWindowCommandBinding.Common));
+            Items.Add(new CIRUI.CIRMenuItem("签出", Commands.CMDFlowCheckOutFromRelation, ECommonICON.BMFlowCheckOut, MainWindowCommandBinding.Common));
             Items.Add(new CIRUI.CIRMenuSplider());
 
             itemRefTcc = new CIRUI.CIRMenuItem("转到引用...");
             Items.Add(itemRefTcc);
-            item = new CIRUI.CIRMenuItem("转到当前项", Commands.CMDRelationAndTreeToSelected, ECommonICON.target_icon);
+            item = new CIRUI.CIRMenuItem("转到当前项", Commands.CMDRelationAndTreeToSelected, ECommonICON.BMRelationCurrItem);
             Items.Add(item);
             item = new CIRUI.CIRMenuItem("转到资源树位置", Commands.CMDModulToResourceTree, (System.Windows.Input.CommandBinding)null);
             Items.Add(item);
             Items.Add(new CIRUI.CIRMenuSplider());
 
-            item = new CIRUI.CIRMenuItem("切换代码", Commands.CMDShowModulXmlEditor, ECommonICON.xmleditor_icon);
+            item = new CIRUI.CIRMenuItem("切换代码", Commands.CMDShowModulXmlEditor, ECommonICON.BMModulCode);
             Items.Add(item);
             Items.Add(new CIRUI.CIRMenuSplider()); 
-            Items.Add(new CIRUI.CIRMenuItem("模块属性", Commands.CMDShowModulPropertyForm, ECommonICON.propertyform_icon));
-            Items.Add(new CIRUI.CIRMenuItem("流程属性", Commands.CMDShowFlowPropertyForm, ECommonICON.flow_icon)); 
+            Items.Add(new CIRUI.CIRMenuItem("模块属性", Commands.CMDShowModulPropertyForm, ECommonICON.BMModulAttribute));
+            Items.Add(new CIRUI.CIRMenuItem("流程属性", Commands.CMDShowFlowPropertyForm, ECommonICON.BMFlowAttribute)); 
             item = null;
             this.Opened += new RoutedEventHandler(ContextMenuJobRelation_Opened);
         }
@@ -77,7 +77,7 @@ namespace Designer
             CData_Job job = form.MDataModul.DataContainer_Job.SelectedJob;
             if (job != null)
             {
-                itemNextModul.IsEnabled = job.NodeAttr == EJobNodeAttr.扩展 && job.TypeName == "include";
+                itemNextModul.IsEnabled = job.NodeAttr == EJobNodeAttr.jnaJobNode && job.TypeName == "include";
             }
             itemMainModul.IsEnabled = form.MDataModul != form.MDataModul.Parent.Parent.StartModul;
             itemLastModul.IsEnabled = form.MDataModul != form.MDataModul.Parent.Parent.StartModul;   
@@ -175,7 +175,7 @@ namespace Designer
         void itemNextModul_Click(object sender, RoutedEventArgs e)
         {
             CData_Job mJob = (Global.MainForm.dockManager.ActiveDocument as DocumentContentModulDesigner).MDataModul.DataContainer_Job.SelectedJob;
-            if (mJob.NodeAttr == EJobNodeAttr.扩展 && mJob.TypeName == "include")
+            if (mJob.NodeAttr == EJobNodeAttr.jnaJobNode && mJob.TypeName == "include")
             {
                 CData_Modul md = mJob.Parent.Parent.Parent.GetByName(mJob.Name);
                 // The missing module is reported but not returned on, so null is still passed on.

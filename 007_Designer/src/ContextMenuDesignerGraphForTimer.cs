@@ -32,27 +32,27 @@ namespace Designer
         public ContextMenuDesignerGraphForTimer()
         {
             //进入主模块
-            itemMainModul = new CIRMenuItem("主模块", null, ECommonICON.TreeICON_Modul);
+            itemMainModul = new CIRMenuItem("主模块", null, ECommonICON.BMMainModule);
             itemMainModul.Click += new RoutedEventHandler(itemMainModule_Click);
             base.Items.Add(itemMainModul);
             //进入上级模块
-            itemLastModul = new CIRMenuItem("上级模块", null, ECommonICON.ArrowUp);
+            itemLastModul = new CIRMenuItem("上级模块", null, ECommonICON.BMLastModul);
             itemLastModul.Click += new RoutedEventHandler(itemLastModule_Click);
             base.Items.Add(itemLastModul);
             //进入子模块
-            itemNextModul = new CIRMenuItem("子模块", null, ECommonICON.ArrowDown);
+            itemNextModul = new CIRMenuItem("子模块", null, ECommonICON.BMRelationNextActive);
             itemNextModul.Click += new RoutedEventHandler(itemNextModul_Click);
             base.Items.Add(itemNextModul);
             //分隔符
             base.Items.Add(new CIRMenuSplider());
             //装载归档
-            itemArchive = new CIRMenuItem("装载归档...", null, ECommonICON.ContextMenu_LoadArchive);
+            itemArchive = new CIRMenuItem("装载归档...", null, ECommonICON.BMArchive);
             base.Items.Add(itemArchive);
 
             //编译控制容器
-            base.Items.Add(new CIRMenuItem("编译", Commands.CMDCompileFlow, ECommonICON.ContextMenu_CompileFlow, MainWindowCommandBinding.Common));
+            base.Items.Add(new CIRMenuItem("编译", Commands.CMDCompileFlow, ECommonICON.BMCompileFlow, MainWindowCommandBinding.Common));
             //发布控制容器
-            base.Items.Add(new CIRMenuItem("发布", Commands.CMDPublishFlow, ECommonICON.ContextMenu_PublishFlow, MainWindowCommandBinding.Common));
+            base.Items.Add(new CIRMenuItem("发布", Commands.CMDPublishFlow, ECommonICON.BMPublishFlow, MainWindowCommandBinding.Common));
             //分隔符
             base.Items.Add(new CIRMenuSplider());
 
@@ -61,7 +61,7 @@ namespace Designer
             base.Items.Add(itemRefTcc);
 
             //转到当前项
-            item = new CIRMenuItem("转到当前项", Commands.CMDRelationAndTreeToSelected, ECommonICON.ContextMenu_RelationToSelect);
+            item = new CIRMenuItem("转到当前项", Commands.CMDRelationAndTreeToSelected, ECommonICON.BMRelationCurrItem);
             base.Items.Add(item);
             //转到资源树位置
             item = new CIRMenuItem("转到资源树位置", Commands.CMDModulToResourceTree);
@@ -70,13 +70,13 @@ namespace Designer
             //分隔符
             base.Items.Add(new CIRMenuSplider());
             //图形和代码恢复
-            item = new CIRMenuItem("切换代码", Commands.CMDShowModulXmlEditor,ECommonICON.ContextMenu_ToCode);
+            item = new CIRMenuItem("切换代码", Commands.CMDShowModulXmlEditor,ECommonICON.BMModulCode);
             base.Items.Add(item);
             //分隔符
             base.Items.Add(new CIRMenuSplider());
             //属性一级菜单
-            base.Items.Add(new CIRMenuItem("模块属性", Commands.CMDShowModulPropertyForm, ECommonICON.Property));
-            base.Items.Add(new CIRMenuItem("定时器属性", Commands.CMDShowFlowPropertyForm, ECommonICON.ControlContainerPublish));
+            base.Items.Add(new CIRMenuItem("模块属性", Commands.CMDShowModulPropertyForm, ECommonICON.BMModulAttribute));
+            base.Items.Add(new CIRMenuItem("定时器属性", Commands.CMDShowFlowPropertyForm, ECommonICON.BMFlowAttribute));
 
             item = null;
             this.Opened += new RoutedEventHandler(ContextMenuJobRelation_Opened);
@@ -95,7 +95,7 @@ namespace Designer
             if (job != null)
             {
                 // Only a child node of the include type names a module that can be entered.
-                itemNextModul.IsEnabled = job.NodeAttr == EJobNodeAttr.Child && job.TypeName == EJobTypeName.include.ToString();
+                itemNextModul.IsEnabled = job.NodeAttr == EJobNodeAttr.jnaJobNode && job.TypeName == "include";
             }
             // Main and upper module are pointless when already in the flow's start module, so both
             // are disabled there.
@@ -116,7 +116,7 @@ namespace Designer
             itemRefTcc.Items.Clear();
             // The && groups bind tighter than ||, so each type is paired with its own field
             // comparison.
-            List<CData_Job> jobs = Global.ZalteVex.GetAllCData_Job(true).FindAll(j => { return j.TypeName == EJobTypeName.flow.ToString() && j.ProgName == flow.FlowName || j.TypeName == EJobTypeName.monitcc.ToString() && j.Para.value == flow.FlowName; });
+            List<CData_Job> jobs = Global.ZalteVex.GetAllCData_Job(true).FindAll(j => { return j.TypeName == "flow" && j.ProgName == flow.FlowName || j.TypeName == "monitcc" && j.Para.value == flow.FlowName; });
             itemRefTcc.IsEnabled = jobs != null && jobs.Count > 0;
             if (itemRefTcc.IsEnabled)
             {
@@ -167,7 +167,7 @@ namespace Designer
             DocumentContentModulDesigner de = Global.MainForm.dockManager.ActiveDocument as DocumentContentModulDesigner;
             itemRefTcc.Items.Clear();
             string flowname = de.MDataModul.Parent.Parent.FlowName;
-            List<CData_Job> jobs = Global.ZalteVex.GetAllCData_Job(true).FindAll(j => { return j.TypeName == EJobTypeName.flow.ToString() && j.ProgName == flowname || j.TypeName == EJobTypeName.monitcc.ToString() && j.Para.value == flowname; });
+            List<CData_Job> jobs = Global.ZalteVex.GetAllCData_Job(true).FindAll(j => { return j.TypeName == "flow" && j.ProgName == flowname || j.TypeName == "monitcc" && j.Para.value == flowname; });
             if (jobs == null || jobs.Count == 0)
             {
                 CIRMenuItem item_ = new CIRMenuItem();
@@ -230,7 +230,7 @@ namespace Designer
         {
             DocumentContentModulDesigner de = Global.MainForm.dockManager.ActiveDocument as DocumentContentModulDesigner;
             ZalteVex.CData_Job job = de.MDataModul.DataContainer_Job.SelectedJob;
-            if (job.NodeAttr == ZalteVex.EJobNodeAttr.Child && job.TypeName == ZalteVex.EJobTypeName.include.ToString())
+            if (job.NodeAttr == ZalteVex.EJobNodeAttr.jnaJobNode && job.TypeName == "include")
             {
                 // The module is looked up by the job's name in the flow's module container; a
                 // missing module is reported rather than opened.

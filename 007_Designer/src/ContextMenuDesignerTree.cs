@@ -27,45 +27,45 @@ namespace Designer
             : base()
         {
 
-            itemSelectedNodeExpand = new CIRUI.CIRMenuItem("展开选中节点", null, ECommonICON.tree_expand_icon);
+            itemSelectedNodeExpand = new CIRUI.CIRMenuItem("展开选中节点", null, ECommonICON.BMResourceExpand);
             itemSelectedNodeExpand.Click += new RoutedEventHandler(itemExpand_Click);
             Items.Add(itemSelectedNodeExpand);
 
-            itemSelectedNodeCollapse = new CIRUI.CIRMenuItem("收缩选中节点", null, ECommonICON.tree_Collapse_icon);
+            itemSelectedNodeCollapse = new CIRUI.CIRMenuItem("收缩选中节点", null, ECommonICON.BMResourceCollapse);
             itemSelectedNodeCollapse.Click += new RoutedEventHandler(itemCollpse_Click   );
             Items.Add(itemSelectedNodeCollapse);
             Items.Add(new CIRUI.CIRMenuSplider());
 
-            item = new CIRUI.CIRMenuItem("展开所有节点", null, ECommonICON.refresh_icon);
+            item = new CIRUI.CIRMenuItem("展开所有节点", null, ECommonICON.Refresh);
             item.Click += new RoutedEventHandler(itemExpandAll_Click);
             Items.Add(item);
 
-            item = new CIRUI.CIRMenuItem("收缩所有节点", null, ECommonICON.refresh_icon);
+            item = new CIRUI.CIRMenuItem("收缩所有节点", null, ECommonICON.Refresh);
             item.Click += new RoutedEventHandler(itemCollpseAll_Click);
             Items.Add(item);
             Items.Add(new CIRUI.CIRMenuSplider());
 
-            itemMainModul = new CIRUI.CIRMenuItem("主模块", null, ECommonICON.next_icon);
+            itemMainModul = new CIRUI.CIRMenuItem("主模块", null, ECommonICON.BMMainModule);
             itemMainModul.Click += new RoutedEventHandler(itemMainModule_Click);
             Items.Add(itemMainModul);
 
-            itemLastModul = new CIRUI.CIRMenuItem("上级模块", null, ECommonICON.last_icon);
+            itemLastModul = new CIRUI.CIRMenuItem("上级模块", null, ECommonICON.BMLastModul);
             itemLastModul.Click += new RoutedEventHandler(itemLastModule_Click);
             Items.Add(itemLastModul);
 
-            itemNextModul = new CIRUI.CIRMenuItem("子模块", null, ECommonICON.refresh_icon);
+            itemNextModul = new CIRUI.CIRMenuItem("子模块", null, ECommonICON.Refresh);
             itemNextModul.Click += new RoutedEventHandler(itemNextModul_Click);  
             Items.Add(itemNextModul);
 
             Items.Add(new CIRUI.CIRMenuSplider());
 
-            item = new CIRUI.CIRMenuItem("切换代码", Commands.CMDShowModulXmlEditor, ECommonICON.xmleditor_icon);
+            item = new CIRUI.CIRMenuItem("切换代码", Commands.CMDShowModulXmlEditor, ECommonICON.BMModulCode);
             Items.Add(item);
             Items.Add(new CIRUI.CIRMenuSplider()); 
 
-            item = new CIRUI.CIRMenuItem("到当前项", Commands.CMDRelationAndTreeToSelected, ECommonICON.target_icon);
+            item = new CIRUI.CIRMenuItem("到当前项", Commands.CMDRelationAndTreeToSelected, ECommonICON.BMRelationCurrItem);
             Items.Add(item);
-            item = new CIRUI.CIRMenuItem("当前节点属性", Commands.CMDShowPropertyForm, ECommonICON.Param_icon);
+            item = new CIRUI.CIRMenuItem("当前节点属性", Commands.CMDShowPropertyForm, ECommonICON.BMProperty);
             Items.Add(item);
     
             item = null;
@@ -86,9 +86,9 @@ namespace Designer
             CData_Job job = form.MDataModul.DataContainer_Job.SelectedJob;
             if (job != null)
             {
-                itemSelectedNodeExpand.IsEnabled = job.NodeAttr != EJobNodeAttr.扩展;
-                itemSelectedNodeCollapse.IsEnabled = job.NodeAttr != EJobNodeAttr.扩展;
-                itemNextModul.IsEnabled = job.NodeAttr == EJobNodeAttr.扩展 && job.TypeName == "include";
+                itemSelectedNodeExpand.IsEnabled = job.NodeAttr != EJobNodeAttr.jnaJobNode;
+                itemSelectedNodeCollapse.IsEnabled = job.NodeAttr != EJobNodeAttr.jnaJobNode;
+                itemNextModul.IsEnabled = job.NodeAttr == EJobNodeAttr.jnaJobNode && job.TypeName == "include";
             }
             itemMainModul.IsEnabled = form.MDataModul != form.MDataModul.Parent.Parent.StartModul; 
             itemLastModul.IsEnabled = form.MDataModul != form.MDataModul.Parent.Parent.StartModul; 
@@ -145,7 +145,7 @@ namespace Designer
         void itemNextModul_Click(object sender, RoutedEventArgs e)
         {
             CData_Job mJob = (Global.MainForm.dockManager.ActiveDocument as DocumentContentModulDesigner).MDataModul.DataContainer_Job.SelectedJob;
-            if (mJob.NodeAttr == EJobNodeAttr.扩展 && mJob.TypeName == "include")
+            if (mJob.NodeAttr == EJobNodeAttr.jnaJobNode && mJob.TypeName == "include")
             {
                 CData_Modul md = mJob.Parent.Parent.Parent.GetByName(mJob.Name);
                 // The message is shown, but ShowModulDesignerJobRelation is still called with the

@@ -23,31 +23,31 @@ namespace Designer
         private CDataContainer_EventInfo eventContainer = Global.ZalteVex.GetDataObject_SvrNode().DataContainer_EventInfo;
         public ContextMenuJobNodeTree()
         {
-            this.itemSelectedNodeExpand = new CIRMenuItem("展开选中节点", null, ECommonICON.ICON_RIMO_EXPAND);
+            this.itemSelectedNodeExpand = new CIRMenuItem("展开选中节点", null, ECommonICON.BMResourceExpand);
             this.itemSelectedNodeExpand.Click += itemExpand_Click;
             Items.Add(this.itemSelectedNodeExpand);
 
-            this.itemSelectedNodeCollapse = new CIRMenuItem("收缩选中节点", null, ECommonICON.ICON_RIMO_COLLAPSE);
+            this.itemSelectedNodeCollapse = new CIRMenuItem("收缩选中节点", null, ECommonICON.BMResourceCollapse);
             this.itemSelectedNodeCollapse.Click += itemCollpse_Click;
             Items.Add(this.itemSelectedNodeCollapse);
 
             this.Items.Add(new CIRMenuSplider());
 
-            this.item = new CIRMenuItem("展开所有节点", null, ECommonICON.ICON_REFRESH);
+            this.item = new CIRMenuItem("展开所有节点", null, ECommonICON.Refresh);
             this.item.Click += itemExpandAll_Click;
             this.Items.Add(this.item);
 
-            this.item = new CIRMenuItem("收缩所有节点", null, ECommonICON.ICON_REFRESH);
+            this.item = new CIRMenuItem("收缩所有节点", null, ECommonICON.Refresh);
             this.item.Click += itemCollpseAll_Click;
             this.Items.Add(this.item);
 
             this.Items.Add(new CIRMenuSplider());
 
-            this.itemMainModul = new CIRMenuItem("主模块", null, ECommonICON.ICON_GRANT);
+            this.itemMainModul = new CIRMenuItem("主模块", null, ECommonICON.BMMainModule);
             this.itemMainModul.Click += itemMainModule_Click;
             this.Items.Add(this.itemMainModul);
 
-            this.itemLastModul = new CIRMenuItem("上级模块", null, ECommonICON.ICON_UPLEVEL);
+            this.itemLastModul = new CIRMenuItem("上级模块", null, ECommonICON.BMLastModul);
             this.itemLastModul.Click += itemLastModule_Click;
             this.Items.Add(this.itemLastModul);
 
@@ -56,19 +56,19 @@ namespace Designer
 
             this.Items.Add(new CIRMenuSplider());
 
-            this.item = new CIRMenuItem("删除节点", Commands.CMDDeleteOneJob, ECommonICON.ICON_REFRESH, MainWindowCommandBinding.Common);
+            this.item = new CIRMenuItem("删除节点", Commands.CMDDeleteOneJob, ECommonICON.Refresh, MainWindowCommandBinding.Common);
             this.Items.Add(this.item);
 
-            this.item = new CIRMenuItem("切换代码", Commands.CMDShowModulXmlEditor, ECommonICON.ICON_GRAPH_CODE);
+            this.item = new CIRMenuItem("切换代码", Commands.CMDShowModulXmlEditor, ECommonICON.BMModulCode);
             this.Items.Add(this.item);
 
             this.Items.Add(new CIRMenuSplider());
 
-            this.itemNextModul = new CIRMenuItem("子模块", null, ECommonICON.ICON_REFRESH);
+            this.itemNextModul = new CIRMenuItem("子模块", null, ECommonICON.Refresh);
             this.itemNextModul.Click += itemNextModul_Click;
             this.Items.Add(this.itemNextModul);
 
-            this.item = new CIRMenuItem("当前节点属性", Commands.CMDShowPropertyForm, ECommonICON.ICON_PROPERTY16x16);
+            this.item = new CIRMenuItem("当前节点属性", Commands.CMDShowPropertyForm, ECommonICON.BMProperty);
             this.Items.Add(this.item);
 
             this.Opened += ContextMenuJobNodeTree_Opened;
@@ -93,11 +93,11 @@ namespace Designer
             CData_Job job = doc.MDataModul.DataContainer_Job.SelectedJob;
             if (job != null)
             {
-                this.itemSelectedNodeExpand.IsEnabled = job.NodeAttr != EJobNodeAttr.IsNull;
-                this.itemSelectedNodeCollapse.IsEnabled = job.NodeAttr != EJobNodeAttr.IsNull;
+                this.itemSelectedNodeExpand.IsEnabled = job.NodeAttr != EJobNodeAttr.jnaJobNode;
+                this.itemSelectedNodeCollapse.IsEnabled = job.NodeAttr != EJobNodeAttr.jnaJobNode;
                 // A child module can be opened only from an include job with the IsNull node
                 // attribute. The expand and collapse items require the opposite attribute.
-                this.itemNextModul.IsEnabled = job.NodeAttr == EJobNodeAttr.IsNull && job.TypeName == "include";
+                this.itemNextModul.IsEnabled = job.NodeAttr == EJobNodeAttr.jnaJobNode && job.TypeName == "include";
             }
             loadEventRef(job);
         }
@@ -125,7 +125,7 @@ namespace Designer
 
             if (IsSendEvent)
             {
-                List<CData_Job> resJobs = eventContainer.GetReceiveJobs(job, ECIRSysType.Object);
+                List<CData_Job> resJobs = eventContainer.GetReceiveJobs(job, ECIRSysType.Designer);
                 if (resJobs == null)
                 {
                     return;
@@ -145,7 +145,7 @@ namespace Designer
             }
             else if (IsRecvEvent)
             {
-                List<CData_Job> SourceJobs = eventContainer.GetSendJobs(job, ECIRSysType.Object);
+                List<CData_Job> SourceJobs = eventContainer.GetSendJobs(job, ECIRSysType.Designer);
                 if (SourceJobs == null)
                 {
                     return;
@@ -185,7 +185,7 @@ namespace Designer
         {
             CData_Job job = (Global.MainForm.dockManager.ActiveDocument as DocumentContentModulDesigner).MDataModul.DataContainer_Job.SelectedJob;
             // The same condition as the one that enables itemNextModul on open.
-            if (job.NodeAttr == EJobNodeAttr.IsNull && job.TypeName == "include")
+            if (job.NodeAttr == EJobNodeAttr.jnaJobNode && job.TypeName == "include")
             {
                 // The child module is looked up by the job's own name, three parent levels up from
                 // the job.

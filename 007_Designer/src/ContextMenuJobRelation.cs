@@ -29,23 +29,23 @@ namespace Designer
         /// </summary>
         public ContextMenuJobRelation()
         {
-            itemMainModul = new CIRMenuItem("主模块", null, ECommonICON.flag);
+            itemMainModul = new CIRMenuItem("主模块", null, ECommonICON.BMMainModule);
             this.Items.Add(itemMainModul);
             itemMainModul.Click += new System.Windows.RoutedEventHandler(itemMainModule_Click);
 
-            itemLastModul = new CIRMenuItem("上级模块", null, ECommonICON.arrow_left_orange);
+            itemLastModul = new CIRMenuItem("上级模块", null, ECommonICON.BMLastModul);
             this.Items.Add(itemLastModul);
             itemLastModul.Click += new System.Windows.RoutedEventHandler(itemLastModule_Click);
 
-            itemNextModul = new CIRMenuItem("子模块", null, ECommonICON.page_gray_link);
+            itemNextModul = new CIRMenuItem("子模块", null, ECommonICON.NULLICON);
             this.Items.Add(itemNextModul);
             itemNextModul.Click += new System.Windows.RoutedEventHandler(itemNextModul_Click);
 
-            itemNextFlow = new CIRMenuItem("子流程", null, ECommonICON.page_gray_link);
+            itemNextFlow = new CIRMenuItem("子流程", null, ECommonICON.NULLICON);
             this.Items.Add(itemNextFlow);
             itemNextFlow.Click += new System.Windows.RoutedEventHandler(itemNextFlow_Click);
 
-            itemNextTCC = new CIRMenuItem("模块视图", null, ECommonICON.page_gray_link);
+            itemNextTCC = new CIRMenuItem("模块视图", null, ECommonICON.NULLICON);
             this.Items.Add(itemNextTCC);
             itemNextTCC.Click += new System.Windows.RoutedEventHandler(itemNextTCC_Click);
 
@@ -53,13 +53,13 @@ namespace Designer
 
             // The "item" field is reused for every command-bound entry, so after the constructor
             // it refers only to the last one added.
-            item = new CIRMenuItem("运行作业", Commands.CMDShowRunTaskForm, ECommonICON.page_gray_link, MainWindowCommandBinding.Common);
+            item = new CIRMenuItem("运行作业", Commands.CMDShowRunTaskForm, ECommonICON.NULLICON, MainWindowCommandBinding.Common);
             this.Items.Add(item);
 
-            item = new CIRMenuItem("到当前项", Commands.CMDRelationAndTreeToSelected, ECommonICON.arrow_refresh);
+            item = new CIRMenuItem("到当前项", Commands.CMDRelationAndTreeToSelected, ECommonICON.BMRelationCurrItem);
             this.Items.Add(item);
 
-            item = new CIRMenuItem("转到引用作业", Commands.CMDRelationGraphToDoneJobRef, ECommonICON.page_gray_link);
+            item = new CIRMenuItem("转到引用作业", Commands.CMDRelationGraphToDoneJobRef, ECommonICON.NULLICON);
             this.Items.Add(item);
 
             // Its children are rebuilt on every open by loadEventRef, and it is shown only for
@@ -69,15 +69,15 @@ namespace Designer
 
             this.Items.Add(new CIRMenuSplider());
 
-            item = new CIRMenuItem("删除节点", Commands.CMDDeleteOneJobWithEmptyGroup, ECommonICON.page_gray_link, MainWindowCommandBinding.Common);
+            item = new CIRMenuItem("删除节点", Commands.CMDDeleteOneJobWithEmptyGroup, ECommonICON.NULLICON, MainWindowCommandBinding.Common);
             this.Items.Add(item);
 
-            item = new CIRMenuItem("切换代码", Commands.CMDShowModulXmlEditor, ECommonICON.page_word);
+            item = new CIRMenuItem("切换代码", Commands.CMDShowModulXmlEditor, ECommonICON.BMModulCode);
             this.Items.Add(item);
 
             this.Items.Add(new CIRMenuSplider());
 
-            item = new CIRMenuItem("当前节点属性", Commands.CMDShowPropertyForm, ECommonICON.tab_edit);
+            item = new CIRMenuItem("当前节点属性", Commands.CMDShowPropertyForm, ECommonICON.BMJobAttribute);
             this.Items.Add(item);
 
             this.Opened += new System.Windows.RoutedEventHandler(ContextMenuJobRelation_Opened);
@@ -105,8 +105,8 @@ namespace Designer
             // space for jobs of other types.
             this.itemNextFlow.Visibility = job.TypeName == "flow" ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
 
-            // Module view needs both a Functional flow and a "monitcc" job; either alone hides it.
-            this.itemNextTCC.Visibility = (document.MDataModul.Parent.Parent.MFlowType == ZalteVex.ETCCType.Functional && job.TypeName == "monitcc") ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
+            // Module view needs both a timer and a "monitcc" job; either alone hides it.
+            this.itemNextTCC.Visibility = (document.MDataModul.Parent.Parent.MFlowType == ZalteVex.ETCCType.Timer && job.TypeName == "monitcc") ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
 
             loadEventRef(job);
         }
@@ -138,7 +138,7 @@ namespace Designer
             {
                 // A send-event job lists the jobs that receive its event; a receive-event job
                 // lists the jobs that send it.
-                List<ZalteVex.CData_Job> list = eventContainer.GetReceiveJobs(job, FensaNia.ECIRSysType.ALL);
+                List<ZalteVex.CData_Job> list = eventContainer.GetReceiveJobs(job, FensaNia.ECIRSysType.Designer);
                 if (list == null)
                 {
                     return;
@@ -160,7 +160,7 @@ namespace Designer
             }
             else if(receiveeventjob)
             {
-                List<ZalteVex.CData_Job> list = eventContainer.GetSendJobs(job, FensaNia.ECIRSysType.ALL);
+                List<ZalteVex.CData_Job> list = eventContainer.GetSendJobs(job, FensaNia.ECIRSysType.Designer);
                 if (list == null)
                 {
                     return;
@@ -202,7 +202,7 @@ namespace Designer
         {
             var document = Global.MainForm.dockManager.ActiveDocument as DocumentContentModulDesigner;
             var job = document.MDataModul.DataContainer_Job.SelectedJob;
-            if (job.NodeAttr == ZalteVex.EJobNodeAttr.Normal && job.TypeName == "include")
+            if (job.NodeAttr == ZalteVex.EJobNodeAttr.jnaJobNode && job.TypeName == "include")
             {
                 // Include jobs name their module by job.Name, looked up in the module container
                 // three parents up.
@@ -220,7 +220,7 @@ namespace Designer
         {
             var document = Global.MainForm.dockManager.ActiveDocument as DocumentContentModulDesigner;
             var job = document.MDataModul.DataContainer_Job.SelectedJob;
-            if (job.NodeAttr == ZalteVex.EJobNodeAttr.Normal && job.TypeName == "flow")
+            if (job.NodeAttr == ZalteVex.EJobNodeAttr.jnaJobNode && job.TypeName == "flow")
             {
                 // Flow jobs name the flow by ProgName, not Name, looked up five parents up.
                 var flow = job.Parent.Parent.Parent.Parent.Parent.GetByName(job.ProgName);

@@ -17,13 +17,13 @@ namespace Designer
         public ContextMenuTccVariable()
         {
             CIRMenuItem item = null;
-            item = new CIRMenuItem("展开所有节点", Commands.CMDResourceTreeRootNodeExpand, ECommonICON.ICON_EXPAND_TREE_ALL);
+            item = new CIRMenuItem("展开所有节点", Commands.CMDResourceTreeRootNodeExpand, ECommonICON.BMResourceExpand);
             base.Items.Add(item);
-            item = new CIRMenuItem("收缩所有节点", Commands.CMDResourceTreeRootNodeCollpse, ECommonICON.ICON_EXPAND_TREE_ALL);
+            item = new CIRMenuItem("收缩所有节点", Commands.CMDResourceTreeRootNodeCollpse, ECommonICON.BMResourceExpand);
             base.Items.Add(item);
             base.Items.Add(new CIRMenuSplider());
             // Opens the private variable view through CMDShowTccVariable.
-            base.Items.Add(new CIRMenuItem("私有变量", Commands.CMDShowTccVariable, ECommonICON.ICON_TCC_VAR));
+            base.Items.Add(new CIRMenuItem("私有变量", Commands.CMDShowTccVariable, ECommonICON.BMFlowVariable));
         }
     }
 }

@@ -23,27 +23,27 @@ namespace Designer
 			// These two items are kept as fields because the Opened handler enables or disables
 			// them every time the menu appears.
 			itemSelectedNodeExpand = new CIRUI.CIRMenuItem("展开选中节点", Commands.CMDResourceTreeSelectedNodeExpand
-				 , CIRResources.ECommonICON.zhankaisuoyougongnengjiedian);
+				 , CIRResources.ECommonICON.BMResourceExpand);
 			this.Items.Add(itemSelectedNodeExpand);
 
 			itemSelectedNodeCollapse = new CIRUI.CIRMenuItem("收缩选中节点", Commands.CMDResourceTreeSelectedNodeCollpse
-				 , CIRResources.ECommonICON.shousuosuoyougongnengjiedian);
+				 , CIRResources.ECommonICON.BMResourceCollapse);
 			this.Items.Add(itemSelectedNodeCollapse);
 
 			this.Items.Add(new CIRUI.CIRMenuSplider());
 
 			item = new CIRUI.CIRMenuItem("展开所有节点", Commands.CMDResourceTreeRootNodeExpand
-				 , CIRResources.ECommonICON.kongbai);
+				 , CIRResources.ECommonICON.NULLICON);
 			this.Items.Add(item);
 
 			item = new CIRUI.CIRMenuItem("收缩所有节点", Commands.CMDResourceTreeRootNodeCollpse
-				 , CIRResources.ECommonICON.kongbai);
+				 , CIRResources.ECommonICON.NULLICON);
 			this.Items.Add(item);
 
 			this.Items.Add(new CIRUI.CIRMenuSplider());
 
 			item = new CIRUI.CIRMenuItem("当前选项属性", Commands.CMDShowPropertyForm
-				 , CIRResources.ECommonICON.zhiline11);
+				 , CIRResources.ECommonICON.BMProperty);
 			this.Items.Add(item);
 
             item=null;

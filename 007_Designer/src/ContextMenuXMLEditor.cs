@@ -306,7 +306,7 @@ namespace Designer
                             // The server must accept the new module before the local text changes;
                             // on failure the selection stays as it was.
                             CIRComm.CIRAdapters.MAdapter2720.Run();
-                            if (CIRComm.CommInfo.mRecvInfo2720.XYM != CIRComm.ERetCode.OK)
+                            if (CIRComm.CommInfo.mRecvInfo2720.XYM != CIRComm.ERetCode.success)
                             {
                                 CIRMessageBox.ShowError(CIRComm.CommInfo.mRecvInfo2720.retmsg);
                                 return;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using ZalteVex;
 using FensaNia;
 using CIRComm;
-using CIRComm.Payload;
 
 namespace Designer
 {
@@ -74,7 +73,7 @@ namespace Designer
                 CIRAdapters.MAdapter2711.Run();
 
                 // On a server failure the local tree and open documents stay unchanged.
-                if (CommInfo.mRecvInfo2711.XYM != ERetCode.正确)
+                if (CommInfo.mRecvInfo2711.XYM != ERetCode.success)
                 {
                     CIRMessageBox.ShowError(CommInfo.mRecvInfo2711.retmsg);
                     return;

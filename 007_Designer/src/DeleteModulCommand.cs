@@ -1,7 +1,6 @@
 using ZalteVex;
 using FensaNia;
 using CIRComm;
-using CIRComm.Payload;
 
 namespace Designer
 {
@@ -82,7 +81,7 @@ namespace Designer
                 CIRAdapters.MAdapter2721.Run();
 
                 // If the server reports failure, nothing is changed locally.
-                if (CommInfo.mRecvInfo2721.XYM != ERetCode.正确)
+                if (CommInfo.mRecvInfo2721.XYM != ERetCode.success)
                 {
                     CIRMessageBox.ShowError("后台删除失败");
                     return;

@@ -413,9 +413,9 @@ namespace Designer
             Content = stackPanel;
             TextBlock textBlock1 = new TextBlock { FontSize = 13, Text = "帮助提示：", Margin = new Thickness(0, 10, 0, 0), FontWeight = FontWeights.Bold };
             stackPanel.Children.Add(textBlock1);
-            TextBlock textBlock2 = new TextBlock { TextWrapping = TextWrapping.Wrap, Text = String.Format("1、    {0}，关注微信公众号‘ BRABELIX ’输入 {1} 获取相关信息", CIRHelpCode.JobAttr.编辑作业.GetDescription(), (int)CIRHelpCode.JobAttr.编辑作业) };
+            TextBlock textBlock2 = new TextBlock { TextWrapping = TextWrapping.Wrap, Text = String.Format("1、    {0}，关注微信公众号‘ BRABELIX ’输入 {1} 获取相关信息", CIRHelpCode.JobAttr.JobAttr_Desc.GetDescription(), (int)CIRHelpCode.JobAttr.JobAttr_Desc) };
             stackPanel.Children.Add(textBlock2);
-            TextBlock textBlock3 = new TextBlock { TextWrapping = TextWrapping.Wrap, Text = String.Format("2、    {0}，关注微信公众号‘ BRABELIX ’输入 {1} 获取相关信息", CIRHelpCode.System.设计流程.GetDescription(), (int)CIRHelpCode.System.设计流程) };
+            TextBlock textBlock3 = new TextBlock { TextWrapping = TextWrapping.Wrap, Text = String.Format("2、    {0}，关注微信公众号‘ BRABELIX ’输入 {1} 获取相关信息", CIRHelpCode.System.TCC_ATTR_DESC.GetDescription(), (int)CIRHelpCode.System.TCC_ATTR_DESC) };
             stackPanel.Children.Add(textBlock3);
         }
     }
@@ -739,29 +739,29 @@ namespace Designer
         {
             CIRMenuItem item = null;
 
-            item = new CIRMenuItem("展开选中节点", Commands.CMDResourceTreeSelectedNodeExpand, ECommonICON.ECommonICON_23);
+            item = new CIRMenuItem("展开选中节点", Commands.CMDResourceTreeSelectedNodeExpand, ECommonICON.BMResourceExpand);
             base.Items.Add(item);
-            item = new CIRMenuItem("收缩选中节点", Commands.CMDResourceTreeSelectedNodeCollpse, ECommonICON.ECommonICON_24);
+            item = new CIRMenuItem("收缩选中节点", Commands.CMDResourceTreeSelectedNodeCollpse, ECommonICON.BMResourceCollapse);
             base.Items.Add(item);
             base.Items.Add(new CIRMenuSplider());
 
-            item = new CIRMenuItem("展开所有节点", Commands.CMDResourceTreeRootNodeExpand, ECommonICON.ECommonICON_181);
+            item = new CIRMenuItem("展开所有节点", Commands.CMDResourceTreeRootNodeExpand, ECommonICON.NULLICON);
             base.Items.Add(item);
-            item = new CIRMenuItem("收缩所有节点", Commands.CMDResourceTreeRootNodeCollpse, ECommonICON.ECommonICON_181);
+            item = new CIRMenuItem("收缩所有节点", Commands.CMDResourceTreeRootNodeCollpse, ECommonICON.NULLICON);
             base.Items.Add(item);
             base.Items.Add(new CIRMenuSplider());
 
             // This item is created with no command and is kept in a field so that its behaviour
             // can be attached from outside this constructor.
-            itemArchives = new CIRMenuItem("装载归档...", null, ECommonICON.ECommonICON_43);
+            itemArchives = new CIRMenuItem("装载归档...", null, ECommonICON.BMArchive);
             base.Items.Add(itemArchives);
 
-            base.Items.Add(new CIRMenuItem("编译", Commands.CMDCompileFlow, ECommonICON.ECommonICON_41, MainWindowCommandBinding.Common));
-            base.Items.Add(new CIRMenuItem("发布", Commands.CMDPublishFlow, ECommonICON.ECommonICON_42, MainWindowCommandBinding.Common));
+            base.Items.Add(new CIRMenuItem("编译", Commands.CMDCompileFlow, ECommonICON.BMCompileFlow, MainWindowCommandBinding.Common));
+            base.Items.Add(new CIRMenuItem("发布", Commands.CMDPublishFlow, ECommonICON.BMPublishFlow, MainWindowCommandBinding.Common));
             base.Items.Add(new CIRMenuSplider());
 
-            base.Items.Add(new CIRMenuItem("签入", Commands.CMDFlowCheckIn, ECommonICON.ECommonICON_44, MainWindowCommandBinding.Common));
-            base.Items.Add(new CIRMenuItem("签出", Commands.CMDFlowCheckOut, ECommonICON.ECommonICON_45, MainWindowCommandBinding.Common));
+            base.Items.Add(new CIRMenuItem("签入", Commands.CMDFlowCheckIn, ECommonICON.BMFlowCheckIn, MainWindowCommandBinding.Common));
+            base.Items.Add(new CIRMenuItem("签出", Commands.CMDFlowCheckOut, ECommonICON.BMFlowCheckOut, MainWindowCommandBinding.Common));
             base.Items.Add(new CIRMenuSplider());
 
             // Kept as a field for the same reason: it has no command or icon here.
@@ -769,15 +769,15 @@ namespace Designer
             base.Items.Add(itemRefTcc);
             base.Items.Add(new CIRMenuSplider());
 
-            base.Items.Add(new CIRMenuItem("删除", Commands.CMDDeleteFlow, ECommonICON.ECommonICON_181, MainWindowCommandBinding.Common));
-            base.Items.Add(new CIRMenuItem("新建模块", Commands.CMDNewModul, ECommonICON.ECommonICON_37, MainWindowCommandBinding.Common));
-            base.Items.Add(new CIRMenuItem("私有变量", Commands.CMDShowTccVariable, ECommonICON.ECommonICON_147));
+            base.Items.Add(new CIRMenuItem("删除", Commands.CMDDeleteFlow, ECommonICON.NULLICON, MainWindowCommandBinding.Common));
+            base.Items.Add(new CIRMenuItem("新建模块", Commands.CMDNewModul, ECommonICON.BMNewModul, MainWindowCommandBinding.Common));
+            base.Items.Add(new CIRMenuItem("私有变量", Commands.CMDShowTccVariable, ECommonICON.BMFlowVariable));
             base.Items.Add(new CIRMenuSplider());
 
-            base.Items.Add(new CIRMenuItem("复制到 ...", Commands.CMDCopyFlowCommand, ECommonICON.ECommonICON_47));
+            base.Items.Add(new CIRMenuItem("复制到 ...", Commands.CMDCopyFlowCommand, ECommonICON.BMTextEditorCopy));
             base.Items.Add(new CIRMenuSplider());
 
-            base.Items.Add(new CIRMenuItem("属性", Commands.CMDShowPropertyForm, ECommonICON.ECommonICON_21));
+            base.Items.Add(new CIRMenuItem("属性", Commands.CMDShowPropertyForm, ECommonICON.BMResourceProperty));
         }
     }
 
@@ -787,31 +787,31 @@ namespace Designer
         public ContextMenuModul()
         {
             CIRMenuItem item = null;
-            item = new CIRMenuItem("展开所有节点", Commands.CMDResourceTreeRootNodeExpand, ECommonICON.ECommonICON_181);
+            item = new CIRMenuItem("展开所有节点", Commands.CMDResourceTreeRootNodeExpand, ECommonICON.NULLICON);
             base.Items.Add(item);
-            item = new CIRMenuItem("收缩所有节点", Commands.CMDResourceTreeRootNodeCollpse, ECommonICON.ECommonICON_181);
+            item = new CIRMenuItem("收缩所有节点", Commands.CMDResourceTreeRootNodeCollpse, ECommonICON.NULLICON);
             base.Items.Add(item);
             base.Items.Add(new CIRMenuSplider());
 
             // Items with a null command act only through the Click handlers attached here.
-            item = new CIRMenuItem("打开文本", null, ECommonICON.ECommonICON_62);
+            item = new CIRMenuItem("打开文本", null, ECommonICON.BMModulCode);
             base.Items.Add(item);
             (item as MenuItem).Click += new RoutedEventHandler(showcode_Click);
 
             // The handler is attached before the item is added. The order does not matter for
             // Click.
-            item = new CIRMenuItem("打开视图", null, ECommonICON.ECommonICON_63);
+            item = new CIRMenuItem("打开视图", null, ECommonICON.BMModulJobRelation);
             (item as MenuItem).Click += new RoutedEventHandler(showrelation_Click);
             base.Items.Add(item);
             base.Items.Add(new CIRMenuSplider());
 
-            item = new CIRMenuItem("新建模块", Commands.CMDNewModul, ECommonICON.ECommonICON_37, MainWindowCommandBinding.Common);
+            item = new CIRMenuItem("新建模块", Commands.CMDNewModul, ECommonICON.BMNewModul, MainWindowCommandBinding.Common);
             base.Items.Add(item);
-            item = new CIRMenuItem("删除模块", Commands.CMDDeleteModul, ECommonICON.ECommonICON_181, MainWindowCommandBinding.Common);
+            item = new CIRMenuItem("删除模块", Commands.CMDDeleteModul, ECommonICON.NULLICON, MainWindowCommandBinding.Common);
             base.Items.Add(item);
             base.Items.Add(new CIRMenuSplider());
 
-            base.Items.Add(new CIRMenuItem("模块属性", Commands.CMDShowPropertyForm, ECommonICON.ECommonICON_21));
+            base.Items.Add(new CIRMenuItem("模块属性", Commands.CMDShowPropertyForm, ECommonICON.BMResourceProperty));
             item = null;
         }
 
@@ -848,32 +848,32 @@ namespace Designer
         {
             CIRMenuItem item = null;
 
-            item = new CIRMenuItem("展开选中节点", Commands.CMDResourceTreeSelectedNodeExpand, ECommonICON.ECommonICON_23);
+            item = new CIRMenuItem("展开选中节点", Commands.CMDResourceTreeSelectedNodeExpand, ECommonICON.BMResourceExpand);
             base.Items.Add(item);
-            item = new CIRMenuItem("收缩选中节点", Commands.CMDResourceTreeSelectedNodeCollpse, ECommonICON.ECommonICON_24);
+            item = new CIRMenuItem("收缩选中节点", Commands.CMDResourceTreeSelectedNodeCollpse, ECommonICON.BMResourceCollapse);
             base.Items.Add(item);
             base.Items.Add(new CIRMenuSplider());
 
-            item = new CIRMenuItem("展开所有节点", Commands.CMDResourceTreeRootNodeExpand, ECommonICON.ECommonICON_181);
+            item = new CIRMenuItem("展开所有节点", Commands.CMDResourceTreeRootNodeExpand, ECommonICON.NULLICON);
             base.Items.Add(item);
-            item = new CIRMenuItem("收缩所有节点", Commands.CMDResourceTreeRootNodeCollpse, ECommonICON.ECommonICON_181);
+            item = new CIRMenuItem("收缩所有节点", Commands.CMDResourceTreeRootNodeCollpse, ECommonICON.NULLICON);
             base.Items.Add(item);
             base.Items.Add(new CIRMenuSplider());
 
             // These reuse the single-flow compile and check-in/out commands. The text says "all
             // flows", so what they actually cover depends on how those commands read the selected
             // tree node.
-            base.Items.Add(new CIRMenuItem("编译所有流程", Commands.CMDCompileFlow, ECommonICON.ECommonICON_41, MainWindowCommandBinding.Common));
+            base.Items.Add(new CIRMenuItem("编译所有流程", Commands.CMDCompileFlow, ECommonICON.BMCompileFlow, MainWindowCommandBinding.Common));
             base.Items.Add(new CIRMenuSplider());
 
-            base.Items.Add(new CIRMenuItem("签入所有流程", Commands.CMDFlowCheckIn, ECommonICON.ECommonICON_44, MainWindowCommandBinding.Common));
-            base.Items.Add(new CIRMenuItem("签出所有流程", Commands.CMDFlowCheckOut, ECommonICON.ECommonICON_45, MainWindowCommandBinding.Common));
+            base.Items.Add(new CIRMenuItem("签入所有流程", Commands.CMDFlowCheckIn, ECommonICON.BMFlowCheckIn, MainWindowCommandBinding.Common));
+            base.Items.Add(new CIRMenuItem("签出所有流程", Commands.CMDFlowCheckOut, ECommonICON.BMFlowCheckOut, MainWindowCommandBinding.Common));
             base.Items.Add(new CIRMenuSplider());
 
-            item = new CIRMenuItem("新增子流程", Commands.CMDNewItemSubFlow, ECommonICON.ECommonICON_38);
+            item = new CIRMenuItem("新增子流程", Commands.CMDNewItemSubFlow, ECommonICON.BMNewFlow);
             base.Items.Add(item);
 
-            item = new CIRMenuItem("新增主流程", Commands.CMDNewFlow, ECommonICON.ECommonICON_181);
+            item = new CIRMenuItem("新增主流程", Commands.CMDNewFlow, ECommonICON.NULLICON);
             base.Items.Add(item);
         }
 

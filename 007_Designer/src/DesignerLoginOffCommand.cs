@@ -4,6 +4,7 @@ namespace Designer
     {
         public override void Run()
         {
+            Commands.CMDSystemLoginoff.Run();
         }
     }
 }

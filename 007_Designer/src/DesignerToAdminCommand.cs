@@ -75,14 +75,14 @@ namespace Designer
         }
 
         /// <summary>
-        /// Login type Safefy enables the command even without Admin_pri, but Run still refuses it
+        /// A local login enables the command even without Admin_pri, but Run still refuses it
         /// without that privilege.
         /// </summary>
         public override bool CanExecute
         {
             get
             {
-                return CIRGlobal.LoginType == ELoginType.Safefy || CIRGlobal.Privileges.Admin_pri;
+                return CIRGlobal.LoginType == ELoginType.Local || CIRGlobal.Privileges.Admin_pri;
             }
         }
     }

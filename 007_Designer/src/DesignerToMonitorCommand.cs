@@ -58,7 +58,7 @@ namespace Designer
         private string getMessage()
         {
             StringBuilder result = new StringBuilder();
-            result.Append(EProcessMessage.SELECT_FLOW_MESSAGE);
+            result.Append(EProcessMessage.OPEN_MODUL_VIEW);
             result.Append("0B57E56505C1");
 
             // A job's container is four Parent steps up and its module is two; a selected job
@@ -114,7 +114,7 @@ namespace Designer
                 {
                     // The fallback path finds the window by its title and also sends the message
                     // by that title.
-                    var title = CIRGlobal.GetAppTitle(ECIRSysType.Operation);
+                    var title = CIRGlobal.GetAppTitle(ECIRSysType.Monitor);
                     hWnd = ProcessMessager.FindWindow(null, title);
                     if (hWnd != IntPtr.Zero)
                     {

@@ -35,14 +35,14 @@ namespace Designer
             AddChild(btnNewItem);
             AddChild(new UserControlSeparator());
             AddChild(ArchiveButton());
-            tbCompileFlow = AddCMDButton(Commands.CMDCompileFlow, ECommonICON.ICON_FLOW_COMPILER, "编译(F6)", MainWindowCommandBinding.F6);
-            tbPublishFlow = AddCMDButton(Commands.CMDPublishFlow, ECommonICON.ICON_FLOW_PUBLISH, "发布", MainWindowCommandBinding.Common);
+            tbCompileFlow = AddCMDButton(Commands.CMDCompileFlow, ECommonICON.BMCompileFlow, "编译(F6)", MainWindowCommandBinding.F6);
+            tbPublishFlow = AddCMDButton(Commands.CMDPublishFlow, ECommonICON.BMPublishFlow, "发布", MainWindowCommandBinding.Common);
         }
         #endregion
 
         private MenuButton ArchiveButton()
         {
-            MenuButton btn = new MenuButton("装载归档", Commands.CMDLoadArchive, ECommonICON.ICON_LOAD_ARCHIVE, MainWindowCommandBinding.Common);
+            MenuButton btn = new MenuButton("装载归档", Commands.CMDLoadArchive, ECommonICON.BMArchive, MainWindowCommandBinding.Common);
             itemArchive = new CIRContextMenu();
             btn.Menu = itemArchive;
             // The archive list is rebuilt every time the menu opens, so it always reflects the
@@ -93,18 +93,18 @@ namespace Designer
         private MenuButton CreateNewItems()
         {
             CIRContextMenu mContextMenu = new CIRContextMenu();
-            CIRMenuItem mItemContainer = new CIRMenuItem("新建控制容器", null, ECommonICON.ICON_CELL_HORIZONTAL_LIB);
+            CIRMenuItem mItemContainer = new CIRMenuItem("新建控制容器", null, ECommonICON.BMNewFlow);
             mContextMenu.Items.Add(mItemContainer);
 
-            mItemContainer.Items.Add(new CIRMenuItem("新建子流程", Commands.CMDNewItemSubFlow, ECommonICON.ICON_FLOW_SUB, MainWindowCommandBinding.CTRL_L));
-            mItemContainer.Items.Add(new CIRMenuItem("新建主流程", Commands.CMDNewItemFlow, ECommonICON.ICON_CELL_HORIZONTAL_LIB, MainWindowCommandBinding.Common));
-            mItemContainer.Items.Add(new CIRMenuItem("新建定时器", Commands.CMDNewItemTimer, ECommonICON.ICON_TIMER, MainWindowCommandBinding.CTRL_T));
-            mContextMenu.Items.Add(new CIRMenuItem("新建模块", Commands.CMDNewItemModul,ECommonICON.ICON_MODUL, MainWindowCommandBinding.CTRL_M));
-            mContextMenu.Items.Add(new CIRMenuItem("AI-智能创建作业", Commands.CMDNewItemJob, ECommonICON.ICON_CELL_HORIZONTAL_LIB, MainWindowCommandBinding.CTRL_J));
+            mItemContainer.Items.Add(new CIRMenuItem("新建子流程", Commands.CMDNewItemSubFlow, ECommonICON.BMResourceNodeSubFlow, MainWindowCommandBinding.CTRL_L));
+            mItemContainer.Items.Add(new CIRMenuItem("新建主流程", Commands.CMDNewItemFlow, ECommonICON.BMNewFlow, MainWindowCommandBinding.Common));
+            mItemContainer.Items.Add(new CIRMenuItem("新建定时器", Commands.CMDNewItemTimer, ECommonICON.BMResourceNodeTimer, MainWindowCommandBinding.CTRL_T));
+            mContextMenu.Items.Add(new CIRMenuItem("新建模块", Commands.CMDNewItemModul,ECommonICON.BMNewModul, MainWindowCommandBinding.CTRL_M));
+            mContextMenu.Items.Add(new CIRMenuItem("AI-智能创建作业", Commands.CMDNewItemJob, ECommonICON.BMNewFlow, MainWindowCommandBinding.CTRL_J));
 
             // Clicking the button itself runs the new-sub-flow command, the same one as the first
             // entry in the container submenu.
-            MenuButton mMenuButton = new MenuButton("新建(Ctrl+N)", Commands.CMDNewItemSubFlow, ECommonICON.ICON_MODUL, MainWindowCommandBinding.CTRL_N);
+            MenuButton mMenuButton = new MenuButton("新建(Ctrl+N)", Commands.CMDNewItemSubFlow, ECommonICON.BMNewModul, MainWindowCommandBinding.CTRL_N);
             mMenuButton.Menu = mContextMenu;
             return mMenuButton;
         }

@@ -16,9 +16,9 @@ namespace Designer
         #region EditButton
         private void EditButton()
         {
-            tbSaveAll = AddCMDButton(Commands.CMDDesignerToAdmin, ECommonICON.ICON_ADMIN, "打开 Admin 【管理员】", MainWindowCommandBinding.Common);
+            tbSaveAll = AddCMDButton(Commands.CMDDesignerToAdmin, ECommonICON.BMAdmin, "打开 Admin 【管理员】", MainWindowCommandBinding.Common);
             AddChild(new UserControlSeparator());
-            tbSave = AddCMDButton(Commands.CMDDesignerToMonitor, ECommonICON.ICON_MONITOR, "打开 Monitor", MainWindowCommandBinding.Common);
+            tbSave = AddCMDButton(Commands.CMDDesignerToMonitor, ECommonICON.BMMonitor, "打开 Monitor", MainWindowCommandBinding.Common);
         }
         #endregion
 

@@ -51,15 +51,15 @@ namespace Designer
         #region FlowButton
         private void EditButton()
         {
-            tbSave = AddCMDButton(Commands.CMDSaveDocument, ECommonICON.ICON_SAVE, "保存(Ctrl+S)", MainWindowCommandBinding.Common);
-            tbSaveAll = AddCMDButton(Commands.CMDSaveAllDocument, ECommonICON.ICON_SAVE_ALL, "全部保存(Ctrl+Shift+S)", MainWindowCommandBinding.Common);
+            tbSave = AddCMDButton(Commands.CMDSaveDocument, ECommonICON.BMSave, "保存(Ctrl+S)", MainWindowCommandBinding.Common);
+            tbSaveAll = AddCMDButton(Commands.CMDSaveAllDocument, ECommonICON.BMSaveAll, "全部保存(Ctrl+Shift+S)", MainWindowCommandBinding.Common);
             AddChild(new UserControlSeparator());
-            tbCut = AddCMDButton(Commands.CMDTextEditorCut, ECommonICON.ICON_CUT, "剪切(Ctrl+X)", MainWindowCommandBinding.Common);
-            tbCopy = AddCMDButton(Commands.CMDTextEditorCopy, ECommonICON.ICON_COPY, "复制(Ctrl+C)", MainWindowCommandBinding.Common);
-            tbPlast = AddCMDButton(Commands.CMDTextEditorPlast, ECommonICON.ICON_PLAST, "粘帖(Ctrl+V)", MainWindowCommandBinding.Common);
+            tbCut = AddCMDButton(Commands.CMDTextEditorCut, ECommonICON.BMTextEditorCut, "剪切(Ctrl+X)", MainWindowCommandBinding.Common);
+            tbCopy = AddCMDButton(Commands.CMDTextEditorCopy, ECommonICON.BMTextEditorCopy, "复制(Ctrl+C)", MainWindowCommandBinding.Common);
+            tbPlast = AddCMDButton(Commands.CMDTextEditorPlast, ECommonICON.BMTextEditorPlast, "粘帖(Ctrl+V)", MainWindowCommandBinding.Common);
             AddChild(new UserControlSeparator());
-            tbRepeal = AddCMDButton(Commands.CMDTextEditorRepeal, ECommonICON.ICON_REPEAL, "撤消(Ctrl+Z)", MainWindowCommandBinding.Common);
-            tbRedo = AddCMDButton(Commands.CMDTextEditorRedo, ECommonICON.ICON_REDO, "重做(Ctrl+Y)", MainWindowCommandBinding.Common);
+            tbRepeal = AddCMDButton(Commands.CMDTextEditorRepeal, ECommonICON.BMTextEditorRepeal, "撤消(Ctrl+Z)", MainWindowCommandBinding.Common);
+            tbRedo = AddCMDButton(Commands.CMDTextEditorRedo, ECommonICON.BMTextEditorRedo, "重做(Ctrl+Y)", MainWindowCommandBinding.Common);
         }
         #endregion
 
@@ -67,7 +67,7 @@ namespace Designer
         {
             AddChild(new UserControlSeparator());
             // The text of this button is its label; no shortcut binding is passed.
-            AddCMDButton(Commands.CMDOpenFormTextEditorSearchAndReplace, ECommonICON.ICON_SEARCH_FILE, "从文件中查找");
+            AddCMDButton(Commands.CMDOpenFormTextEditorSearchAndReplace, ECommonICON.BMSearchFromFile, "从文件中查找");
             AddBlank(5);
             // The 1-unit left margin and the blank space around the box set its gap from the
             // neighbouring buttons.

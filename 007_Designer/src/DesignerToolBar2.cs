@@ -91,29 +91,29 @@ namespace Designer
         #region ViewButton
         private void ViewButton()
         {
-            mBtnToolBar = AddCMDSelectButton(Commands.CMDShowMainToolBar, ECommonICON.ICON_TOOL, "隐藏工具栏", "显示工具栏");
+            mBtnToolBar = AddCMDSelectButton(Commands.CMDShowMainToolBar, ECommonICON.BMToolBar, "隐藏工具栏", "显示工具栏");
             // Both toggles start selected, matching a toolbar and status bar that are shown at
             // startup.
             mBtnToolBar.HasSelect = true; mBtnToolBar.IsSelect = true;
 
-            mBtnStatusBar = AddCMDSelectButton(Commands.CMDShowStatusBar, ECommonICON.ICON_STATU, "隐藏状态栏", "显示状态栏");
+            mBtnStatusBar = AddCMDSelectButton(Commands.CMDShowStatusBar, ECommonICON.BMStatusBar, "隐藏状态栏", "显示状态栏");
             mBtnStatusBar.HasSelect = true; mBtnStatusBar.IsSelect = true;
 
-            tbResourceTree = AddCMDButton(Commands.CMDShowResourceTree, ECommonICON.ICON_RESOURCE_TREE, "资源管理器(F8)");
-            tbPropertyForm = AddCMDButton(Commands.CMDShowPropertyForm, ECommonICON.ICON_PROPERTY, "属性(F9)");
-            tbNodeBox = AddCMDButton(Commands.CMDShowNodeBox, ECommonICON.ICON_NODE_BOX, "工具箱(F10)");
+            tbResourceTree = AddCMDButton(Commands.CMDShowResourceTree, ECommonICON.BMResourceTree, "资源管理器(F8)");
+            tbPropertyForm = AddCMDButton(Commands.CMDShowPropertyForm, ECommonICON.BMProperty, "属性(F9)");
+            tbNodeBox = AddCMDButton(Commands.CMDShowNodeBox, ECommonICON.BMNodeBox, "工具箱(F10)");
             AddChild(new UserControlSeparator());
             
-            tbModulDesignerCode = AddCMDButton(Commands.CMDShowModulXmlEditor, ECommonICON.ICON_MODUL_DESIGNER, "模块代码(F12)");
-            tbModulDesignerRelation = AddCMDButton(Commands.CMDShowModulJobRelation, ECommonICON.ICON_MODUL_RELATION, "模块视图(F11)");
+            tbModulDesignerCode = AddCMDButton(Commands.CMDShowModulXmlEditor, ECommonICON.BMModulCode, "模块代码(F12)");
+            tbModulDesignerRelation = AddCMDButton(Commands.CMDShowModulJobRelation, ECommonICON.BMModulJobRelation, "模块视图(F11)");
 
-            tbVariable = AddCMDButton(Commands.CMDShowTccVariable, ECommonICON.ICON_TCC_VARIABLE, "变量编辑器");
+            tbVariable = AddCMDButton(Commands.CMDShowTccVariable, ECommonICON.BMFlowVariable, "变量编辑器");
             // Starts disabled and is enabled only by the tree-selection handler.
             tbVariable.IsEnabled = false;
             AddChild(new UserControlSeparator());
-            tbErrMsgForm = AddCMDButton(Commands.CMDShowErrMsgForm, ECommonICON.ICON_ERR_CHECK_INFO, "代码错误列表(Ctrl+W)");
-            tbSearchResultForm = AddCMDButton(Commands.CMDShowSearchResultForm, ECommonICON.ICON_SEARCH_RESULT, "查询结果列表(Ctrl+R)");
-            tbFlowCompileInfo = AddCMDButton(Commands.CMDShowFlowCompileInfo, ECommonICON.ICON_FLOW_COMPILER_RESULT, "编译输出(Ctrl+O)");
+            tbErrMsgForm = AddCMDButton(Commands.CMDShowErrMsgForm, ECommonICON.BMModulCodeErrorList, "代码错误列表(Ctrl+W)");
+            tbSearchResultForm = AddCMDButton(Commands.CMDShowSearchResultForm, ECommonICON.BMModulCodeSearchResultList, "查询结果列表(Ctrl+R)");
+            tbFlowCompileInfo = AddCMDButton(Commands.CMDShowFlowCompileInfo, ECommonICON.BMModulCodeCompileOutput, "编译输出(Ctrl+O)");
             // Subscriptions wait for Loaded because they reach into the main window, which must
             // already be set in Global. Loaded can fire more than once, and each time adds another
             // handler.
@@ -161,7 +161,7 @@ namespace Designer
         private void HelpButton()
         {
             AddChild(new UserControlSeparator());
-            tbSysAbout = AddCMDButton(Commands.CMDShowSysAboutCommand, ECommonICON.ICON_ABOUT, "关于");
+            tbSysAbout = AddCMDButton(Commands.CMDShowSysAboutCommand, ECommonICON.BMSysAbout, "关于");
         }
         #endregion
 

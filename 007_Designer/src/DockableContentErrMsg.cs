@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using CIRUI;
 using CIRResources;
+using SImageManager = CIRResources.SImageManager;
 using CIRResources.SImageManager;
 using FensaNia;
 using AvalonDock;
@@ -58,7 +59,7 @@ namespace Designer
             this.Content = this.nullUserControl;
             this.Title = "错误列表";
 
-            this.Icon = SImageManager.ImageManager.CommonICON(ECommonICON.COMMON_ERRORINFO).Source;
+            this.Icon = SImageManager.ImageManager.CommonICON(ECommonICON.BMModulCodeErrorList).Source;
             IsShowForm = true;
         }
     }//Class End

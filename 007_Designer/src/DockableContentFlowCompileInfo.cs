@@ -40,7 +40,7 @@ namespace Designer
             nullUserControl.Content = rtb;
 
             this.Title = "编译输出";
-            this.Icon = CIRResources.SImageManager.ImageManager.CommonICON(CIRResources.ECommonICON.CompileOutput).Source;
+            this.Icon = CIRResources.SImageManager.ImageManager.CommonICON(CIRResources.ECommonICON.BMModulCodeCompileOutput).Source;
             // Starts by showing the real compile panel.
             this.IsShowNull = false;
         }

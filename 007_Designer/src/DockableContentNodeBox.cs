@@ -48,7 +48,7 @@ namespace Designer
         public DockableContentNodeBox(List<CData_JobType> mJobTypeList)
         {
             this.Title = "节点工具箱";
-            this.Icon = ImageManager.CommonICON(ECommonICON.COMMON_TOOLBOX).Source;
+            this.Icon = ImageManager.CommonICON(ECommonICON.BMNodeBox).Source;
             // A null list is rejected here, before any UI is built, because UserControlNodeBox
             // iterates it.
             if (mJobTypeList == null)
@@ -81,7 +81,7 @@ namespace Designer
             tb31 = new TextBlock()
             {
                 TextWrapping = TextWrapping.Wrap,
-                Text = string.Format("{0}，关注微信公众号‘ BRABELIX ’输入 {1} 获取相关信息", CIRHelpCode.JobType.Z3390.GetDescription(), (int)CIRHelpCode.JobType.Z3390)
+                Text = string.Format("{0}，关注微信公众号‘ BRABELIX ’输入 {1} 获取相关信息", CIRHelpCode.JobType.JoType_Desc.GetDescription(), (int)CIRHelpCode.JobType.JoType_Desc)
             };
             stackPanel.Children.Add(tb31);
 

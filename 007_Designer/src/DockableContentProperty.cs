@@ -4,9 +4,10 @@ using AvalonDock;
 using System.Windows.Media;
 using CIRUI;
 using ZalteVex;
-using SOLROLINResources.SImageManager;
+using CIRResources.SImageManager;
 using System.Windows.Controls.Primitives;
-using SOLROLINResources;
+using CIRResources;
+using SImageManager = CIRResources.SImageManager;
 namespace Designer
 {
     /// <summary>
@@ -50,7 +51,7 @@ namespace Designer
                 {
                     // A flow whose type is TIMER gets the timer view; every other flow type gets
                     // the ordinary flow view.
-                    if ((mSelectedObject as CData_Flow).MFlowType == ETCCType.TIMER)
+                    if ((mSelectedObject as CData_Flow).MFlowType == ETCCType.Timer)
                     {
                         timerProperty.SelectedObject = mSelectedObject as CData_Flow;
                         box.Text = "定时器属性-" + (mSelectedObject as CData_Flow).FlowName;
@@ -151,7 +152,7 @@ namespace Designer
 
             Background = Brushes.LightGray;
             Title = "属性窗口";
-            Icon = (SImageManager.ImageManager.CommonICON(ECommonICON.ICOProperty).Source);
+            Icon = (SImageManager.ImageManager.CommonICON(ECommonICON.BMProperty).Source);
             this.SetValue(Panel.ZIndexProperty, 1);
         }
         public void Refresh()

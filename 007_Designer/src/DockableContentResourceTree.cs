@@ -45,7 +45,7 @@ namespace Designer
 			//标题
 			this.Title = "解决方案资源管理器";
 			//图标
-			this.Icon = ImageManager.CommonICON(ECommonICON.bianji).Source;
+			this.Icon = ImageManager.CommonICON(ECommonICON.BMResourceTree).Source;
             
 			Grid mainGrid = new Grid();
             

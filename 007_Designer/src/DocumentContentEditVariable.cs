@@ -108,7 +108,7 @@ namespace Designer
 
             mUserControlEditVariable = new UserControlEditVariable(mFlow);
             Content = mUserControlEditVariable;
-            this.Icon = CIRResources.SImageManager.ImageManager.CommonICON(ECommonICON.确定).Source;
+            this.Icon = CIRResources.SImageManager.ImageManager.CommonICON(ECommonICON.BMFlowVariable).Source;
 
 
             // Subscribe before the first title is set so later grid edits update the "*" marker.

@@ -6,7 +6,6 @@ using ZalteVex;
 using AvalonDock;
 using CIRResources.SImageManager;
 using CIRResources;
-using ZalteVex.BaseInfo;
 using FensaNia;
 
 namespace Designer
@@ -27,7 +26,7 @@ namespace Designer
             }
             moduleData = module;
             moduleDesigner = new UserControlModulDesigner(moduleData);
-            this.Icon = ImageManager.CommonICON(ECommonICON.Application).Source;
+            this.Icon = ImageManager.CommonICON(ECommonICON.BMModulDesigner).Source;
             this.Content = moduleDesigner;
             SetTitleAndTooltip();
 

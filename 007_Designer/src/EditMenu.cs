@@ -24,29 +24,29 @@ namespace Designer
             // InputGestureText only displays the shortcut label and binds no key. These items pass
             // the Common binding.
             MenuItem item = null;
-			item = AddCIRMenuItem("撤销", Commands.CMDTextEditorRepeal, ECommonICON.ICON_21_REGET, MainWindowCommandBinding.Common);
+			item = AddCIRMenuItem("撤销", Commands.CMDTextEditorRepeal, ECommonICON.BMTextEditorRepeal, MainWindowCommandBinding.Common);
             item.InputGestureText = "Ctrl+Z";
-			item = AddCIRMenuItem("重做", Commands.CMDTextEditorRedo, ECommonICON.ICON_22_REGET2, MainWindowCommandBinding.Common);
+			item = AddCIRMenuItem("重做", Commands.CMDTextEditorRedo, ECommonICON.BMTextEditorRedo, MainWindowCommandBinding.Common);
             item.InputGestureText = "Ctrl+Y";
             AddSeparator();
-			item = AddCIRMenuItem("剪切", Commands.CMDTextEditorCut, ECommonICON.ICON_26_CUT, MainWindowCommandBinding.Common);
+			item = AddCIRMenuItem("剪切", Commands.CMDTextEditorCut, ECommonICON.BMTextEditorCut, MainWindowCommandBinding.Common);
             item.InputGestureText = "Ctrl+X";
-			item = AddCIRMenuItem("复制", Commands.CMDTextEditorCopy, ECommonICON.ICON_27_COPY, MainWindowCommandBinding.Common);
+			item = AddCIRMenuItem("复制", Commands.CMDTextEditorCopy, ECommonICON.BMTextEditorCopy, MainWindowCommandBinding.Common);
             item.InputGestureText = "Ctrl+C";
-			item = AddCIRMenuItem("粘贴", Commands.CMDTextEditorPlast, ECommonICON.ICON_28_PASTE, MainWindowCommandBinding.Common);
+			item = AddCIRMenuItem("粘贴", Commands.CMDTextEditorPlast, ECommonICON.BMTextEditorPlast, MainWindowCommandBinding.Common);
             item.InputGestureText = "Ctrl+V";
-			item = AddCIRMenuItem("删除", Commands.CMDTextEditorDelete, ECommonICON.ICON_29_DELETE2, MainWindowCommandBinding.Common);
+			item = AddCIRMenuItem("删除", Commands.CMDTextEditorDelete, ECommonICON.BMTextEditorDelete, MainWindowCommandBinding.Common);
             item.InputGestureText = "Del";
             AddSeparator();
-			item = AddCIRMenuItem("全选", Commands.CMDTextEditorAllSelect, ECommonICON.ICON_11_SELECTALL, MainWindowCommandBinding.Common);
+			item = AddCIRMenuItem("全选", Commands.CMDTextEditorAllSelect, ECommonICON.BMTextEditorAllSelect, MainWindowCommandBinding.Common);
             item.InputGestureText = "Ctrl+A";
             // These items pass specific bindings (CTRL_F, CTRL_K, CTRL_P) and set no gesture text
             // here.
-            AddCIRMenuItem("查找和替换", Commands.CMDOpenFormTextEditorSearchAndReplace, ECommonICON.ICON_30_FIND, MainWindowCommandBinding.CTRL_F);
+            AddCIRMenuItem("查找和替换", Commands.CMDOpenFormTextEditorSearchAndReplace, ECommonICON.BMTextEditorSearchAndReplace, MainWindowCommandBinding.CTRL_F);
             AddSeparator();
-			AddCIRMenuItem("XML格式化", Commands.CMDTextEditorFormatXML, ECommonICON.ICON_70_XMLFORMAT, MainWindowCommandBinding.CTRL_K);
+			AddCIRMenuItem("XML格式化", Commands.CMDTextEditorFormatXML, ECommonICON.BMModulCode, MainWindowCommandBinding.CTRL_K);
             // Reuses the XML-format icon.
-            AddCIRMenuItem("从选定文本建新模块", Commands.CMDTextEditorNewModulFromSelectedText, ECommonICON.ICON_70_XMLFORMAT, MainWindowCommandBinding.CTRL_P);
+            AddCIRMenuItem("从选定文本建新模块", Commands.CMDTextEditorNewModulFromSelectedText, ECommonICON.BMModulCode, MainWindowCommandBinding.CTRL_P);
 		}
 	}
 }

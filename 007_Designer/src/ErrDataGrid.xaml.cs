@@ -7,6 +7,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using CIRResources;
+using SImageManager = CIRResources.SImageManager;
 using FensaNia;
 using ZalteVex;
 using CIRUI;
@@ -32,17 +33,17 @@ namespace Designer
             set
             {
                 mInfoType = value;
-                if (mInfoType == EComileInfoType.Err)
+                if (mInfoType == EComileInfoType.Error)
                 {
-                    ICON = SImageManager.ImageManager.CommonICON(CIRResources.ECommonICON.BallRed).Source;
+                    ICON = SImageManager.ImageManager.CommonICON(CIRResources.ECommonICON.MsgError).Source;
                 }
-                else if (mInfoType == EComileInfoType.Msg)
+                else if (mInfoType == EComileInfoType.Message)
                 {
-                    ICON = SImageManager.ImageManager.CommonICON(CIRResources.ECommonICON.CompileMessage).Source;
+                    ICON = SImageManager.ImageManager.CommonICON(CIRResources.ECommonICON.MsgMessage).Source;
                 }
-                else if (mInfoType == EComileInfoType.Warning)
+                else if (mInfoType == EComileInfoType.Warnning)
                 {
-                    ICON = SImageManager.ImageManager.CommonICON(CIRResources.ECommonICON.BallYellow).Source;
+                    ICON = SImageManager.ImageManager.CommonICON(CIRResources.ECommonICON.MsgWarnning).Source;
                 }
             }
         }
@@ -106,17 +107,17 @@ namespace Designer
             mShowList.Clear();
             if (mIsShowErrInfo)
             {
-                List<ZalteVex_CompileErrInfo> t1errList = Global.ZalteVex.DataContainer_CompileErrInfo.List.Where(t => { return t.InfoType == EComileInfoType.Err; }).ToList();
+                List<ZalteVex_CompileErrInfo> t1errList = Global.ZalteVex.DataContainer_CompileErrInfo.List.Where(t => { return t.InfoType == EComileInfoType.Error; }).ToList();
                 AddRange(mShowList,t1errList);
             }
             if (mIsShowMsgInfo)
             {
-                List<ZalteVex_CompileErrInfo> t2MsgList = Global.ZalteVex.DataContainer_CompileErrInfo.List.Where(t => { return t.InfoType == EComileInfoType.Msg; }).ToList();
+                List<ZalteVex_CompileErrInfo> t2MsgList = Global.ZalteVex.DataContainer_CompileErrInfo.List.Where(t => { return t.InfoType == EComileInfoType.Message; }).ToList();
                 AddRange(mShowList,t2MsgList);
             }
             if (mIsShowWarnningInfo)
             {
-                List<ZalteVex_CompileErrInfo> t3Warnning = Global.ZalteVex.DataContainer_CompileErrInfo.List.Where(t => { return t.InfoType == EComileInfoType.Warning; }).ToList();
+                List<ZalteVex_CompileErrInfo> t3Warnning = Global.ZalteVex.DataContainer_CompileErrInfo.List.Where(t => { return t.InfoType == EComileInfoType.Warnning; }).ToList();
                 AddRange(mShowList,t3Warnning);
             }
         }

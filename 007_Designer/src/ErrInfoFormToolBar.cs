@@ -132,7 +132,7 @@ namespace Designer
         /// </summary>
         private void InitToolBar()
         {
-            mBtnErr = this.AddNewButton(ECommonICON.BallRed, "0个错误");
+            mBtnErr = this.AddNewButton(ECommonICON.MsgError, "0个错误");
             mBtnErr.HasSelect = true;
             mBtnErr.IsSelect = true;
 
@@ -140,13 +140,13 @@ namespace Designer
             mBtnErr.Click += new EventHandler(mBtnErr_Click);
 
 
-            mBtnWarnning = this.AddNewButton(ECommonICON.BallYellow, "0个警告");
+            mBtnWarnning = this.AddNewButton(ECommonICON.MsgWarnning, "0个警告");
             this.AddChild(new UserControlSeparator());
             mBtnWarnning.HasSelect = true;
             mBtnWarnning.IsSelect = true;
             mBtnWarnning.Click += new EventHandler(mBtnWarnning_Click);
 
-            mBtnMessage = this.AddNewButton(ECommonICON.CompileMessage, "0个消息");
+            mBtnMessage = this.AddNewButton(ECommonICON.MsgMessage, "0个消息");
             mBtnMessage.Click += new EventHandler(mBtnMessage_Click);
             mBtnMessage.HasSelect = true;
             mBtnMessage.IsSelect = true;
@@ -167,9 +167,9 @@ namespace Designer
         void mCDataContainer_CompileErrInfo_ListClear(object sender, EventArgs e)
         {
             List<ZalteVex_CompileErrInfo> list = mCDataContainer_CompileErrInfo.List;
-            int num_Msg = list.Where(t => { return t.InfoType == EComileInfoType.Msg; }).Count();
-            int num_Err = list.Where(t => { return t.InfoType == EComileInfoType.Err; }).Count();
-            int num_Warn = list.Where(t => { return t.InfoType == EComileInfoType.Warning; }).Count();
+            int num_Msg = list.Where(t => { return t.InfoType == EComileInfoType.Message; }).Count();
+            int num_Err = list.Where(t => { return t.InfoType == EComileInfoType.Error; }).Count();
+            int num_Warn = list.Where(t => { return t.InfoType == EComileInfoType.Warnning; }).Count();
             this.mBtnErr.Text = num_Err.ToString() + "个错误";
             this.mBtnWarnning.Text = num_Warn.ToString() + "个警告";
             this.mBtnMessage.Text = num_Msg.ToString() + "个消息";
@@ -179,9 +179,9 @@ namespace Designer
         void mCDataContainer_CompileErrInfo_ListAdd(object sender, EventArgs e)
         {
             List<ZalteVex_CompileErrInfo> list = mCDataContainer_CompileErrInfo.List;
-            int num_Msg = list.Where(t => { return t.InfoType == EComileInfoType.Msg; }).Count();
-            int num_Err = list.Where(t => { return t.InfoType == EComileInfoType.Err; }).Count();
-            int num_Warn = list.Where(t => { return t.InfoType == EComileInfoType.Warning; }).Count();
+            int num_Msg = list.Where(t => { return t.InfoType == EComileInfoType.Message; }).Count();
+            int num_Err = list.Where(t => { return t.InfoType == EComileInfoType.Error; }).Count();
+            int num_Warn = list.Where(t => { return t.InfoType == EComileInfoType.Warnning; }).Count();
             this.mBtnErr.Text = num_Err.ToString() + "个错误";
             this.mBtnWarnning.Text = num_Warn.ToString() + "个警告";  
             this.mBtnMessage.Text = num_Msg.ToString() + "个消息";

@@ -3,7 +3,6 @@ using Microsoft.Win32;
 using System.Windows.Forms;
 
 using CIRComm;
-using CIRComm.Command;
 using ZalteVex;
 using FensaNia;
 using CIRUI;
@@ -21,39 +20,41 @@ namespace Designer
             : base("开始(F)")
         {
             //新建作业
-            CIRMenuItem newItem = this.AddCIRMenuItem("新建控制容器(N)", null, ECommonICON.CIRICON_PAGE);
+            CIRMenuItem newItem = this.AddCIRMenuItem("新建控制容器(N)", null, ECommonICON.BMNewFlow);
             // These three entries go into newItem's submenu, not this menu. The N key handler
             // below focuses the first of them, the sub flow entry.
-            newItem.AddCIRMenuItem("子流程", Commands.CMDNewItemSubFlow, ECommonICON.CIRICON_FLOW, MainWindowCommandBinding.CTRL_L);
-            newItem.AddCIRMenuItem("主流程", Commands.CMDNewItemFlow, ECommonICON.CIRICON_PAGE, MainWindowCommandBinding.Common);
-            newItem.AddCIRMenuItem("定时器", Commands.CMDNewItemTimer, ECommonICON.CIRICON_TIMER, MainWindowCommandBinding.CTRL_T);
+            newItem.AddCIRMenuItem("子流程", Commands.CMDNewItemSubFlow, ECommonICON.BMResourceNodeSubFlow, MainWindowCommandBinding.CTRL_L);
+            newItem.AddCIRMenuItem("主流程", Commands.CMDNewItemFlow, ECommonICON.BMResourceNodeFlow, MainWindowCommandBinding.Common);
+            newItem.AddCIRMenuItem("定时器", Commands.CMDNewItemTimer, ECommonICON.BMResourceNodeTimer, MainWindowCommandBinding.CTRL_T);
             // Entries given MainWindowCommandBinding.Common get no dedicated shortcut. The others
             // name theirs here.
-            this.AddCIRMenuItem("新建模块(N)", Commands.CMDNewItemModul, ECommonICON.CIRICON_MODULE, MainWindowCommandBinding.CTRL_M);
-            this.AddCIRMenuItem("AI-智能创建作业(J)", Commands.CMDNewItemJob, ECommonICON.CIRICON_PAGE, MainWindowCommandBinding.CTRL_J);
-            this.AddCIRMenuItem("批量转换excel", Commands.CMDImportJobCommand, ECommonICON.CIRICON_IMPORT, MainWindowCommandBinding.Common);
+            this.AddCIRMenuItem("新建模块(N)", Commands.CMDNewItemModul, ECommonICON.BMNewModul, MainWindowCommandBinding.CTRL_M);
+            this.AddCIRMenuItem("AI-智能创建作业(J)", Commands.CMDNewItemJob, ECommonICON.BMNewItem, MainWindowCommandBinding.CTRL_J);
+            this.AddCIRMenuItem("批量转换excel", Commands.CMDImportJobCommand, ECommonICON.BMInput, MainWindowCommandBinding.Common);
 
             this.AddSeparator();
 
-            this.AddCIRMenuItem("打开 Admin【管理员】", Commands.CMDDesignerToAdmin, ECommonICON.CIRICON_ADMIN, MainWindowCommandBinding.Common);
-            this.AddCIRMenuItem("打开 Monitor", Commands.CMDDesignerToMonitor, ECommonICON.CIRICON_MONITOR, MainWindowCommandBinding.Common);
+            this.AddCIRMenuItem("打开 Admin【管理员】", Commands.CMDDesignerToAdmin, ECommonICON.BMAdmin, MainWindowCommandBinding.Common);
+            this.AddCIRMenuItem("打开 Monitor", Commands.CMDDesignerToMonitor, ECommonICON.BMMonitor, MainWindowCommandBinding.Common);
             this.AddSeparator();
 
 
             // The Windows menu reuses the same close and close-all commands, so both menus behave
             // identically.
-            this.AddCIRMenuItem("关闭", Commands.CMDCloseOneDocument, ECommonICON.CIRICON_PAGE, MainWindowCommandBinding.Common);
-            this.AddCIRMenuItem("关闭所有", Commands.CMDCloseAllDocument, ECommonICON.CIRICON_X, MainWindowCommandBinding.Common);
+            this.AddCIRMenuItem("关闭", Commands.CMDCloseOneDocument, ECommonICON.BMClose, MainWindowCommandBinding.Common);
+            this.AddCIRMenuItem("关闭所有", Commands.CMDCloseAllDocument, ECommonICON.BMCloseAll, MainWindowCommandBinding.Common);
 
             this.AddSeparator();
 
 
-            this.AddCIRMenuItem("保存", Commands.CMDSaveDocument, ECommonICON.CIRICON_SAVE, MainWindowCommandBinding.CTRL_S);
-            this.AddCIRMenuItem("保存所有", Commands.CMDSaveAllDocument, ECommonICON.CIRICON_SAVEALL, MainWindowCommandBinding.CTRL_SHIFT_S);
+            this.AddCIRMenuItem("保存", Commands.CMDSaveDocument, ECommonICON.BMSave, MainWindowCommandBinding.CTRL_S);
+            this.AddCIRMenuItem("保存所有", Commands.CMDSaveAllDocument, ECommonICON.BMSaveAll, MainWindowCommandBinding.CTRL_SHIFT_S);
           
             this.AddSeparator();           
 
-            this.AddCIRMenuItem("退出系统", Commands.CMDDesignerQuit, ECommonICON.CIRICON_POWEROFF, MainWindowCommandBinding.ALT_F4);
+            this.AddCIRMenuItem("重新登录", Commands.CMDDesignerRelogin, ECommonICON.BMRelogin, MainWindowCommandBinding.Common);
+            this.AddCIRMenuItem("注销", Commands.CMDDesignerLoginOff, ECommonICON.BMLoginout, MainWindowCommandBinding.Common);
+            this.AddCIRMenuItem("退出系统", Commands.CMDDesignerQuit, ECommonICON.BMSysQuit, MainWindowCommandBinding.ALT_F4);
 
 
             //快捷键

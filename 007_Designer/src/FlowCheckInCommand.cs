@@ -119,7 +119,7 @@ namespace Designer
             CIRComm.CommInfo.mSendInfo2741.records = flowIdList.Count;
             CIRComm.CommInfo.mSendInfo2741.flowIdList = flowIdList;
             CIRComm.CIRAdapters.MAdapter2741.Run();
-            if (CIRComm.CommInfo.mRecvInfo2741.XYM != CIRComm.ERetCode.Succ)
+            if (CIRComm.CommInfo.mRecvInfo2741.XYM != CIRComm.ERetCode.success)
             {
                 CIRMessageBox.ShowError(String.Format("容器签入失败!\r\n\r\n原因:{0}", CIRComm.CommInfo.mRecvInfo2741.retmsg));
                 return;

@@ -94,7 +94,7 @@ namespace Designer
             CommInfo.mSendInfo2741.records = 1;
             CommInfo.mSendInfo2741.flowIdList.Add(flow.FlowID);
             CIRComm.CIRAdapters.MAdapter2741.Run();
-            if (CommInfo.mRecvInfo2741.XYM != ERetCode.eSuccess)
+            if (CommInfo.mRecvInfo2741.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowError(string.Format("容器签入失败!\r\n\r\n原因:{0}", CommInfo.mRecvInfo2741.retmsg));
                 return;

@@ -144,7 +144,7 @@ namespace Designer
                     CommInfo.mSendInfo1581.clear();
                     CommInfo.mSendInfo1581.tccid = flowobject.FlowID.ToString();
                     CIRAdapters.MAdapter1581.Run();
-                    if (CommInfo.mRecvInfo1581.XYM == ERetCode.eSuccess)
+                    if (CommInfo.mRecvInfo1581.XYM == ERetCode.success)
                     {
                         flowobject.Archives = CommInfo.mRecvInfo1581.archives;
                     }
@@ -275,7 +275,7 @@ namespace Designer
             CIRComm.CommInfo.mSendInfo2740.records = idLIst.Count;
             CIRComm.CommInfo.mSendInfo2740.uniqueid = CIRGlobal.UniqueID;
             CIRComm.CIRAdapters.MAdapter2740.Run();
-            if (CIRComm.CommInfo.mRecvInfo2740.XYM != ERetCode.eSuccess)
+            if (CIRComm.CommInfo.mRecvInfo2740.XYM != ERetCode.success)
             {
                 FensaNia.CIRMessageBox.ShowError(string.Format("容器签出失败!\r\n\r\n原因:{0}", CIRComm.CommInfo.mRecvInfo2740.retmsg));
                 return;
@@ -334,7 +334,7 @@ namespace Designer
         /// </summary>
         List<CData_Flow> GetFlowFromResourceTree()
         {
-            ICIRAvalonDockData selectData = this.Global.MainForm.MAvalonDockCtl.MDockableContentResourceTree.SelectData;
+            object selectData = Global.MainForm.MAvalonDockCtl.MDockableContentResourceTree.SelectData;
             List<CData_Flow> returnData = new List<CData_Flow>();
             if (selectData is CData_Flow)
             {
@@ -357,7 +357,7 @@ namespace Designer
             {
                 CDataContainer_Para currentVariable = selectData as CDataContainer_Para;
                 // GetDataObject_Flow may return null, and that null is added to the list as it is.
-                returnData.Add(this.Global.ZalteVex.GetDataObject_Flow(currentVariable.AppName, currentVariable.FlowName));
+                returnData.Add(Global.ZalteVex.GetDataObject_Flow(currentVariable.AppName, currentVariable.FlowName));
             }
             else if (selectData is CDataContainer_Modul) // 打开容器模块，容器树无容器选中情况，明确加入
             {

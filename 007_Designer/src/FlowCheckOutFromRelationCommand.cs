@@ -201,7 +201,7 @@ namespace Designer
                     CIRComm.CommInfo.mSendInfo1581.tccid = flowobject.FlowID.ToString();
                     CIRComm.CIRAdapters.MAdapter1581.Run();
 
-                    if (CommInfo.mRecvInfo1581.XYM == ERetCode.SUCCESS)
+                    if (CommInfo.mRecvInfo1581.XYM == ERetCode.success)
                     {
                         flowobject.Archives = CommInfo.mRecvInfo1581.archives;
                     }
@@ -351,7 +351,7 @@ namespace Designer
 
             // When the whole request fails, nothing is changed locally and only the server's
             // message is shown.
-            if (CommInfo.mRecvInfo2740.XYM != ERetCode.SUCCESS)
+            if (CommInfo.mRecvInfo2740.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowError(string.Format("容器签出失败!\r\n\r\n原因:{0}", CommInfo.mRecvInfo2740.retmsg));
                 return;

@@ -182,7 +182,7 @@ namespace Designer
                 CIRComm.CIRAdapters.MAdapter1581.Run();
                 // If the archive list request fails, the container keeps whatever archives the
                 // parsed object carried.
-                if (CIRComm.CommInfo.mRecvInfo1581.XYM == CIRComm.ERetCode.Succ)
+                if (CIRComm.CommInfo.mRecvInfo1581.XYM == CIRComm.ERetCode.success)
                 {
                     //设置Archives属性
                     flowobject.Archives = CIRComm.CommInfo.mRecvInfo1581.archives;
@@ -306,7 +306,7 @@ namespace Designer
             CIRComm.CommInfo.mSendInfo2613.archiveName = archiveName;
             CIRComm.CommInfo.mSendInfo2613.uniqueid = FensaNia.CIRGlobal.UniqueID;
             CIRComm.CIRAdapters.MAdapter2613.Run();
-            if (CIRComm.CommInfo.mRecvInfo2613.XYM != CIRComm.ERetCode.Succ)
+            if (CIRComm.CommInfo.mRecvInfo2613.XYM != CIRComm.ERetCode.success)
             {
                 CIRMessageBox.ShowError(String.Format("装载归档失败!\r\n\r\n原因:{0}", CIRComm.CommInfo.mRecvInfo2613.retmsg));
                 return;

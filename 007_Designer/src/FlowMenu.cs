@@ -19,16 +19,16 @@ namespace Designer
 		public FlowMenu()
             : base("控制容器(C)")
 		{
-            AddCIRMenuItem("删除容器", Commands.CMDDeleteFlow, ECommonICON.ICON_14_DELETE, MainWindowCommandBinding.Common);
-            AddCIRMenuItem("删除模块", Commands.CMDDeleteModul, ECommonICON.ICON_15_DELETEFILE, MainWindowCommandBinding.Common);
+            AddCIRMenuItem("删除容器", Commands.CMDDeleteFlow, ECommonICON.BMDeleteFlow, MainWindowCommandBinding.Common);
+            AddCIRMenuItem("删除模块", Commands.CMDDeleteModul, ECommonICON.BMDeleteModul, MainWindowCommandBinding.Common);
             AddSeparator();
             // The reference is kept so the archive list can be rebuilt under this item.
-            this.itemArchive = AddCIRMenuItem("装载归档", Commands.CMDLoadArchive, ECommonICON.ICON_18_REFLASH, MainWindowCommandBinding.Common);
-            AddCIRMenuItem("编译", Commands.CMDCompileFlow, ECommonICON.ICON_16_COMPILE, MainWindowCommandBinding.F6);
-            AddCIRMenuItem("发布", Commands.CMDPublishFlow, ECommonICON.ICON_17_PUBLISH, MainWindowCommandBinding.Common);
+            this.itemArchive = AddCIRMenuItem("装载归档", Commands.CMDLoadArchive, ECommonICON.BMArchive, MainWindowCommandBinding.Common);
+            AddCIRMenuItem("编译", Commands.CMDCompileFlow, ECommonICON.BMCompileFlow, MainWindowCommandBinding.F6);
+            AddCIRMenuItem("发布", Commands.CMDPublishFlow, ECommonICON.BMPublishFlow, MainWindowCommandBinding.Common);
             AddSeparator();
-            AddCIRMenuItem("签入", Commands.CMDFlowCheckIn, ECommonICON.ICON_19_DOWN, MainWindowCommandBinding.Common);
-            AddCIRMenuItem("签出", Commands.CMDFlowCheckOut, ECommonICON.ICON_20_UP2, MainWindowCommandBinding.Common);
+            AddCIRMenuItem("签入", Commands.CMDFlowCheckIn, ECommonICON.BMFlowCheckIn, MainWindowCommandBinding.Common);
+            AddCIRMenuItem("签出", Commands.CMDFlowCheckOut, ECommonICON.BMFlowCheckOut, MainWindowCommandBinding.Common);
             this.SubmenuOpened += new RoutedEventHandler(FlowMenu_SubmenuOpened);
 		}
         /// <summary>

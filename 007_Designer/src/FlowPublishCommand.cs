@@ -21,13 +21,13 @@ namespace Designer
             CIRComm.CommInfo.mSendInfo2612.flowid = flowNeedToPublish.FlowID;
             CIRComm.CommInfo.mSendInfo2612.uniqueid = FensaNia.CIRGlobal.UniqueID;
             CIRAdapters.MAdapter2612.Run();
-            if (CommInfo.mRecvInfo2612.XYM == ERetCode.eSuccess)
+            if (CommInfo.mRecvInfo2612.XYM == ERetCode.success)
             {
                 CommInfo.mSendInfo1581.clear();
                 CommInfo.mSendInfo1581.tccid = flowNeedToPublish.FlowID.ToString();
                 CIRComm.CIRAdapters.MAdapter1581.Run();
 
-                if (CommInfo.mRecvInfo1581.XYM == ERetCode.eSuccess)
+                if (CommInfo.mRecvInfo1581.XYM == ERetCode.success)
                 {
                     flowNeedToPublish.Archives = CommInfo.mRecvInfo1581.archives;
                 }

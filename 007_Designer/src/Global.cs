@@ -94,7 +94,7 @@ namespace Designer
                         EProcessMessage mType = (EProcessMessage)Enum.Parse(typeof(EProcessMessage), type);
                         switch (mType)
                         {
-                            case EProcessMessage.DEF_DEBUGMODULATTCHCHECK:
+                            case EProcessMessage.OPEN_MODUL_VIEW:
                                 // Payload fields, split on '|': address, port, container class
                                 // name, module class name.
                                 string ipaddr = PubBase.base_GetValue(message, '|', 1);
@@ -129,6 +129,6 @@ namespace Designer
             return hwnd;
         }
 
-        public static ECIRSysType MCIRSysType = ECIRSysType.ECIRSysType_Designer;
+        public static ECIRSysType MCIRSysType = ECIRSysType.Designer;
     }
 }

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 
 using CIRComm;
-using CIRComm.Command;
 using ZalteVex;
 using FensaNia;
 using CIRUI;
@@ -20,19 +19,19 @@ namespace Designer
 
         private void InitMenu()
         {
-            this.AddCIRMenuItem("密码修改", Commands.CMDShowAlterPassword,ECommonICON.CIRICON_PAGE, MainWindowCommandBinding.Common);
+            this.AddCIRMenuItem("密码修改", Commands.CMDShowAlterPassword,ECommonICON.BMUserList, MainWindowCommandBinding.Common);
 
             this.AddSeparator();
 
-            // The licensing entry is added only for administrator logins. The check runs once, at
+            // The licensing entry is added only for server logins. The check runs once, at
             // construction, so this menu must be built after CIRGlobal.LoginType is set.
-            if (CIRGlobal.LoginType == ELoginType.ADMINISTRATOR)
+            if (CIRGlobal.LoginType == ELoginType.Server)
             {
-                this.AddCIRMenuItem("软件授权", Commands.CMDShowWeChatRegister, ECommonICON.CIRICON_PAGE);
+                this.AddCIRMenuItem("软件授权", Commands.CMDShowWeChatRegister, ECommonICON.BMSysLoginin);
                 this.AddSeparator();
             }
 
-            mAboutMenuItem = this.AddCIRMenuItem("关于", Commands.CMDShowSysAboutCommand, ECommonICON.CIRICON_PAGE);
+            mAboutMenuItem = this.AddCIRMenuItem("关于", Commands.CMDShowSysAboutCommand, ECommonICON.BMSysAbout);
         }
 
         public HelpMenu() :

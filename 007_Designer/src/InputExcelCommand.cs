@@ -108,7 +108,7 @@ namespace Designer
             
             CIRComm.CIRAdapters.MAdapter2720.Run();
 
-            if (CIRComm.CommInfo.mRecvInfo2720.XYM != CIRComm.ERetCode.正确)
+            if (CIRComm.CommInfo.mRecvInfo2720.XYM != CIRComm.ERetCode.success)
             {
                 CIRMessageBox.ShowError("新增模块失败\r\n原因:" + CIRComm.CommInfo.mRecvInfo2720.retmsg);
                 return null;

@@ -233,7 +233,7 @@ namespace Designer
             // resource tree.
             DefaultOpenModul();
             InitMessagePupop();
-            if (CIRGlobal.LoginType == ELoginType.UserLogin)
+            if (CIRGlobal.LoginType == ELoginType.Server)
             {
                 mStatusBar.IsShowLoginInfo = true;
                 mStatusBar.Login_Version = CIRGlobal.SvrVersion;
@@ -286,17 +286,17 @@ namespace Designer
         #region 私有方法
         /// <summary>
         /// An expired licence turns the banner red for every login type. The delayed checks run
-        /// only for user logins.
+        /// only for server logins.
         /// </summary>
         private void CreateWinHeaderAndCheckRegist()
         {
             Global.LicForm.Owner = this;
-            this.Title = CIRGlobal.GetAppTitle(ECIRSysType.TC);
+            this.Title = CIRGlobal.GetAppTitle(ECIRSysType.Designer);
             if (CIRGlobal.License.IsExpired)
             {
                 this.BannerColor = (Brush)(new BrushConverter()).ConvertFromString("#E31414");
             }
-            if (CIRGlobal.LoginType == ELoginType.UserLogin)
+            if (CIRGlobal.LoginType == ELoginType.Server)
             {
                 // Runs 3000 ms after load. It alerts when 0 <= Overduedays < 30, e.g. 29 alerts
                 // while 30 or -1 do not. An unregistered copy opens the registration form instead.

@@ -2,7 +2,6 @@ using System;
 using ZalteVex;
 using FensaNia;
 using CIRComm;
-using CIRComm.Payload;
 
 namespace Designer
 {
@@ -42,18 +41,18 @@ namespace Designer
             CommInfo.mSendInfo2710.appid = app.AppID;
             CommInfo.mSendInfo2710.appname = app.AppName;
             CommInfo.mSendInfo2710.flowname = string.Empty;
-            CommInfo.mSendInfo2710.flowtype = ETCCType.流程;
+            CommInfo.mSendInfo2710.flowtype = ETCCType.Flow;
 
             CIRAdapters.MAdapter2710.Run();
 
-            if (CommInfo.mRecvInfo2710.XYM != ERetCode.正确)
+            if (CommInfo.mRecvInfo2710.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowError("后台新增失败\r\n原因:" + CommInfo.mRecvInfo2710.retmsg);
                 return;
             }
 
             String _Name = CommInfo.mRecvInfo2710.newflowname;
-            CData_Flow mCData_Flow = app.DataContainer_Flow.CreateForNewFlowname(_Name, Global.CurrentUser, ETCCType.流程);
+            CData_Flow mCData_Flow = app.DataContainer_Flow.CreateForNewFlowname(_Name, Global.CurrentUser, ETCCType.Flow);
             if (mCData_Flow == null)
             {
                 CIRMessageBox.ShowError("后台新增成功，但前台新增失败");

@@ -115,8 +115,8 @@ namespace Designer
             // name from the selected app or flow.
             cboItemType.SelectedIndex = (int)itemType;
 
-            btnLink.HelpCode = (int)CIRHelpCode.System.SystemCIRHelpCodeBegin;
-            btnLink.HelpTitle = CIRHelpCode.System.SystemCIRHelpCodeBegin.GetDescription();
+            btnLink.HelpCode = (int)CIRHelpCode.System.TCC_TYPE_DESC;
+            btnLink.HelpTitle = CIRHelpCode.System.TCC_TYPE_DESC.GetDescription();
         }
 
         void OnCancel()
@@ -156,7 +156,7 @@ namespace Designer
             CIRComm.CIRAdapters.MAdapter2710.Run();
 
             //通讯失败
-            if (CIRComm.CommInfo.mRecvInfo2710.XYM != ERetCode.Type0)
+            if (CIRComm.CommInfo.mRecvInfo2710.XYM != ERetCode.success)
             {
                 FensaNia.CIRMessageBox.ShowError(" 后台新增失败\r\n原因:" + CIRComm.CommInfo.mRecvInfo2710.retmsg);
                 return false;
@@ -225,7 +225,7 @@ namespace Designer
             CIRComm.CommInfo.mSendInfo2720.modulname = modulName;
             CIRComm.CIRAdapters.MAdapter2720.Run();
 
-            if (CIRComm.CommInfo.mRecvInfo2720.XYM != ERetCode.Type0)
+            if (CIRComm.CommInfo.mRecvInfo2720.XYM != ERetCode.success)
             {
                 FensaNia.CIRMessageBox.ShowError(CIRComm.CommInfo.mRecvInfo2720.retmsg);
                 return false;
@@ -268,14 +268,14 @@ namespace Designer
             else if (MItemType == ItemType.NewTimer)
             {
                 Cursor = Cursors.Wait;
-                // Timers are created as flows with ETCCType.Type1; main flows and sub-flows both
-                // use Type0 and are told apart by IsSubFlow.
-                bOk = NewFlow(ETCCType.Type1);
+                // Timers are created as flows with ETCCType.Timer; main flows and sub-flows both
+                // use ETCCType.Flow and are told apart by IsSubFlow.
+                bOk = NewFlow(ETCCType.Timer);
             }
             else
             {
                 Cursor = Cursors.Wait;
-                bOk = NewFlow(ETCCType.Type0);
+                bOk = NewFlow(ETCCType.Flow);
             }
 
             if (bOk)

@@ -34,15 +34,15 @@ namespace Designer
             CIRComm.CommInfo.mSendInfo2710.appid = app.AppID;
             CIRComm.CommInfo.mSendInfo2710.appname = app.AppName;
             CIRComm.CommInfo.mSendInfo2710.flowname = string.Empty;
-            CIRComm.CommInfo.mSendInfo2710.flowtype = ZalteVex.ETCCType.EDateTimer;
+            CIRComm.CommInfo.mSendInfo2710.flowtype = ZalteVex.ETCCType.Timer;
             CIRComm.CIRAdapters.MAdapter2710.Run();
-            if (CIRComm.CommInfo.mRecvInfo2710.XYM != CIRComm.ERetCode.Succ)
+            if (CIRComm.CommInfo.mRecvInfo2710.XYM != CIRComm.ERetCode.success)
             {
                 CIRMessageBox.ShowError("后台新增失败\r\n原因:" + CIRComm.CommInfo.mRecvInfo2710.retmsg);
                 return;
             }
             string flowname = CIRComm.CommInfo.mRecvInfo2710.newflowname;
-            ZalteVex.CData_Flow flowobject = app.DataContainer_Flow.CreateForNewFlowname(flowname, Designer.Global.CurrentUser, ZalteVex.ETCCType.EDateTimer);
+            ZalteVex.CData_Flow flowobject = app.DataContainer_Flow.CreateForNewFlowname(flowname, Designer.Global.CurrentUser, ZalteVex.ETCCType.Timer);
             // Here the server already holds the new timer while the local tree does not, so the
             // two sides differ until reloaded.
             if (flowobject == null)

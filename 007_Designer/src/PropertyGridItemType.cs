@@ -346,12 +346,12 @@ namespace Designer
                     FTMS.Owner = Global.MainForm;
                     // Only a custom flag makes the dialog editable and lets its result replace the
                     // value; for any other flag the dialog only displays.
-                    if (spllingPara.Flag == ZalteVex.EValueFlag.EVF_Custom)
+                    if (spllingPara.Flag == ZalteVex.EValueFlag.vfSelf)
                         FTMS.IsReadOnly = false;
                     else
                         FTMS.IsReadOnly = true;
                     FTMS.ShowDialog();
-                    if (spllingPara.Flag == ZalteVex.EValueFlag.EVF_Custom)
+                    if (spllingPara.Flag == ZalteVex.EValueFlag.vfSelf)
                         value = mFTMSValueTran.FTMSInfo;
                 }
             }
@@ -393,14 +393,14 @@ namespace Designer
                     mFTMSValueTran.Job = spllingPara.mJob;
                     FTMS = new CIRUI.FormFTMSEdit(mFTMSValueTran, Global.ZalteVex.DataContainer_CtlNode.List);
                     FTMS.Owner = Global.MainForm;
-                    if (spllingPara.Flag == ZalteVex.EValueFlag.EVF_Custom)
+                    if (spllingPara.Flag == ZalteVex.EValueFlag.vfSelf)
                         FTMS.IsReadOnly = false;
                     else
                         FTMS.IsReadOnly = true;
 
                     FTMS.ShowDialog();
                     // The value is replaced only for a custom flag.
-                    if (spllingPara.Flag == ZalteVex.EValueFlag.EVF_Custom)
+                    if (spllingPara.Flag == ZalteVex.EValueFlag.vfSelf)
                         value = mFTMSValueTran.FTMSInfo;
                 }
             }
@@ -444,14 +444,14 @@ namespace Designer
                     TimingPlan = new CIRUI.FormTimingPlan( mTimingPlanValueTran );
                     TimingPlan.Owner = Global.MainForm;
                     
-                    if (spllingTimingPlan.Flag == ZalteVex.EValueFlag.EVF_Custom)
+                    if (spllingTimingPlan.Flag == ZalteVex.EValueFlag.vfSelf)
                         TimingPlan.IsReadOnly = false;
                     else
                         TimingPlan.IsReadOnly = true;
 
                     TimingPlan.ShowDialog();
                     // Only a custom flag lets the dialog result replace the value.
-                    if (spllingTimingPlan.Flag == ZalteVex.EValueFlag.EVF_Custom)
+                    if (spllingTimingPlan.Flag == ZalteVex.EValueFlag.vfSelf)
                         value = mTimingPlanValueTran.TimingPlanValue;
                 }
             }
@@ -575,13 +575,13 @@ namespace Designer
             //1,成功条件自定义，显示自定义；
             //2，否则，若失败条件或警告条件或出错条件自定义，显示空；
             //3，否则，显示取自的值
-            if (mJob.SuccessV.vflag == ZalteVex.EValueFlag.EVF_Custom)
+            if (mJob.SuccessV.vflag == ZalteVex.EValueFlag.vfSelf)
             {
                 this.mAttrValue = this.mJob.SuccessV;
             }
-            else if (mJob.ErrorV.vflag == ZalteVex.EValueFlag.EVF_Custom ||
-                mJob.WarnningV.vflag == ZalteVex.EValueFlag.EVF_Custom ||
-                mJob.FailedV.vflag == ZalteVex.EValueFlag.EVF_Custom)
+            else if (mJob.ErrorV.vflag == ZalteVex.EValueFlag.vfSelf ||
+                mJob.WarnningV.vflag == ZalteVex.EValueFlag.vfSelf ||
+                mJob.FailedV.vflag == ZalteVex.EValueFlag.vfSelf)
             {
                 // This sets the value inside mAttrValue rather than replacing it, so it may also
                 // change the job's SuccessV if mAttrValue refers to it.

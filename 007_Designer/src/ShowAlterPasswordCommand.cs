@@ -3,7 +3,7 @@ using FensaNia;
 namespace Designer
 {
     /// <summary>
-    /// Opens the password change window; it is enabled only for enterprise logins.
+    /// Opens the password change window; it is enabled only for server logins.
     /// </summary>
     public class ShowAlterPasswordCommand : DesignerCommand
     {
@@ -23,7 +23,7 @@ namespace Designer
             get
             {
                 // Under any other login type the command is disabled.
-                if (CIRGlobal.LoginType == ELoginType.ENTERPRISE)
+                if (CIRGlobal.LoginType == ELoginType.Server)
                 {
                     return true;
                 }

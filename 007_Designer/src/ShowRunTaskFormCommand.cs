@@ -42,14 +42,14 @@ namespace Designer
         }
 
         /// <summary>
-        /// Enabled only when a non-system job is selected and the login type is Client.
+        /// Enabled only when a non-system job is selected and the login is a server login.
         /// </summary>
         public override bool CanExecute
         {
             get
             {
                 return GetJob() != null 
-                    &&CIRGlobal.LoginType==ELoginType.Client;
+                    &&CIRGlobal.LoginType==ELoginType.Server;
             }
         }
     }

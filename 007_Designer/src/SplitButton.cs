@@ -22,8 +22,8 @@ namespace Designer
             this.VerticalAlignment = System.Windows.VerticalAlignment.Bottom;
             this.HorizontalAlignment = System.Windows.HorizontalAlignment.Right;
             this.Margin = new System.Windows.Thickness(0, 0, 5, 2);
-            splitsource = ImageManager.CommonICON(ECommonICON.jobdesktopup).Source;
-            unsplitsource = ImageManager.CommonICON(ECommonICON.jobdesktopdown).Source;
+            splitsource = ImageManager.CommonICON(ECommonICON.CodeSplite).Source;
+            unsplitsource = ImageManager.CommonICON(ECommonICON.CodeUnSpite).Source;
             // Goes through the setter so the initial image and tooltip get assigned, not just the
             // field.
             this.MIsSplit = false;

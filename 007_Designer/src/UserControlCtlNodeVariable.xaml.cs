@@ -1,4 +1,3 @@
-using CIRUI.Tools;
 using ZalteVex;
 
 namespace Designer

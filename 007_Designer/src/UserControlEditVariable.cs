@@ -39,7 +39,7 @@ namespace Designer
             ti.Title = "私有变量";
             tabControl.Items.Add(ti);
             this.Content = tabControl;
-            Background = new SolidColorBrush(PubBase.base_CIRToolBarContainerColor());
+            Background = new SolidColorBrush(PubBase.base_SOLROLINToolBarContainerColor());
             // Index 2 is the private variable tab, because of the order tabs are added above.
             // Reordering the tabs changes which one opens first.
             tabControl.SelectedIndex = 2;

@@ -7,6 +7,7 @@ using System.Windows.Media;
 using CIRComm;
 using CIRUI;
 using CIRResources;
+using SImageManager = CIRResources.SImageManager;
 using CIRResources.SImageManager;
 using System.Collections.Generic;
 using ZalteVex;
@@ -129,9 +130,9 @@ namespace Designer
             toolBar.AddBlank(3);
             toolBar.AddChild(new UserControlSeparator());
             comboBox.SelectionChanged += new SelectionChangedEventHandler(comboBox_SelectionChanged);
-            toolBar.AddCMDButton(null, ECommonICON.COMMON_RTF_NEW, "清除").Click += new EventHandler(btn1_Click);                //添加控制按钮
+            toolBar.AddCMDButton(null, ECommonICON.MsgMsgClear, "清除").Click += new EventHandler(btn1_Click);                //添加控制按钮
             toolBar.AddChild(new UserControlSeparator());
-            toolBar.AddCMDButton(null, ECommonICON.COMMON_OPERATION_NEW_Row, "自动换行").Click += new EventHandler(btn2_Click);                //添加控制按钮
+            toolBar.AddCMDButton(null, ECommonICON.MsgAutoNewLine, "自动换行").Click += new EventHandler(btn2_Click);                //添加控制按钮
             toolBar.SetValue(Grid.RowProperty, 0);
             grid.Children.Add(toolBar);
 
@@ -244,7 +245,7 @@ namespace Designer
             this.nullUserControl.Content = rtb;
 
             this.Title = "查询结果";
-            this.Icon = SImageManager.ImageManager.CommonICON(ECommonICON.COMMON_COMPILE).Source;
+            this.Icon = SImageManager.ImageManager.CommonICON(ECommonICON.BMCompile).Source;
 
             // Because of the setter above, this shows the result list and not the placeholder.
             this.IsShowNull = true;
@@ -263,7 +264,7 @@ namespace Designer
             this.nullUserControl.Content = rtb;
 
             this.Title = "查询结果";
-            this.Icon = SImageManager.ImageManager.CommonICON(ECommonICON.COMMON_COMPILE).Source;
+            this.Icon = SImageManager.ImageManager.CommonICON(ECommonICON.BMCompile).Source;
 
             this.IsShowNull = true;
         }

@@ -46,15 +46,15 @@ namespace Designer
             // to double, so a new type needs both places changed.
             if (comboBoxType.SelectedIndex == 0)
             {
-                data.ParaType = ParaType.string_para;
+                data.ParaType = ParaType.comm;
             }
             else if (comboBoxType.SelectedIndex == 1)
             {
-                data.ParaType = ParaType.int_para;
+                data.ParaType = ParaType.date;
             }
             else
             {
-                data.ParaType = ParaType.double_para;
+                data.ParaType = ParaType.cont;
             }
 
             // When encrypted, the value comes from the password box; otherwise from the text box.
@@ -100,11 +100,11 @@ namespace Designer
                 pwdParaValue.Password = data.ParaValue;
             }
 
-            if (data.Type == ParaType.int_para)
+            if (data.Type == ParaType.date)
             {
                 comboBoxType.SelectedIndex = 1;
             }
-            else if (data.Type == ParaType.double_para)
+            else if (data.Type == ParaType.cont)
             {
                 comboBoxType.SelectedIndex = 2;
             }
@@ -643,8 +643,8 @@ namespace Designer
             // The editor starts idle; Save does nothing useful until Add or Edit sets the state.
             editState = 2;
 
-            btnHelp1.HelpCode = (int)CIRHelpCode.System.变量编辑器;
-            btnHelp1.HelpTitle = CIRHelpCode.System.变量编辑器.GetDescription();
+            btnHelp1.HelpCode = (int)CIRHelpCode.System.TCC_PRIVATE_VARV;
+            btnHelp1.HelpTitle = CIRHelpCode.System.TCC_PRIVATE_VARV.GetDescription();
 
         }
 

@@ -236,7 +236,7 @@ namespace Designer
             CIRTabItem tabItem = new CIRTabItem();
             tabItem.Content = xmlEditor;
             tabItem.Title = "模块代码";
-            tabItem.ICON = ImageManager.CommonICON(ECommonICON.codeview).Source;
+            tabItem.ICON = ImageManager.CommonICON(ECommonICON.BMModulCode).Source;
             // The context menu is handed the editor and is not stored here.
             ContextMenuXMLEditor menu6 = new Designer.ContextMenuXMLEditor(xmlEditor.MEditor);
             tabItem.BorderThickness = new System.Windows.Thickness(0);
@@ -246,7 +246,7 @@ namespace Designer
             CIRTabItem tabFlowView = new CIRTabItem();
             tabFlowView.Content = mRelationAndTree;
             tabFlowView.Title = "模块视图";
-            tabFlowView.ICON = ImageManager.CommonICON(ECommonICON.moveview).Source;
+            tabFlowView.ICON = ImageManager.CommonICON(ECommonICON.BMModulJobRelation).Source;
             tabFlowView.BorderThickness = new System.Windows.Thickness(0);
             tab.Items.Add(tabFlowView);
 
@@ -266,7 +266,7 @@ namespace Designer
             this.Content = grid;
 
             //设置背景色
-            this.Background = new System.Windows.Media.SolidColorBrush(PubBase.base_CIRToolBarContainerColor());
+            this.Background = new System.Windows.Media.SolidColorBrush(PubBase.base_SOLROLINToolBarContainerColor());
 
             //设置默认选项
             this.IsShowView = true;

@@ -93,31 +93,31 @@ namespace Designer
         private void InitToolBar()
         {
             AddBlank(8);
-            UserContrlToolButton button = this.AddNewButton(true, ECommonICON.jobrelationview, "隐藏关系图");
+            UserContrlToolButton button = this.AddNewButton(true, ECommonICON.BMRelationPictureForm, "隐藏关系图");
             button.Click += new EventHandler(btnShowRelation_Click);
             // The diagram starts visible; the tree's state is decided in Loaded according to the
             // flow type.
             button.IsSelect = true;
             this.btnShowRelation = button;
 
-            UserContrlToolButton button2 = this.AddNewButton(true, ECommonICON.jobtreeview, "隐藏节点树");
+            UserContrlToolButton button2 = this.AddNewButton(true, ECommonICON.BMRelationTreeForm, "隐藏节点树");
             button2.Click += new EventHandler(this.btnShowTree_Click);
             this.btnShowTree = button2;
             AddChild(Separator1);
 
-            this.btnMainModul = this.AddNewButton(false, ECommonICON.mainmodul, "主模块");
+            this.btnMainModul = this.AddNewButton(false, ECommonICON.BMMainModule, "主模块");
             this.btnMainModul.Click += new EventHandler(this.btnMainModul_Click);
-            this.btnLastModul = this.AddNewButton(false, ECommonICON.lastmodul, "上级模块");
+            this.btnLastModul = this.AddNewButton(false, ECommonICON.BMLastModul, "上级模块");
             this.btnLastModul.Click += new EventHandler(this.btnLastModul_Click);
-            this.btnShowDesc = this.AddNewButton(false, ECommonICON.showdescription, "显示名称");
+            this.btnShowDesc = this.AddNewButton(false, ECommonICON.BMShowDesc, "显示名称");
             // AddNewButton was given false, so selectability is turned on afterwards for this
             // toggle.
             this.btnShowDesc.HasSelect = true;
             this.btnShowDesc.IsSelect = true;
             this.btnShowDesc.Click += new EventHandler(this.btnShowDesc_Click);
             AddChild(Separator2);
-            this.btnJobProperty =this.AddCMDButton(new ShowPropertyFormCommand(), ECommonICON.job_editor, "属性");
-            this.AddCMDButton(Commands.CMDRelationAndTreeToSelected, ECommonICON.jobtoitem, "到当前选中项");
+            this.btnJobProperty =this.AddCMDButton(new ShowPropertyFormCommand(), ECommonICON.BMJobAttribute, "属性");
+            this.AddCMDButton(Commands.CMDRelationAndTreeToSelected, ECommonICON.BMRelationCurrItem, "到当前选中项");
             
             AddChild(new UserControlSeparator());
             AddBlank(8);
@@ -151,7 +151,7 @@ namespace Designer
         void UserControlModulDesignerToolBar_Loaded(object sender, RoutedEventArgs e)
         {
             //根据流程类型决定是否显示节点树
-            if (mModul.Parent.Parent.MFlowType == ETCCType.TREE)
+            if (mModul.Parent.Parent.MFlowType == ETCCType.Timer)
             {
                 btnShowTree.IsSelect = true;
 

@@ -150,13 +150,13 @@ namespace Designer
 
         #region objectmanage
         /// <summary>
-        /// The flow type picks the graph context menu: the 顺控 type gets ContextMenuDesignerGraph
+        /// The flow type picks the graph context menu: the Flow (顺控) type gets ContextMenuDesignerGraph
         /// and every other type gets the timer variant.
         /// </summary>
         private void InitObject()
         {
             ContextMenuJobRelation menu1 = new ContextMenuJobRelation();
-            if (mModul.Parent.Parent.MFlowType == ETCCType.顺控)
+            if (mModul.Parent.Parent.MFlowType == ETCCType.Flow)
             {
                 jobRelation = new UserControlModulJobRelation(mModul, menu1, new ContextMenuDesignerGraph(), CIRGlobal.License.IsExpired);
             }
@@ -195,7 +195,7 @@ namespace Designer
                 if (sender != null)
                 {
                     CData_Job mJob = sender as CData_Job;
-                    if (mJob.NodeAttr == EJobNodeAttr.扩展 && mJob.TypeName == "include")
+                    if (mJob.NodeAttr == EJobNodeAttr.jnaJobNode && mJob.TypeName == "include")
                     {
                         CData_Modul md = mJob.Parent.Parent.Parent.GetByName(mJob.Name);
                         // Unlike the flow branches, this one does not return after the message, so
@@ -206,7 +206,7 @@ namespace Designer
                         }
                         Global.MainForm.MAvalonDockCtl.ShowModulDesignerJobRelation(md);
                     }
-                    else if (mJob.NodeAttr == EJobNodeAttr.扩展 && mJob.TypeName == "flow")
+                    else if (mJob.NodeAttr == EJobNodeAttr.jnaJobNode && mJob.TypeName == "flow")
                     {
                         CData_Flow flow = Global.ZalteVex.GetAllCData_Flow().Find(c => c.FlowName == mJob.ProgName);
                         if (flow == null)
@@ -216,7 +216,7 @@ namespace Designer
                         }
                         Global.MainForm.MAvalonDockCtl.ShowModulDesignerJobRelation(flow.StartModul);
                     }
-                    else if (mJob.NodeAttr == EJobNodeAttr.扩展 && mJob.TypeName == "monitcc")
+                    else if (mJob.NodeAttr == EJobNodeAttr.jnaJobNode && mJob.TypeName == "monitcc")
                     {
                         CData_Flow flow = Global.ZalteVex.GetAllCData_Flow().Find(c => c.FlowName == mJob.Para.value);
                         if (flow == null)

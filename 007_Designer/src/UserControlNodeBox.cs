@@ -98,8 +98,8 @@ namespace Designer
 
         private void AddGroupNode()
         {
-            AddOneNode(WrapPanelGroup, ImageManager.GetJobRelationImageDefault(EJobNodeImageType.SERIAL).Source, "serial", "串行组节点", 0);
-            AddOneNode(WrapPanelGroup, ImageManager.GetJobRelationImageDefault(EJobNodeImageType.PARALLEL).Source, "parallel", "并行组节点", 0);
+            AddOneNode(WrapPanelGroup, ImageManager.GetJobRelationImageDefault(EJobNodeImageType.Serial).Source, "serial", "串行组节点", 0);
+            AddOneNode(WrapPanelGroup, ImageManager.GetJobRelationImageDefault(EJobNodeImageType.Parallel).Source, "parallel", "并行组节点", 0);
         }
 
         private void AddJobNode()

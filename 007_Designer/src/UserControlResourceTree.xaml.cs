@@ -11,6 +11,7 @@ namespace Designer
     using ZalteVex;
     using FensaNia;
     using CIRResources;
+    using SImageManager = CIRResources.SImageManager;
     using CIRUI;
 
     /// <summary>
@@ -476,14 +477,14 @@ namespace Designer
                 CData_Flow flow = this.tree.SelectedCIRItem.Tag as CData_Flow;
                 // The icon choice is shared with creation: timer beats sub-flow, and bold text
                 // marks the checked-out state.
-                ECommonICON icontype = ECommonICON.Flow;
+                ECommonICON icontype = ECommonICON.BMResourceNodeFlow;
                 if (flow.MFlowType == ETCCType.Timer)
                 {
-                    icontype = ECommonICON.Timer;
+                    icontype = ECommonICON.BMResourceNodeTimer;
                 }
                 else if (flow.IsSubFlow)
                 {
-                    icontype = ECommonICON.SubFlow;
+                    icontype = ECommonICON.BMResourceNodeSubFlow;
                 }
                 this.tree.SelectedCIRItem.ICONSource = SImageManager.ImageManager.CommonICON(icontype).Source;
                 this.tree.SelectedCIRItem.MTextBlock.FontWeight = FontWeights.Normal;
@@ -504,14 +505,14 @@ namespace Designer
             }
 
 
-            ECommonICON icontype = ECommonICON.Flow;
+            ECommonICON icontype = ECommonICON.BMResourceNodeFlow;
             if (flow.MFlowType == ETCCType.Timer)
             {
-                icontype = ECommonICON.Timer;
+                icontype = ECommonICON.BMResourceNodeTimer;
             }
             else if (flow.IsSubFlow)
             {
-                icontype = ECommonICON.SubFlow;
+                icontype = ECommonICON.BMResourceNodeSubFlow;
             }
             item.ICONSource = SImageManager.ImageManager.CommonICON(icontype).Source;
             item.MTextBlock.FontWeight = FontWeights.Normal;
@@ -525,14 +526,14 @@ namespace Designer
             if (this.tree.SelectedCIRItem.Tag is CData_Flow)
             {
                 CData_Flow flow = this.tree.SelectedCIRItem.Tag as CData_Flow;
-                ECommonICON icontype = ECommonICON.FlowCheckOut;
+                ECommonICON icontype = ECommonICON.BMResourceNodeFlowCheckOut;
                 if (flow.MFlowType == ETCCType.Timer)
                 {
-                    icontype = ECommonICON.TimerCheckOut;
+                    icontype = ECommonICON.BMResourceNodeTimerCheckOut;
                 }
                 else if (flow.IsSubFlow)
                 {
-                    icontype = ECommonICON.SubFlowCheckOut;
+                    icontype = ECommonICON.BMResourceNodeSubFlowCheckOut;
                 }
                 this.tree.SelectedCIRItem.ICONSource = SImageManager.ImageManager.CommonICON(icontype).Source;
                 this.tree.SelectedCIRItem.MTextBlock.FontWeight = FontWeights.Bold;
@@ -749,14 +750,14 @@ namespace Designer
                 {
                     SetTitleAndTooltip(selectitem);
                     // 修改资源树节点图标
-                    ECommonICON icontype = ECommonICON.FlowCheckOut;
+                    ECommonICON icontype = ECommonICON.BMResourceNodeFlowCheckOut;
                     if (flowobject.MFlowType == ETCCType.Timer)
                     {
-                        icontype = ECommonICON.TimerCheckOut;
+                        icontype = ECommonICON.BMResourceNodeTimerCheckOut;
                     }
                     else if (flowobject.IsSubFlow)
                     {
-                        icontype = ECommonICON.SubFlowCheckOut;
+                        icontype = ECommonICON.BMResourceNodeSubFlowCheckOut;
                     }
                     selectitem.ICONSource = SImageManager.ImageManager.CommonICON(icontype).Source;
                 }
@@ -787,7 +788,7 @@ namespace Designer
             {
                 EventModulFieldValueChangeArgs args = e as EventModulFieldValueChangeArgs;
                 CData_Modul modulobject = sender as CData_Modul;
-                if (args.ModulFieldID == EModulFieldID.Source)
+                if (args.ModulFieldID == EModulFieldID.XMLString)
                 { 
                     // 重新编译模块，生成模块代码
                     Global.ZalteVex.CIRCompile.CompileModul_Code(modulobject);
@@ -797,7 +798,7 @@ namespace Designer
                     bool resultOk = false;
                     string oldvalue = "";
                     string newvalue = "";
-                    if (args.ModulFieldID == EModulFieldID.Name)
+                    if (args.ModulFieldID == EModulFieldID.ModulName)
                     {
                         oldvalue = args.OldValue as string;
                         newvalue = args.NewValue as string;
@@ -818,9 +819,9 @@ namespace Designer
 
                         // A Name change shows no error dialog here, unlike the Describe branch; a
                         // failure still falls through to the rollback below.
-                        resultOk = CommInfo.mRecvInfo2722.XYM == CIRComm.ERetCode.Success ? true : false;
+                        resultOk = CommInfo.mRecvInfo2722.XYM == CIRComm.ERetCode.success ? true : false;
                     }
-                    if (args.ModulFieldID == EModulFieldID.Describe)
+                    if (args.ModulFieldID == EModulFieldID.Desc)
                     {
                         oldvalue = args.OldValue as string;
                         newvalue = args.NewValue as string;
@@ -836,7 +837,7 @@ namespace Designer
                         CommInfo.mSendInfo2723.moduldesc = newvalue;
                         CIRAdapters.MAdapter2723.Run();
 
-                        resultOk = CommInfo.mRecvInfo2723.XYM == CIRComm.ERetCode.Success ? true : false;
+                        resultOk = CommInfo.mRecvInfo2723.XYM == CIRComm.ERetCode.success ? true : false;
                         if (resultOk == false)
                         { 
                              CIRMessageBox.ShowError("修改失败\r\n原因:"+CommInfo.mRecvInfo2723.retmsg);
@@ -848,7 +849,7 @@ namespace Designer
                     // nothing is rolled back, because both rollback branches test the field ID.
                     if(resultOk==false)  // 修改服务器没有成功，回滚本地数据
                     { 
-                         if (args.ModulFieldID == EModulFieldID.Name)
+                         if (args.ModulFieldID == EModulFieldID.ModulName)
                          {
                              // Change events are switched off while the old value is restored, so
                              // the rollback does not raise ModulChanged and send another server
@@ -857,7 +858,7 @@ namespace Designer
                              modulobject.ModulName = oldvalue;
                              modulobject.IsModulChangeEventActive = true;
                          }
-                         else if (args.ModulFieldID == EModulFieldID.Describe)
+                         else if (args.ModulFieldID == EModulFieldID.Desc)
                          {
                              modulobject.IsModulChangeEventActive = false;
                              modulobject.Desc = oldvalue;
@@ -886,7 +887,7 @@ namespace Designer
                 string oldvalue = args.OldValue as string;
                 string newvalue = args.NewValue as string;
          
-                if (args.FlowFieldID == EFlowFieldID.Name)
+                if (args.FlowFieldID == EFlowFieldID.FlowName)
                 {
                     CommInfo.mSendInfo2712.clear();
                     CommInfo.mSendInfo2712.uniqueid = FensaNia.CIRGlobal.UniqueID;
@@ -901,7 +902,7 @@ namespace Designer
                     CommInfo.mSendInfo2712.oldflowname = oldvalue;
                     CIRAdapters.MAdapter2712.Run();
 
-                    resultOk = CommInfo.mRecvInfo2712.XYM == CIRComm.ERetCode.Success ? true:false;
+                    resultOk = CommInfo.mRecvInfo2712.XYM == CIRComm.ERetCode.success ? true:false;
                     if (resultOk == false)
                     { 
                         CIRMessageBox.ShowError("修改失败\r\n原因:" + CommInfo.mRecvInfo2712.retmsg);
@@ -918,7 +919,7 @@ namespace Designer
                     CommInfo.mSendInfo2714.privilege = newvalue;
                     CIRAdapters.MAdapter2714.Run();
 
-                    resultOk = CommInfo.mRecvInfo2714.XYM == CIRComm.ERetCode.Success ? true : false;
+                    resultOk = CommInfo.mRecvInfo2714.XYM == CIRComm.ERetCode.success ? true : false;
                     if (resultOk == false)
                     { 
                           CIRMessageBox.ShowError("修改失败\r\n原因:" + CommInfo.mRecvInfo2714.retmsg);
@@ -934,7 +935,7 @@ namespace Designer
 
                     CommInfo.mSendInfo2714.usergroups = newvalue;
                     CIRAdapters.MAdapter2714.Run();
-                    resultOk = CommInfo.mRecvInfo2714.XYM == CIRComm.ERetCode.Success ? true : false;
+                    resultOk = CommInfo.mRecvInfo2714.XYM == CIRComm.ERetCode.success ? true : false;
                     if (resultOk == false)
                     { 
                          CIRMessageBox.ShowError("修改失败\r\n原因:" + CommInfo.mRecvInfo2714.retmsg);
@@ -950,7 +951,7 @@ namespace Designer
 
                     CommInfo.mSendInfo2714.owners = newvalue;
                     CIRAdapters.MAdapter2714.Run();
-                    resultOk = CommInfo.mRecvInfo2714.XYM == CIRComm.ERetCode.Success ? true : false;
+                    resultOk = CommInfo.mRecvInfo2714.XYM == CIRComm.ERetCode.success ? true : false;
                     if (resultOk == false)
                     { 
                         CIRMessageBox.ShowError("修改失败\r\n原因:" + CommInfo.mRecvInfo2714.retmsg);
@@ -993,7 +994,7 @@ namespace Designer
                     }
                     CIRAdapters.MAdapter2713.Run();
 
-                    resultOk = CommInfo.mRecvInfo2713.XYM == CIRComm.ERetCode.Success ? true : false;
+                    resultOk = CommInfo.mRecvInfo2713.XYM == CIRComm.ERetCode.success ? true : false;
                 }
                 if (resultOk == false)  // 修改服务器没有成功，回滚本地数据
                 {
@@ -1001,11 +1002,11 @@ namespace Designer
                     // not raise FlowChanged again and repeat the server call.
                     modulobject.IsFlowChangeEventActive = false;
 
-                    if (args.FlowFieldID == EFlowFieldID.Name)
+                    if (args.FlowFieldID == EFlowFieldID.FlowName)
                     {
                         modulobject.FlowName = args.OldValue as string;
                     }
-                    else if (args.FlowFieldID == EFlowFieldID.Describe)
+                    else if (args.FlowFieldID == EFlowFieldID.Desc)
                     {
                         modulobject.Desc = args.OldValue as string;
                     }
@@ -1469,7 +1470,7 @@ namespace Designer
                         {
                             citem.ContextMenu = contextmenu;
                         }
-                        else if (tcc.EFlowType == ETCCType.Normal && contextmenu is ContextMenuTCCFlow)
+                        else if (tcc.EFlowType == ETCCType.Flow && contextmenu is ContextMenuTCCFlow)
                         {
                             citem.ContextMenu = contextmenu;
                         }
@@ -1493,7 +1494,7 @@ namespace Designer
             if (data is ZalteVex)  // 根节点
             {
                 ZalteVex data1 = data as ZalteVex;
-                item = new CIRTreeViewItem(SImageManager.ImageManager.CommonICON(ECommonICON.System).Source, data1.CIRName);
+                item = new CIRTreeViewItem(SImageManager.ImageManager.CommonICON(ECommonICON.BMResourceNodeCIR).Source, data1.CIRName);
                 // A Grid child is a placeholder so the node shows an expander before its real
                 // children exist; item_Expanded removes it and builds the children on first
                 // expand.
@@ -1502,7 +1503,7 @@ namespace Designer
             else if (data is CData_App)  // 工程节点
             {
                 CData_App appdata = data as CData_App;
-                item = new CIRTreeViewItem(SImageManager.ImageManager.CommonICON(ECommonICON.Apps).Source, appdata.AppName);
+                item = new CIRTreeViewItem(SImageManager.ImageManager.CommonICON(ECommonICON.BMResourceNodeApp).Source, appdata.AppName);
                 item.Items.Add(new Grid());
                 item.ContextMenu = this.appContextMenu;
             }
@@ -1511,12 +1512,12 @@ namespace Designer
                 CData_TCC tccdata = data as CData_TCC;
                 if (tccdata.EFlowType == ETCCType.Timer)
                 {
-                    item = new CIRTreeViewItem(SImageManager.ImageManager.CommonICON(ECommonICON.WinOK).Source,SImageManager.ImageManager.CommonICON(ECommonICON.WinCannel).Source, tccdata.EFlowType.GetDescription());
+                    item = new CIRTreeViewItem(SImageManager.ImageManager.CommonICON(ECommonICON.BMFolderClosed).Source,SImageManager.ImageManager.CommonICON(ECommonICON.BMFolderOpened).Source, tccdata.EFlowType.GetDescription());
                     item.ContextMenu = this.tccTimerContextMenu;
                 }
                 else
                 {
-                    item = new CIRTreeViewItem(SImageManager.ImageManager.CommonICON(ECommonICON.WinOK).Source,SImageManager.ImageManager.CommonICON(ECommonICON.WinCannel).Source, tccdata.EFlowType.GetDescription());
+                    item = new CIRTreeViewItem(SImageManager.ImageManager.CommonICON(ECommonICON.BMFolderClosed).Source,SImageManager.ImageManager.CommonICON(ECommonICON.BMFolderOpened).Source, tccdata.EFlowType.GetDescription());
                     item.ContextMenu = this.tccFlowContextMenu;
                 }
                 item.Items.Add(new Grid());
@@ -1524,14 +1525,14 @@ namespace Designer
             else if (data is CData_Flow)  // 控制图节点
             {
                 CData_Flow flowdata = data as CData_Flow;
-                ECommonICON icontype = ECommonICON.Flow;
+                ECommonICON icontype = ECommonICON.BMResourceNodeFlow;
                 if (flowdata.MFlowType == ETCCType.Timer)
                 {
-                    icontype = ECommonICON.Timer;
+                    icontype = ECommonICON.BMResourceNodeTimer;
                 }
                 else if (flowdata.IsSubFlow)
                 {
-                    icontype = ECommonICON.SubFlow;
+                    icontype = ECommonICON.BMResourceNodeSubFlow;
                 }
                 item = new CIRTreeViewItem(SImageManager.ImageManager.CommonICON(icontype).Source, flowdata.FlowName);
                 item.Items.Add(new Grid());
@@ -1541,25 +1542,25 @@ namespace Designer
             {
                 if ((data as CDataContainer_Para).Parent is CData_App)
                 {
-                    item = new CIRTreeViewItem(SImageManager.ImageManager.CommonICON(ECommonICON.VariableFile).Source, "工程变量");
+                    item = new CIRTreeViewItem(SImageManager.ImageManager.CommonICON(ECommonICON.BMResourceNodeFlowVariable).Source, "工程变量");
                     item.ContextMenu = this.appVariableContextMenu;
                 }
                 else
                 {
-                    item = new CIRTreeViewItem(SImageManager.ImageManager.CommonICON(ECommonICON.VariableFile).Source, "私有变量");
+                    item = new CIRTreeViewItem(SImageManager.ImageManager.CommonICON(ECommonICON.BMResourceNodeFlowVariable).Source, "私有变量");
                     item.ContextMenu = this.tccVariableContextMenu;
                 }
             }
             else if (data is CDataContainer_Modul)   // 模块文件夹
             {
-                item = new CIRTreeViewItem(SImageManager.ImageManager.CommonICON(ECommonICON.WinOK).Source,SImageManager.ImageManager.CommonICON(ECommonICON.WinCannel).Source,"模块");
+                item = new CIRTreeViewItem(SImageManager.ImageManager.CommonICON(ECommonICON.BMFolderClosed).Source,SImageManager.ImageManager.CommonICON(ECommonICON.BMFolderOpened).Source,"模块");
                 item.Items.Add(new Grid());
                 item.ContextMenu = this.modulrootContextMenu;
             }
             else if (data is CData_Modul)  // 模块节点
             {
                 CData_Modul moduldata = data as CData_Modul;
-                item = new CIRTreeViewItem(SImageManager.ImageManager.CommonICON(ECommonICON.Modul).Source, moduldata.ModulName);
+                item = new CIRTreeViewItem(SImageManager.ImageManager.CommonICON(ECommonICON.BMResourceNodeModule).Source, moduldata.ModulName);
                 item.ContextMenu = this.modulContextMenu;
             }
             else
@@ -1776,7 +1777,7 @@ namespace Designer
                     // adds new flows by these indexes, so reordering these three calls breaks it.
                     this.AddOneNode(item, appdata.DataContainer_AppPara);
 
-                    CData_TCC tccnormal = new CData_TCC(ETCCType.Normal, appdata);
+                    CData_TCC tccnormal = new CData_TCC(ETCCType.Flow, appdata);
                     this.AddOneNode(item, tccnormal);
 
                     CData_TCC tcctimer = new CData_TCC(ETCCType.Timer, appdata);
@@ -1799,7 +1800,7 @@ namespace Designer
 
                     // The module container is opened and the flow compiled only while it is still
                     // Disable, so expanding the same flow again does not reload or recompile it.
-                    if (flowdata.DataContainer_Modul.OptionState == EOptionState.Disable)
+                    if (flowdata.DataContainer_Modul.OptionState == EOptionState.ostClose)
                     {
                         // The sorted list built here is discarded; the call is kept for the side
                         // effect of Open().

@@ -88,10 +88,10 @@ namespace Designer
             
 			// Buttons are added in display order; the separators between them are children too, so
 			// inserting a button here shifts every later item along the bar.
-			btnOpenTree = AddNewButton(CIRResources.ECommonICON.zhankaisuoyougongnengjiedian, "展开");
+			btnOpenTree = AddNewButton(CIRResources.ECommonICON.BMResourceExpand, "展开");
 			btnOpenTree.Click += new EventHandler(btnOpenTree_Click);
 
-			btnCloseTree = AddNewButton(CIRResources.ECommonICON.shousuosuoyougongnengjiedian, "收缩");
+			btnCloseTree = AddNewButton(CIRResources.ECommonICON.BMResourceCollapse, "收缩");
 			btnCloseTree.Click += new EventHandler(btnCloseTree_Click);
 
 			this.AddChild(new CIRUI.UserControlSeparator());
@@ -99,12 +99,12 @@ namespace Designer
 			// The search button gets no handler here; the owning panel subscribes through
 			// ResourceSearchButton, because the search text box lives in that panel, not in this
 			// toolbar.
-			btnResourceSearch = AddNewButton(CIRResources.ECommonICON.chazhao, "查询");
+			btnResourceSearch = AddNewButton(CIRResources.ECommonICON.BMResourceSearch, "查询");
 
 
 			this.AddChild(new CIRUI.UserControlSeparator());
 
-			btnShowDescription = AddNewButton(CIRResources.ECommonICON.xianshimingcheng, "显示名称");
+			btnShowDescription = AddNewButton(CIRResources.ECommonICON.BMShowDesc, "显示名称");
 			// HasSelect makes the button a toggle, and it starts selected so that the tree begins
 			// by showing remarks, matching IsShowDescription = true set by the panel.
 			btnShowDescription.HasSelect = true;

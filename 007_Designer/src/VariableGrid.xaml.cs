@@ -79,7 +79,7 @@ namespace Designer
             {
                 return false;
             }
-            if (para.ParaType == ParaType.Normal || para.ParaType == ParaType.Date)
+            if (para.ParaType == ParaType.comm || para.ParaType == ParaType.date)
             {
                 if (modiobject.ParaValue != para.ParaValue)
                 {

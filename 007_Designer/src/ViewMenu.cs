@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 
 using CIRComm;
-using CIRComm.Command;
 using ZalteVex;
 using FensaNia;
 using CIRUI;
@@ -52,30 +51,30 @@ namespace Designer
         {
             // Both bar items start checked. Any code that hides a bar must clear the matching
             // check through the public properties, or the mark and the bar drift apart.
-            mModulToolBarMenuItem=this.AddCIRMenuItem("工具栏", Commands.CMDShowMainToolBar, ECommonICON.CIRICON_CHECK_ON);
+            mModulToolBarMenuItem=this.AddCIRMenuItem("工具栏", Commands.CMDShowMainToolBar, ECommonICON.BMToolBar);
             mModulToolBarMenuItem.IsChecked = true;
-            mModulStatusBarMenuItem = this.AddCIRMenuItem("状态栏", Commands.CMDShowStatusBar, ECommonICON.CIRICON_CHECK_ON01);
+            mModulStatusBarMenuItem = this.AddCIRMenuItem("状态栏", Commands.CMDShowStatusBar, ECommonICON.BMStatusBar);
             mModulStatusBarMenuItem.IsChecked = true;
             this.AddSeparator();
             // Panel toggles each get a new command instance. The bar toggles and the compile
             // output reuse the shared instances in Commands.
-            mResourceTreeMenuItem = this.AddCIRMenuItem("资源管理器", new ShowResourceTreeCommand(), ECommonICON.CIRICON_ResourceTreeF8,MainWindowCommandBinding.F8);
+            mResourceTreeMenuItem = this.AddCIRMenuItem("资源管理器", new ShowResourceTreeCommand(), ECommonICON.BMResourceTree,MainWindowCommandBinding.F8);
             this.AddSeparator();
-            mModulDesignerCodeMenuItem = this.AddCIRMenuItem("模块代码", new ShowModulXmlEditorCommand(), ECommonICON.CIRICON_ModulXmlF12, MainWindowCommandBinding.F12);
-            mModulDesignerRelationMenuItem = this.AddCIRMenuItem("模块视图", new ShowModulJobRelationCommand(), ECommonICON.CIRICON_ModulViewF11, MainWindowCommandBinding.F11);
-            mVariableMenuItem = this.AddCIRMenuItem("私有变量", new ShowTccVariableCommand(), ECommonICON.CIRICON_PROPERTY);
+            mModulDesignerCodeMenuItem = this.AddCIRMenuItem("模块代码", new ShowModulXmlEditorCommand(), ECommonICON.BMModulCode, MainWindowCommandBinding.F12);
+            mModulDesignerRelationMenuItem = this.AddCIRMenuItem("模块视图", new ShowModulJobRelationCommand(), ECommonICON.BMModulJobRelation, MainWindowCommandBinding.F11);
+            mVariableMenuItem = this.AddCIRMenuItem("私有变量", new ShowTccVariableCommand(), ECommonICON.BMFlowVariable);
             this.AddSeparator();
 
             // CTRL_W, CTRL_R and CTRL_O are claimed here. F8 to F12 go to the panel items, so a
             // new shortcut has to avoid all of these.
-            mErrMsgFormMenuItem = this.AddCIRMenuItem("代码错误列表", new ShowErrMsgFormCommand(), ECommonICON.CIRICON_ERRCODE, MainWindowCommandBinding.CTRL_W); ;
-            mSearchResultFormMenuItem = this.AddCIRMenuItem("查询结果列表", new ShowSearchResultFormCommand(), ECommonICON.CIRICON_Search, MainWindowCommandBinding.CTRL_R);
-            mFlowCompileInfoMenuItem = this.AddCIRMenuItem("编译输出", Commands.CMDShowFlowCompileInfo, ECommonICON.CIRICON_COMPILE, MainWindowCommandBinding.CTRL_O);
+            mErrMsgFormMenuItem = this.AddCIRMenuItem("代码错误列表", new ShowErrMsgFormCommand(), ECommonICON.BMModulCodeErrorList, MainWindowCommandBinding.CTRL_W); ;
+            mSearchResultFormMenuItem = this.AddCIRMenuItem("查询结果列表", new ShowSearchResultFormCommand(), ECommonICON.BMModulCodeSearchResultList, MainWindowCommandBinding.CTRL_R);
+            mFlowCompileInfoMenuItem = this.AddCIRMenuItem("编译输出", Commands.CMDShowFlowCompileInfo, ECommonICON.BMModulCodeCompileOutput, MainWindowCommandBinding.CTRL_O);
             this.AddSeparator();
              
-            mNodeBoxMenuItem = this.AddCIRMenuItem("工具箱", new ShowNodeBoxCommand(), ECommonICON.CIRICON_ToolBoxF10, MainWindowCommandBinding.F10);
+            mNodeBoxMenuItem = this.AddCIRMenuItem("工具箱", new ShowNodeBoxCommand(), ECommonICON.BMNodeBox, MainWindowCommandBinding.F10);
 
-            mPropertyFormMenuItem = this.AddCIRMenuItem("属性", new ShowPropertyFormCommand(), ECommonICON.CIRICON_PROPERTY, MainWindowCommandBinding.F9);
+            mPropertyFormMenuItem = this.AddCIRMenuItem("属性", new ShowPropertyFormCommand(), ECommonICON.BMProperty, MainWindowCommandBinding.F9);
 
 
         }

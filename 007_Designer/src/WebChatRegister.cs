@@ -35,7 +35,7 @@ namespace Designer
             CommInfo.mSendInfo8042.clear();
             CommInfo.mSendInfo8042.licence = uc.InputCodes;
             CIRAdapters.MAdapter8042.Run();
-            if (CommInfo.mRecvInfo8042.XYM == ERetCode.Type0)
+            if (CommInfo.mRecvInfo8042.XYM == ERetCode.success)
             {
                 CIRMessageBox.ShowInfo(string.Format("{0},{1}", CommInfo.mRecvInfo8042.retmsg, "请重新登录客户端"));
             }

@@ -2,7 +2,6 @@ using System.Windows.Controls;
 using System.Windows;
 
 using CIRComm;
-using CIRComm.Command;
 using ZalteVex;
 using FensaNia;
 using CIRUI;
@@ -23,7 +22,7 @@ namespace Designer
         {
             // This placeholder gives the header a child, so WPF treats it as a submenu and raises
             // SubmenuOpened. It is cleared and replaced on every open.
-            AddCIRMenuItem("BUG", null, ECommonICON.CIRICON_Bug);//用于显示空白
+            AddCIRMenuItem("BUG", null, ECommonICON.NULLICON);//用于显示空白
 
             this.SubmenuOpened += new RoutedEventHandler(WindowsMenu_SubmenuOpened);
         }
@@ -47,18 +46,18 @@ namespace Designer
                 // split or merge.
                 if (!doc.ModulDesigner.MSplitButton.MIsSplit)
                 {
-                    CIRMenuItem cMenu = AddCIRMenuItem("拆分代码窗口", Commands.CMDSplitCodoForm, ECommonICON.CIRICON_SPLIT);
+                    CIRMenuItem cMenu = AddCIRMenuItem("拆分代码窗口", Commands.CMDSplitCodoForm, ECommonICON.CodeSplite);
                     cMenu.IsEnabled = true;
                 }
                 else
                 {
-                    CIRMenuItem cMenu = AddCIRMenuItem("合并代码窗口", Commands.CMDSplitCodoForm, ECommonICON.CIRICON_MERGE);
+                    CIRMenuItem cMenu = AddCIRMenuItem("合并代码窗口", Commands.CMDSplitCodoForm, ECommonICON.CodeUnSpite);
                     cMenu.IsEnabled = true;
                 }
             }
             else
             {
-                CIRMenuItem menu = AddCIRMenuItem("拆分代码窗口", null, ECommonICON.CIRICON_SPLIT);
+                CIRMenuItem menu = AddCIRMenuItem("拆分代码窗口", null, ECommonICON.CodeSplite);
                 menu.IsEnabled = false;
             }
             this.AddSeparator();
@@ -69,9 +68,9 @@ namespace Designer
         /// </summary>
         private void LoadDockManage()
         {
-            CIRMenuItem floatMunuItem = AddCIRMenuItem("浮动", Commands.CMDDockFloat, ECommonICON.CIRICON_FLOATING);
-            CIRMenuItem dockMunuItem = AddCIRMenuItem("停靠", Commands.CMDDockRely, ECommonICON.CIRICON_DOCK);
-            CIRMenuItem tabbedDictMunuItem = AddCIRMenuItem("以选项卡式停靠", Commands.CMDDockTabbedRely, ECommonICON.CIRICON_DOCKTABBED);
+            CIRMenuItem floatMunuItem = AddCIRMenuItem("浮动", Commands.CMDDockFloat, ECommonICON.BMDockFloat);
+            CIRMenuItem dockMunuItem = AddCIRMenuItem("停靠", Commands.CMDDockRely, ECommonICON.BMDockRely);
+            CIRMenuItem tabbedDictMunuItem = AddCIRMenuItem("以选项卡式停靠", Commands.CMDDockTabbedRely, ECommonICON.BMDockTabbedRely);
             this.AddSeparator();
             object doc = Global.MainForm.dockManager.ActiveContent;
             floatMunuItem.IsEnabled = false;
@@ -93,7 +92,7 @@ namespace Designer
                 DocumentContent doc = c as DocumentContent;
                 if (doc != null)
                 {
-                    newMenuItem = AddCIRMenuItem(doc.Title, null, ECommonICON.CIRICON_PAGE);
+                    newMenuItem = AddCIRMenuItem(doc.Title, null, ECommonICON.BMModulDesigner);
                     newMenuItem.Tag = doc;
                     newMenuItem.Click += new RoutedEventHandler(menuitem_Click);
                     if (c == Global.MainForm.dockManager.ActiveDocument)
@@ -139,13 +138,13 @@ namespace Designer
 
             LoadDockManage();
 
-            AddCIRMenuItem("关闭", Commands.CMDCloseOneDocument, ECommonICON.CIRICON_CLOSE, MainWindowCommandBinding.Common);
+            AddCIRMenuItem("关闭", Commands.CMDCloseOneDocument, ECommonICON.BMClose, MainWindowCommandBinding.Common);
 
-            AddCIRMenuItem("关闭所有", Commands.CMDCloseAllDocument, ECommonICON.CIRICON_X, MainWindowCommandBinding.Common);
+            AddCIRMenuItem("关闭所有", Commands.CMDCloseAllDocument, ECommonICON.BMCloseAll, MainWindowCommandBinding.Common);
             this.AddSeparator();
 
             LoadDocumentItem();
-            AddCIRMenuItem("窗口(W)...", Commands.CMDShowDockFormListDialog, ECommonICON.CIRICON_WindowList);
+            AddCIRMenuItem("窗口(W)...", Commands.CMDShowDockFormListDialog, ECommonICON.BMShowDockFormListDialog);
         }
 
 

@@ -1,4 +1,3 @@
-using CIRUI.Graph;
 using System.Windows;
 using System.Windows.Media;
 using System.Collections.ObjectModel;
@@ -57,7 +56,7 @@ namespace Designer.UI
                     continue;
                 JobTypes.Add(type);
             }
-            ICONSearch = CIRResources.SImageManager.ImageManager.CommonICON(ECommonICON.ICON28).Source;
+            ICONSearch = CIRResources.SImageManager.ImageManager.CommonICON(ECommonICON.BMSearch).Source;
         }
     }
 }

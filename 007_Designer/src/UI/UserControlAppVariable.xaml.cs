@@ -82,8 +82,8 @@ namespace Designer.UI
             //编辑状态是正常的
             this.editState = 2;
 
-            btnHelp1.HelpCode = (int)FensaNia.CIRHelpCode.System.GlobalVariablePage;
-            btnHelp1.HelpTitle = ((FensaNia.CIRHelpCode.System)((int)FensaNia.CIRHelpCode.System.GlobalVariablePage)).GetDescription();
+            btnHelp1.HelpCode = (int)FensaNia.CIRHelpCode.System.TCC_PRIVATE_VARV;
+            btnHelp1.HelpTitle = ((FensaNia.CIRHelpCode.System)((int)FensaNia.CIRHelpCode.System.TCC_PRIVATE_VARV)).GetDescription();
         }
         #endregion
 
@@ -158,15 +158,15 @@ namespace Designer.UI
             // ComboBoxItem order in the XAML and the reverse mapping in ConvertDataToEditPanle.
             if (this.comboBoxType.SelectedIndex == 0)
             {
-                structPara.ParaType = ParaType.String;
+                structPara.ParaType = ParaType.comm;
             }
             else if (this.comboBoxType.SelectedIndex == 1)
             {
-                structPara.ParaType = ParaType.Int;
+                structPara.ParaType = ParaType.date;
             }
             else
             {
-                structPara.ParaType = ParaType.Bool;
+                structPara.ParaType = ParaType.cont;
             }
 
             if (!chkIsEncry.IsChecked.Value)
@@ -212,11 +212,11 @@ namespace Designer.UI
                     this.pwdParaValue.Password = data.ParaValue;
                 }
                 
-                if (data.Type == ParaType.Int)
+                if (data.Type == ParaType.date)
                 {
                     this.comboBoxType.SelectedIndex = 1;
                 }
-                else if (data.Type == ParaType.Bool)
+                else if (data.Type == ParaType.cont)
                 {
                     this.comboBoxType.SelectedIndex = 2;
                 }
@@ -322,7 +322,7 @@ namespace Designer.UI
             CIRAdapters.MAdapter2736.Run();
             // The result is read from mRecvInfo2736 as soon as Run returns. On failure the
             // server's retmsg is shown and edit mode stays open.
-            if (CommInfo.mRecvInfo2736.XYM != ERetCode.Success)
+            if (CommInfo.mRecvInfo2736.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowError("新增失败，原因：" + CommInfo.mRecvInfo2736.retmsg);
                 return false;
@@ -353,7 +353,7 @@ namespace Designer.UI
             CommInfo.mSendInfo2738.uniqueid = CIRGlobal.UniqueID;
 
             CIRAdapters.MAdapter2738.Run();
-            if (CommInfo.mRecvInfo2738.XYM != ERetCode.Success)
+            if (CommInfo.mRecvInfo2738.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowError("删除失败，原因：" + CommInfo.mRecvInfo2738.retmsg);
                 return false;
@@ -412,7 +412,7 @@ namespace Designer.UI
             CommInfo.mSendInfo2737.structPara = struct_para;
 
             CIRAdapters.MAdapter2737.Run();
-            if (CommInfo.mRecvInfo2737.XYM != ERetCode.Success)
+            if (CommInfo.mRecvInfo2737.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowError("修改失败，原因：" + CommInfo.mRecvInfo2737.retmsg);
                 return false;
@@ -432,10 +432,10 @@ namespace Designer.UI
             CommInfo.mSendInfo1104.appid = mDataApp.AppID.ToString();
             CommInfo.mSendInfo1104.tccid = System.String.Empty;
             CommInfo.mSendInfo1104.paraname = System.String.Empty;
-            CommInfo.mSendInfo1104.dataflag = EDataEnvFlag.FromStartUp;
+            CommInfo.mSendInfo1104.dataflag = EDataEnvFlag.flowcfg;
 
             CIRAdapters.MAdapter1104.Run();
-            if (CommInfo.mRecvInfo1104.XYM != ERetCode.Success)
+            if (CommInfo.mRecvInfo1104.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowError("获取更新信息失败，原因：" + CommInfo.mRecvInfo1104.retmsg);
             }
@@ -447,7 +447,7 @@ namespace Designer.UI
             {
                 foreach (StructPara para in CommInfo.mRecvInfo1104.list)
                 {
-                    if (para.ParaScope == ParaScope.App)
+                    if (para.ParaScope == ParaScope.PROJECT)
                     {
                         this.mDataApp.DataContainer_AppPara.Add(para);
                     }      

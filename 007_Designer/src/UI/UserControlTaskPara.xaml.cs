@@ -102,13 +102,13 @@ namespace Designer.UI
             foreach (CData_Para para in flow.Parent.Parent.DataContainer_AppPara.List)
             {
                 CRunTaskPara rtp = new CRunTaskPara();
-                rtp.ParaScope = ParaScope.App.GetDescription();
+                rtp.ParaScope = ParaScope.PROJECT.GetDescription();
                 rtp.ParaType = para.TypeDesc;
                 rtp.ParaName = para.ParaName;
                 rtp.PavaValue = para.ParaValue;
                 rtp.DefaultValue = para.ValueShowDesc;
                 rtp.Desc = para.Desc;
-                if (para.Type == ParaType.Custom)
+                if (para.Type == ParaType.comm)
                 {
                     // Custom parameters start with a run of spaces so the editable cell is visibly
                     // wide; RunJob trims it, so an untouched cell still falls back to the stored
@@ -129,13 +129,13 @@ namespace Designer.UI
                     continue;
 
                 CRunTaskPara rtp = new CRunTaskPara();
-                rtp.ParaScope = ParaScope.Flow.GetDescription();
+                rtp.ParaScope = ParaScope.PRIVATE.GetDescription();
                 rtp.ParaType = para.TypeDesc;
                 rtp.ParaName = para.ParaName;
                 rtp.PavaValue = para.ParaValue;
                 rtp.DefaultValue = para.ValueShowDesc;
                 rtp.Desc = para.Desc;
-                if (para.Type == ParaType.Custom)
+                if (para.Type == ParaType.comm)
                 {
                     rtp.CustomValue = "                         ";
                 }
@@ -196,7 +196,7 @@ namespace Designer.UI
             }
             CIRAdapters.MAdapter3901.Run();
             this.listOutPut.Items.Clear();
-            if (CommInfo.mRecvInfo3901.XYM == ERetCode.DataDeal_Success)
+            if (CommInfo.mRecvInfo3901.XYM == ERetCode.success)
             {
                 AddInfo("作业基本信息");
                 AddInfo("-------------------------------------------------------------------");
@@ -244,7 +244,7 @@ namespace Designer.UI
                 CommInfo.mSendInfo3206.flag = "2";
                 CommInfo.mSendInfo3206.jobid = CommInfo.mRecvInfo3901.jobid;
                 CIRAdapters.MAdapter3206.Run();
-                if (CommInfo.mRecvInfo3206.XYM == ERetCode.DataDeal_Success)
+                if (CommInfo.mRecvInfo3206.XYM == ERetCode.success)
                 {
                     // Both buttons stay disabled until the next poll reports a final state, which
                     // re-enables Run.
@@ -272,9 +272,9 @@ namespace Designer.UI
             // Uses the id of the last launch from this dialog; Log is only enabled after a final
             // state was polled.
             CommInfo.mSendInfo1122.jobid = CommInfo.mRecvInfo3901.jobid;
-            CommInfo.mSendInfo1122.dataflag = EDataEnvFlag.Inside;
+            CommInfo.mSendInfo1122.dataflag = EDataEnvFlag.work;
             CIRAdapters.MAdapter1122.Run();
-            if (CommInfo.mRecvInfo1122.XYM == ERetCode.DataDeal_Success)
+            if (CommInfo.mRecvInfo1122.XYM == ERetCode.success)
             {
                 JobLogDialogWindow win = new JobLogDialogWindow(mJob, mJob.Name, Window.GetWindow(this), CommInfo.mRecvInfo1122.filemsg);
                 win.ShowDialog();
@@ -315,7 +315,7 @@ namespace Designer.UI
             CIRAdapters.MAdapter3902.Run();
             // A successful reply counts as finished unless the state is the reset state; any other
             // success ends polling.
-            if (CommInfo.mRecvInfo3902.XYM == ERetCode.DataDeal_Success && CommInfo.mRecvInfo3902.runstate != EJobRunState.状态已被复位)
+            if (CommInfo.mRecvInfo3902.XYM == ERetCode.success && CommInfo.mRecvInfo3902.runstate != EJobRunState.jrsINIT)
             {
                 start.IsEnabled = true;
                 stop.IsEnabled = false;
@@ -330,7 +330,7 @@ namespace Designer.UI
                 timer.IsEnabled = false;
                 timer.Stop();
             }
-            else if (CommInfo.mRecvInfo3902.XYM == ERetCode.SvrDeal_Error)
+            else if (CommInfo.mRecvInfo3902.XYM == ERetCode.failed)
             {
                 AddInfo("查询作业状态失败\r\n");
                 AddInfo(CommInfo.mRecvInfo3902.retmsg);

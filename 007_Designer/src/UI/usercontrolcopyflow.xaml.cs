@@ -170,7 +170,7 @@ namespace Designer.UI
             // The send and receive buffers in CommInfo are shared, so each request is cleared and
             // filled right before Run and its reply read right after.
             CIRAdapters.MAdapter2710.Run();
-            if (CommInfo.mRecvInfo2710.XYM != ERetCode.Suc)
+            if (CommInfo.mRecvInfo2710.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowError("后台新增失败\r\n原因:" + CommInfo.mRecvInfo2710.retmsg);
                 return false;
@@ -267,7 +267,7 @@ namespace Designer.UI
             CommInfo.mSendInfo2713.uniqueid = CIRGlobal.UniqueID;
             CIRAdapters.MAdapter2713.Run();
 
-            if (CommInfo.mRecvInfo2713.XYM != ERetCode.Suc)
+            if (CommInfo.mRecvInfo2713.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowError("后台修改失败\r\n原因:" + CommInfo.mRecvInfo2713.retmsg);
                 return false;
@@ -321,7 +321,7 @@ namespace Designer.UI
             CommInfo.mSendInfo2720.flowname = CurrToFlow.FlowName;
             CommInfo.mSendInfo2720.modulname = moduleName;
             CIRAdapters.MAdapter2720.Run();
-            if (CommInfo.mRecvInfo2720.XYM != ERetCode.Suc)
+            if (CommInfo.mRecvInfo2720.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowError("后台新增失败\r\n原因:" + CommInfo.mRecvInfo2720.retmsg);
                 return null;
@@ -359,9 +359,9 @@ namespace Designer.UI
             CommInfo.mSendInfo2724.modulname = module.ModulName;
             CommInfo.mSendInfo2724.xmlinfo = module.XMLString;
             CIRAdapters.MAdapter2724.Run();
-            // A failure is reported and returns false only for Err under the Exe login type; any
-            // other result, or any other login type, counts as saved.
-            if (CommInfo.mRecvInfo2724.XYM == ERetCode.Err && CIRGlobal.LoginType == ELoginType.Exe)
+            // A failure is reported and returns false only for a failure under a server login; any
+            // other result, or a local login, counts as saved.
+            if (CommInfo.mRecvInfo2724.XYM == ERetCode.failed && CIRGlobal.LoginType == ELoginType.Server)
             {
                 CIRMessageBox.ShowError(string.Format("模块{0}保存失败,\r\n\r\n原因:{1}", module.ModulName, CommInfo.mRecvInfo2724.retmsg));
                 return false;
@@ -398,7 +398,7 @@ namespace Designer.UI
             CommInfo.mSendInfo2730.flowname = CurrToFlow.FlowName;
             CommInfo.mSendInfo2730.paralist = CurrToFlow.DataContainer_FlowPara.List;
             CIRAdapters.MAdapter2730.Run();
-            if (CommInfo.mRecvInfo2730.XYM == ERetCode.Err)
+            if (CommInfo.mRecvInfo2730.XYM == ERetCode.failed)
             {
                 // On failure the local variable list is emptied, not only the variables added
                 // here.

@@ -51,14 +51,14 @@ namespace Designer.UI.DialogWindow.ImportJob
             Array.Copy(arryInfo, 0, values, 0, arryInfo.Length);
 
             this.Module = getValue("tccname") ?? "- -";
-            this.Name = getValue(EJobAttribute.Name.ToString());
+            this.Name = getValue(EJobAttribute.name.ToString());
             // Names that fail the check get a J_ prefix, e.g. 123 becomes J_123. BatchJobRela and
             // ImportJobRela apply the same rule so that links still match by name.
             if (PubBase.base_ValidateUserInput(this.Name, 15) == false)
             {//兼容以前数字开头的作业
                 this.Name = string.Format("J_{0}", this.Name);
             }
-            string tn = getValue(EJobAttribute.JobType.ToString());
+            string tn = getValue(EJobAttribute.TypeName.ToString());
             if (string.IsNullOrEmpty(tn))
             {
                 TypeName = "unknown";
@@ -304,9 +304,9 @@ namespace Designer.UI.DialogWindow.ImportJob
             string sjobname = string.Empty;
             // For example, a job named J_A gives jobname=J_A.
             sjobname = string.Format("jobname={0}", leanjob.Name);
-            setValue(EJobAttribute.StartCondition.ToString(), sjobname);
+            setValue(EJobAttribute.lean.ToString(), sjobname);
             string jobdesc = leanjob.Name;
-            setValue(EJobAttribute.JobBusDesc.ToString(), jobdesc);
+            setValue(EJobAttribute.jobdesc.ToString(), jobdesc);
         }
 
         internal void SetDoneLeanAttr(BatchJobRela rela)
@@ -315,9 +315,9 @@ namespace Designer.UI.DialogWindow.ImportJob
             string startcond = string.Empty;
             // For example, module M1 and job J_A give tccname=M1,jobname=J_A.
             startcond = string.Format("tccname={0},jobname={1}", rela.PrevModule, rela.Prev);
-            setValue(EJobAttribute.StartCondition.ToString(), startcond);
+            setValue(EJobAttribute.lean.ToString(), startcond);
             string jobdesc = rela.Prev;
-            setValue(EJobAttribute.JobBusDesc.ToString(), jobdesc);
+            setValue(EJobAttribute.jobdesc.ToString(), jobdesc);
         }
 
         public override string ToString()

@@ -63,7 +63,7 @@ namespace Designer.UI.DialogWindow.ImportJob
             {
                 // Uses the same J_ prefix rule as BatchJobInfo, so names from both importers
                 // agree.
-                string str = getValue(EJobAttribute.Name.ToString());
+                string str = getValue(EJobAttribute.name.ToString());
                 if (PubBase.base_ValidateUserInput(str, 15) == false)
                 {
                     str = string.Format("J_{0}", str);
@@ -76,7 +76,7 @@ namespace Designer.UI.DialogWindow.ImportJob
         {
             get
             {
-                string typename = getValue(EJobAttribute.JobType.ToString());
+                string typename = getValue(EJobAttribute.TypeName.ToString());
                 return typename;
             }
         }
@@ -117,7 +117,7 @@ namespace Designer.UI.DialogWindow.ImportJob
             // Overwrites the job's name and description with the imported values. A null job is
             // ignored.
             job.Name = this.Name;
-            job.Desc = getValue(EJobAttribute.JobBusDesc.ToString());
+            job.Desc = getValue(EJobAttribute.jobdesc.ToString());
         }
     }
 }

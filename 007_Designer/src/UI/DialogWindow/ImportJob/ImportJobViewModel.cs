@@ -306,17 +306,17 @@ namespace Designer.UI.DialogWindow.ImportJob
                 {
                     if (prev == null)
                     {
-                        createJobNode(null, node, EJobInsertWay.Custom);
+                        createJobNode(null, node, EJobInsertWay.Center);
                     }
                     else
                     {
-                        createJobNode(prev, node, EJobInsertWay.After);
+                        createJobNode(prev, node, EJobInsertWay.Bottom);
                     }
                     prev = node;
                 }
                 else if (node.Parent.Children.Count == 1)
                 {
-                    createJobNode(node.Parent, node, EJobInsertWay.Custom);
+                    createJobNode(node.Parent, node, EJobInsertWay.Center);
                 }
                 else if (node.Parent.Children.Count > 1)
                 {
@@ -325,11 +325,11 @@ namespace Designer.UI.DialogWindow.ImportJob
                     List<ImportJobInfo> parallels = node.Parent.ParallelChildren;
                     if (parallels.Count == 0)
                     {
-                        createJobNode(node.Parent, node, EJobInsertWay.Custom);
+                        createJobNode(node.Parent, node, EJobInsertWay.Center);
                     }
                     else if (parallels.Count > 0)
                     {
-                        createJobNode(parallels[parallels.Count - 1], node, EJobInsertWay.After);
+                        createJobNode(parallels[parallels.Count - 1], node, EJobInsertWay.Bottom);
                         
                     }
                     parallels.Add(node);
@@ -395,22 +395,22 @@ namespace Designer.UI.DialogWindow.ImportJob
                 // reverse group order.
                 ImportJobInfo up = node.UnifyGroup.First();
                 CTreeListNode<CData_Job> node_up = container_Job.FindNodeByJob(up.CDataJob);
-                CTreeListNode<CData_Job> node_parallels = container_Job.Add(node_up, EJobInsertWay.Last, "parallel");
+                CTreeListNode<CData_Job> node_parallels = container_Job.Add(node_up, EJobInsertWay.Center, "parallel");
                 foreach (ImportJobInfo uncle_r in node.UnifyGroup)
                 {
                     CTreeListNode<CData_Job> node_uncle_r = container_Job.FindNodeByJob(uncle_r.CDataJob);
-                    container_Job.MoveTo(node_uncle_r, node_parallels, EJobInsertWay.First);
+                    container_Job.MoveTo(node_uncle_r, node_parallels, EJobInsertWay.Center);
                 }
                 CTreeListNode<CData_Job> node_uncle_l = container_Job.FindNodeByJob(node.CDataJob);
                 // When the new block sits directly in a parallel block, it is first wrapped in a
                 // serial block.
                 if (node_parallels.Parent.Data.TypeName == "parallel")
                 {
-                    CTreeListNode<CData_Job> node_serial = container_Job.Add(node_parallels, EJobInsertWay.Last, "serial");
-                    container_Job.MoveTo(node_parallels, node_serial, EJobInsertWay.First);
+                    CTreeListNode<CData_Job> node_serial = container_Job.Add(node_parallels, EJobInsertWay.Center, "serial");
+                    container_Job.MoveTo(node_parallels, node_serial, EJobInsertWay.Center);
                 }
                 // node is placed right after the block, so it follows all group members.
-                container_Job.MoveTo(node_uncle_l, node_parallels, EJobInsertWay.After);
+                container_Job.MoveTo(node_uncle_l, node_parallels, EJobInsertWay.Bottom);
                 node.UnifyGroup.Clear();
                 this.AddReport(string.Format("已优化作业{0}的关系",node.CDataJob.Name),80);
             }

@@ -4,11 +4,8 @@ using System.Linq;
 using System.Text;
 using System.ComponentModel;
 using System.Windows.Input;
-using Designer.DataInterface;
 using FensaNia;
 using System.Windows.Forms;
-using Designer.Modules.FlowChart;
-using Designer.UI.Command;
 using System.Xml;
 
 namespace Designer.UI.DialogWindow.ImportJob

@@ -9,7 +9,6 @@ using ZalteVex;
 using CIRResources.SImageManager;
 using CIRResources;
 using FensaNia;
-using Commands;
 
 
 namespace Designer.UI.DialogWindow.SmartJob {
@@ -40,32 +39,32 @@ namespace Designer.UI.DialogWindow.SmartJob {
         /// </summary>
         void loadJobTree() {
             jobTree.Items.Clear();
-            CIRTreeViewItem oCurrentWordAreaItem = new CIRTreeViewItem(ImageManager.CommonICON(ECommonICON.ApplicationDesign).Source,
+            CIRTreeViewItem oCurrentWordAreaItem = new CIRTreeViewItem(ImageManager.CommonICON(ECommonICON.BMResourceNodeCIR).Source,
                 "当前签出作业资源",
                 false);
             jobTree.Items.Add(oCurrentWordAreaItem);
             oCurrentWordAreaItem.IsExpanded = true;
 
             foreach (CData_App oCDataApp in Global.ZalteVex.GetAllCData_App()) {
-                CIRTreeViewItem oCAppItem = new CIRTreeViewItem(ImageManager.CommonICON(ECommonICON.M_App).Source,
+                CIRTreeViewItem oCAppItem = new CIRTreeViewItem(ImageManager.CommonICON(ECommonICON.BMResourceNodeApp).Source,
                     string.IsNullOrEmpty(oCDataApp.AppBZ) ? oCDataApp.AppName : oCDataApp.AppBZ,
                     false);
                 oCAppItem.Tag = oCDataApp;
                 oCAppItem.IsExpanded = true;
 
-                List<CData_Flow> oCFlows = oCDataApp.DataContainer_Flow.List.FindAll(c => c.MFlowType == ETCCType.Normal&&c.IsCheckOut);
+                List<CData_Flow> oCFlows = oCDataApp.DataContainer_Flow.List.FindAll(c => c.MFlowType == ETCCType.Flow&&c.IsCheckOut);
                 if (oCFlows != null) {
                     oCurrentWordAreaItem.Items.Add(oCAppItem);
                     foreach (CData_Flow oCDataFlow in oCFlows) {
                         if (oCDataFlow.IsCheckOut) {
-                            CIRTreeViewItem oCFlowItem = new CIRTreeViewItem(ImageManager.CommonICON(ECommonICON.M_Flow).Source,
+                            CIRTreeViewItem oCFlowItem = new CIRTreeViewItem(ImageManager.CommonICON(ECommonICON.BMResourceNodeFlow).Source,
                                 string.IsNullOrEmpty(oCDataFlow.Desc) ? oCDataFlow.FlowName : oCDataFlow.Desc,
                                 false);
                             oCAppItem.Items.Add(oCFlowItem);
                             oCFlowItem.Tag = oCDataFlow;
                             oCFlowItem.IsExpanded = true;
                             foreach (CData_Modul oCDataModul in oCDataFlow.DataContainer_Modul.List) {
-                                CIRTreeViewItem oCDataModulItem = new CIRTreeViewItem(ImageManager.CommonICON(ECommonICON.M_Modul).Source,
+                                CIRTreeViewItem oCDataModulItem = new CIRTreeViewItem(ImageManager.CommonICON(ECommonICON.BMResourceNodeModule).Source,
                                     string.IsNullOrEmpty(oCDataModul.Desc) ? oCDataModul.ModulName : oCDataModul.Desc,
                                     false);
                                 oCFlowItem.Items.Add(oCDataModulItem);
@@ -184,12 +183,12 @@ namespace Designer.UI.DialogWindow.SmartJob {
                     // view; the new job is passed last.
                     foreach (SmartPresetModul pre in smartNewJob.SmartPresets) {
                         if (pre != preset) {
-                            CMDShowModulJobRelation.Run(pre.Modul);
+                            Commands.CMDShowModulJobRelation.Run(pre.Modul);
                         }
                     }
 
 
-                    CMDShowModulJobRelation.Run(job.Data);
+                    Commands.CMDShowModulJobRelation.Run(job.Data);
 
                     smartNewJob.AddReport("自动创建作业成功！关闭窗口立即查看");
                     // Every item is recreated, so the new job appears as a possible predecessor.
