@@ -164,12 +164,12 @@ namespace Designer
             }
             else if (selectObject is CData_TCC)
             {
-                // For an application or group node this returns the node's own list, not a copy.
                 flowlist = (selectObject as CData_TCC).List;
             }
             else if (selectObject is CData_App)
             {
-                flowlist = (selectObject as CData_App).DataContainer_Flow.List;
+                // 取副本：Deal 下次开始时清空 flowlist，不能清掉工程自己的容器列表
+                flowlist = (selectObject as CData_App).DataContainer_Flow.List.ToList();
             }
             else if (selectObject is CData_Modul)
             {

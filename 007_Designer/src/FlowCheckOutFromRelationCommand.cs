@@ -223,8 +223,6 @@ namespace Designer
             //记下原活动文档
             object selectedDoc = Global.MainForm.DocumentHost.SelectedItem;
 
-            // The index also moves forward after a removal, so the document that slides into the
-            // freed slot is not checked on this pass.
             for (int i = 0; i < Global.MainForm.DocumentHost.Items.Count; i++)
             {
                 object document = Global.MainForm.DocumentHost.Items[i];
@@ -245,6 +243,7 @@ namespace Designer
                         reload.ModuleName = ModulDoc.MDataModul.ModulName;
 
                         Global.MainForm.DocumentHost.Items.Remove(document);
+                        i--;
                     }
                 }
                 else if (document is DocumentContentEditVariable)
@@ -262,6 +261,7 @@ namespace Designer
                         reload.AppName = varialbeDoc.MDataFlow.AppName;
 
                         Global.MainForm.DocumentHost.Items.Remove(document);
+                        i--;
                     }
                 }
             }

@@ -42,14 +42,14 @@ namespace Designer
         }
 
         /// <summary>
-        /// Enabled only when a non-system job is selected and the login is a server login.
+        /// Enabled only when a non-system job is selected; the job runs on the server, or on the
+        /// simulation in a local login (3901/3902).
         /// </summary>
         public override bool CanExecute
         {
             get
             {
-                return GetJob() != null 
-                    &&CIRGlobal.LoginType==ELoginType.Server;
+                return GetJob() != null;
             }
         }
     }

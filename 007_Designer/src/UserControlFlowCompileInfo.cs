@@ -100,8 +100,7 @@ namespace Designer
 
         private void btn2_Click(object sender, EventArgs e)
         {
-
-
+            mTextBox.TextWrapping = mTextBox.TextWrapping == TextWrapping.Wrap ? TextWrapping.NoWrap : TextWrapping.Wrap;
         }
 
         private void btn1_Click(object sender, EventArgs e)
