@@ -56,28 +56,40 @@ namespace CIRComm
                         // Enum states go out as their integer values.
                         flowinfo.Append((int)jobobject.RunState);
                         flowinfo.Append("|");
-                        // No separator follows RunResult, so it runs straight into the start time.
                         flowinfo.Append(jobobject.RunResult);
-                        // Within this format string, "hh" is a 12-hour hour and "24" is emitted as
-                        // literal text.
-                        flowinfo.Append(jobobject.StartTime.ToString("yyyyMMddhh24mmss"));
                         flowinfo.Append("|");
-                        flowinfo.Append(jobobject.EndTime.ToString("yyyyMMddhh24mmss"));
+                        // Times go out as the reader's yyyyMMddHHmmss (PubBase.base_GetSvrDateTime).
+                        flowinfo.Append(jobobject.StartTime.ToString("yyyyMMddHHmmss"));
                         flowinfo.Append("|");
-                        // These nine extra pipes leave empty positional fields before the last run
-                        // state; readers index by position.
+                        flowinfo.Append(jobobject.EndTime.ToString("yyyyMMddHHmmss"));
                         flowinfo.Append("|");
+                        flowinfo.Append(jobobject.LastCostTime);
                         flowinfo.Append("|");
+                        flowinfo.Append(jobobject.AvgCostTime);
                         flowinfo.Append("|");
+                        flowinfo.Append(jobobject.CurrCostTime ?? 0);
                         flowinfo.Append("|");
+                        flowinfo.Append(jobobject.OkNum);
                         flowinfo.Append("|");
+                        flowinfo.Append((int)jobobject.IsEnable);
                         flowinfo.Append("|");
+                        flowinfo.Append(jobobject.IsPause ? "1" : "0");
                         flowinfo.Append("|");
-                        flowinfo.Append("|");
-                        flowinfo.Append("|");
+                        flowinfo.Append(jobobject.IsPeriodEnb ? "1" : "0");
+                        // One empty field sits before the last run state and three after the message.
+                        flowinfo.Append("||");
                         flowinfo.Append((int)jobobject.LastRunState);
                         flowinfo.Append("|");
                         flowinfo.Append(jobobject.RunMsg);
+                        flowinfo.Append("||||");
+                        flowinfo.Append(jobobject.ReNum);
+                        flowinfo.Append("|");
+                        flowinfo.Append(jobobject.Priority.value);
+                        flowinfo.Append("|");
+                        flowinfo.Append(jobobject.InQueTime.ToString("yyyyMMddHHmmss"));
+                        flowinfo.Append("|");
+                        flowinfo.Append(jobobject.RunAgent);
+                        flowinfo.Append("|");
                         flowinfo.Append("0B57E56505C3");
                     }
                 }

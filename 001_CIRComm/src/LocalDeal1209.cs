@@ -19,8 +19,7 @@ namespace CIRComm
         {
             StringBuilder flowinfo = new StringBuilder("");
 
-            // Only flows owned by controller svrid are listed; the output layout matches
-            // LocalDeal1202.
+            // Only flows owned by controller svrid are listed.
             List<CData_Flow> AllCData_Flow = LocalDealGlobal.ZalteVex.GetAllCData_Flow().Where(c => c.Parent.Parent.CtlNode.CtlID == this.svrid).ToList();
 
 
@@ -44,42 +43,18 @@ namespace CIRComm
                 flowinfo.Append(flowobject.LogSaveDays);//日志保存天数
                 flowinfo.Append("|");
                 flowinfo.Append("0B57E56505C2");
-                for (int j = 0; j < AllCData_Flow[i].DataContainer_Modul.List.Count; j++)
+                // Each job goes out as n|state|&, n being its 1-based place in the Monitor's MoniNodes:
+                // modules in tree order (CompileOneFlowForMonitor), their jobs in document order.
+                int n = 0;
+                foreach (CData_Modul modleobject in flowobject.DataContainer_Modul.MTree.ToList())
                 {
-                    CData_Modul modleobject = AllCData_Flow[i].DataContainer_Modul.List[j];
-                    List<CData_Job> jobInModel = modleobject.DataContainer_Job.AllNodes();
-                    for (int k = 0; k < jobInModel.Count; k++)
+                    if (modleobject == null) continue;
+                    foreach (CData_Job jobobject in modleobject.DataContainer_Job.AllNodes())
                     {
-                        CData_Job jobobject = jobInModel[k];
-                        flowinfo.Append(modleobject.ModulName);
-                        flowinfo.Append("|");
-                        flowinfo.Append(jobobject.Name);
+                        flowinfo.Append(++n);
                         flowinfo.Append("|");
                         flowinfo.Append((int)jobobject.RunState);
-                        flowinfo.Append("|");
-                        // No separator follows RunResult, so it joins the start time directly.
-                        flowinfo.Append(jobobject.RunResult);
-                        // Within this format string, "hh" is a 12-hour hour and "24" is emitted as
-                        // literal text.
-                        flowinfo.Append(jobobject.StartTime.ToString("yyyyMMddhh24mmss"));
-                        flowinfo.Append("|");
-                        flowinfo.Append(jobobject.EndTime.ToString("yyyyMMddhh24mmss"));
-                        flowinfo.Append("|");
-                        // These nine extra pipes leave empty fields before the last run state;
-                        // readers depend on these positions.
-                        flowinfo.Append("|");
-                        flowinfo.Append("|");
-                        flowinfo.Append("|");
-                        flowinfo.Append("|");
-                        flowinfo.Append("|");
-                        flowinfo.Append("|");
-                        flowinfo.Append("|");
-                        flowinfo.Append("|");
-                        flowinfo.Append("|");
-                        flowinfo.Append((int)jobobject.LastRunState);
-                        flowinfo.Append("|");
-                        flowinfo.Append(jobobject.RunMsg);
-                        flowinfo.Append("0B57E56505C3");
+                        flowinfo.Append("|&");
                     }
                 }
 

@@ -46,8 +46,9 @@ namespace Monitor
 
             if (CommInfo.mRecvInfo8057.XYM == ERetCode.success)
             {             
-                // Only after the server accepts the change are the three socket clients given the
-                // new password, so a failed request leaves them with the one that still works.
+                // Only after the server accepts the change are the login and the three socket
+                // clients given the new password, so a failed request leaves the one that still works.
+                CIRGlobal.LoginPassword = uc1.Password;
                 SocketComm.Password = uc1.Password;
                 SocketCommTick.Password = uc1.Password;
                 SocketCommTick2.Password = uc1.Password;

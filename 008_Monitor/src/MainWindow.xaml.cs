@@ -54,7 +54,7 @@ namespace Monitor
             mNavigationHost.Content = MNavigationForm;
             MCIRMessagePopup = new CIRMessagePopup() { HorizontalAlignment = HorizontalAlignment.Left, VerticalAlignment = VerticalAlignment.Bottom };
             mMdiHost.Children.Add(MCIRMessagePopup);
-            Global.Message.PropertyChanged += (s, e) => Commands.CMDShowMessagePopup.RunWithReport(null);
+            Global.Message.PropertyChanged += (s, e) => { if (e.PropertyName == "IsCurrInfo") Commands.CMDShowMessagePopup.RunWithReport(null); };
 
             InitKeyBindings();
             Loaded += MainWindow_Loaded;
@@ -110,6 +110,7 @@ namespace Monitor
             Bind(MainWindowCommandBinding.CTRL_U, Commands.CMDShowOperateLog);
             Bind(MainWindowCommandBinding.CTRL_M, Commands.CMDShowMessage);
             Bind(MainWindowCommandBinding.CTRL_W, Commands.CMDShowDisableAndLockJob);
+            Bind(MainWindowCommandBinding.F1, Commands.CMDShowUseHelpCommand);
             Bind(MainWindowCommandBinding.F6, Commands.CMDShowModuleToolBar);
             Bind(MainWindowCommandBinding.F7, Commands.CMDShowModuleStatusBar);
             Bind(MainWindowCommandBinding.F8, Commands.CMDShowModuleFlowResource);

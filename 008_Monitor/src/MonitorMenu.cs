@@ -54,9 +54,9 @@ namespace Monitor
             Items.Add(mFlowMenu);
             Items.Add(mJobMenu);
             Items.Add(mQueryMenu);
-            // The advanced menu joins the bar only when License.IsAdvance equals CTL_FALSE,
-            // placing it between Query and View.
-            if (CIRGlobal.License.IsAdvance == ECtlBool.False)
+            // The advanced menu joins the bar only under an advanced licence (the sense its items
+            // are enabled in), placing it between Query and View.
+            if (CIRGlobal.License.IsAdvance == ECtlBool.True)
             {
                 Items.Add(mAdvancedMenu);
             }

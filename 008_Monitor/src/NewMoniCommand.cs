@@ -386,8 +386,8 @@ namespace Monitor
         }
         public override bool CanExecute(object parameter)
         {
-            // The command is enabled only when the license is not Advance (IsAdvance == No).
-            return CIRGlobal.License.IsAdvance == ECtlBool.False;
+            // The command is enabled only under an advanced licence, like the rest of its menu.
+            return CIRGlobal.License.IsAdvance == ECtlBool.True;
         }
     }
 }

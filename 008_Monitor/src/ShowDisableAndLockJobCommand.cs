@@ -25,7 +25,7 @@ namespace Monitor
 
         public override bool CanExecute(object parameter)
         {
-            // Restricted to manager logins; the advanced license is not checked.
+            // Restricted to server logins; the advanced license is not checked.
             return CIRGlobal.LoginType == ELoginType.Server;
         }
     }

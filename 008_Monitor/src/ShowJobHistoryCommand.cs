@@ -86,7 +86,7 @@ namespace Monitor
 
         public override bool CanExecute(object parameter)
         {
-            // Requires both a manager login and the advanced license.
+            // Requires both a server login and the advanced license.
             return CIRGlobal.LoginType == ELoginType.Server && CIRGlobal.License.IsAdvance == ECtlBool.True;
         }
     }

@@ -19,6 +19,7 @@ namespace Monitor
             {
                 UserControlMessage tmpUserControl = new UserControlMessage();
                 Global.MainForm.MMdiManager.AddCommonForm(tmpUserControl);
+                tmpUserControl.Reload();
             }
             else
             {

@@ -84,9 +84,9 @@ namespace Monitor
             searchBox.Entered += new EventHandler(SearchBox_Entered);
             this.AddChild(searchBox);
             this.AddChild(new UserControlSeparator());
-            // The overview monitor button is only added when the license is not the advanced kind,
-            // so mbtnHome stays null under an advanced license.
-            if (CIRGlobal.License.IsAdvance == ECtlBool.False)
+            // The overview monitor button is only added under an advanced licence, so mbtnHome
+            // stays null otherwise.
+            if (CIRGlobal.License.IsAdvance == ECtlBool.True)
                 this.mbtnHome = this.AddCommandToolButton(Commands.CMDGlobalMoni, ECommonICON.BMHome, "概要监控");
             this.mbtnMessage = this.AddCommandToolButton(Commands.CMDShowMessage, ECommonICON.NewMessage, "没有新消息");
             // Subscribes to the global message source for the toolbar's lifetime and is never

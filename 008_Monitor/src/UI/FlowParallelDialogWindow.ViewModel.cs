@@ -54,42 +54,14 @@ namespace Monitor.UI
 
         public void submit_one(Window _win)
         {
-            List<CIRComm.SendInfo3169Model> slist = new List<SendInfo3169Model>();
-            slist.Add(new SendInfo3169Model()
-            {
-                parallel = this.MyCustomValue,
-                tccid = MyTcc.FlowID.ToString()
-            });
-
-            // The request holder is shared, so it is cleared before this call's list is set.
-            CIRComm.CommInfo.mSendInfo3169.clear();
-            CIRComm.CommInfo.mSendInfo3169.List = slist;
-
-            CIRComm.CIRAdapters.MAdapter3169.Run();
-            // A failed call shows the server message and leaves Results as they were.
-            if (CIRComm.CommInfo.mRecvInfo3169.XYM != CIRComm.ERetCode.success)
-            {
-                CIRMessageBox.ShowAlert(CIRComm.CommInfo.mRecvInfo3169.retmsg);
-                return;
-            }
-
-
-            this.Results.Clear();
-            foreach (CIRComm.RecvInfo3169Model model in CIRComm.CommInfo.mRecvInfo3169.Results)
-            {
-                if (model.retcode == 0)
-                {
-                    // Keep the local flow in step with the accepted limit.
-                    this.MyTcc.MaxJob = this.MyCustomValue;
-                    CIRMessageBox.ShowInfo("修改成功！");
-                    _win.Close();
-                }
-                else
-                {
-                    CIRMessageBox.ShowAlert(model.retmsg);
-                }
-            }
-
+            // The request is filled here and confirmed with issure; FlowParallelCommand sends it
+            // (3151) once the window has closed and keeps the local flow in step with the limit.
+            CIRComm.CommInfo.mSendInfo3151.svrid = MyTcc.Parent.Parent.CtlNode.CtlID;
+            CIRComm.CommInfo.mSendInfo3151.appid = MyTcc.Parent.Parent.AppID;
+            CIRComm.CommInfo.mSendInfo3151.flowid = MyTcc.FlowID;
+            CIRComm.CommInfo.mSendInfo3151.parallel = this.MyCustomValue;
+            CIRComm.CommInfo.mSendInfo3151.issure = true;
+            _win.Close();
         }
 
         private void submit_more()

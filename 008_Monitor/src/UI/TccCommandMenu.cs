@@ -85,6 +85,8 @@ namespace Monitor.UI
             this.Items.Add(new CIRMenuSplider());
             item = new CommandMenuItem("修改并行度", Commands.CMDFlowParallel, mTcc, ECommonICON.BMFlowParallel) { InputGestureText = "Ctrl+P" };
             this.Items.Add(item);
+            item = new CommandMenuItem("流程自定义", Commands.CMDShowFlowCustom, mTcc, ECommonICON.NULLICON);
+            this.Items.Add(item);
             BaseMethod();
         }
 

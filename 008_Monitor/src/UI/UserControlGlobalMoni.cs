@@ -88,9 +88,9 @@ namespace Monitor.UI
                     if (null != statepie)
                     {
                         // Fields are copied into the existing model rather than swapping it,
-                        // because the pie chart stays bound to jobStateModel. Count_waiting is not
-                        // copied.
+                        // because the pie chart stays bound to jobStateModel.
                         this.jobStateModel.Count_error = statepie.Count_error;
+                        this.jobStateModel.Count_waiting = statepie.Count_waiting;
                         this.jobStateModel.Count_failed = statepie.Count_failed;
                         this.jobStateModel.Count_norun = statepie.Count_norun;
                         this.jobStateModel.Count_waitinguser = statepie.Count_waitinguser;

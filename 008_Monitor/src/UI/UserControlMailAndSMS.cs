@@ -13,11 +13,11 @@ namespace Monitor.UI
 
         public UserControlMailAndSMS() : base("短信/邮件发送记录")
         {
-            // The panel is built and filled but never assigned to Content.
             StackPanel mainPanel = new StackPanel();
             mainPanel.Orientation = Orientation.Vertical;
             mainPanel.Children.Add(filter);
             mainPanel.Children.Add(datagrid);
+            this.Content = new UserControl() { Content = mainPanel };
             filter.Submit += filter_Submit;
         }
 

@@ -263,53 +263,29 @@ namespace Monitor.UI
         /// </summary>
         internal void Submit()
         {
-            // The shared request is cleared first so that this flow's model is the only entry.
-            CommInfo.mSendInfo3161.clear();
-
-            SendInfo3161Model model = new SendInfo3161Model();
-            model.tccid = mDataFlow.FlowID.ToString();
-            CommInfo.mSendInfo3161.List.Add(model);
-
-            model.runmode = mSelectedMode;
+            // The start request is filled here and confirmed with issure; FlowStartCommand sends it
+            // (3101) once the window has closed and takes the flow state from the reply.
+            CommInfo.mSendInfo3101.svrid = mDataFlow.Parent.Parent.CtlNode.CtlID;
+            CommInfo.mSendInfo3101.appid = mDataFlow.Parent.Parent.AppID;
+            CommInfo.mSendInfo3101.flowid = mDataFlow.FlowID;
+            CommInfo.mSendInfo3101.runmode = (int)mSelectedMode;
             // The slider value is sent whatever the mode, at least 1 from the slider's range, and
             // only means something for batch runs.
-            model.virsualrate = (int)this.mSlider.Value;
+            CommInfo.mSendInfo3101.virualrate = (int)this.mSlider.Value;
 
+            // Only values that are not blank after trimming are sent, as name=value, pairs, so
+            // parameters that were left empty keep their server-side value. CustomValue must not
+            // be null.
+            CommInfo.mSendInfo3101.strparas = string.Empty;
             foreach (CDRunPara para in mDGData)
             {
-                string teVal = para.PavaValue;
-
-                // Only values that are not blank after trimming are sent, so parameters that were
-                // left empty keep their server-side value. CustomValue must not be null.
                 if (para.CustomValue.Trim().Length > 0)
                 {
-                    teVal = para.CustomValue.Trim();
-                    model.ParaList.Add(new KeyValuePair<string, string>(para.ParaName, teVal));
+                    CommInfo.mSendInfo3101.strparas += string.Format("{0}={1},", para.ParaName, para.CustomValue.Trim());
                 }
             }
-
-            CIRAdapters.MAdapter3161.Run();
-            if (CommInfo.mRecvInfo3161.XYM == ERetCode.success)
-            {
-                foreach (RecvInfo3161Model recvModel in CommInfo.mRecvInfo3161.Results)
-                {
-                    // Each result is reported. The window closes on the first success, so results
-                    // after it show while no window is open.
-                    if (recvModel.retcode == 0)
-                    {
-                        CIRMessageBox.ShowInfo("执行成功！");
-                        Window.GetWindow(this).Close();
-                    }
-                    else
-                    {
-                        CIRMessageBox.ShowAlert(recvModel.retmsg);
-                    }
-                }
-            }
-            else
-            {
-                CIRMessageBox.ShowError(CommInfo.mRecvInfo3161.retmsg);
-            }
+            CommInfo.mSendInfo3101.issure = true;
+            Window.GetWindow(this).Close();
         }
 
         /// <summary>

@@ -1,7 +1,7 @@
 // Scheduling-server stand-in: what the Monitor queries of the run records — node topology and resources (1109, 1330),
-// resource search (1190), dispatching log (1123), messages (1331, 3001), job history and logs (1501, 1502), schedule
-// distribution (1611), top cost (1612), time windows (1630, 1631, 3010, 3011), job sequence (1639); and the refused
-// "apply advanced" of an unregistered server (8045).
+// resource search (1190), dispatching log (1123), messages (1331, 3001), job history and logs (1501, 1502), operate log
+// (1511), schedule distribution (1611), top cost (1612), abnormal jobs (1621), time windows (1630-1632, 3010, 3011), job
+// sequence (1639), day report (1640); and the refused "apply advanced" of an unregistered server (8045).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -320,6 +320,88 @@ namespace CIRServer
                     + jobs.Count + "|" + string.Concat(jobs.Select(g => V(g.Key) + "|" + V(g.First().Desc) + "|" + g.Count() + "|"
                         + string.Concat(g.Select(y => T(y.Begin) + "|" + T(y.End) + "|" + y.Cost + "|" + y.State + "|&")) + Store.C3)) + Store.C1;
             })));
+        }
+
+        private static bool Failed(Rec x) { return x.State == 20 || x.State == RunStore.BrkErr || x.State == 29; }
+
+        /// <summary>begindate|enddate|operuser| → n|{user|usertype|jym|jymdesc|info|app|flow||time&amp;}* of the users' operations on
+        /// flows and jobs in those days, newest first. The records keep no transaction code or user type: jym is 0, the type empty.</summary>
+        [Tx(1511)]
+        private static Reply OperateLog(Store s, Request r)
+        {
+            DateTime b = RunStore.D(r[1], false), e = RunStore.D(r[2], true);
+            var evts = s.Runs.Evts.Where(x => x.User.Length > 0 && x.Time >= b && x.Time <= e && (r[3].Length == 0 || x.User == r[3])).Reverse().ToList();
+            return Reply.Ok(evts.Count + "|" + string.Concat(evts.Select(x =>
+            {
+                Flow f = s.Flows.FirstOrDefault(y => y.Id == x.FlowId);
+                return string.Join("|", V(x.User), "", 0, "", V(x.Text), V(f == null ? "" : f.App), V(f == null ? "" : f.Name), "", T(x.Time)) + "&";
+            })));
+        }
+
+        /// <summary>begindate|enddate|tcc| → n|{tcc|job|errors&amp;}* of the job runs begun then that failed, most errors first.</summary>
+        [Tx(1621)]
+        private static Reply Exceptions(Store s, Request r)
+        {
+            var jobs = JobRecs(s, r[1], r[2], r[3]).Where(Failed).GroupBy(x => x.Flow + "|" + x.Job).OrderByDescending(g => g.Count()).ToList();
+            return Reply.Ok(jobs.Count + "|" + string.Concat(jobs.Select(g => V(g.First().Flow) + "|" + V(g.First().Job) + "|" + g.Count() + "&")));
+        }
+
+        /// <summary>bussname|flowname|| → n|{flow||begin|end|average cost||state|haserr|hasquit|haspause|the run before: begin|cost|
+        /// haserr|hasquit|haspause|business begin|cost&amp;}* of the flow's runs.</summary>
+        [Tx(1632)]
+        private static Reply WindowRuns(Store s, Request r)
+        {
+            Flow f = s.Flows.FirstOrDefault(x => x.Name == r[2]);
+            if (f == null) return Reply.Fail("容器" + r[2] + "不存在");
+            var runs = s.Runs.Recs.Where(x => x.FlowId == f.Id && x.Job.Length == 0).ToList();
+            var ended = runs.Where(x => x.End != default(DateTime)).ToList();
+            int avg = ended.Count == 0 ? 0 : (int)ended.Average(x => x.Cost);
+            return Reply.Ok(runs.Count + "|" + string.Concat(runs.Select((x, i) =>
+            {
+                Rec p = i == 0 ? null : runs[i - 1];
+                Func<Rec, string> flags = y => y == null ? "1|1|1" : Y((y.Result & 1) != 0) + "|" + Y(y.State == RunStore.FQuit) + "|" + Y((y.Result & 2) != 0);
+                return string.Join("|", V(f.Name), "", "", T(x.Begin), T(x.End), avg, "", x.State, flags(x), T(p == null ? default(DateTime) : p.Begin),
+                    p == null ? 0 : p.Cost, flags(p), T(x.Begin), x.Cost) + "&";
+            })));
+        }
+
+        /// <summary>rpdate| → the day's report in four parts split by C1: user|name|date|first begin|last end|job runs|succeeded|flow
+        /// runs|failed|handled by hand; n|{tcc|job|desc|time&amp;}* failed runs; n|{tcc|job|desc|failed|handled|run of the day|
+        /// how (1 rerun, 2 forced ok, 100 not)|user|name&amp;}*; {flow|flow|runs|{job runs|% succeeded|begin|end|cost|failed&amp;}* C2}*.</summary>
+        [Tx(1640)]
+        private static Reply DayReport(Store s, Request r)
+        {
+            DateTime day = RunStore.D(r[1], false).Date;
+            var recs = s.Runs.Recs.Where(x => x.Begin.Date == day).ToList();
+            var jobs = recs.Where(x => x.Job.Length > 0).ToList();
+            var flows = recs.Where(x => x.Job.Length == 0).ToList();
+            var fails = jobs.Where(Failed).ToList();
+            var deals = fails.Select(x => jobs.FirstOrDefault(y => y.FlowId == x.FlowId && y.Job == x.Job && y.Begin >= x.End && y != x)).ToList();
+            var exps = fails.Select((x, i) =>
+            {
+                string job = "作业" + x.Job;
+                Evt by = deals[i] == null ? null : s.Runs.Evts.FirstOrDefault(e => e.FlowId == x.FlowId && e.User.Length > 0 && e.Time >= x.End
+                    && (e.Text == job + "重做" || e.Text == job + "及后续作业重做" || e.Text.StartsWith(job + ": ")));
+                XElement u = by == null ? null : s.User(by.User);
+                return string.Join("|", V(x.Flow), V(x.Job), V(x.Desc), T(x.End), T(deals[i] == null ? default(DateTime) : deals[i].Begin),
+                    jobs.Where(y => y.FlowId == x.FlowId && y.Job == x.Job).ToList().IndexOf(x) + 1,
+                    (int)(deals[i] == null ? EExpJobUserDealType.M_DRPT_MANDELA_FLAG_NODO : deals[i].State == RunStore.ForceOk
+                    ? EExpJobUserDealType.M_DRPT_MANDELA_FLAG_FORCEOK : EExpJobUserDealType.M_DRPT_MANDELA_FLAG_REDO),
+                    V(by == null ? "" : by.User), V(u == null ? "" : (string)u.Element("userxm"))) + "&";
+            });
+            XElement me = s.User(r.User);
+            string main = string.Join("|", V(r.User), V(me == null ? "" : (string)me.Element("userxm")), day.ToString("yyyyMMdd"),
+                T(recs.Count == 0 ? default(DateTime) : recs.Min(x => x.Begin)), T(recs.Count == 0 ? default(DateTime) : recs.Max(x => x.End)),
+                jobs.Count, jobs.Count(x => x.State >= 40 && x.State <= 46), flows.Count, fails.Count, deals.Count(x => x != null)) + "|";
+            string errs = fails.Count + "|" + string.Concat(fails.Select(x => string.Join("|", V(x.Flow), V(x.Job), V(x.Desc), T(x.End)) + "&"));
+            string tccs = string.Concat(flows.GroupBy(x => x.FlowId).Select(g => V(g.First().Flow) + "|" + V(g.First().Flow) + "|" + g.Count() + "|"
+                + string.Concat(g.Select(x =>
+                {
+                    var mine = jobs.Where(y => y.FlowId == x.FlowId && y.Begin >= x.Begin && (x.End == default(DateTime) || y.Begin <= x.End)).ToList();
+                    return mine.Count + "|" + (mine.Count == 0 ? 0 : 100 * mine.Count(y => y.State >= 40 && y.State <= 46) / mine.Count) + "|" + T(x.Begin) + "|"
+                        + T(x.End) + "|" + x.Cost + "|" + mine.Count(Failed) + "&";
+                })) + Store.C2));
+            return Reply.Ok(main + Store.C1 + errs + Store.C1 + fails.Count + "|" + string.Concat(exps) + Store.C1 + tccs);
         }
 
         /// <summary>An unregistered server has no advanced licence to open.</summary>

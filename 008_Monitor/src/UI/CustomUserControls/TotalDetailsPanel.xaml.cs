@@ -31,5 +31,15 @@ namespace Monitor.UI.CustomUserControls
             set { currPanelSelectedState = value; }
         }
         private EMoniJobStateType currPanelSelectedState = EMoniJobStateType.AllState;
+
+        /// <summary>
+        /// 双击扇区：执行饼图数据的双击命令，参数为该扇区
+        /// </summary>
+        private void JobStatePie_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            Monitor.Model.JobStatePieModel model = JobStatePie.DataContext as Monitor.Model.JobStatePieModel;
+            if (model != null && model.DoubleClickCommand != null && JobStatePie.SelectedItem != null)
+                model.DoubleClickCommand.Execute(JobStatePie.SelectedItem);
+        }
     }
 }

@@ -22,12 +22,5 @@ namespace Monitor.UI.DialogWindow.FlowParallel
             
 
         }
-
-        private void CIRButton_Click_1(object sender, RoutedEventArgs e)
-        {
-            // Submit only closes the host window.
-            Window w = Window.GetWindow(this);
-            w.Close();
-        }
     }
 }

@@ -99,4 +99,18 @@ namespace Monitor.UI.DialogWindow.MessageSubscribe
         }
 
     }
+
+    /// <summary>ECtlBool 与复选框状态互换：True 为选中</summary>
+    public class CtlBoolConverter : System.Windows.Data.IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            return value is FensaNia.ECtlBool && (FensaNia.ECtlBool)value == FensaNia.ECtlBool.True;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            return value as bool? == true ? FensaNia.ECtlBool.True : FensaNia.ECtlBool.False;
+        }
+    }
 }

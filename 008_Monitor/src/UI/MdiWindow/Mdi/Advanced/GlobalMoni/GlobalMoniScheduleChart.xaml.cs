@@ -68,6 +68,12 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.GlobalMoni
             barChart.DataContext = vm;
         }
 
+        private void barChart_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            if (vm != null && barChart.SelectedItem != null)
+                vm.DoubleClickCommand.Execute(barChart.SelectedItem);
+        }
+
         private void GoJobHistory(object o)
         {
             ChartItem item = o as ChartItem;

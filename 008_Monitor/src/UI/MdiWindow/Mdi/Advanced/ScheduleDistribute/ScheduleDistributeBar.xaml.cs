@@ -13,8 +13,17 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.ScheduleDistribute
         /// </summary>
         public ScheduleDistributeBar()
         {
-            // Code-behind holds no logic; the column chart is declared in XAML.
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// 双击柱子：执行柱状图数据的双击命令，参数为该柱
+        /// </summary>
+        private void barChart_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            Monitor.Model.ColumnBarModel model = DataContext as Monitor.Model.ColumnBarModel;
+            if (model != null && model.DoubleClickCommand != null && barChart.SelectedItem != null)
+                model.DoubleClickCommand.Execute(barChart.SelectedItem);
         }
     }
 }

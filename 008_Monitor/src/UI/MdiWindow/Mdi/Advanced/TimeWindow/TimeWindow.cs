@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using CIRComm;
@@ -9,13 +10,16 @@ using ZalteVex;
 namespace Monitor.UI.MdiWindow.Mdi.Advanced.TimeWindow
 {
     /// <summary>
-    /// 时间窗口图：业务与容器的时间条（1631），选中项的历史运行（1632）
+    /// 时间窗口图：业务与容器的时间条（1631），作业状态统计，选中项的历史运行（1632），业务关键作业设置
     /// </summary>
     public class TimeWindow : UserControl
     {
         public readonly TimeWindowFlowList ucflow = new TimeWindowFlowList();
         private readonly TimeWindowGrid mGrid = new TimeWindowGrid();
         private readonly TimeWindowTotal mTotal = new TimeWindowTotal() { Height = 160 };
+        private readonly Button btnSet = new Button() { Content = "设置", Width = 60, Margin = new Thickness(4), HorizontalAlignment = HorizontalAlignment.Right,
+            VerticalAlignment = VerticalAlignment.Top, Command = Commands.CMDOpenTimeWindowSet };
+        private ZalteVexTimeWindow mData;
 
         public TimeWindow()
         {
@@ -26,6 +30,7 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.TimeWindow
             Grid.SetRow(ucflow, 1);
             Grid.SetRow(mGrid, 2);
             grid.Children.Add(mTotal);
+            grid.Children.Add(btnSet);
             grid.Children.Add(ucflow);
             grid.Children.Add(mGrid);
             Content = grid;
@@ -36,15 +41,36 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.TimeWindow
         public void Refresh()
         {
             CommInfo.mSendInfo1631.clear();
-            CommInfo.mSendInfo1631.isTotal = ECtlBool.False;
+            CommInfo.mSendInfo1631.isTotal = ECtlBool.True;
             CIRAdapters.MAdapter1631.Run();
             if (CommInfo.mRecvInfo1631.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowError(CommInfo.mRecvInfo1631.retmsg);
                 return;
             }
-            mTotal.DataContext = CommInfo.mRecvInfo1631.dataTimeWindow;
-            ucflow.DataBind(CommInfo.mRecvInfo1631.dataTimeWindow);
+            mData = CommInfo.mRecvInfo1631.dataTimeWindow;
+            mData.SelectedBuss = mData.Roots.FirstOrDefault();
+            btnSet.CommandParameter = mData;
+            ucflow.DataBind(mData);
+            ShowTotal(mData.Roots.Select(c => c.Data));
+        }
+
+        /// <summary>
+        /// 作业状态统计图：各状态的作业数
+        /// </summary>
+        private void ShowTotal(IEnumerable<ZalteVexTimeWindowStruct> data)
+        {
+            List<ZalteVexTimeWindowStruct> list = data.ToList();
+            mTotal.DataContext = new Monitor.Model.ColumnBarModel(new List<KeyValuePair<string, int>>()
+            {
+                new KeyValuePair<string, int>("未运行", list.Sum(c => c.Count_norun)),
+                new KeyValuePair<string, int>("运行中", list.Sum(c => c.Count_running)),
+                new KeyValuePair<string, int>("出错", list.Sum(c => c.Count_error)),
+                new KeyValuePair<string, int>("失败", list.Sum(c => c.Count_failed)),
+                new KeyValuePair<string, int>("成功", list.Sum(c => c.Count_success)),
+                new KeyValuePair<string, int>("警告", list.Sum(c => c.Count_warning)),
+                new KeyValuePair<string, int>("其他", list.Sum(c => c.Count_other)),
+            });
         }
 
         private void BindHistory()
@@ -52,6 +78,8 @@ namespace Monitor.UI.MdiWindow.Mdi.Advanced.TimeWindow
             mGrid.dataGrid.ItemsSource = null;
             if (ucflow.CurrentItem == null)
                 return;
+            mData.SelectedBuss = mData.Roots.Find(c => c.Bussname == ucflow.CurrentItem.MData.Bussname);
+            ShowTotal(new[] { ucflow.CurrentItem.MData.Data });
             CommInfo.mSendInfo1632.clear();
             CommInfo.mSendInfo1632.bussname = ucflow.CurrentItem.MData.Bussname;
             CommInfo.mSendInfo1632.flowname = ucflow.CurrentItem.MData.Data.Flowname;
