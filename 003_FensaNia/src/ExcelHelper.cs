@@ -262,8 +262,9 @@ namespace FensaNia
                 for (int j = 2; j < Titles.Length - 1; j++)
                 {
                     ICell ic = row.GetCell(j);
-                    if (ic == null)str = string.Empty;
-                    else
+                    // 空白、公式等单元格不取值，不能沿用前一列的值
+                    str = string.Empty;
+                    if (ic != null)
                     {
                         switch (ic.CellType)
                         {

@@ -111,6 +111,40 @@ namespace CIRUI
         }
 
         /// <summary>
+        /// 控制节点关系图：每个节点与其上级节点（LastCtlNode）之间画折线，坐标取节点在画布上的位置（DrawPos）
+        /// </summary>
+        public CDrawAllLine(List<ZalteVex.CData_CtlNode> nodes, int nodeWidth, int nodeHeight)
+        {
+            GeometryGroup lines = new GeometryGroup();
+            if (nodes.Count > 0)
+            {
+                // 以最左、最上节点的下边中点为图片原点，与调用方放置图片的位置一致
+                double left = double.MaxValue, top = double.MaxValue;
+                foreach (ZalteVex.CData_CtlNode node in nodes)
+                {
+                    left = Math.Min(left, node.DrawPos.x + nodeWidth / 2 - 2);
+                    top = Math.Min(top, node.DrawPos.y + nodeHeight);
+                }
+                lines.Children.Add(new LineGeometry(new Point(left, top), new Point(left, top)));
+                foreach (ZalteVex.CData_CtlNode node in nodes)
+                {
+                    if (node.LastCtlNode == null || !nodes.Contains(node.LastCtlNode)) continue;
+                    Point from = new Point(node.LastCtlNode.DrawPos.x + nodeWidth / 2, node.LastCtlNode.DrawPos.y + nodeHeight);
+                    Point to = new Point(node.DrawPos.x + nodeWidth / 2, node.DrawPos.y);
+                    double middle = (from.Y + to.Y) / 2;
+                    lines.Children.Add(new LineGeometry(from, new Point(from.X, middle)));
+                    lines.Children.Add(new LineGeometry(new Point(from.X, middle), new Point(to.X, middle)));
+                    lines.Children.Add(new LineGeometry(new Point(to.X, middle), to));
+                }
+            }
+            SolidColorBrush brush = new SolidColorBrush(PubBase.base_ChangeColor(mLineMainColor, -0.6));
+            DrawingImage image = new DrawingImage(new GeometryDrawing(brush, new Pen(brush, 1.0), lines));
+            image.Freeze();
+            Source = image;
+            Stretch = Stretch.None;
+        }
+
+        /// <summary>
         /// 画直线
         /// </summary>
         public void DrawHVLine()

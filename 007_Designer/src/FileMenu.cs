@@ -31,6 +31,8 @@ namespace Designer
             this.AddCIRMenuItem("新建模块(N)", Commands.CMDNewItemModul, ECommonICON.BMNewModul, MainWindowCommandBinding.CTRL_M);
             this.AddCIRMenuItem("AI-智能创建作业(J)", Commands.CMDNewItemJob, ECommonICON.BMNewItem, MainWindowCommandBinding.CTRL_J);
             this.AddCIRMenuItem("批量转换excel", Commands.CMDImportJobCommand, ECommonICON.BMInput, MainWindowCommandBinding.Common);
+            this.AddCIRMenuItem("导入Excel", Commands.CMDInputExcelCommand, ECommonICON.BMInput, MainWindowCommandBinding.Common);
+            this.AddCIRMenuItem("导出Excel", Commands.CMDOutputExcelCommand, ECommonICON.BMOutput, MainWindowCommandBinding.Common);
 
             this.AddSeparator();
 

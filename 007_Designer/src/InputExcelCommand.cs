@@ -57,9 +57,11 @@ namespace Designer
                         CData_Modul mCData_Modul = mCData_Flow.DataContainer_Modul.List.FirstOrDefault(m => m.ModulName == keyValue.Key);
                         if (mCData_Modul == null)
                         {
-                            // AddModule returns null when the name is too long or creation fails,
-                            // and that null is still passed on below.
+                            // AddModule returns null when the name is too long or creation fails;
+                            // that sheet is then skipped.
                             mCData_Modul = AddModule(mCData_Flow, keyValue.Key, keyValue.Value);
+                            if (mCData_Modul == null)
+                                continue;
                         }
 
                         var content = Global.MainForm.MAvalonDockCtl.ShowModulDesignerXMLEditor(mCData_Modul);

@@ -42,8 +42,8 @@ namespace Designer
             data.ParaName = textBoxParaName.Text.Trim();
             data.Desc = textBoxDesc.Text.Trim();
 
-            // The combo order in the XAML is string, int, double. Any index other than 0 or 1 maps
-            // to double, so a new type needs both places changed.
+            // The combo order in the XAML is comm, date, cont. Any index other than 0 or 1 maps
+            // to cont, so a new type needs both places changed.
             if (comboBoxType.SelectedIndex == 0)
             {
                 data.ParaType = ParaType.comm;

@@ -154,7 +154,7 @@ namespace Designer.UI
             structPara.ParaName = this.textBoxParaName.Text.Trim();
             structPara.Desc = this.textBoxDesc.Text.Trim();
 
-            // Index 0 is String, 1 is Int, and anything else is Bool. This must match the
+            // Index 0 is comm, 1 is date, and anything else is cont. This must match the
             // ComboBoxItem order in the XAML and the reverse mapping in ConvertDataToEditPanle.
             if (this.comboBoxType.SelectedIndex == 0)
             {

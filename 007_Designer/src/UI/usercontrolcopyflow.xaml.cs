@@ -255,7 +255,14 @@ namespace Designer.UI
                 // The start module is created and saved before the flow update is sent, so the
                 // flow's startmodulname refers to a module that already exists under the new flow.
                 CommInfo.mSendInfo2713.startmodulname = CurrFromFlow.StartModul.ModulName;
-                CurrToFlow.StartModul = CurrToFlow.DataContainer_Modul.Create(CurrFromFlow.StartModul.ModulName, CurrFromFlow.StartModul.XMLString);
+                // 2710 只在后台新建了 MainModul，起始模块另有名称时先经 2720 新增
+                CurrToFlow.StartModul = CurrFromFlow.StartModul.ModulName == "MainModul"
+                    ? CurrToFlow.DataContainer_Modul.Create(CurrFromFlow.StartModul.ModulName, CurrFromFlow.StartModul.XMLString)
+                    : CreateModuleInfo(CurrFromFlow.StartModul.ModulName, CurrFromFlow.StartModul.Desc, CurrFromFlow.StartModul.XMLString);
+                if (CurrToFlow.StartModul == null)
+                {
+                    return false;
+                }
                 CurrToFlow.StartModul.Desc = CurrFromFlow.StartModul.Desc;
                 SaveModuleInfo(CurrToFlow.StartModul);
             }

@@ -50,7 +50,8 @@ namespace Designer.UI.DialogWindow.ImportJob
             // A record with more fields than header columns makes Array.Copy throw.
             Array.Copy(arryInfo, 0, values, 0, arryInfo.Length);
 
-            this.Module = getValue("tccname") ?? "- -";
+            // 模板的模块列名为 module，早先的文件为 tccname
+            this.Module = getValue("module") != string.Empty ? getValue("module") : getValue("tccname");
             this.Name = getValue(EJobAttribute.name.ToString());
             // Names that fail the check get a J_ prefix, e.g. 123 becomes J_123. BatchJobRela and
             // ImportJobRela apply the same rule so that links still match by name.

@@ -143,7 +143,8 @@ namespace Designer.UI.DialogWindow.ImportJob
         {
             if (buffInfo == null)
             {
-                buffInfo = new List<string>(File.ReadAllLines(@"C:\Users\torritor\Documents\taskctl_import_jobinfo.csv"));
+                FensaNia.CIRMessageBox.ShowAlert("请选择作业信息文件");
+                return;
             }
             
             // Queued at Background priority on the UI thread, so line 141 runs first and disables
