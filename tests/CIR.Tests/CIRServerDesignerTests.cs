@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Xml.Linq;
 using CIRComm;
-using CIRServer;
 using ZalteVex;
 using Xunit;
 
@@ -14,34 +12,8 @@ namespace CIR.Tests
     // The Designer's transactions through the adapters in Server mode against the scheduling-server stand-in,
     // started in-process on a free loopback port with its shipped data; each test gets a fresh server.
     [Collection("CIRComm")]
-    public class CIRServerDesignerTests : IDisposable
+    public class CIRServerDesignerTests : StandInServerTest
     {
-        private const string C2 = "0B57E56505C2", C3 = "0B57E56505C3", C4 = "0B57E56505C4";
-        private readonly Server mServer = new Server(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"));
-
-        public CIRServerDesignerTests()
-        {
-            mServer.Start(0);
-            AdapterType.Type = EAdapterType.Server;
-            SocketDefine.CurrentEncryptType = EncryptType.encrypted1;
-            SocketComm.IP = "127.0.0.1";
-            SocketComm.Port = mServer.Port;
-            As("admin", "admin");
-        }
-
-        public void Dispose()
-        {
-            mServer.Stop();
-            AdapterType.Type = EAdapterType.Local;
-        }
-
-        private static void As(string user, string password)
-        {
-            SocketComm.Username = user;
-            SocketComm.Password = password;
-            SocketComm.Channel = 2;
-        }
-
         private static CheckoutInfo CheckOut(int flowid)
         {
             CommInfo.mSendInfo2740.clear();

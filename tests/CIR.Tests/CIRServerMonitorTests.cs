@@ -1,9 +1,6 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Threading;
 using CIRComm;
-using CIRServer;
 using FensaNia;
 using ZalteVex;
 using Xunit;
@@ -15,34 +12,8 @@ namespace CIR.Tests
     // 1 main root, 2 dayend_begin, 3 extract, 4 include load, 5 dayend_end, 6 load root, 7 load_begin, 8 load_all,
     // 9 load_acct, 10 load_cust, 11 load_end.
     [Collection("CIRComm")]
-    public class CIRServerMonitorTests : IDisposable
+    public class CIRServerMonitorTests : StandInServerTest
     {
-        private const string C1 = "0B57E56505C1", C2 = "0B57E56505C2", C3 = "0B57E56505C3";
-        private readonly Server mServer = new Server(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"));
-
-        public CIRServerMonitorTests()
-        {
-            mServer.Start(0);
-            mServer.Store.Runs.Period = Timeout.Infinite;
-            AdapterType.Type = EAdapterType.Server;
-            SocketDefine.CurrentEncryptType = EncryptType.encrypted1;
-            SocketComm.IP = SocketCommTick.IP = SocketCommTick2.IP = "127.0.0.1";
-            SocketComm.Port = SocketCommTick.Port = SocketCommTick2.Port = mServer.Port;
-            SocketComm.Username = SocketCommTick.Username = SocketCommTick2.Username = "admin";
-            SocketComm.Password = SocketCommTick.Password = SocketCommTick2.Password = "admin";
-            SocketComm.Channel = SocketCommTick.Channel = SocketCommTick2.Channel = 2;
-        }
-
-        public void Dispose()
-        {
-            mServer.Stop();
-            AdapterType.Type = EAdapterType.Local;
-        }
-
-        private static string[] Split(string s, string sep) { return (s ?? "").Split(new[] { sep }, StringSplitOptions.RemoveEmptyEntries); }
-
-        private void Steps(int n) { for (int i = 0; i < n; i++) mServer.Store.Runs.Step(); }
-
         private static void StartDayend()
         {
             CommInfo.mSendInfo3101.clear();

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using CIRComm;
-using CIRServer;
 using FensaNia;
 using ZalteVex;
 using Xunit;
@@ -14,34 +12,8 @@ namespace CIR.Tests
     // The adapters in Server mode (cipher "B") against the scheduling-server stand-in, started in-process on a
     // free loopback port with its shipped data; each test gets a fresh server.
     [Collection("CIRComm")]
-    public class CIRServerTests : IDisposable
+    public class CIRServerTests : StandInServerTest
     {
-        private const string C1 = "0B57E56505C1", C2 = "0B57E56505C2", C3 = "0B57E56505C3", C4 = "0B57E56505C4";
-        private readonly Server mServer = new Server(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"));
-
-        public CIRServerTests()
-        {
-            mServer.Start(0);
-            AdapterType.Type = EAdapterType.Server;
-            SocketDefine.CurrentEncryptType = EncryptType.encrypted1;
-            SocketComm.IP = "127.0.0.1";
-            SocketComm.Port = mServer.Port;
-            As("admin", "admin");
-        }
-
-        public void Dispose()
-        {
-            mServer.Stop();
-            AdapterType.Type = EAdapterType.Local;
-        }
-
-        private static void As(string user, string password)
-        {
-            SocketComm.Username = user;
-            SocketComm.Password = password;
-            SocketComm.Channel = 2;
-        }
-
         private static RecvInfo8030 Login()
         {
             CommInfo.mSendInfo8030.clear();

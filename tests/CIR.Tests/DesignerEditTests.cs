@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
 using CIRComm;
-using CIRServer;
 using Designer;
 using Designer.UI.DialogWindow.ImportJob;
 using FensaNia;
@@ -20,28 +19,18 @@ namespace CIR.Tests
     // scheduling-server stand-in (the forms that send them are WPF), the CSV batch conversion, FensaNia's Excel helper,
     // the XML formatting and the job property rules.
     [Collection("CIRComm")]
-    public class DesignerEditTests : IDisposable
+    public class DesignerEditTests : StandInServerTest
     {
-        private const string C2 = "0B57E56505C2", C3 = "0B57E56505C3", C4 = "0B57E56505C4";
-        private readonly Server mServer = new Server(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"));
         private readonly string mDir = Path.Combine(Path.GetTempPath(), "cirdesigner" + Guid.NewGuid().ToString("N"));
 
         public DesignerEditTests()
         {
-            mServer.Start(0);
-            AdapterType.Type = EAdapterType.Server;
-            SocketDefine.CurrentEncryptType = EncryptType.encrypted1;
-            SocketComm.IP = "127.0.0.1";
-            SocketComm.Port = mServer.Port;
-            SocketComm.Username = SocketComm.Password = "admin";
-            SocketComm.Channel = 2;
             Directory.CreateDirectory(mDir);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            mServer.Stop();
-            AdapterType.Type = EAdapterType.Local;
+            base.Dispose();
             Directory.Delete(mDir, true);
         }
 

@@ -1,9 +1,6 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Threading;
 using CIRComm;
-using CIRServer;
 using FensaNia;
 using Monitor.UI;
 using ZalteVex;
@@ -14,32 +11,8 @@ namespace CIR.Tests
     // The Monitor's flow and job commands, attribute, log and list views, through the adapters and requests they send, in
     // Server mode against the stand-in (timer stopped). Local mode cannot be reached here: its model (CData_Flow) loads WPF.
     [Collection("CIRComm")]
-    public class MonitorControlTests : IDisposable
+    public class MonitorControlTests : StandInServerTest
     {
-        private const string C1 = "0B57E56505C1", C2 = "0B57E56505C2", C3 = "0B57E56505C3", C4 = "0B57E56505C4";
-        private readonly Server mServer = new Server(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"));
-
-        public MonitorControlTests()
-        {
-            mServer.Start(0);
-            mServer.Store.Runs.Period = Timeout.Infinite;
-            AdapterType.Type = EAdapterType.Server;
-            SocketDefine.CurrentEncryptType = EncryptType.encrypted1;
-            SocketComm.IP = SocketCommTick.IP = SocketCommTick2.IP = "127.0.0.1";
-            SocketComm.Port = SocketCommTick.Port = SocketCommTick2.Port = mServer.Port;
-            SocketComm.Username = SocketCommTick.Username = SocketCommTick2.Username = "admin";
-            SocketComm.Password = SocketCommTick.Password = SocketCommTick2.Password = "admin";
-            SocketComm.Channel = SocketCommTick.Channel = SocketCommTick2.Channel = 2;
-        }
-
-        public void Dispose()
-        {
-            mServer.Stop();
-            AdapterType.Type = EAdapterType.Local;
-        }
-
-        private static string[] Split(string s, string sep) { return (s ?? "").Split(new[] { sep }, StringSplitOptions.RemoveEmptyEntries); }
-
         /// <summary>The dayend flow's record of a full 1202 refresh (the refresher's request): its head, or one job's fields.</summary>
         private static string[] Dayend(string job = null)
         {

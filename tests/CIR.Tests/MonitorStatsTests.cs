@@ -1,9 +1,6 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Threading;
 using CIRComm;
-using CIRServer;
 using FensaNia;
 using Monitor.UI.MdiWindow.Mdi.Advanced.TimeWindow;
 using ZalteVex;
@@ -16,32 +13,14 @@ namespace CIR.Tests
     // The view models that query do so with Run(), whose progress report and message boxes need WPF: they are not reached.
     // Nor are 1631 (time window, global overview) and 1639 (job sequence): their replies build items with WPF-typed fields.
     [Collection("CIRComm")]
-    public class MonitorStatsTests : IDisposable
+    public class MonitorStatsTests : StandInServerTest
     {
-        private readonly Server mServer = new Server(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"));
         private static readonly string Today = DateTime.Today.ToString("yyyyMMdd"), Yesterday = DateTime.Today.AddDays(-1).ToString("yyyyMMdd");
 
         public MonitorStatsTests()
         {
-            mServer.Start(0);
-            mServer.Store.Runs.Period = Timeout.Infinite;
-            AdapterType.Type = EAdapterType.Server;
-            SocketDefine.CurrentEncryptType = EncryptType.encrypted1;
-            SocketComm.IP = SocketCommTick.IP = SocketCommTick2.IP = "127.0.0.1";
-            SocketComm.Port = SocketCommTick.Port = SocketCommTick2.Port = mServer.Port;
-            SocketComm.Username = SocketCommTick.Username = SocketCommTick2.Username = "admin";
-            SocketComm.Password = SocketCommTick.Password = SocketCommTick2.Password = "admin";
-            SocketComm.Channel = SocketCommTick.Channel = SocketCommTick2.Channel = 2;
             CommInfo.mSendInfo1331.uniqueid = "s1";
         }
-
-        public void Dispose()
-        {
-            mServer.Stop();
-            AdapterType.Type = EAdapterType.Local;
-        }
-
-        private void Steps(int n) { for (int i = 0; i < n; i++) mServer.Store.Runs.Step(); }
 
         private static void RerunExtract()
         {
