@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Controls;
 using FensaNia;
+using CIRUI;
 
 namespace Manager
 {

@@ -74,7 +74,7 @@ namespace Manager
             try
             {
                 string fileFullPath = CIRGlobal.EnvPath;
-                if (picType == JobPicType.Relation)
+                if (picType == JobPicType.RelationPic)
                     fileFullPath = fileFullPath + "\\Image\\Image\\JobNode\\Relation\\usersrc";
                 else
                     fileFullPath = fileFullPath + "\\Image\\Image\\JobNode\\Tree\\usersrc";

@@ -10,6 +10,7 @@ using CIRComm;
 using ZalteVex;
 using CIRUI;
 using LoadingControl.Control;
+using SImageManager = CIRResources.SImageManager;
 using CIRResources;
 
 namespace Manager
@@ -105,7 +106,7 @@ namespace Manager
             this.Content = mTree;
             // The reply is read from the shared receive buffer, so a failed request is reported as
             // an error rather than as "no data".
-            if (CommInfo.mRecvInfo1201.XYM != ERetCode.confirm)
+            if (CommInfo.mRecvInfo1201.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowError("后台交易失败,无法加载数据...");
                 return;
@@ -137,11 +138,11 @@ namespace Manager
             // this server.
             CommInfo.mSendInfo1201.flowid = 0;
             CommInfo.mSendInfo1201.appid = 0;
-            CommInfo.mSendInfo1201.envflag = EDataEnvFlag.develop;
+            CommInfo.mSendInfo1201.envflag = EDataEnvFlag.flowcfg;
             CommInfo.mSendInfo1201.uniqueid = CIRGlobal.UniqueID;
             CommInfo.mSendInfo1201.systype = Global.MCIRSysType;
             CIRAdapters.MAdapter1201.Run(false);
-            if (CommInfo.mRecvInfo1201.XYM == ERetCode.confirm)
+            if (CommInfo.mRecvInfo1201.XYM == ERetCode.success)
             {
                 e.Result = CommInfo.mRecvInfo1201.flowsinfo;
             }
@@ -167,7 +168,7 @@ namespace Manager
             // visible until new data arrives.
             mTree.Items.Clear();
             // Checkboxes are shown only when single mode is off.
-            CIRTreeViewItem item4 = new CIRTreeViewItem(SImageManager.ImageManager.CtlNodePicture(ECtlNode.SvrNode).Source, mSvrNode.Name, !singleMode);
+            CIRTreeViewItem item4 = new CIRTreeViewItem(SImageManager.ImageManager.CtlNodePicture(ECtlNode.Server).Source, mSvrNode.Name, !singleMode);
             item4.IsExpanded = true;
             item4.Tag = mSvrNode;
             item4.ToolTip = "服务器节点:" + item4.ToolTip;
@@ -207,7 +208,7 @@ namespace Manager
                         if (item2 == null)
                         {
                             item2 = new CIRTreeViewItem
-                                (SImageManager.ImageManager.CommonICON(ECommonICON.App).Source, flowobject.InitAppName, !singleMode);
+                                (SImageManager.ImageManager.CommonICON(ECommonICON.BMResourceNodeApp).Source, flowobject.InitAppName, !singleMode);
                             item2.Tag = AppData;
                             item2.ToolTip = "工程节点:" + item2.ToolTip;
                             item2.IsTreeState = true;
@@ -219,18 +220,18 @@ namespace Manager
                             // and index 1 holds security flows, and the lookup below depends on
                             // that.
                             item2.Items.Add(new CIRTreeViewItem
-                                (SImageManager.ImageManager.CommonICON(ECommonICON.Folder_Primary).Source, SImageManager.ImageManager.CommonICON(ECommonICON.Folder).Source, ETCCType.common.GetDescription()));
+                                (SImageManager.ImageManager.CommonICON(ECommonICON.BMFolderOpened).Source, SImageManager.ImageManager.CommonICON(ECommonICON.BMFolderClosed).Source, ETCCType.Flow.GetDescription()));
                             item2.Items.Add(new CIRTreeViewItem
-                                (SImageManager.ImageManager.CommonICON(ECommonICON.Folder_Primary).Source, SImageManager.ImageManager.CommonICON(ECommonICON.Folder).Source, ETCCType.security.GetDescription()));
+                                (SImageManager.ImageManager.CommonICON(ECommonICON.BMFolderOpened).Source, SImageManager.ImageManager.CommonICON(ECommonICON.BMFolderClosed).Source, ETCCType.Timer.GetDescription()));
                         }
                         CIRTreeViewItem item3 = new CIRTreeViewItem
-                            (SImageManager.ImageManager.CommonICON(ECommonICON.Grid).Source, flowobject.FlowName, !singleMode);
+                            (SImageManager.ImageManager.CommonICON(ECommonICON.BMResourceNodeFlow).Source, flowobject.FlowName, !singleMode);
                         item3.ToolTip = "容器节点:" + item3.ToolTip;
                         item3.Tag = flowobject;
                         
                         CIRTreeViewItem selectedItem = null;
                         // Any flow type other than security goes into the common folder.
-                        if (flowobject.MFlowType == ETCCType.security)
+                        if (flowobject.MFlowType == ETCCType.Timer)
                         {
                             selectedItem = item2.Items[1] as CIRTreeViewItem;
                         }
@@ -261,14 +262,14 @@ namespace Manager
         {
             var contentMenu = new CIRContextMenu();
 
-            var item = new CIRMenuItem("展开选中节点", null, ECommonICON.Expand);
+            var item = new CIRMenuItem("展开选中节点", null, ECommonICON.BMResourceExpand);
             contentMenu.Items.Add(item);
             item.Click += (object sender, System.Windows.RoutedEventArgs e) =>
             {
                 mTree.ExpandSelectedItemSubtree();
             };
 
-            var item2 = new CIRMenuItem("收缩选中节点", null, ECommonICON.Collapse);
+            var item2 = new CIRMenuItem("收缩选中节点", null, ECommonICON.BMResourceCollapse);
             contentMenu.Items.Add(item2);
             item2.Click += (object sender, System.Windows.RoutedEventArgs e) =>
             {
@@ -277,7 +278,7 @@ namespace Manager
 
             contentMenu.Items.Add(new CIRMenuSplider());
 
-            var item3 = new CIRMenuItem("展开所有节点", null, ECommonICON.US_CheckAll);
+            var item3 = new CIRMenuItem("展开所有节点", null, ECommonICON.BMResourceExpand);
             contentMenu.Items.Add(item3);
             item3.Click += (object sender, System.Windows.RoutedEventArgs e) =>
             {
@@ -287,7 +288,7 @@ namespace Manager
                 mTree.ExpandSelectedItemSubtree();
             };
 
-            var item4 = new CIRMenuItem("收缩所有节点", null, ECommonICON.US_CheckAll);
+            var item4 = new CIRMenuItem("收缩所有节点", null, ECommonICON.BMResourceCollapse);
             contentMenu.Items.Add(item4);
             item4.Click += (object sender, System.Windows.RoutedEventArgs e) =>
             {

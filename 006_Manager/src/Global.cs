@@ -1,5 +1,4 @@
 using ZalteVex;
-using ZalteVex.SharedAdmin;
 using FensaNia;
 using CIRUI;
 using System.Collections.Generic;
@@ -55,7 +54,7 @@ namespace Manager
         {
             msg = string.Empty;
             string temp = string.Empty;
-            List<CData_CtlNode> ctlNodes = mCtlNodeContainer.List.Where(c => c.State == ECtlNodeState.Processing && c.CtlNodeType != ECtlNodeType.Group).ToList();
+            List<CData_CtlNode> ctlNodes = mCtlNodeContainer.List.Where(c => c.State == ECtlNodeState.cnsStarting && c.CtlNodeType != ECtlNodeType.cntNotDefine).ToList();
 
             if (ctlNodes.Count > 0)
             {

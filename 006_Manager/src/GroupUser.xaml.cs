@@ -1,11 +1,9 @@
 using CIRUI;
-using Manager.ControlPriManager;
 using System.Windows;
 using System.Windows.Controls;
 using CIRComm;
 using FensaNia;
 using ZalteVex;
-using Manager.GroupManager;
 namespace Manager
 {
     /// <summary>

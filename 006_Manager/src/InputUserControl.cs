@@ -12,7 +12,6 @@ using CIRResources;
 using FensaNia;
 using System.Collections.Generic;
 
-using Global = Manager.GlobalObjects;
 
 namespace Manager
 {
@@ -269,7 +268,7 @@ namespace Manager
                         CommInfo.mSendInfo2751.appsinfo = this.appsInfo;
                         this.bgWorker.ReportProgress(0, "正在导入工程信息...");
                         CIRAdapters.MAdapter2751.Run(false);
-                        if (CommInfo.mRecvInfo2751.XYM == ERetCode.OK)
+                        if (CommInfo.mRecvInfo2751.XYM == ERetCode.success)
                         {
                             this.bgWorker.ReportProgress(0, "导入工程信息成功！");
                         }
@@ -299,7 +298,7 @@ namespace Manager
                             CommInfo.mSendInfo2750.svrid = this.selectedSvrID;
                             CommInfo.mSendInfo2750.flowinfo = infoList[i].FlowInfo;
                             CIRAdapters.MAdapter2750.Run(false);
-                            if (CommInfo.mRecvInfo2750.XYM == ERetCode.OK)
+                            if (CommInfo.mRecvInfo2750.XYM == ERetCode.success)
                             {
                                 // The server-assigned id replaces the parsed one. The compile step
                                 // sends MFlow.FlowID, so only flows imported in this run carry a
@@ -366,7 +365,7 @@ namespace Manager
 
                             CIRAdapters.MAdapter2601.Run(false);
 
-                            if (CommInfo.mRecvInfo2601.XYM == ERetCode.OK)
+                            if (CommInfo.mRecvInfo2601.XYM == ERetCode.success)
                             {
                                 // An OK return code with an empty result list is treated as a
                                 // failure of its own and gets its own message.
@@ -609,7 +608,7 @@ namespace Manager
             this.mBtnCompile = new CIRButton()
             {
                 Text = "编译并发布",
-                MECommonICON = ECommonICON.dispatch,
+                MECommonICON = ECommonICON.BMPublishFlow,
                 Width = 110,
                 Margin = new Thickness(6, 6, 10, 6),
                 VerticalAlignment = VerticalAlignment.Bottom,
@@ -617,24 +616,24 @@ namespace Manager
             this.mBtnInput = new CIRButton()
             {
                 Text = "导入",
-                MECommonICON = ECommonICON.import,
+                MECommonICON = ECommonICON.BMInput,
                 Margin = new Thickness(6, 6, 6, 6),
                 VerticalAlignment = VerticalAlignment.Bottom,
             };
             this.mBtnReset = new CIRButton()
             {
                 Text = "重载",
-                MECommonICON = ECommonICON.reset,
+                MECommonICON = ECommonICON.BMReset,
                 Margin = new Thickness(6, 6, 6, 6),
                 HorizontalAlignment = HorizontalAlignment.Right,
             };
             this.mBtnBrowse = new CIRButton()
             {
                 Text = "浏览",
-                MECommonICON = ECommonICON.sbox,
+                MECommonICON = ECommonICON.BMResourceSearch,
                 Margin = new Thickness(6, 6, 6, 6),
             };
-            this.svrNode = Global.ZalteVex.DataContainer_CtlNode.List.FirstOrDefault(s => s.CtlNodeType == ECtlNodeType.Server);
+            this.svrNode = Global.ZalteVex.DataContainer_CtlNode.List.FirstOrDefault(s => s.CtlNodeType == ECtlNodeType.cntServer);
             this.mCIRTextBoxFile = new CIRTextBox
             {
                 Margin = new Thickness(6, 0, 0, 0),

@@ -9,8 +9,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using CIRUI;
-using SPRO;
-using Commands;
+using static Manager.Commands;
 
 namespace Manager
 {
@@ -193,12 +192,12 @@ namespace Manager
             // The indices follow the row order in LoadEnbAttr, so that must have run first. Row 4
             // is read from prevshell alone and row 5 from successv alone, while SetData writes the
             // whole group from each row.
-            EnbAttrList[0].IsEnabled =  mJobTypeContainer.CheckAttrEnable( ETCCType.Mainframe, mSelectedItem.TypeName, EJobAttribute.progname.ToString());
-            EnbAttrList[1].IsEnabled = mJobTypeContainer.CheckAttrEnable(ETCCType.Mainframe, mSelectedItem.TypeName, EJobAttribute.para.ToString());
-            EnbAttrList[2].IsEnabled =mJobTypeContainer.CheckAttrEnable(ETCCType.Mainframe, mSelectedItem.TypeName, EJobAttribute.exppara.ToString());
-            EnbAttrList[3].IsEnabled =mJobTypeContainer.CheckAttrEnable(ETCCType.Mainframe, mSelectedItem.TypeName, EJobAttribute.uhostuser.ToString());
-            EnbAttrList[4].IsEnabled = mJobTypeContainer.CheckAttrEnable(ETCCType.Mainframe, mSelectedItem.TypeName, EJobAttribute.prevshell.ToString());
-            EnbAttrList[5].IsEnabled = mJobTypeContainer.CheckAttrEnable(ETCCType.Mainframe, mSelectedItem.TypeName, EJobAttribute.successv.ToString());
+            EnbAttrList[0].IsEnabled =  mJobTypeContainer.CheckAttrEnable( ETCCType.Flow, mSelectedItem.TypeName, EJobAttribute.progname.ToString());
+            EnbAttrList[1].IsEnabled = mJobTypeContainer.CheckAttrEnable(ETCCType.Flow, mSelectedItem.TypeName, EJobAttribute.para.ToString());
+            EnbAttrList[2].IsEnabled =mJobTypeContainer.CheckAttrEnable(ETCCType.Flow, mSelectedItem.TypeName, EJobAttribute.exppara.ToString());
+            EnbAttrList[3].IsEnabled =mJobTypeContainer.CheckAttrEnable(ETCCType.Flow, mSelectedItem.TypeName, EJobAttribute.hostuser.ToString());
+            EnbAttrList[4].IsEnabled = mJobTypeContainer.CheckAttrEnable(ETCCType.Flow, mSelectedItem.TypeName, EJobAttribute.prevshell.ToString());
+            EnbAttrList[5].IsEnabled = mJobTypeContainer.CheckAttrEnable(ETCCType.Flow, mSelectedItem.TypeName, EJobAttribute.successv.ToString());
         }
 
         /// <summary>
@@ -236,7 +235,7 @@ namespace Manager
             this.mJobTypeContainer.ResetAttrEnable(mSelectedItem.TypeName, EJobAttribute.progname.ToString(), EnbAttrList[0].IsEnabled);
             this.mJobTypeContainer.ResetAttrEnable(mSelectedItem.TypeName, EJobAttribute.para.ToString(), EnbAttrList[1].IsEnabled);
             this.mJobTypeContainer.ResetAttrEnable(mSelectedItem.TypeName, EJobAttribute.exppara.ToString(), EnbAttrList[2].IsEnabled);
-            this.mJobTypeContainer.ResetAttrEnable(mSelectedItem.TypeName, EJobAttribute.uhostuser.ToString(), EnbAttrList[3].IsEnabled);
+            this.mJobTypeContainer.ResetAttrEnable(mSelectedItem.TypeName, EJobAttribute.hostuser.ToString(), EnbAttrList[3].IsEnabled);
             this.mJobTypeContainer.ResetAttrEnable(mSelectedItem.TypeName, EJobAttribute.prevshell.ToString(), EnbAttrList[4].IsEnabled);
             // One checkbox drives both prevshell and nextshell.
             this.mJobTypeContainer.ResetAttrEnable(mSelectedItem.TypeName, EJobAttribute.nextshell.ToString(), EnbAttrList[4].IsEnabled);
@@ -362,10 +361,10 @@ namespace Manager
         private void LoadDriverMode()
         {
             Dictionary<string, object> drivers = new Dictionary<string, object>();
-            drivers.Add(JobTypeDriverMode.SVCDRIV.ToString(), JobTypeDriverMode.SVCDRIV);
-            drivers.Add(JobTypeDriverMode.MSGDRIV.ToString(), JobTypeDriverMode.MSGDRIV);
-            drivers.Add(JobTypeDriverMode.TRANS.ToString(), JobTypeDriverMode.TRANS);
-            drivers.Add(JobTypeDriverMode.SOCKET.ToString(), JobTypeDriverMode.SOCKET);
+            drivers.Add(JobTypeDriverMode.command.ToString(), JobTypeDriverMode.command);
+            drivers.Add(JobTypeDriverMode.shell.ToString(), JobTypeDriverMode.shell);
+            drivers.Add(JobTypeDriverMode.python.ToString(), JobTypeDriverMode.python);
+            drivers.Add(JobTypeDriverMode.C.ToString(), JobTypeDriverMode.C);
             cbRunDriverMode.DataBind(drivers);
             cbRunDriverMode.SelectedIndex = 0;
             cbStopDriverMode.DataBind(drivers);
@@ -379,14 +378,14 @@ namespace Manager
         private bool UpdateServer()
         {
             // The whole control configuration is serialized to XML and sent in one request. Only
-            // XYM equal to ERetCode.NULL counts as success; anything else shows retmsg and returns
+            // XYM equal to ERetCode.success counts as success; anything else shows retmsg and returns
             // false.
             CommInfo.mSendInfo8001.clear();
             CommInfo.mSendInfo8001.emname = "";
             //控制节点
             CommInfo.mSendInfo8001.ctlconfxml = Global.ZalteVex.ParCTLConfig.ConvertToXml();
             CMAUpdateCommand.Run();
-            if (CommInfo.mRecvInfo8001.XYM == ERetCode.NULL)
+            if (CommInfo.mRecvInfo8001.XYM == ERetCode.success)
             {
                 return true;
             }
@@ -568,11 +567,11 @@ namespace Manager
         public JobType()
         {
             InitializeComponent();
-            btnNew.MECommonICON = CIRResources.ECommonICON.CreateNewProperty;
-            btnDel.MECommonICON = CIRResources.ECommonICON.DeleteObj;
-            btnEdit.MECommonICON = CIRResources.ECommonICON.EditProperty1;
-            btnSave.MECommonICON = CIRResources.ECommonICON.Save;
-            btnCancel.MECommonICON = CIRResources.ECommonICON.Cancel1;
+            btnNew.MECommonICON = CIRResources.ECommonICON.BMNewItem;
+            btnDel.MECommonICON = CIRResources.ECommonICON.BMDelelteItem;
+            btnEdit.MECommonICON = CIRResources.ECommonICON.BMEditItem;
+            btnSave.MECommonICON = CIRResources.ECommonICON.BMSaveItem;
+            btnCancel.MECommonICON = CIRResources.ECommonICON.BMCancelItem;
 
             // The container must be set before LoadUI. The page then enters browse mode with the
             // first row selected.

@@ -172,7 +172,7 @@ namespace Manager
                 return 1;
             }
 
-            if (CommInfo.mRecvInfo8030.XYM == ERetCode.Success)
+            if (CommInfo.mRecvInfo8030.XYM == ERetCode.success)
             {
                 //get system call unique code for license
                 CIRGlobal.UniqueID = CommInfo.mRecvInfo8030.uniqueid;
@@ -198,11 +198,11 @@ namespace Manager
             }
             else
             {
-                //自动节点退出HA状态提示信息
-                if (CommInfo.mRecvInfo8030.svrnode_state == ECtlNodeState.QuitHA)
+                //服务节点异常（如退出HA状态）提示信息
+                if (CommInfo.mRecvInfo8030.svrnode_state == ECtlNodeState.cnsCTLNErr)
                 {
-                    pupop_alert.HelpCode = (int)CIRHelpCode.System.HA_NODE_QUIT_MSG_WARN;
-                    pupop_alert.HelpTitle = string.Format("{0}\n{1}", CommInfo.mRecvInfo8030.retmsg, CIRHelpCode.System.HA_NODE_QUIT_MSG_WARN.GetDescription());
+                    pupop_alert.HelpCode = (int)CIRHelpCode.System.SVRNODE_NOT_START;
+                    pupop_alert.HelpTitle = string.Format("{0}\n{1}", CommInfo.mRecvInfo8030.retmsg, CIRHelpCode.System.SVRNODE_NOT_START.GetDescription());
                     if (!pupop_alert.Open())
                     {
                         CIRMessageBox.ShowAlert(CommInfo.mRecvInfo8030.retmsg);
@@ -362,8 +362,8 @@ namespace Manager
 
                 if (!CIRGlobal.IsSessionLogin)
                 {
-                    pupop_info.HelpCode = (int)CIRHelpCode.System.LOGIN_TYPE_SELECT_LOCAL_WARN;
-                    pupop_info.HelpTitle = CIRHelpCode.System.LOGIN_TYPE_SELECT_LOCAL_WARN.GetDescription();
+                    pupop_info.HelpCode = (int)CIRHelpCode.System.LOCAL_DIFF_SERVER;
+                    pupop_info.HelpTitle = CIRHelpCode.System.LOCAL_DIFF_SERVER.GetDescription();
                     pupop_info.Open();
                 }
             }

@@ -27,17 +27,17 @@ namespace Manager
         };
 
         /// <summary>
-        /// Page paths relative to /OptionPage/; entry i-1 belongs to toolbar button i.
+        /// Page paths relative to the application root; entry i-1 belongs to toolbar button i.
         /// </summary>
         string[] urlList = new string[] 
         { 
-            "AppNodePage/AppNode.xaml",
-            "JobTypePage/JobType.xaml",
-            "AppProjectPage/ApplyProject.xaml",
-            "ParaSetPage/ParaSet.xaml",
-            "InputOutputPage/InputOutput.xaml",
-            "GroupUserPage/GroupUser.xaml",
-            "MessagePage/Settings.xaml"
+            "AppNode.xaml",
+            "JobType.xaml",
+            "OptionPage/ApplyProject.xaml",
+            "OptionPage/ParaSet.xaml",
+            "OptionPage/InputOutput.xaml",
+            "GroupUser.xaml",
+            "settings.xaml"
         };
         #endregion
 
@@ -71,9 +71,9 @@ namespace Manager
 
         void MainWindow_Loaded(object sender, RoutedEventArgs e)
         {
-            // Login details are shown only for a CIRWindows login; an API login leaves the status
+            // Login details are shown only for a Server login; a Local login leaves the status
             // bar without them.
-            if (CIRGlobal.LoginType == ELoginType.CIRWindows)
+            if (CIRGlobal.LoginType == ELoginType.Server)
             {
                 this.mStatusBar.IsShowLoginInfo = true;
                 this.mStatusBar.Login_Version = CIRGlobal.SvrVersion;
@@ -81,7 +81,7 @@ namespace Manager
                 this.mStatusBar.Login_IpAndPort = string.Format("{0}:{1}", CIRGlobal.LoginIP, CIRGlobal.LoginPort);
             }
 
-            this.txtTitle.Text = this.Title = CIRGlobal.GetAppTitle(ECIRSysType.CIRSystemAdmin);
+            this.txtTitle.Text = this.Title = CIRGlobal.GetAppTitle(ECIRSysType.Admin);
 
             CreateWinHeaderAndCheckRegist();
         }
@@ -110,32 +110,32 @@ namespace Manager
 
         private void InitMenu()
         {
-            CIRMenuItem itemDesiner = new CIRMenuItem("打开 Designer", Commands.CMDAdminToDesigner, CIRResources.ECommonICON.icon2);
+            CIRMenuItem itemDesiner = new CIRMenuItem("打开 Designer", Commands.CMDAdminToDesigner, CIRResources.ECommonICON.BMDesigner);
             this.menu.Items.Add(itemDesiner);
 
-            CIRMenuItem itemMonitor = new CIRMenuItem("打开 Monitor", Commands.CMDAdminToMonitor, CIRResources.ECommonICON.icon0);
+            CIRMenuItem itemMonitor = new CIRMenuItem("打开 Monitor", Commands.CMDAdminToMonitor, CIRResources.ECommonICON.BMMonitor);
             this.menu.Items.Add(itemMonitor);
 
             this.menu.Items.Add(new CIRMenuSplider());
-            CIRMenuItem about = new CIRMenuItem("关于", Commands.CMAAboutCommand, CIRResources.ECommonICON.icon181);
+            CIRMenuItem about = new CIRMenuItem("关于", Commands.CMAAboutCommand, CIRResources.ECommonICON.BMSysAbout);
             this.menu.Items.Add(about);
 
             this.menu.Items.Add(new CIRMenuSplider());
-            // The licensing entry only exists for a CIRWindows login, and password change is only
+            // The licensing entry only exists for a Server login, and password change is only
             // enabled for that login type.
-            if (CIRGlobal.LoginType == ELoginType.CIRWindows)
+            if (CIRGlobal.LoginType == ELoginType.Server)
             {
-                CIRMenuItem itemRegiste = new CIRMenuItem("软件授权", Commands.CMDShowWeChatRegister, CIRResources.ECommonICON.icon181);
+                CIRMenuItem itemRegiste = new CIRMenuItem("软件授权", Commands.CMDShowWeChatRegister, CIRResources.ECommonICON.BMSysAbout);
                 this.menu.Items.Add(itemRegiste);
 
                 this.menu.Items.Add(new CIRMenuSplider());
             }
-            CIRMenuItem alterpsw = new CIRMenuItem("修改密码", Commands.CMDShowAlterPassword, CIRResources.ECommonICON.icon181);
+            CIRMenuItem alterpsw = new CIRMenuItem("修改密码", Commands.CMDShowAlterPassword, CIRResources.ECommonICON.BMSysAbout);
             this.menu.Items.Add(alterpsw);
-            alterpsw.IsEnabled = CIRGlobal.LoginType == ELoginType.CIRWindows;
+            alterpsw.IsEnabled = CIRGlobal.LoginType == ELoginType.Server;
 
             this.menu.Items.Add(new CIRMenuSplider());
-            CIRMenuItem itemClose = new CIRMenuItem("退出系统", null, CIRResources.ECommonICON.icon113);
+            CIRMenuItem itemClose = new CIRMenuItem("退出系统", null, CIRResources.ECommonICON.BMSysQuit);
             itemClose.Click += (sender, e) =>
             {
                 this.Close();
@@ -150,7 +150,7 @@ namespace Manager
             // or alert appears.
             CIRRunner.Delay(() =>
             {
-                if (CIRGlobal.LoginType == ELoginType.CIRWindows)
+                if (CIRGlobal.LoginType == ELoginType.Server)
                 {
                     if (CIRGlobal.License.IsRegisted == true)
                     {
@@ -205,23 +205,16 @@ namespace Manager
 
         private void InitToolBar()
         {
-            // i runs from 1 so it matches the icon file name; arrays are read at i-1. For a CIRAPI
-            // login only the first five pages are offered (i > 5 skipped).
+            // i runs from 1 so it matches the icon file name; arrays are read at i-1.
             for (int i = 1; i <= urlList.Length; i++)
             {
-                if (CIRGlobal.LoginType == ELoginType.CIRAPI
-                    && i > 5)
-                {
-                    continue;
-                }
-
                 CIRUI.AppMainButton newBtn = new CIRUI.AppMainButton(nameList[i - 1]);
 
                 BitmapImage bi = new BitmapImage(new Uri("/Image/" + i.ToString() + ".png", System.UriKind.Relative));
 
                 newBtn.MImageSource = bi;
                 newBtn.Click += new EventHandler(lbl_Click);
-                newBtn.Tag = new Uri("/OptionPage/" + urlList[i - 1], System.UriKind.Relative); ;
+                newBtn.Tag = new Uri("/" + urlList[i - 1], System.UriKind.Relative); ;
                 newBtn.Margin = new Thickness(0, 0, 10, 0);
                 this.toolBar.Children.Add(newBtn);
 

@@ -50,9 +50,9 @@ namespace Manager
                 WorkerSupportsCancellation = true
             };
 
-            mCIRButtonOutput = new CIRButton() { Text = "导出", MECommonICON = CIRResources.ECommonICON.export,
+            mCIRButtonOutput = new CIRButton() { Text = "导出", MECommonICON = CIRResources.ECommonICON.BMOutput,
                                                  Margin = new Thickness(6),VerticalAlignment=VerticalAlignment.Bottom };
-            mCIRButtonReset = new CIRButton() { Text = "重置", MECommonICON = CIRResources.ECommonICON.refresh,
+            mCIRButtonReset = new CIRButton() { Text = "重置", MECommonICON = CIRResources.ECommonICON.BMReset,
                                                 Margin = new Thickness(6, 6, 10, 6), VerticalAlignment = VerticalAlignment.Bottom };
 
 
@@ -285,10 +285,10 @@ namespace Manager
                             CIRComm.CommInfo.mSendInfo1201.svrid = pApp.CtlNode.CtlID;
                             CIRComm.CommInfo.mSendInfo1201.appid = pApp.AppID;
                             CIRComm.CommInfo.mSendInfo1201.flowid = 0;
-                            CIRComm.CommInfo.mSendInfo1201.envflag = EDataEnvFlag.EnvDev;
+                            CIRComm.CommInfo.mSendInfo1201.envflag = EDataEnvFlag.flowcfg;
                             CIRComm.CommInfo.mSendInfo1201.uniqueid = FensaNia.CIRGlobal.UniqueID;
                             CIRComm.CommInfo.mSendInfo1201.systype = Global.MCIRSysType;
-                            CIRComm.CommInfo.mSendInfo1201.exportType = EExportType.adminExport;
+                            CIRComm.CommInfo.mSendInfo1201.exportType = EExportType.App;
                             CIRComm.CIRAdapters.MAdapter1201.Run(false);
 
                             mStreamWriter.Write(CIRComm.CommInfo.mRecvInfo1201.appsinfo);
@@ -314,14 +314,14 @@ namespace Manager
                     CIRComm.CommInfo.mSendInfo1201.svrid = list[i].MFlow.Parent.Parent.CtlNode.CtlID;
                     CIRComm.CommInfo.mSendInfo1201.flowid = list[i].MFlow.FlowID;
                     CIRComm.CommInfo.mSendInfo1201.appid = list[i].MFlow.Parent.Parent.AppID;
-                    CIRComm.CommInfo.mSendInfo1201.envflag = EDataEnvFlag.EnvDev;
+                    CIRComm.CommInfo.mSendInfo1201.envflag = EDataEnvFlag.flowcfg;
                     CIRComm.CommInfo.mSendInfo1201.uniqueid = FensaNia.CIRGlobal.UniqueID;
                     CIRComm.CommInfo.mSendInfo1201.systype = Global.MCIRSysType;
                     CIRComm.CIRAdapters.MAdapter1201.Run(false);
 
                     // Only a successful reply writes flow data to the file. A failed flow
                     // contributes nothing, and the server's message is kept as its status.
-                    if (CIRComm.CommInfo.mRecvInfo1201.XYM == ERetCode.RetSucc)
+                    if (CIRComm.CommInfo.mRecvInfo1201.XYM == ERetCode.success)
                     {
                         mStreamWriter.Write(CIRComm.CommInfo.mRecvInfo1201.flowsinfo);
                         list[i].Remsg = "导出成功";

@@ -153,7 +153,7 @@ namespace Manager
             CIRAdapters.MAdapter8067.Run();
             // On any code other than Success the properties keep their previous values (null on
             // first load) and nothing is shown to the user, unlike Saving.
-            if (CommInfo.mRecvInfo8067.XYM == ERetCode.Success)
+            if (CommInfo.mRecvInfo8067.XYM == ERetCode.success)
             {
                 // Each assignment raises PropertyChanged, so bound controls refresh one field at a
                 // time.
@@ -187,7 +187,7 @@ namespace Manager
             // Success shows a confirmation and returns true. Any other code shows the server's
             // retmsg and returns false, which lets the caller decide whether to keep the view
             // open.
-            if (CommInfo.mRecvInfo8068.XYM == ERetCode.Success)
+            if (CommInfo.mRecvInfo8068.XYM == ERetCode.success)
             {
                 CIRMessageBox.ShowInfo("保存成功！");
                 return true;

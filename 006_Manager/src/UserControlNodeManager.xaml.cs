@@ -81,12 +81,12 @@ namespace Manager
                         this.cboNodeType.IsEnabled = false;
                         // The address and port of em and server nodes cannot be changed from this
                         // panel.
-                        if (mSelectedItem.CtlNodeType == ECtlNodeType.em)
+                        if (mSelectedItem.CtlNodeType == ECtlNodeType.cntEM)
                         {
                             this.txtAppPort.IsReadOnly = true;
                             this.txtIpAddrees.IsReadOnly = true;
                         }
-                        if (mSelectedItem.CtlNodeType == ECtlNodeType.server)
+                        if (mSelectedItem.CtlNodeType == ECtlNodeType.cntServer)
                         {
                             this.txtAppPort.IsReadOnly = true;
                             this.txtIpAddrees.IsReadOnly = true;
@@ -197,7 +197,7 @@ namespace Manager
             txtNodeName.Text = mSelectedItem.Name;
             txtVirResource.Text = mSelectedItem.Maxvirresval.ToString();
             txtMaxParallel.Text = mSelectedItem.MaxParallel.ToString();
-            chkEanble.IsChecked = (mSelectedItem.Enable == ECtlNodeEnable.Yes);
+            chkEanble.IsChecked = (mSelectedItem.Enable == ECtlNodeEnable.Y);
             foreach (CIRComboBoxItem ccitem in this.cboNodeType.Items)
             {
                 var nodeTypeObj = ccitem.Tag as CNodeType;
@@ -237,19 +237,19 @@ namespace Manager
             mSelectedItem.IP = txtIpAddrees.Text;
             mSelectedItem.Desc = txtNodeDesc.Text;
             mSelectedItem.Name = txtNodeName.Text;
-            mSelectedItem.Enable = ((bool)chkEanble.IsChecked) ? ECtlNodeEnable.Yes : ECtlNodeEnable.No;
+            mSelectedItem.Enable = ((bool)chkEanble.IsChecked) ? ECtlNodeEnable.Y : ECtlNodeEnable.N;
             mSelectedItem.CtlNodeType = ((CNodeType)cboNodeType.SelectedCIRItem).MECtlNodeType;
             mSelectedItem.LastCtlNode = cboParentNode.SelectedCIRItem as CData_CtlNode;
 
             // A new node starts as New. An edited node is put back to Idle.
             if (DealType == EDealType.add)
             {
-                mSelectedItem.State = ECtlNodeState.New;
+                mSelectedItem.State = ECtlNodeState.cnsNotInit;
             }
             else
             {
                 //修改初始状态为idle
-                mSelectedItem.State = ECtlNodeState.Idle;
+                mSelectedItem.State = ECtlNodeState.cnsRun;
             }
         }
         #endregion
@@ -259,18 +259,18 @@ namespace Manager
         {
             InitializeComponent();
             //初始化按钮的图标
-            btnNew.MECommonICON = CIRResources.ECommonICON.New_Small;
-            btnDel.MECommonICON = CIRResources.ECommonICON.Delete_Small;
-            btnEdit.MECommonICON = CIRResources.ECommonICON.Edit_Small;
-            btnSave.MECommonICON = CIRResources.ECommonICON.Save_Small;
-            btnCancel.MECommonICON = CIRResources.ECommonICON.Cancel_Small;
-            mCtlNodeContainer = ZalteVex.CIRGlobal.DataContainer_CtlNode;
+            btnNew.MECommonICON = CIRResources.ECommonICON.BMNewItem;
+            btnDel.MECommonICON = CIRResources.ECommonICON.BMDelelteItem;
+            btnEdit.MECommonICON = CIRResources.ECommonICON.BMEditItem;
+            btnSave.MECommonICON = CIRResources.ECommonICON.BMSaveItem;
+            btnCancel.MECommonICON = CIRResources.ECommonICON.BMCancelItem;
+            mCtlNodeContainer = Global.ZalteVex.DataContainer_CtlNode;
 
             //设置节点类型的类型，与图标img保持一致
             var nodetype = new List<CNodeType>();
-            nodetype.Add(new CNodeType() { MECtlNodeType = ECtlNodeType.server });
-            nodetype.Add(new CNodeType() { MECtlNodeType = ECtlNodeType.magent });
-            nodetype.Add(new CNodeType() { MECtlNodeType = ECtlNodeType.sagent });
+            nodetype.Add(new CNodeType() { MECtlNodeType = ECtlNodeType.cntServer });
+            nodetype.Add(new CNodeType() { MECtlNodeType = ECtlNodeType.cntMAgent });
+            nodetype.Add(new CNodeType() { MECtlNodeType = ECtlNodeType.cntSAgent });
             cboNodeType.DataBindWithTitle(nodetype, "Name", "请选择节点类型");
             this.LoadUI();
 
@@ -278,7 +278,7 @@ namespace Manager
             // When there is no server node, the panel opens in add mode with the login IP and port
             // filled in. Cancel and the type box are locked, so the first node created is the
             // server.
-            if (!mCtlNodeContainer.List.Exists(c => c.CtlNodeType == ECtlNodeType.server))
+            if (!mCtlNodeContainer.List.Exists(c => c.CtlNodeType == ECtlNodeType.cntServer))
             {
                 DealType = EDealType.add;
                 txtAppPort.Text = FensaNia.CIRGlobal.LoginPort.ToString();
@@ -304,8 +304,8 @@ namespace Manager
         {
             // The server row has no parent, so its parent cell is blanked once the grid has
             // created its cells.
-            var ctlNode= (this.dataGrid.DataContext as ObservableCollection<ZalteVex.CData_CtlNode>).FirstOrDefault(s => s.CtlNodeType == ECtlNodeType.server);
-            if (ctlNode != null && ctlNode.CtlNodeType == ECtlNodeType.server)
+            var ctlNode= (this.dataGrid.DataContext as ObservableCollection<ZalteVex.CData_CtlNode>).FirstOrDefault(s => s.CtlNodeType == ECtlNodeType.cntServer);
+            if (ctlNode != null && ctlNode.CtlNodeType == ECtlNodeType.cntServer)
             {
                 // Count - 2 is the 上级节点 column, because 描述 is the last column. Reordering the
                 // columns in the XAML changes which cell is cleared.
@@ -327,7 +327,7 @@ namespace Manager
         {
             // em nodes are never listed. A new collection is built on every call, so the grid
             // always mirrors the container after an add, delete or rollback.
-            ObservableCollection<CData_CtlNode> tempObjs = new ObservableCollection<CData_CtlNode>(mCtlNodeContainer.List.Where(s => s.CtlNodeType != ECtlNodeType.em));
+            ObservableCollection<CData_CtlNode> tempObjs = new ObservableCollection<CData_CtlNode>(mCtlNodeContainer.List.Where(s => s.CtlNodeType != ECtlNodeType.cntEM));
             this.dataGrid.DataContext = tempObjs;
             this.LoadData();
         }
@@ -348,19 +348,19 @@ namespace Manager
                 // and em have no parent.
                 switch (ccitem.MECtlNodeType)
                 {
-                    case ECtlNodeType.server:
+                    case ECtlNodeType.cntServer:
                         cboParentNode.DataBindWithTitle(lastNodes, "Name", "");
                         break;
-                    case ECtlNodeType.em:
+                    case ECtlNodeType.cntEM:
                         cboParentNode.DataBindWithTitle(lastNodes, "Name", "");
                         // The em case returns here so that the empty list is bound without a
                         // "请选择上级节点" title.
                         return;
-                    case ECtlNodeType.magent:
-                        lastNodes = mCtlNodeContainer.List.FindAll(c => c.CtlNodeType == ECtlNodeType.server);
+                    case ECtlNodeType.cntMAgent:
+                        lastNodes = mCtlNodeContainer.List.FindAll(c => c.CtlNodeType == ECtlNodeType.cntServer);
                         break;
-                    case ECtlNodeType.sagent:
-                        lastNodes = mCtlNodeContainer.List.FindAll(c => c.CtlNodeType == ECtlNodeType.magent);
+                    case ECtlNodeType.cntSAgent:
+                        lastNodes = mCtlNodeContainer.List.FindAll(c => c.CtlNodeType == ECtlNodeType.cntMAgent);
                         break;
                 }
             }
@@ -383,10 +383,10 @@ namespace Manager
             // emname is left empty.
             CIRComm.CommInfo.mSendInfo8001.clear();
             CIRComm.CommInfo.mSendInfo8001.emname = "";
-            CIRComm.CommInfo.mSendInfo8001.ctlconfxml = ZalteVex.CIRGlobal.ParCTLConfig.ConvertToXml();
+            CIRComm.CommInfo.mSendInfo8001.ctlconfxml = Global.ZalteVex.ParCTLConfig.ConvertToXml();
             Commands.CMAUpdateCommand.Run();
             {
-                if (CommInfo.mRecvInfo8001.XYM != ERetCode.Succeed)
+                if (CommInfo.mRecvInfo8001.XYM != ERetCode.success)
                 {
                     FensaNia.CIRMessageBox.ShowError(string.Format("更新后台失败,原因:{0}", CommInfo.mRecvInfo8001.retmsg));
                     return false;
@@ -417,13 +417,13 @@ namespace Manager
                 FensaNia.CIRMessageBox.ShowAlert("请选择节点类型");
                 return false;
             }
-            if (mCtlNodeContainer.List.Exists(c => c.CtlNodeType == ECtlNodeType.em) && ((CNodeType)cboNodeType.SelectedCIRItem).MECtlNodeType == ECtlNodeType.em
+            if (mCtlNodeContainer.List.Exists(c => c.CtlNodeType == ECtlNodeType.cntEM) && ((CNodeType)cboNodeType.SelectedCIRItem).MECtlNodeType == ECtlNodeType.cntEM
                 && DealType == EDealType.add)
             {
                 FensaNia.CIRMessageBox.ShowAlert("只能有一个EM节点");
                 return false;
             }
-            if (mCtlNodeContainer.List.Exists(c => c.CtlNodeType == ECtlNodeType.server) && ((CNodeType)cboNodeType.SelectedCIRItem).MECtlNodeType == ECtlNodeType.server
+            if (mCtlNodeContainer.List.Exists(c => c.CtlNodeType == ECtlNodeType.cntServer) && ((CNodeType)cboNodeType.SelectedCIRItem).MECtlNodeType == ECtlNodeType.cntServer
                 && DealType == EDealType.add)
             {
                 FensaNia.CIRMessageBox.ShowAlert("只能有一个server节点");
@@ -446,7 +446,7 @@ namespace Manager
                 FensaNia.CIRMessageBox.ShowAlert(txtAppPort.ErrorMessage);
                 return false;
             }
-            if (cboParentNode.SelectedCIRItem == null && ((CNodeType)cboNodeType.SelectedCIRItem).MECtlNodeType != ECtlNodeType.server)
+            if (cboParentNode.SelectedCIRItem == null && ((CNodeType)cboNodeType.SelectedCIRItem).MECtlNodeType != ECtlNodeType.cntServer)
             {
                 FensaNia.CIRMessageBox.ShowAlert("请选择上级节点");
                 return false;
@@ -483,7 +483,7 @@ namespace Manager
                 }
                 // A node in the Idle state cannot be disabled until it has been stopped. The check
                 // box is set back to checked.
-                if (chkEanble.IsChecked == false && mSelectedItem.State == ECtlNodeState.Idle)
+                if (chkEanble.IsChecked == false && mSelectedItem.State == ECtlNodeState.cnsRun)
                 {
                     FensaNia.CIRMessageBox.ShowAlert("请先停止该节点再禁用!");
                     chkEanble.IsChecked = true;
@@ -516,7 +516,7 @@ namespace Manager
                 //更新失败后回退本地
                 #region 回退节点类型
                 mCtlNodeContainer.Remove(mSelectedItem);
-                ZalteVex.CIRGlobal.ParCTLConfig.ConvertFromXML(xmlBack);
+                Global.ZalteVex.ParCTLConfig.ConvertFromXML(xmlBack);
                 #endregion
                 LoadUI();
                 return false;
@@ -543,17 +543,17 @@ namespace Manager
                 var xmlBack = BackForCData_CtlNode();
                 switch (mSelectedItem.CtlNodeType)
                 {
-                    case ECtlNodeType.em:
+                    case ECtlNodeType.cntEM:
                         FensaNia.CIRMessageBox.ShowAlert("em节点不允许被删除");
                         return false;
-                    case ECtlNodeType.server:
+                    case ECtlNodeType.cntServer:
                         FensaNia.CIRMessageBox.ShowAlert("server节点不允许被删除");
                         return false;
-                    case ECtlNodeType.magent:
+                    case ECtlNodeType.cntMAgent:
                         // Deleting a magent also deletes every sagent whose parent is that magent.
                         this.DeleteMAgentByCtlNode(mSelectedItem);
                         break;
-                    case ECtlNodeType.sagent:
+                    case ECtlNodeType.cntSAgent:
                         this.DeleteSAgentByCtlNode(mSelectedItem);
                         break;
                 }
@@ -566,7 +566,7 @@ namespace Manager
                 else
                 {
                     //更新失败后回退配置文件
-                    ZalteVex.CIRGlobal.ParCTLConfig.ConvertFromXML(xmlBack);
+                    Global.ZalteVex.ParCTLConfig.ConvertFromXML(xmlBack);
                     this.LoadUI();
                     return false;
                 }
@@ -581,7 +581,7 @@ namespace Manager
         /// <returns></returns>
         private string BackForCData_CtlNode()
         {
-            return ZalteVex.CIRGlobal.ParCTLConfig.ConvertToXml();
+            return Global.ZalteVex.ParCTLConfig.ConvertToXml();
         }
 
         #endregion
@@ -606,12 +606,12 @@ namespace Manager
                 case "del":
                     // em and server nodes are refused here before the delete confirmation is
                     // shown. OnDelete repeats the same check.
-                    if (mSelectedItem.CtlNodeType == ECtlNodeType.em)
+                    if (mSelectedItem.CtlNodeType == ECtlNodeType.cntEM)
                     {
                         FensaNia.CIRMessageBox.ShowAlert("em节点不允许被删除");
                         break;
                     }
-                    if (mSelectedItem.CtlNodeType == ECtlNodeType.server)
+                    if (mSelectedItem.CtlNodeType == ECtlNodeType.cntServer)
                     {
                         FensaNia.CIRMessageBox.ShowAlert("server节点不允许被删除");
                         break;
@@ -675,7 +675,7 @@ namespace Manager
         /// <param name="ctlNode"></param>
         private void DeleteAppByCtlNode(CData_CtlNode ctlNode)
         {
-            ZalteVex.CIRGlobal.DataContainer_App.List.RemoveAll(c => c.CtlNode.Name == ctlNode.Name);
+            Global.ZalteVex.DataContainer_App.List.RemoveAll(c => c.CtlNode.Name == ctlNode.Name);
         }
 
         /// <summary>
@@ -707,7 +707,7 @@ namespace Manager
         /// <param name="ctlNode"></param>
         private void DeleteSAgentByCtlNode(CData_CtlNode ctlNode)
         {
-            mCtlNodeContainer.List.RemoveAll(c => c.CtlID== ctlNode.CtlID && c.CtlNodeType == ECtlNodeType.sagent);
+            mCtlNodeContainer.List.RemoveAll(c => c.CtlID== ctlNode.CtlID && c.CtlNodeType == ECtlNodeType.cntSAgent);
         }
 
         /// <summary>
@@ -717,12 +717,12 @@ namespace Manager
         private void DeleteMAgentByCtlNode(CData_CtlNode ctlNode)
         {
             // Children are matched by reference to their parent object, not by name or id.
-            var temp = mCtlNodeContainer.List.Where(c => c.LastCtlNode == ctlNode && c.CtlNodeType == ECtlNodeType.sagent).ToList();
+            var temp = mCtlNodeContainer.List.Where(c => c.LastCtlNode == ctlNode && c.CtlNodeType == ECtlNodeType.cntSAgent).ToList();
             for (int i = 0; i < temp.Count; i++)
             {
                 DeleteSAgentByCtlNode(temp[i]);
             }
-            mCtlNodeContainer.List.RemoveAll(c => c.CtlID== ctlNode.CtlID && c.CtlNodeType == ECtlNodeType.magent);
+            mCtlNodeContainer.List.RemoveAll(c => c.CtlID== ctlNode.CtlID && c.CtlNodeType == ECtlNodeType.cntMAgent);
         }
 
         /// <summary>
@@ -731,7 +731,7 @@ namespace Manager
         /// <param name="ctlNode"></param>
         private void DeleteServerByCtlNode(CData_CtlNode ctlNode)
         {
-            var temp = mCtlNodeContainer.List.Where(c => c.LastCtlNode == ctlNode && c.CtlNodeType == ECtlNodeType.magent).ToList();
+            var temp = mCtlNodeContainer.List.Where(c => c.LastCtlNode == ctlNode && c.CtlNodeType == ECtlNodeType.cntMAgent).ToList();
             for (int i = 0; i < temp.Count; i++)
             {
                 DeleteMAgentByCtlNode(temp[i]);

@@ -10,7 +10,7 @@ using FensaNia;
 using CIRUI;
 using Thumbnail;
 using System.Windows.Media;
-using Commands;
+using static Manager.Commands;
 using CIRResources;
 
 namespace Manager
@@ -52,8 +52,8 @@ namespace Manager
             //纵坐标空间
             VerticalSpace = 15;
 
-            start.MECommonICON = ECommonICON.ICO_R08_56;
-            stop.MECommonICON = ECommonICON.ICO_R08_57;
+            start.MECommonICON = ECommonICON.BMServerStart;
+            stop.MECommonICON = ECommonICON.BMServerStop;
 
             // Registers this view globally so other code can reach it; a second instance would
             // replace the first.
@@ -107,7 +107,7 @@ namespace Manager
                 CommInfo.mSendInfo8010.svrid = 0;
                 CMACtlInfoCommand.Run();
 
-                if (CommInfo.mRecvInfo8010.XYM != CIRComm.ERetCode.SUCCESSS)
+                if (CommInfo.mRecvInfo8010.XYM != CIRComm.ERetCode.success)
                 {
                     CIRMessageBox.ShowAlert("获取节点状态信息失败,请检查网络!");
                     return;
@@ -126,7 +126,7 @@ namespace Manager
                 RecvInfo8010.C8010 info = CommInfo.mRecvInfo8010.InfoList.SingleOrDefault(s => s.id == ctlnode.CtlNode.CtlID);
 
                 //赋予控制节点最新状态
-                if (info != null && ctlnode.CtlNode.CtlNodeType != ECtlNodeType.EM)
+                if (info != null && ctlnode.CtlNode.CtlNodeType != ECtlNodeType.cntEM)
                 {
                     ctlnode.CtlNode.State = info.state;
                     ctlnode.SetCltNodeState();
@@ -134,7 +134,7 @@ namespace Manager
 
                 // EM nodes are never placed on the canvas, so they cannot be selected, started or
                 // stopped from this view.
-                if (ctlnode.CtlNode.CtlNodeType != ECtlNodeType.EM)
+                if (ctlnode.CtlNode.CtlNodeType != ECtlNodeType.cntEM)
                 {
                     ctlnode.SetCltNodeState();
                     ctlnode.Click += new EventHandler(ctlnode_Click);
@@ -373,13 +373,13 @@ namespace Manager
             CommInfo.mSendInfo8002.flag = 1;
             CMACtlNodeStatusCommand.Run();
 
-            if (mCurrAppCtlNodeButton.CtlNode.CtlNodeType == ECtlNodeType.EM)
+            if (mCurrAppCtlNodeButton.CtlNode.CtlNodeType == ECtlNodeType.cntEM)
             {
                 FensaNia.CIRMessageBox.ShowInfo("EM节点不能被操作!");
                 return;
             }
 
-            if (CommInfo.mRecvInfo8002.XYM == ERetCode.SUCCESSS)
+            if (CommInfo.mRecvInfo8002.XYM == ERetCode.success)
             {
                 mCurrAppCtlNodeButton.CtlNode.State = CommInfo.mRecvInfo8002.state;
                 mCurrAppCtlNodeButton.SetCltNodeState();
@@ -408,13 +408,13 @@ namespace Manager
 
             CMACtlNodeStatusCommand.Run();
 
-            if (mCurrAppCtlNodeButton.CtlNode.CtlNodeType == ECtlNodeType.EM)
+            if (mCurrAppCtlNodeButton.CtlNode.CtlNodeType == ECtlNodeType.cntEM)
             {
                 FensaNia.CIRMessageBox.ShowInfo("EM节点不能被操作!");
                 return;
             }
 
-            if (CommInfo.mRecvInfo8002.XYM == ERetCode.SUCCESSS)
+            if (CommInfo.mRecvInfo8002.XYM == ERetCode.success)
             {
                 mCurrAppCtlNodeButton.CtlNode.State = CommInfo.mRecvInfo8002.state;
                 mCurrAppCtlNodeButton.SetCltNodeState();

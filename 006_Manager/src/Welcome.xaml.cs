@@ -4,6 +4,7 @@ using ZalteVex;
 using CIRComm;
 using FensaNia;
 using CIRResources;
+using SImageManager = CIRResources.SImageManager;
 using System.Threading;
 using System.Windows.Threading;
 
@@ -37,7 +38,7 @@ namespace Manager
             Thread.Sleep((300));
             CIRAdapters.MAdapter8052.Run();
             // On failure the user list is not loaded and CurrentUser keeps its previous value.
-            if (CommInfo.mRecvInfo8052.XYM != ERetCode.Success)
+            if (CommInfo.mRecvInfo8052.XYM != ERetCode.success)
             {
                 return;
             }
@@ -58,7 +59,7 @@ namespace Manager
             if (CIRGlobal.LoginType == ELoginType.Server)
             {
                 CIRAdapters.MAdapter8062.Run();
-                if (CommInfo.mRecvInfo8062.XYM == ERetCode.Success)
+                if (CommInfo.mRecvInfo8062.XYM == ERetCode.success)
                 {
                     Global.ZalteVex.ParSMSUser.LoadXML(CommInfo.mRecvInfo8062.SMSInfoXML);
                 }
@@ -72,17 +73,17 @@ namespace Manager
             // indexed from 1, and the loop stops at the first null.
             foreach (CData_CtlNode ctlNode in Global.ZalteVex.DataContainer_CtlNode.List)
             {
-                if (ctlNode.CtlNodeType != ECtlNodeType.Execute)
+                if (ctlNode.CtlNodeType != ECtlNodeType.cntServer)
                     continue;
                 CommInfo.mSendInfo1201.clear();
                 CommInfo.mSendInfo1201.svrid = ctlNode.CtlID;
                 CommInfo.mSendInfo1201.flowid = 0;
                 CommInfo.mSendInfo1201.appid = 0;
-                CommInfo.mSendInfo1201.envflag = EDataEnvFlag.Mgr;
+                CommInfo.mSendInfo1201.envflag = EDataEnvFlag.flowcfg;
                 CommInfo.mSendInfo1201.uniqueid = CIRGlobal.UniqueID;
                 CommInfo.mSendInfo1201.systype = Global.MCIRSysType;
                 CIRAdapters.MAdapter1201.Run(false);
-                if (CommInfo.mRecvInfo1201.XYM == ERetCode.Success)
+                if (CommInfo.mRecvInfo1201.XYM == ERetCode.success)
                 {
                     string sXml = CommInfo.mRecvInfo1201.flowsinfo;
                     int i = 0;
@@ -127,7 +128,7 @@ namespace Manager
 
             DesignerWelcomePicture.Width = 500;
             DesignerWelcomePicture.Height = 335;
-            DesignerWelcomePicture.Source = SImageManager.ImageManager.WelcomePicture(EWelcomePicture.TasktsW).Source;
+            DesignerWelcomePicture.Source = SImageManager.ImageManager.WelcomePicture(EWelcomePicture.Manager).Source;
 
             mTimer = new DispatcherTimer();
             mTimer.Tick += new EventHandler(mTimer_Tick);

@@ -1,7 +1,5 @@
 using CIRComm;
 using ZalteVex;
-using ZalteVex.SharedAdmin;
-using ZalteVex.SharedAdmin.ResultSet;
 using FensaNia;
 using CIRResources;
 using CIRUI;
@@ -27,7 +25,7 @@ namespace Manager
         public Message()
         {
             InitializeComponent();
-            this.btnSave.MECommonICON = ECommonICON.icon_save32x32;
+            this.btnSave.MECommonICON = ECommonICON.BMSaveItem;
 
             mUserContainer = Global.ZalteVex.CDataContainer_User;
             LoadUsers();
@@ -55,7 +53,7 @@ namespace Manager
             // On a failed reply mMessageContainer and the message list stay as they were, empty on
             // first load.
             CIRAdapters.MAdapter8063.Run();
-            if (CommInfo.mRecvInfo8063.XYM == ERetCode.Err_Succeed)
+            if (CommInfo.mRecvInfo8063.XYM == ERetCode.success)
             {
                 this.mMessageContainer = CommInfo.mRecvInfo8063.MessageContainer;
                 this.lboxMessage.Items.Clear();
@@ -79,7 +77,7 @@ namespace Manager
             CommInfo.mSendInfo8064.clear();
             CommInfo.mSendInfo8064.username = username;
             CIRAdapters.MAdapter8064.Run();
-            if (CommInfo.mRecvInfo8064.XYM == ERetCode.Err_Succeed)
+            if (CommInfo.mRecvInfo8064.XYM == ERetCode.success)
             {
                 // Clears the previous user's selection only after a successful reply, so on
                 // failure the old marks stay on screen.
@@ -124,7 +122,7 @@ namespace Manager
             CommInfo.mSendInfo8065.MessageContainer = this.mMessageContainer_byuser;
             CIRAdapters.MAdapter8065.Run();
 
-            if (CommInfo.mRecvInfo8065.XYM == ERetCode.Err_Succeed)
+            if (CommInfo.mRecvInfo8065.XYM == ERetCode.success)
             {
                 return true;
             }

@@ -1,6 +1,4 @@
 using ZalteVex;
-using ZalteVex.SharedAdmin;
-using ZalteVex.SharedAdmin.ResultSet;
 using FensaNia;
 using CIRResources;
 using System.Windows;
@@ -21,12 +19,12 @@ namespace Manager
         public Settings()
         {
             InitializeComponent();
-            btnHelp1.Text = CIRHelpCode.System.SendSettings.GetDescription();
-            btnHelp1.HelpCode = (int)CIRHelpCode.System.SendSettings;
-            btnHelp1.HelpTitle = CIRHelpCode.System.SendSettings.GetDescription();
+            btnHelp1.Text = CIRHelpCode.System.MESSAGE_SETTINGS.GetDescription();
+            btnHelp1.HelpCode = (int)CIRHelpCode.System.MESSAGE_SETTINGS;
+            btnHelp1.HelpTitle = CIRHelpCode.System.MESSAGE_SETTINGS.GetDescription();
 
-            btnSave.MECommonICON = CIRResources.ECommonICON.icon_save32x32;
-            btnCancel.MECommonICON = CIRResources.ECommonICON.icon_cancel32x32;
+            btnSave.MECommonICON = CIRResources.ECommonICON.BMSaveItem;
+            btnCancel.MECommonICON = CIRResources.ECommonICON.BMCancelItem;
             this.DataContext = vm;
         }
 

@@ -2,7 +2,6 @@ using CIRComm;
 using ZalteVex;
 using FensaNia;
 using CIRUI;
-using CIRUI.Converters;
 using System;
 using System.Linq;
 using System.Windows;
@@ -10,7 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Reflection;
 using CIRResources;
-using CIRUI.Style;
 using System.Collections.ObjectModel;
 namespace Manager
 {
@@ -135,7 +133,7 @@ namespace Manager
             CommInfo.mRecvInfo8058.clear();
             CommInfo.mSendInfo8058.groupname = this.GroupName;
             CIRAdapters.MAdapter8058.Run();
-            if (CommInfo.mRecvInfo8058.XYM != ERetCode.XYM_Succ)
+            if (CommInfo.mRecvInfo8058.XYM != ERetCode.success)
             {
                 throw new CIRException("交易报文错，请联系管理员");
             }
@@ -257,7 +255,7 @@ namespace Manager
             CommInfo.mSendInfo8059.groupname = this.GroupName;
             CommInfo.mSendInfo8059.xml= this.group.CDataContainer_ControlPri.ToXml();
             CIRAdapters.MAdapter8059.Run();
-            if (CommInfo.mRecvInfo8059.XYM != ERetCode.XYM_Succ)
+            if (CommInfo.mRecvInfo8059.XYM != ERetCode.success)
             {
                 throw new CIRException("交易报文错，请联系管理员");
             }
@@ -279,12 +277,12 @@ namespace Manager
         public UserControlCtrPriGridContextMenu()
         {
             // The Tag strings must match the values checked in ContextMenu_ItemClick.
-            CommandMenuItem item = new CommandMenuItem("全部选中", null, ECommonICON.PerssionYes);
+            CommandMenuItem item = new CommandMenuItem("全部选中", null, ECommonICON.BMSaveItem);
             item.Tag = "all";
             item.Click += Item_Click;
             this.Items.Add(item);
 
-            CommandMenuItem item2 = new CommandMenuItem("全部取消", null, ECommonICON.StatusHalt);
+            CommandMenuItem item2 = new CommandMenuItem("全部取消", null, ECommonICON.BMCancelItem);
             item2.Tag = "unall";
             item2.Click += Item_Click;
             this.Items.Add(item2);

@@ -313,11 +313,11 @@ namespace Manager {
             InitializeComponent();
 
             //按钮图标初始化
-            this.btnNew.MECommonICON = CIRResources.ECommonICON.userright_new;
-            this.btnDel.MECommonICON = CIRResources.ECommonICON.userright_del;
-            this.btnEdit.MECommonICON = CIRResources.ECommonICON.userright_edit;
-            this.btnSave.MECommonICON = CIRResources.ECommonICON.userright_save;
-            this.btnCancel.MECommonICON = CIRResources.ECommonICON.userright_cancel;
+            this.btnNew.MECommonICON = CIRResources.ECommonICON.BMNewItem;
+            this.btnDel.MECommonICON = CIRResources.ECommonICON.BMDelelteItem;
+            this.btnEdit.MECommonICON = CIRResources.ECommonICON.BMEditItem;
+            this.btnSave.MECommonICON = CIRResources.ECommonICON.BMSaveItem;
+            this.btnCancel.MECommonICON = CIRResources.ECommonICON.BMCancelItem;
 
             //实例化存放全局数据的实例
             mGroupContainer = Global.ZalteVex.CDataContainer_Group;

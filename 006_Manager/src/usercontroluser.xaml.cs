@@ -5,9 +5,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Collections.ObjectModel;
 using ZalteVex;
-using SOLROLINComm;
+using CIRComm;
 using FensaNia;
-using Global;
 using CIRUI;
 
 namespace Manager
@@ -23,11 +22,11 @@ namespace Manager
         {
             //整个界面布局，包括对象初始化需放在此处
             InitializeComponent();
-            btnNew.MECommonICON = SOLROLINResources.ECommonICON.menu_add;
-            btnDel.MECommonICON = SOLROLINResources.ECommonICON.menu_del;
-            btnEdit.MECommonICON = SOLROLINResources.ECommonICON.menu_edit;
-            btnSave.MECommonICON = SOLROLINResources.ECommonICON.arrow_redo;
-            btnCancel.MECommonICON = SOLROLINResources.ECommonICON.arrow_undo;
+            btnNew.MECommonICON = CIRResources.ECommonICON.BMNewItem;
+            btnDel.MECommonICON = CIRResources.ECommonICON.BMDelelteItem;
+            btnEdit.MECommonICON = CIRResources.ECommonICON.BMEditItem;
+            btnSave.MECommonICON = CIRResources.ECommonICON.BMSaveItem;
+            btnCancel.MECommonICON = CIRResources.ECommonICON.BMCancelItem;
             mUserContainer = Global.ZalteVex.CDataContainer_User;
             cboGroups.DataBind<CData_Group>(Global.ZalteVex.CDataContainer_Group.List.OrderBy(c=>c.GroupName).ToList(), "GroupName");
             LoadUI();
@@ -185,7 +184,7 @@ namespace Manager
         private bool UpdateServer()
         {
             CommInfo.mSendInfo8051.userInfoXML = Global.ZalteVex.ParGroupUser.ConvertToXML();//用户组信息转换为xml格式
-            SOLROLINAdapters.MAdapter8051.Run();
+            CIRAdapters.MAdapter8051.Run();
             if (CommInfo.mRecvInfo8051.XYM == ERetCode.success)
             {
                 return true;
@@ -199,24 +198,24 @@ namespace Manager
         {
             if (DealType == EDealType.add)
             {
-                if (SOLROLINMessageBox.ShowConfirm("请注意，用户名确定后将不能被修改！点击“是”继续保存.")
+                if (CIRMessageBox.ShowConfirm("请注意，用户名确定后将不能被修改！点击“是”继续保存.")
                     != MessageBoxResult.Yes) { return false; }
             }
             string XML = Global.ZalteVex.ParGroupUser.ConvertToXML();
             if (!txtUserName.IsValidInput)
             {
-                SOLROLINMessageBox.ShowAlert(txtUserName.ErrorMessage);
+                CIRMessageBox.ShowAlert(txtUserName.ErrorMessage);
                 return false;
             }
             if (txtUserName.Text == "admin")
             {
-                SOLROLINMessageBox.ShowAlert("admin是系统内置用户,不允许更改或删除");
+                CIRMessageBox.ShowAlert("admin是系统内置用户,不允许更改或删除");
                 return false;
             }
             CData_User user = mUserContainer.GetByName(txtUserName.Text.Trim());
             if (null != user && user != mSelectedItem)
             {
-                SOLROLINMessageBox.ShowAlert("该用户名已存在.");
+                CIRMessageBox.ShowAlert("该用户名已存在.");
                 return false;
             }
             SetData();
@@ -249,7 +248,7 @@ namespace Manager
             CommInfo.mSendInfo8065.clear();
             CommInfo.mSendInfo8065.username = userName;
             CommInfo.mSendInfo8065.MessageContainer = null;
-            SOLROLINAdapters.MAdapter8065.Run();
+            CIRAdapters.MAdapter8065.Run();
         }
         /// <summary>
         /// 删除按钮响应
@@ -259,15 +258,15 @@ namespace Manager
             string XML = Global.ZalteVex.ParGroupUser.ConvertToXML();
             if (null == mSelectedItem)
             {
-                SOLROLINMessageBox.ShowInfo("请选择需要删除的内容");
+                CIRMessageBox.ShowInfo("请选择需要删除的内容");
                 return false;
             }
             if (mSelectedItem.UserName == "admin")
             {
-                SOLROLINMessageBox.ShowAlert("admin是系统内置用户,不允许更改或删除");
+                CIRMessageBox.ShowAlert("admin是系统内置用户,不允许更改或删除");
                 return false;
             }
-            if (SOLROLINMessageBox.ShowConfirm("确认删除吗?") == MessageBoxResult.Yes)
+            if (CIRMessageBox.ShowConfirm("确认删除吗?") == MessageBoxResult.Yes)
             {
                 mUserContainer.Delete(mSelectedItem);
                 if (UpdateServer())
@@ -295,7 +294,7 @@ namespace Manager
         /// <param name="e">路由事件信息</param>
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-            string tag = (sender as SOLROLINButton).Tag.ToString();
+            string tag = (sender as CIRButton).Tag.ToString();
             switch (tag)
             {
                 case "add":
@@ -333,14 +332,14 @@ namespace Manager
             CommInfo.mSendInfo8057.clear();
             CommInfo.mSendInfo8057.username = mSelectedItem.UserName;
             CommInfo.mSendInfo8057.password = mSelectedItem.UserName;
-            SOLROLINAdapters.MAdapter8057.Run();
+            CIRAdapters.MAdapter8057.Run();
             if (CommInfo.mRecvInfo8057.XYM == ERetCode.success)
             {
-                SOLROLINMessageBox.ShowInfo("密码重置成功!");
+                CIRMessageBox.ShowInfo("密码重置成功!");
             }
             else
             {
-                SOLROLINMessageBox.ShowError("密码重置失败!");
+                CIRMessageBox.ShowError("密码重置失败!");
             }
 
         }

@@ -31,7 +31,7 @@ namespace Manager
             CommInfo.mSendInfo8042.licence = uc.InputCodes;
             CIRAdapters.MAdapter8042.Run();
 
-            if (CommInfo.mRecvInfo8042.XYM == ERetCode.Err_Succeed)
+            if (CommInfo.mRecvInfo8042.XYM == ERetCode.success)
             {
                 CIRMessageBox.ShowInfo(string.Format("{0},{1}", CommInfo.mRecvInfo8042.retmsg, "请重新登录客户端"));
             }

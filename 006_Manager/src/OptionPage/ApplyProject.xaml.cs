@@ -148,7 +148,7 @@ namespace Manager.OptionPage
         void LoadUI()
         {
             // Only the first node of type S is used as the owner of the projects.
-            svrNode = mCtlNodeContainer.List.FirstOrDefault(c => c.CtlNodeType == ECtlNodeType.S);
+            svrNode = mCtlNodeContainer.List.FirstOrDefault(c => c.CtlNodeType == ECtlNodeType.cntServer);
 
             System.Collections.ObjectModel.ObservableCollection<CData_App> ApplyList
                 = new System.Collections.ObjectModel.ObservableCollection<CData_App>(mAppContainer.List);
@@ -168,7 +168,7 @@ namespace Manager.OptionPage
             CommInfo.mSendInfo8001.ctlconfxml = Global.ZalteVex.ParCTLConfig.ConvertToXml();
 
             Commands.CMAUpdateCommand.Run();
-            if (CommInfo.mRecvInfo8001.XYM == ERetCode.ALLOK)
+            if (CommInfo.mRecvInfo8001.XYM == ERetCode.success)
             {
                 return true;
             }
@@ -344,11 +344,11 @@ namespace Manager.OptionPage
         public ApplyProject()
         {
             InitializeComponent();
-            btnNew.MECommonICON = ECommonICON.EC_010;
-            btnDel.MECommonICON = ECommonICON.EC_011;
-            btnEdit.MECommonICON = ECommonICON.EC_012;
-            btnSave.MECommonICON = ECommonICON.EC_013;
-            btnCancel.MECommonICON = ECommonICON.EC_014;
+            btnNew.MECommonICON = ECommonICON.BMNewItem;
+            btnDel.MECommonICON = ECommonICON.BMDelelteItem;
+            btnEdit.MECommonICON = ECommonICON.BMEditItem;
+            btnSave.MECommonICON = ECommonICON.BMSaveItem;
+            btnCancel.MECommonICON = ECommonICON.BMCancelItem;
 
             mCtlNodeContainer = Global.ZalteVex.DataContainer_CtlNode;
             mAppContainer = Global.ZalteVex.DataContainer_App;

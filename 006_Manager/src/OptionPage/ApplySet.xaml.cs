@@ -64,9 +64,9 @@ namespace Manager.OptionPage
         public ApplySet()
         {
             InitializeComponent();
-            btnEdit.MECommonICON = CIRResources.ECommonICON.编辑;
-            btnSave.MECommonICON = CIRResources.ECommonICON.白对号;
-            btnCancel.MECommonICON = CIRResources.ECommonICON.白差号;
+            btnEdit.MECommonICON = CIRResources.ECommonICON.BMEditItem;
+            btnSave.MECommonICON = CIRResources.ECommonICON.BMSaveItem;
+            btnCancel.MECommonICON = CIRResources.ECommonICON.BMCancelItem;
             mCtlNodeContainer = Global.ZalteVex.DataContainer_CtlNode;
             LoadUI();
             // New and Delete stay hidden, and the "del" tag does nothing.
@@ -180,7 +180,7 @@ namespace Manager.OptionPage
         {
             cboNodeName.DataBindWithTitle(mCtlNodeContainer.List, "Name", "请选择平台节点");
             // Center nodes are left out of the grid, but the combo box still lists every node.
-            ObservableCollection<CData_CtlNode> lstCtlNode = new ObservableCollection<CData_CtlNode>(mCtlNodeContainer.List.Where(s => s.CtlNodeType != ECtlNodeType.中心));
+            ObservableCollection<CData_CtlNode> lstCtlNode = new ObservableCollection<CData_CtlNode>(mCtlNodeContainer.List.Where(s => s.CtlNodeType != ECtlNodeType.cntEM));
             // The grid shows nodes sorted by CtlID. Calling this again after a save rebinds the
             // grid to fresh data.
             dataGrid.DataContext = lstCtlNode.OrderBy(c => c.CtlID);
@@ -201,7 +201,7 @@ namespace Manager.OptionPage
             Commands.CMAUpdateCommand.Run();
             // Only a SUCCESS return code counts as saved. Any other code shows the returned
             // message and triggers the rollback.
-            if (CommInfo.mRecvInfo8001.XYM == ERetCode.SUCCESS)
+            if (CommInfo.mRecvInfo8001.XYM == ERetCode.success)
                 return true;
             CIRMessageBox.ShowError(string.Format("更新后台失败,原因:{0}", CommInfo.mRecvInfo8001.retmsg));
             return false;

@@ -225,13 +225,13 @@ namespace Manager.OptionPage
             switch (cboParaType.SelectedCIRItem.ToString())
             {
                 case "cont":
-                    mSelectedItem.Type = ParaType.Constant;
+                    mSelectedItem.Type = ParaType.cont;
                     break;
                 case "date":
-                    mSelectedItem.Type = ParaType.Date;
+                    mSelectedItem.Type = ParaType.date;
                     break;
                 default:
-                    mSelectedItem.Type = ParaType.User;
+                    mSelectedItem.Type = ParaType.comm;
                     break;
             }
         }
@@ -243,13 +243,13 @@ namespace Manager.OptionPage
 
             // Only the first S-type node is used as the save target. The list below, however,
             // gathers variables from every S-type node.
-            svrNode = mCtlNodeContainer.List.FirstOrDefault(s => s.CtlNodeType == ECtlNodeType.S);
+            svrNode = mCtlNodeContainer.List.FirstOrDefault(s => s.CtlNodeType == ECtlNodeType.cntServer);
 
             if (mParaList == null)
                 mParaList = new List<CData_Para>();
             // The list is rebuilt from scratch, so deleted or rolled-back entries drop out.
             mParaList.Clear();
-            mCtlNodeContainer.List.FindAll(c => c.CtlNodeType == ECtlNodeType.S).ForEach(c =>
+            mCtlNodeContainer.List.FindAll(c => c.CtlNodeType == ECtlNodeType.cntServer).ForEach(c =>
             {
                 c.DataContainer_CtlNodePara.List.ForEach(p =>
                 {
@@ -275,7 +275,7 @@ namespace Manager.OptionPage
             // This call is synchronous. mRecvInfo8001 is read right after it, so the reply must
             // already be filled in when Run returns.
             Commands.CMAUpdateCommand.Run();
-            if (CommInfo.mRecvInfo8001.XYM == ERetCode.ALLOK)
+            if (CommInfo.mRecvInfo8001.XYM == ERetCode.success)
             {
                 return true;
             }
@@ -453,11 +453,11 @@ namespace Manager.OptionPage
         public ParaSet()
         {
             InitializeComponent();
-            this.btnNew.MECommonICON = ECommonICON.EC_010;
-            this.btnDel.MECommonICON = ECommonICON.EC_011;
-            this.btnEdit.MECommonICON = ECommonICON.EC_012;
-            this.btnSave.MECommonICON = ECommonICON.EC_013;
-            this.btnCancel.MECommonICON = ECommonICON.EC_014;
+            this.btnNew.MECommonICON = ECommonICON.BMNewItem;
+            this.btnDel.MECommonICON = ECommonICON.BMDelelteItem;
+            this.btnEdit.MECommonICON = ECommonICON.BMEditItem;
+            this.btnSave.MECommonICON = ECommonICON.BMSaveItem;
+            this.btnCancel.MECommonICON = ECommonICON.BMCancelItem;
             mCtlNodeContainer = Global.ZalteVex.DataContainer_CtlNode;
             
             LoadUI();

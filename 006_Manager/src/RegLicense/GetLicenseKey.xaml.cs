@@ -33,7 +33,7 @@ namespace Manager.RegLicense
             //获取注册码
             CommInfo.mSendInfo8041.clear();
             CIRAdapters.MAdapter8041.Run();
-            if (CommInfo.mRecvInfo8041.XYM == ERetCode.SUCCESSS)
+            if (CommInfo.mRecvInfo8041.XYM == ERetCode.success)
             {
                 string keystr = CommInfo.mRecvInfo8041.cdkey;
                 System.Windows.Forms.SaveFileDialog sf = new System.Windows.Forms.SaveFileDialog();
@@ -59,7 +59,7 @@ namespace Manager.RegLicense
                 }
                 // If the dialog was cancelled after an earlier save, the default name "taskctl" is
                 // passed here rather than the earlier path.
-                LocalIODeal.WriteFile(sf.FileName, keystr, EncryFlag.Encrypted);
+                LocalIODeal.WriteFile(sf.FileName, keystr, EncryFlag.yes);
             }
             // A failed server reply shows no message; the button is just enabled again.
             button.IsEnabled = true;

@@ -52,14 +52,14 @@ namespace Manager.RegLicense
             }
 
             //读文件
-            string licStr = LocalIODeal.ReadFile(getfile.FileName, EncryFlag.Encrypted);
+            string licStr = LocalIODeal.ReadFile(getfile.FileName, EncryFlag.yes);
 
             //发往服务器进行认证
             CommInfo.mSendInfo8042.licence = licStr;
 
             //发送，接收处理
             CIRAdapters.MAdapter8042.Run();
-            if (CommInfo.mRecvInfo8042.XYM == ERetCode.SUCCESSS)
+            if (CommInfo.mRecvInfo8042.XYM == ERetCode.success)
             {
                 // The new licence takes effect only after the client logs in again.
                 FensaNia.CIRMessageBox.ShowInfo(string.Format("{0},{1}", CommInfo.mRecvInfo8042.retmsg, "请重新登录客户端"));

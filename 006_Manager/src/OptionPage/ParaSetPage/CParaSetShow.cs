@@ -1,6 +1,5 @@
 using ZalteVex;
 using CIRUI;
-using CIRUI.TreeView;
 using System;
 using System.Windows;
 using System.Windows.Controls;
