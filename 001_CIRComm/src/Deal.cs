@@ -259,6 +259,8 @@ namespace CIRComm
                 }
             }
 
+            // GetAllCData_Job() is a cached list, so it is reloaded once the flows are in.
+            mZalteVex.GetAllCData_Job(true);
             //初始化数据状态
             InitSimulateDataState(LocalDealGlobal.MCIRSysType);
             

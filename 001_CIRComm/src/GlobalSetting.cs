@@ -386,6 +386,16 @@ namespace CIRComm
         }
 
         /// <summary>
+        /// 查询时间段：起止为yyyyMMdd或yyyyMMddHHmmss，空为不限；只给日期的止日含当天
+        /// </summary>
+        public static bool InTime(DateTime t, string begin, string end)
+        {
+            string s = t.ToString("yyyyMMddHHmmss");
+            return (string.IsNullOrEmpty(begin) || string.CompareOrdinal(s, begin) >= 0)
+                && (string.IsNullOrEmpty(end) || string.CompareOrdinal(s.Substring(0, Math.Min(end.Length, 14)), end) <= 0);
+        }
+
+        /// <summary>
         /// Taken from the working directory when the class is first used, so etcFileDir depends on
         /// that directory at that moment.
         /// </summary>

@@ -94,9 +94,13 @@ namespace CIRComm
                     }
                 }
 
-                // Each flow ends with C2, C2, C1. The first C2 closes the job list, which is empty
-                // for a flow without jobs.
+                // The first C2 closes the job list, which is empty for a flow without jobs; the
+                // flow parameters follow as name|value|C4 and close with C2, C1.
                 flowinfo.Append("0B57E56505C2");
+                foreach (CData_Para para in flowobject.DataContainer_FlowPara.List)
+                {
+                    flowinfo.Append(para.ParaName).Append("|").Append(para.ParaValue).Append("|").Append("0B57E56505C4");
+                }
                 flowinfo.Append("0B57E56505C2");
                 flowinfo.Append("0B57E56505C1");
 

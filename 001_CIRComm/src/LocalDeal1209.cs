@@ -58,8 +58,12 @@ namespace CIRComm
                     }
                 }
 
-                // Each flow ends with C2, C2, C1.
+                // Then C2, the flow parameters as name|value|C4, C2, C1.
                 flowinfo.Append("0B57E56505C2");
+                foreach (CData_Para para in flowobject.DataContainer_FlowPara.List)
+                {
+                    flowinfo.Append(para.ParaName).Append("|").Append(para.ParaValue).Append("|").Append("0B57E56505C4");
+                }
                 flowinfo.Append("0B57E56505C2");
                 flowinfo.Append("0B57E56505C1");
 
