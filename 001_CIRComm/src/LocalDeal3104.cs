@@ -13,6 +13,7 @@ namespace CIRComm
             FlowCmd cmd = new FlowCmd();
             cmd.appid = CommInfo.mSendInfo3104.appid;
             cmd.flowid = CommInfo.mSendInfo3104.flowid;
+            cmd.cmd = EFlowCtlCmd.reset;
 
             var appObject = LocalDealGlobal.ZalteVex.DataContainer_App.GetByID(cmd.appid);
             if (appObject == null)
