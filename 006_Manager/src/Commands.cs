@@ -61,7 +61,7 @@ namespace Manager
     }
 
     /// <summary>
-    /// 从 Admin 打开另一个客户端（程序名即 Designer/Monitor）：已运行则切到它的窗口，否则从当前目录以登录会话启动
+    /// 从 Admin 打开另一个客户端（BRABELIX-Designer/BRABELIX-Monitor）：已运行则切到它的窗口，否则从当前目录以登录会话启动
     /// </summary>
     public class AdminToClientCommand : AbstractCommand
     {
@@ -89,7 +89,7 @@ namespace Manager
                 CIRMessageBox.ShowAlert(string.Format("您没有权限访问{0}，请联系系统管理员！", mName));
                 return;
             }
-            Process[] processs = Process.GetProcessesByName(mName);
+            Process[] processs = Process.GetProcessesByName("BRABELIX-" + mName);
             if (processs.Length > 0)
             {
                 IntPtr hWnd = processs[0].MainWindowHandle;
@@ -101,7 +101,7 @@ namespace Manager
                     CIRMessageBox.ShowError(string.Format("很抱歉，打开 {0} 客户端出错.", mName));
                 return;
             }
-            string path = Path.Combine(Environment.CurrentDirectory, mName + ".exe");
+            string path = Path.Combine(Environment.CurrentDirectory, "BRABELIX-" + mName + ".exe");
             if (!File.Exists(path))
             {
                 CIRMessageBox.ShowError(string.Format("没有找到 {0} 客户端", mName));
