@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using System.Xml.Linq;
 
 using FensaNia;
 using ZalteVex;
@@ -26,27 +27,49 @@ namespace CIRComm
             CommInfo.mRecvInfo8056.XYM = ERetCode.success;
         }
     }
+    //取用户组的控制权限（ctlpri.xml中该组的allps）
     public class LocalDeal8058 : ILocalDeal
     {
         public void run()
         {
+            CommInfo.mRecvInfo8058.clear();
+            XElement group = LocalIOControl.ReadEtcXml("ctlpri").Elements("group").FirstOrDefault(c => (string)c.Attribute("name") == CommInfo.mSendInfo8058.groupname);
+            CommInfo.mRecvInfo8058.xml = group != null ? group.Element("allps").ToString() : "<allps></allps>";
             CommInfo.mRecvInfo8058.XYM = ERetCode.success;
         }
     }
+    //存用户组的控制权限
     public class LocalDeal8059 : ILocalDeal
     {
         public void run()
         {
-            CommInfo.mRecvInfo8059.XYM = ERetCode.success;
+            CommInfo.mRecvInfo8059.XYM = ERetCode.failed;
+            XElement ctlpri = LocalIOControl.ReadEtcXml("ctlpri");
+            ctlpri.Elements("group").Where(c => (string)c.Attribute("name") == CommInfo.mSendInfo8059.groupname).Remove();
+            ctlpri.Add(new XElement("group", new XAttribute("name", CommInfo.mSendInfo8059.groupname), XElement.Parse(CommInfo.mSendInfo8059.xml)));
+            if (LocalIOControl.SaveEtcXml("ctlpri", ctlpri))
+                CommInfo.mRecvInfo8059.XYM = ERetCode.success;
         }
     }
     
     //kettle
     public class LocalDeal8057 : ILocalDeal
     {
+        /// <summary>
+        /// 改groupuser.xml中用户的密码（没有密码即为空）。请求带登录用户（SocketComm.Username）时须带其原密码；
+        /// 本地登录不带用户，即8030的admin
+        /// </summary>
         public void run()
         {
-            CommInfo.mRecvInfo8057.XYM = ERetCode.success;
+            CommInfo.mRecvInfo8057.XYM = ERetCode.failed;
+            XElement groupuser = LocalIOControl.ReadEtcXml("groupuser", LocalDeal8030.UserInfo);
+            XElement user = groupuser.Elements("users").Elements("user").FirstOrDefault(c => (string)c.Element("username") == CommInfo.mSendInfo8057.username);
+            XElement login = groupuser.Elements("users").Elements("user").FirstOrDefault(c => (string)c.Element("username") == SocketComm.Username);
+            if (user == null || (login != null && ((string)login.Element("password") ?? "") != (SocketComm.Password ?? "")))
+                return;
+            user.SetElementValue("password", CommInfo.mSendInfo8057.password);
+            if (LocalIOControl.SaveEtcXml("groupuser", groupuser))
+                CommInfo.mRecvInfo8057.XYM = ERetCode.success;
         }
     }
     //任务拖拽生成SQL
@@ -54,24 +77,67 @@ namespace CIRComm
     {
         public void run()
         {
-            CommInfo.mRecvInfo8063.XYM = ERetCode.success;
             CommInfo.mRecvInfo8063.MessageContainer = new CDataMessageContainer();
+            foreach (XElement type in LocalIOControl.ReadEtcXml("messages").Elements("types").Elements("msg"))
+            {
+                CommInfo.mRecvInfo8063.MessageContainer.Add(Load(type));
+            }
+            CommInfo.mRecvInfo8063.XYM = ERetCode.success;
+        }
+
+        //messages.xml的消息类型：<msg id type range level weixin mobile email>描述</msg>，渠道Y/N
+        public static CDataMessageSubscribe Load(XElement type)
+        {
+            return new CDataMessageSubscribe { Msgid = (EMsgID)(int)type.Attribute("id"), Msgtype = (EMsgType)(int)type.Attribute("type"), Msgrange = (EMsgRange)(int)type.Attribute("range"),
+                Msglevel = (EMsgLevel)(int)type.Attribute("level"), Msgdesc = type.Value, Default_weixin = Flag(type, "weixin"), Default_mobile = Flag(type, "mobile"), Default_email = Flag(type, "email") };
+        }
+
+        public static ECtlBool Flag(XElement msg, string channel)
+        {
+            return (string)msg.Attribute(channel) == "Y" ? ECtlBool.True : ECtlBool.False;
         }
     }
     //读取 MetaData中POS子集的内容
     public class LocalDeal8064 : ILocalDeal
     {
+        /// <summary>
+        /// 各消息类型及用户自定的渠道（messages.xml的subscribes/user）：自定的Issubscribe为False
+        /// </summary>
         public void run()
         {
-            CommInfo.mRecvInfo8064.XYM = ERetCode.success;
             CommInfo.mRecvInfo8064.MessageContainer = new CDataMessageContainer();
+            XElement messages = LocalIOControl.ReadEtcXml("messages");
+            XElement user = messages.Elements("subscribes").Elements("user").FirstOrDefault(c => (string)c.Attribute("name") == CommInfo.mSendInfo8064.username);
+            foreach (XElement type in messages.Elements("types").Elements("msg"))
+            {
+                CDataMessageSubscribe msg = LocalDeal8063.Load(type);
+                XElement own = user == null ? null : user.Elements("msg").FirstOrDefault(c => (string)c.Attribute("id") == (string)type.Attribute("id"));
+                if (own != null)
+                {
+                    msg.Issubscribe = ECtlBool.False;
+                    msg.Define_weixin = LocalDeal8063.Flag(own, "weixin");
+                    msg.Define_mobile = LocalDeal8063.Flag(own, "mobile");
+                    msg.Define_email = LocalDeal8063.Flag(own, "email");
+                }
+                CommInfo.mRecvInfo8064.MessageContainer.Add(msg);
+            }
+            CommInfo.mRecvInfo8064.XYM = ERetCode.success;
         }
     }
 
+    //短信、邮件接口配置存于server.xml
     public class LocalDeal8067 : ILocalDeal
     {
         public void run()
         {
+            CommInfo.mRecvInfo8067.clear();
+            XElement server = LocalIOControl.ReadEtcXml("server");
+            CommInfo.mRecvInfo8067.sms_api_url = (string)server.Element("sms_api_url") ?? "";
+            CommInfo.mRecvInfo8067.sms_api_type = (string)server.Element("sms_api_type") ?? "";
+            CommInfo.mRecvInfo8067.sms_encode = (string)server.Element("sms_encode") ?? "";
+            CommInfo.mRecvInfo8067.mail_api_url = (string)server.Element("mail_api_url") ?? "";
+            CommInfo.mRecvInfo8067.mail_api_type = (string)server.Element("mail_api_type") ?? "";
+            CommInfo.mRecvInfo8067.mail_encode = (string)server.Element("mail_encode") ?? "";
             CommInfo.mRecvInfo8067.XYM = ERetCode.success;
         }
     }
@@ -80,15 +146,36 @@ namespace CIRComm
     {
         public void run()
         {
-            CommInfo.mRecvInfo8068.XYM = ERetCode.success;
+            CommInfo.mRecvInfo8068.clear();
+            XElement server = LocalIOControl.ReadEtcXml("server");
+            server.SetElementValue("sms_api_url", CommInfo.mSendInfo8068.sms_api_url);
+            server.SetElementValue("sms_api_type", CommInfo.mSendInfo8068.sms_api_type);
+            server.SetElementValue("sms_encode", CommInfo.mSendInfo8068.sms_encode);
+            server.SetElementValue("mail_api_url", CommInfo.mSendInfo8068.mail_api_url);
+            server.SetElementValue("mail_api_type", CommInfo.mSendInfo8068.mail_api_type);
+            server.SetElementValue("mail_encode", CommInfo.mSendInfo8068.mail_encode);
+            if (LocalIOControl.SaveEtcXml("server", server))
+                CommInfo.mRecvInfo8068.XYM = ERetCode.success;
         }
     }
     
+    //用户自定的消息渠道存入messages.xml（替换该用户原有的）；未送清单即清空
     public class LocalDeal8065 : ILocalDeal
     {
         public void run()
         {
-            CommInfo.mRecvInfo8065.XYM = ERetCode.success;
+            CommInfo.mRecvInfo8065.clear();
+            XElement messages = LocalIOControl.ReadEtcXml("messages");
+            messages.Elements("subscribes").Elements("user").Where(c => (string)c.Attribute("name") == CommInfo.mSendInfo8065.username).Remove();
+            if (messages.Element("subscribes") == null)
+                messages.Add(new XElement("subscribes"));
+            XElement user = new XElement("user", new XAttribute("name", CommInfo.mSendInfo8065.username));
+            messages.Element("subscribes").Add(user);
+            if (CommInfo.mSendInfo8065.MessageContainer != null)
+                user.Add(CommInfo.mSendInfo8065.MessageContainer.List.Where(m => m.Issubscribe == ECtlBool.False).Select(m => new XElement("msg", new XAttribute("id", (int)m.Msgid),
+                    new XAttribute("weixin", m.Define_weixin == ECtlBool.True ? "Y" : "N"), new XAttribute("mobile", m.Define_mobile == ECtlBool.True ? "Y" : "N"), new XAttribute("email", m.Define_email == ECtlBool.True ? "Y" : "N"))));
+            if (LocalIOControl.SaveEtcXml("messages", messages))
+                CommInfo.mRecvInfo8065.XYM = ERetCode.success;
         }
     }
     #endregion
@@ -1001,10 +1088,14 @@ namespace CIRComm
             CommInfo.mRecvInfo8030.license.IsAdvance = ECtlBool.True;
             //本地登录的用户即下面的admin（admin_pri=Y），与服务端登录时admin一样拥有全部通道权限
             CommInfo.mRecvInfo8030.privilege.loadChannelPrivilege("YYY");
+            CommInfo.mRecvInfo8030.userinfo = LocalIOControl.ReadEtcXml("groupuser", UserInfo).ToString();
 
             CommInfo.mRecvInfo8030.XYM = ERetCode.success;
             CommInfo.mRecvInfo8030.retmsg = "交易成功";
-            CommInfo.mRecvInfo8030.userinfo = "<groupuser>\r\n" +
+        }
+
+        //用户组文件groupuser.xml没有时的内容
+        public const string UserInfo = "<groupuser>\r\n" +
                                                   "                                                  <groups>\r\n" +
                                                     "                                                    <group>\r\n" +
                                                       "                                                      <groupname>admin</groupname>\r\n" +
@@ -1024,7 +1115,6 @@ namespace CIRComm
                                                     "                                                    </user>\r\n" +
                                                   "                                                  </users>\r\n" +
                                                 "                                                </groupuser>";
-        }
         
         //用户ID
         private string GenUniqueID()

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
+using System.Xml.Linq;
 using FensaNia;
 using ZalteVex;
 
@@ -42,6 +43,25 @@ namespace CIRComm
             }
 
             return true;
+        }
+
+        //读中心端数据文件 <name>.xml（groupuser、ctlpri、smsuser、messages、server），没有时以缺省内容（默认空根元素）建立
+        public static XElement ReadEtcXml(string name, string defaultxml = null)
+        {
+            string xml = LocalIODeal.ReadFile(etcFileDir + name + ".xml", mEnCryFlag);
+            XElement root = XElement.Parse(xml ?? defaultxml ?? "<" + name + "/>");
+            if (xml == null)
+            {
+                SaveEtcXml(name, root);
+            }
+            return root;
+        }
+
+        //存中心端数据文件 <name>.xml
+        public static bool SaveEtcXml(string name, XElement root)
+        {
+            System.IO.Directory.CreateDirectory(etcFileDir);
+            return 0 <= LocalIODeal.WriteFile(etcFileDir + name + ".xml", root.ToString(), mEnCryFlag);
         }
 
         //读某工程下的流程清单

@@ -30,8 +30,7 @@ namespace Manager
 
         private void Init2()
         {
-            if (CIRGlobal.LoginType != ELoginType.Server)
-                return;
+            // 本地登录的用户组也由8052从本地文件（groupuser.xml）取得
             loader.Text = "校验登录用户权限... ...";
             CIRApplication.DoEvents();
             // A short pause keeps the status line visible before the 8052 call runs.

@@ -11,6 +11,7 @@ namespace CIR.Tests
     // Manager jobs, through the library classes its pages call (the pages themselves are WPF).
     // Not reachable here: J2-J7 edit CData_CtlNode/CData_App/CData_Para/CData_Flow, whose setters call
     // CIRMessageBox (PresentationFramework), and CData_JobType holds ImageSource fields.
+    [Collection("CIRComm")]
     public class ManagerTests
     {
         // J0 + 8001 (Local mode): the control configuration that 8001 saves is what the next local 8030 login hands back.
