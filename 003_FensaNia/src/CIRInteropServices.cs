@@ -1,6 +1,6 @@
 using System.Runtime.InteropServices;
 
-namespace Monitor
+namespace FensaNia
 {
     /// <summary>
     /// 系统键盘状态
