@@ -134,8 +134,6 @@ namespace De.TorstenMandelkow.MetroChart
     {
         public static readonly DependencyProperty ChartTitleProperty = DependencyProperty.Register("ChartTitle", typeof(string),
             typeof(ChartBase), new PropertyMetadata(null, (d, e) => ((ChartBase)d).Redraw()));
-        public static readonly DependencyProperty ChartSubTitleProperty = DependencyProperty.Register("ChartSubTitle", typeof(string),
-            typeof(ChartBase), new PropertyMetadata(null, (d, e) => ((ChartBase)d).Redraw()));
         /// <summary>The item of the column or slice last clicked.</summary>
         public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register("SelectedItem", typeof(object),
             typeof(ChartBase), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
@@ -145,7 +143,6 @@ namespace De.TorstenMandelkow.MetroChart
             .Select(c => (Brush)new BrushConverter().ConvertFromString(c)).ToArray();
 
         private readonly TextBlock mTitle = new TextBlock { FontSize = 18, Margin = new Thickness(4, 2, 4, 0) };
-        private readonly TextBlock mSubTitle = new TextBlock { FontSize = 12, Foreground = Brushes.Gray, Margin = new Thickness(4, 0, 4, 4) };
         protected readonly Canvas Plot = new Canvas { ClipToBounds = true };
         protected readonly WrapPanel Legend = new WrapPanel { Margin = new Thickness(6) };
 
@@ -155,12 +152,10 @@ namespace De.TorstenMandelkow.MetroChart
             Series.CollectionChanged += Series_CollectionChanged;
             var root = new DockPanel();
             DockPanel.SetDock(mTitle, Dock.Top);
-            DockPanel.SetDock(mSubTitle, Dock.Top);
             DockPanel.SetDock(Legend, legendDock);
             Legend.Orientation = legendDock == Dock.Right ? Orientation.Vertical : Orientation.Horizontal;
             Legend.VerticalAlignment = VerticalAlignment.Center;
             root.Children.Add(mTitle);
-            root.Children.Add(mSubTitle);
             root.Children.Add(Legend);
             root.Children.Add(Plot);
             Content = root;
@@ -173,12 +168,6 @@ namespace De.TorstenMandelkow.MetroChart
         {
             get { return (string)GetValue(ChartTitleProperty); }
             set { SetValue(ChartTitleProperty, value); }
-        }
-
-        public string ChartSubTitle
-        {
-            get { return (string)GetValue(ChartSubTitleProperty); }
-            set { SetValue(ChartSubTitleProperty, value); }
         }
 
         public object SelectedItem
@@ -218,8 +207,6 @@ namespace De.TorstenMandelkow.MetroChart
         {
             mTitle.Text = ChartTitle;
             mTitle.Visibility = string.IsNullOrEmpty(ChartTitle) ? Visibility.Collapsed : Visibility.Visible;
-            mSubTitle.Text = ChartSubTitle;
-            mSubTitle.Visibility = string.IsNullOrEmpty(ChartSubTitle) ? Visibility.Collapsed : Visibility.Visible;
             Plot.Children.Clear();
             Legend.Children.Clear();
             if (Plot.ActualWidth > 0 && Plot.ActualHeight > 0) Draw(Plot.ActualWidth, Plot.ActualHeight);

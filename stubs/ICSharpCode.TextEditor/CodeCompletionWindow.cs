@@ -99,7 +99,7 @@ namespace ICSharpCode.TextEditor.Gui.CompletionWindow
         // Start of the word typed before the caret since the list opened.
         private int WordStart(int caret)
         {
-            while (caret > start && TextUtil.IsWordChar(area.Document.GetCharAt(caret - 1)))
+            while (caret > start && TextUtil.IsWordChar(area.Document.TextContent[caret - 1]))
                 caret--;
             return caret;
         }

@@ -8,7 +8,7 @@ namespace ICSharpCode.TextEditor.Document
 {
     public enum LineViewerStyle { None, FullRow }
 
-    public enum FoldType { Unspecified, MemberBody, Region, TypeBody }
+    public enum FoldType { Unspecified }
 
     public interface IDocument
     {
@@ -16,7 +16,6 @@ namespace ICSharpCode.TextEditor.Document
         string TextContent { get; set; }
         int TextLength { get; }
         int TotalNumberOfLines { get; }
-        char GetCharAt(int offset);
         string GetText(int offset, int length);
         void Insert(int offset, string text);
         void Remove(int offset, int length);
@@ -101,7 +100,6 @@ namespace ICSharpCode.TextEditor.Document
 
         public int TextLength => TextContent.Length;
         public int TotalNumberOfLines => LineStarts.Length;
-        public char GetCharAt(int offset) => TextContent[offset];
         public string GetText(int offset, int length) => TextContent.Substring(offset, length);
         public void Insert(int offset, string text) => Replace(offset, 0, text);
         public void Remove(int offset, int length) => Replace(offset, length, string.Empty);
@@ -187,9 +185,8 @@ namespace ICSharpCode.TextEditor.Document
 
     public class DefaultSelection
     {
-        internal DefaultSelection(TextLocation start, TextLocation end) { StartPosition = start; EndPosition = end; }
+        internal DefaultSelection(TextLocation start) { StartPosition = start; }
         public TextLocation StartPosition { get; }
-        public TextLocation EndPosition { get; }
     }
 
     /// <summary>The selection of a text area (one range at most).</summary>
@@ -208,7 +205,7 @@ namespace ICSharpCode.TextEditor.Document
             {
                 var list = new List<DefaultSelection>();
                 if (HasSomethingSelected)
-                    list.Add(new DefaultSelection(area.doc.OffsetToPosition(area.doc.SelectionStart), area.doc.OffsetToPosition(area.doc.SelectionEnd)));
+                    list.Add(new DefaultSelection(area.doc.OffsetToPosition(area.doc.SelectionStart)));
                 return list;
             }
         }
@@ -242,18 +239,9 @@ namespace ICSharpCode.TextEditor.Document
     {
         public FoldMarker(IDocument document, int startLine, int startColumn, int endLine, int endColumn, FoldType foldType = FoldType.Unspecified, string foldText = "...")
         {
-            StartLine = startLine;
-            EndLine = endLine;
-            FoldType = foldType;
-            FoldText = foldText;
             offset = document.PositionToOffset(new TextLocation(startColumn, startLine));
             length = document.PositionToOffset(new TextLocation(endColumn, endLine)) - offset;
         }
-
-        public int StartLine { get; }
-        public int EndLine { get; }
-        public FoldType FoldType { get; }
-        public string FoldText { get; }
     }
 
     public class FoldingManager

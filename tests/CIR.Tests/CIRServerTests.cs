@@ -190,9 +190,6 @@ namespace CIR.Tests
             CIRAdapters.MAdapter8042.Run(false);
             Assert.Equal(ERetCode.failed, CommInfo.mRecvInfo8042.XYM);
 
-            CIRAdapters.MAdapter8043.Run(false);
-            Assert.Equal(ERetCode.success, CommInfo.mRecvInfo8043.XYM);
-            Assert.Equal((int)ESoftType.UNREGISTERED, CommInfo.mRecvInfo8043.type);
             Assert.False(Login().license.IsRegisted);
         }
 

@@ -1,4 +1,4 @@
-// Scheduling-server stand-in: login (8030) and the licence transactions (8041-8043) of an unregistered installation.
+// Scheduling-server stand-in: login (8030) and the licence transactions (8041, 8042) of an unregistered installation.
 using System;
 using System.Linq;
 using System.Security.Cryptography;
@@ -66,13 +66,6 @@ namespace CIRServer
         private static Reply Register(Store s, Request r)
         {
             return Reply.Fail(r.Body.Trim().Length == 0 ? "注册码为空" : "注册码无效，服务器未注册");
-        }
-
-        /// <summary>type|begindate|years|servnum|magentnum|sagentnum|ysdays|enddate of an unregistered installation.</summary>
-        [Tx(8043)]
-        private static Reply LicenceInfo(Store s, Request r)
-        {
-            return Reply.Ok("0|" + S(s, "installdate") + "|0|0|0|0|0||");
         }
     }
 }
