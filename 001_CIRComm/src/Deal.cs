@@ -27,49 +27,27 @@ namespace CIRComm
             CommInfo.mRecvInfo8056.XYM = ERetCode.success;
         }
     }
-    //取用户组的控制权限（ctlpri.xml中该组的allps）
     public class LocalDeal8058 : ILocalDeal
     {
         public void run()
         {
-            CommInfo.mRecvInfo8058.clear();
-            XElement group = LocalIOControl.ReadEtcXml("ctlpri").Elements("group").FirstOrDefault(c => (string)c.Attribute("name") == CommInfo.mSendInfo8058.groupname);
-            CommInfo.mRecvInfo8058.xml = group != null ? group.Element("allps").ToString() : "<allps></allps>";
             CommInfo.mRecvInfo8058.XYM = ERetCode.success;
         }
     }
-    //存用户组的控制权限
     public class LocalDeal8059 : ILocalDeal
     {
         public void run()
         {
-            CommInfo.mRecvInfo8059.XYM = ERetCode.failed;
-            XElement ctlpri = LocalIOControl.ReadEtcXml("ctlpri");
-            ctlpri.Elements("group").Where(c => (string)c.Attribute("name") == CommInfo.mSendInfo8059.groupname).Remove();
-            ctlpri.Add(new XElement("group", new XAttribute("name", CommInfo.mSendInfo8059.groupname), XElement.Parse(CommInfo.mSendInfo8059.xml)));
-            if (LocalIOControl.SaveEtcXml("ctlpri", ctlpri))
-                CommInfo.mRecvInfo8059.XYM = ERetCode.success;
+            CommInfo.mRecvInfo8059.XYM = ERetCode.success;
         }
     }
     
     //kettle
     public class LocalDeal8057 : ILocalDeal
     {
-        /// <summary>
-        /// 改groupuser.xml中用户的密码（没有密码即为空）。请求带登录用户（SocketComm.Username）时须带其原密码；
-        /// 本地登录不带用户，即8030的admin
-        /// </summary>
         public void run()
         {
-            CommInfo.mRecvInfo8057.XYM = ERetCode.failed;
-            XElement groupuser = LocalIOControl.ReadEtcXml("groupuser", LocalDeal8030.UserInfo);
-            XElement user = groupuser.Elements("users").Elements("user").FirstOrDefault(c => (string)c.Element("username") == CommInfo.mSendInfo8057.username);
-            XElement login = groupuser.Elements("users").Elements("user").FirstOrDefault(c => (string)c.Element("username") == SocketComm.Username);
-            if (user == null || (login != null && ((string)login.Element("password") ?? "") != (SocketComm.Password ?? "")))
-                return;
-            user.SetElementValue("password", CommInfo.mSendInfo8057.password);
-            if (LocalIOControl.SaveEtcXml("groupuser", groupuser))
-                CommInfo.mRecvInfo8057.XYM = ERetCode.success;
+            CommInfo.mRecvInfo8057.XYM = ERetCode.success;
         }
     }
     //任务拖拽生成SQL
@@ -125,19 +103,10 @@ namespace CIRComm
         }
     }
 
-    //短信、邮件接口配置存于server.xml
     public class LocalDeal8067 : ILocalDeal
     {
         public void run()
         {
-            CommInfo.mRecvInfo8067.clear();
-            XElement server = LocalIOControl.ReadEtcXml("server");
-            CommInfo.mRecvInfo8067.sms_api_url = (string)server.Element("sms_api_url") ?? "";
-            CommInfo.mRecvInfo8067.sms_api_type = (string)server.Element("sms_api_type") ?? "";
-            CommInfo.mRecvInfo8067.sms_encode = (string)server.Element("sms_encode") ?? "";
-            CommInfo.mRecvInfo8067.mail_api_url = (string)server.Element("mail_api_url") ?? "";
-            CommInfo.mRecvInfo8067.mail_api_type = (string)server.Element("mail_api_type") ?? "";
-            CommInfo.mRecvInfo8067.mail_encode = (string)server.Element("mail_encode") ?? "";
             CommInfo.mRecvInfo8067.XYM = ERetCode.success;
         }
     }
@@ -146,16 +115,7 @@ namespace CIRComm
     {
         public void run()
         {
-            CommInfo.mRecvInfo8068.clear();
-            XElement server = LocalIOControl.ReadEtcXml("server");
-            server.SetElementValue("sms_api_url", CommInfo.mSendInfo8068.sms_api_url);
-            server.SetElementValue("sms_api_type", CommInfo.mSendInfo8068.sms_api_type);
-            server.SetElementValue("sms_encode", CommInfo.mSendInfo8068.sms_encode);
-            server.SetElementValue("mail_api_url", CommInfo.mSendInfo8068.mail_api_url);
-            server.SetElementValue("mail_api_type", CommInfo.mSendInfo8068.mail_api_type);
-            server.SetElementValue("mail_encode", CommInfo.mSendInfo8068.mail_encode);
-            if (LocalIOControl.SaveEtcXml("server", server))
-                CommInfo.mRecvInfo8068.XYM = ERetCode.success;
+            CommInfo.mRecvInfo8068.XYM = ERetCode.success;
         }
     }
     
@@ -1088,14 +1048,9 @@ namespace CIRComm
             CommInfo.mRecvInfo8030.license.IsAdvance = ECtlBool.True;
             //本地登录的用户即下面的admin（admin_pri=Y），与服务端登录时admin一样拥有全部通道权限
             CommInfo.mRecvInfo8030.privilege.loadChannelPrivilege("YYY");
-            CommInfo.mRecvInfo8030.userinfo = LocalIOControl.ReadEtcXml("groupuser", UserInfo).ToString();
-
             CommInfo.mRecvInfo8030.XYM = ERetCode.success;
             CommInfo.mRecvInfo8030.retmsg = "交易成功";
-        }
-
-        //用户组文件groupuser.xml没有时的内容
-        public const string UserInfo = "<groupuser>\r\n" +
+            CommInfo.mRecvInfo8030.userinfo = "<groupuser>\r\n" +
                                                   "                                                  <groups>\r\n" +
                                                     "                                                    <group>\r\n" +
                                                       "                                                      <groupname>admin</groupname>\r\n" +
@@ -1115,6 +1070,7 @@ namespace CIRComm
                                                     "                                                    </user>\r\n" +
                                                   "                                                  </users>\r\n" +
                                                 "                                                </groupuser>";
+        }
         
         //用户ID
         private string GenUniqueID()

@@ -45,11 +45,11 @@ namespace CIRComm
             return true;
         }
 
-        //读中心端数据文件 <name>.xml（groupuser、ctlpri、smsuser、messages、server），没有时以缺省内容（默认空根元素）建立
-        public static XElement ReadEtcXml(string name, string defaultxml = null)
+        //读中心端数据文件 <name>.xml（messages），没有时以空根元素建立
+        public static XElement ReadEtcXml(string name)
         {
             string xml = LocalIODeal.ReadFile(etcFileDir + name + ".xml", mEnCryFlag);
-            XElement root = XElement.Parse(xml ?? defaultxml ?? "<" + name + "/>");
+            XElement root = XElement.Parse(xml ?? "<" + name + "/>");
             if (xml == null)
             {
                 SaveEtcXml(name, root);

@@ -11,8 +11,9 @@ namespace CIRComm
     {
         public void run()
         {
-            CommInfo.mRecvInfo8052.userInfoXML = LocalIOControl.ReadEtcXml("groupuser", LocalDeal8030.UserInfo).ToString();
             CommInfo.mRecvInfo8052.XYM = ERetCode.success;
+            // Always returns an empty user group list.
+            CommInfo.mRecvInfo8052.userInfoXML = "<usergroups></usergroups>";
         }
     }
 }

@@ -7,8 +7,9 @@ namespace CIRComm
     {
         public void run()
         {
-            CommInfo.mRecvInfo8062.SMSInfoXML = LocalIOControl.ReadEtcXml("smsuser").ToString();
             CommInfo.mRecvInfo8062.XYM = ERetCode.success;
+            // Always returns an empty recipient list.
+            CommInfo.mRecvInfo8062.SMSInfoXML = "<smsuser></smsuser>";
         }
     }
 }

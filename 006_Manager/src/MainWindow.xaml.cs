@@ -205,9 +205,16 @@ namespace Manager
 
         private void InitToolBar()
         {
-            // i runs from 1 so it matches the icon file name; arrays are read at i-1.
+            // i runs from 1 so it matches the icon file name; arrays are read at i-1. For a Local
+            // login only the first five pages are offered (i > 5 skipped).
             for (int i = 1; i <= urlList.Length; i++)
             {
+                if (CIRGlobal.LoginType == ELoginType.Local
+                    && i > 5)
+                {
+                    continue;
+                }
+
                 CIRUI.AppMainButton newBtn = new CIRUI.AppMainButton(nameList[i - 1]);
 
                 BitmapImage bi = new BitmapImage(new Uri("/Image/" + i.ToString() + ".png", System.UriKind.Relative));

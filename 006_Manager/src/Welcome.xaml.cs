@@ -30,7 +30,8 @@ namespace Manager
 
         private void Init2()
         {
-            // 本地登录的用户组也由8052从本地文件（groupuser.xml）取得
+            if (CIRGlobal.LoginType != ELoginType.Server)
+                return;
             loader.Text = "校验登录用户权限... ...";
             CIRApplication.DoEvents();
             // A short pause keeps the status line visible before the 8052 call runs.

@@ -42,14 +42,14 @@ namespace Designer
         }
 
         /// <summary>
-        /// Enabled only when a non-system job is selected; the job runs on the server, or on the
-        /// simulation in a local login (3901/3902).
+        /// Enabled only when a non-system job is selected and the login type is Server.
         /// </summary>
         public override bool CanExecute
         {
             get
             {
-                return GetJob() != null;
+                return GetJob() != null 
+                    &&CIRGlobal.LoginType==ELoginType.Server;
             }
         }
     }

@@ -15,5 +15,14 @@ namespace Monitor.UI.DialogWindow.DisAndLockJob
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// Closing the host window is this button's only action; nothing is submitted.
+        /// </summary>
+        private void CIRButton_Click(object sender, RoutedEventArgs e)
+        {
+            Window w = Window.GetWindow(this);
+            w.Close();
+        }
     }
 }

@@ -22,5 +22,12 @@ namespace Monitor.UI.DialogWindow.FlowParallel
             
 
         }
+
+        private void CIRButton_Click_1(object sender, RoutedEventArgs e)
+        {
+            // Submit only closes the host window.
+            Window w = Window.GetWindow(this);
+            w.Close();
+        }
     }
 }
