@@ -43,7 +43,19 @@ namespace AvalonDock
         protected override void OnPreviewGotKeyboardFocus(KeyboardFocusChangedEventArgs e)
         {
             base.OnPreviewGotKeyboardFocus(e);
-            for (var d = e.NewFocus as DependencyObject; d != null;
+            ActivateAt(e.NewFocus as DependencyObject);
+        }
+
+        /// <summary>So does the content (or pane) pressed with the mouse, focusable or not.</summary>
+        protected override void OnPreviewMouseDown(MouseButtonEventArgs e)
+        {
+            base.OnPreviewMouseDown(e);
+            ActivateAt(e.OriginalSource as DependencyObject);
+        }
+
+        private void ActivateAt(DependencyObject element)
+        {
+            for (var d = element; d != null;
                  d = d is Visual ? VisualTreeHelper.GetParent(d) : LogicalTreeHelper.GetParent(d))
             {
                 if (d is ManagedContent)

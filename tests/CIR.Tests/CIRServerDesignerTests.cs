@@ -68,7 +68,7 @@ namespace CIR.Tests
         }
 
         [Fact]
-        public void NewFlowIsSavedOnlyWhileCheckedOutAndReadBackByTheNextUser()
+        public void NewMainFlowIsSavedOnlyWhileCheckedOutAndReadBackAsMainByTheNextUser()
         {
             CommInfo.mSendInfo2710.clear();
             CommInfo.mSendInfo2710.svrid = 2;
@@ -91,7 +91,9 @@ namespace CIR.Tests
             As("operator", "operator");
             Assert.True(CheckOut(id).isSuccess);
             string info = CommInfo.mRecvInfo2740.flowinfo;
-            Assert.Equal("night", (string)XElement.Parse(info.Split(new[] { C2 }, StringSplitOptions.None)[0]).Element("flowname"));
+            XElement flow = XElement.Parse(info.Split(new[] { C2 }, StringSplitOptions.None)[0]);
+            Assert.Equal("night", (string)flow.Element("flowname"));
+            Assert.Equal("N", (string)flow.Element("issubflow"));
             Assert.Equal(xml, ModuleOf(info, "MainModul"));
 
             As("admin", "admin");

@@ -160,9 +160,9 @@ namespace Designer.UI
             CIRApplication.DoEvents();
             CommInfo.mSendInfo2710.clear();
             CommInfo.mSendInfo2710.uniqueid = CIRGlobal.UniqueID;
-            CommInfo.mSendInfo2710.svrid = CurrFromFlow.Parent.Parent.CtlNode.CtlID;
-            CommInfo.mSendInfo2710.svrname = CurrFromFlow.Parent.Parent.CtlNode.Name;
             CData_App mtoApp = toApp.SelectedCIRItem as CData_App;
+            CommInfo.mSendInfo2710.svrid = mtoApp.CtlNode.CtlID;
+            CommInfo.mSendInfo2710.svrname = mtoApp.CtlNode.Name;
             CommInfo.mSendInfo2710.appid = mtoApp.AppID;
             CommInfo.mSendInfo2710.appname = mtoApp.AppName;
             CommInfo.mSendInfo2710.flowname = newFlowName.Text;
@@ -245,6 +245,10 @@ namespace Designer.UI
             CommInfo.mSendInfo2713.flowname = CurrToFlow.FlowName;
             //是否为子流程
             CommInfo.mSendInfo2713.issubflow = CurrToFlow.IsSubFlow ? 1 : 0;
+            //权限字、可授权组、所有者
+            CommInfo.mSendInfo2713.privilege = CurrToFlow.Privilege;
+            CommInfo.mSendInfo2713.usergroups = CurrToFlow.UserGroups;
+            CommInfo.mSendInfo2713.owners = CurrToFlow.Owners;
             //流程运行日志保留天数
             CommInfo.mSendInfo2713.logsavedays = CurrToFlow.LogSaveDays;
             //流程并行度

@@ -92,7 +92,7 @@ namespace CIRServer
             return err == null ? Reply.Ok("", ok) : Reply.Fail(err);
         }
 
-        /// <summary>svrid|appid|svrname|appname|flowname|flowtype|uniqueid| → flowname|flowid|: the flow with its main module, checked out to its maker.</summary>
+        /// <summary>svrid|appid|svrname|appname|flowname|flowtype|uniqueid| → flowname|flowid|: the flow with its main module, checked out to its maker, a main flow until 2713 says otherwise.</summary>
         [Tx(2710)]
         private static Reply NewFlow(Store s, Request r)
         {
@@ -108,7 +108,7 @@ namespace CIRServer
                 new XElement("flowid", id), new XElement("flowname", name), new XElement("desc"), new XElement("flowstate", "fstQuit"), new XElement("startmodule", Main),
                 new XElement("pri_rwx", admin ? "rwxrwxrwx" : "rwxrwxr--"), new XElement("ctlbatch", "$(msystime)"), new XElement("createuser", r.User),
                 new XElement("usergroups", groups), new XElement("owners", r.User + ","), new XElement("createtime", DateTime.Now.ToString("yyyyMMddHHmmss")),
-                new XElement("maxjob", 5), new XElement("logsavedays", 5), new XElement("issubflow", r.Int(6) == 1 ? "N" : "Y"), new XElement("flowtype", r.Int(6)),
+                new XElement("maxjob", 5), new XElement("logsavedays", 5), new XElement("issubflow", "N"), new XElement("flowtype", r.Int(6)),
                 new XElement("def-module", NewModuleEl(Main)), new XElement("def-para")));
             flow.Modules.Add(new KeyValuePair<string, string>(Main, ModuleXml(Main)));
             s.Flows.Add(flow);
