@@ -116,9 +116,11 @@ namespace CIRUI
         public CDrawAllLine(List<ZalteVex.CData_CtlNode> nodes, int nodeWidth, int nodeHeight)
         {
             GeometryGroup lines = new GeometryGroup();
+            // EM节点不画（见 UserControlNodeRelation.DrawAllCtlNode），它的位置与连线都不计入
+            nodes = nodes.FindAll(n => n.CtlNodeType != ZalteVex.ECtlNodeType.cntEM);
             if (nodes.Count > 0)
             {
-                // 以最左、最上节点的下边中点为图片原点，与调用方放置图片的位置一致
+                // 以画出的最左、最上节点的下边中点为图片原点，与调用方放置图片的位置一致
                 double left = double.MaxValue, top = double.MaxValue;
                 foreach (ZalteVex.CData_CtlNode node in nodes)
                 {

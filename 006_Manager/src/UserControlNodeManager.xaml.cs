@@ -240,6 +240,9 @@ namespace Manager
             mSelectedItem.Enable = ((bool)chkEanble.IsChecked) ? ECtlNodeEnable.Y : ECtlNodeEnable.N;
             mSelectedItem.CtlNodeType = ((CNodeType)cboNodeType.SelectedCIRItem).MECtlNodeType;
             mSelectedItem.LastCtlNode = cboParentNode.SelectedCIRItem as CData_CtlNode;
+            // 服务器的上级列表为空，它的上级总是EM节点
+            if (mSelectedItem.CtlNodeType == ECtlNodeType.cntServer)
+                mSelectedItem.LastCtlNode = mCtlNodeContainer.List.Find(c => c.CtlNodeType == ECtlNodeType.cntEM);
 
             // A new node starts as New. An edited node is put back to Idle.
             if (DealType == EDealType.add)
