@@ -674,20 +674,4 @@ namespace Manager
         }
         #endregion
     }
-
-    /// <summary>
-    /// One row of the advanced attribute table. IsEnabled is bound two-way to the chkEnabled
-    /// checkbox in the cell.
-    /// </summary>
-    public class JobType_EnbAttr
-    {
-        public string AttrName { get; set; }
-        public bool IsEnabled { get; set; }
-
-        public JobType_EnbAttr(string attrName, bool isEnabled)
-        {
-            this.AttrName = attrName;
-            this.IsEnabled = isEnabled;
-        }
-    }
 }
