@@ -40,6 +40,7 @@ namespace Manager
             set
             {
                 this.mLoadingInfo.Visibility = value ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
+                this.mLoadingInfo.BtnCancel.Visibility = value ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
 
                 CIRApplication.SetWait(value, this.mBtnInput);
                 CIRApplication.SetWait(value, this.mBtnCompile);
@@ -193,6 +194,9 @@ namespace Manager
         private void bgWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             this.IsInputting = false;
+            // 面板留在屏幕上，显示最后的结果标题（取消按钮已收起）
+            this.mLoadingInfo.Visibility = System.Windows.Visibility.Visible;
+            if (e.Cancelled) this.mLoadingInfo.Title = "已取消";
             // The reload runs only for input runs that had project info and did not clear it on
             // failure.
             if (!string.IsNullOrEmpty(this.appsInfo) && this.mOpState == OpState.Input)
@@ -226,9 +230,8 @@ namespace Manager
                     InputUserControl.DataClassInputInfo info = this.mInputInfoList.Find(c => c.MFlow == data.Flow);
                     if (info != null)
                     {
-                        // The row is ticked whenever its flow shows up in the report. Status comes
-                        // from the matching list entry's Remsg.
-                        data.IsSelected = true;
+                        // Status comes from the matching list entry's Remsg; the tick stays as the
+                        // user left it.
                         data.Status = info.Remsg;
                     }
                 }

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using ZalteVex;
@@ -8,12 +9,25 @@ namespace Manager
     /// <summary>
     /// 导入导出预览表的一行
     /// </summary>
-    public class DataClassPreviewGrid
+    public class DataClassPreviewGrid : INotifyPropertyChanged
     {
+        private string mStatus;
         public int No { get; set; }
         public CData_Flow Flow { get; set; }
         public bool IsSelected { get; set; }
-        public string Status { get; set; }
+        /// <summary>
+        /// 导入/导出结果，运行中逐行填写，通知表格刷新
+        /// </summary>
+        public string Status
+        {
+            get { return mStatus; }
+            set
+            {
+                mStatus = value;
+                if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs("Status"));
+            }
+        }
+        public event PropertyChangedEventHandler PropertyChanged;
     }
 
     /// <summary>
