@@ -43,6 +43,8 @@ namespace Manager
 
             Global.LicForm.ShowInTaskbar = false;
             Application.Current.MainWindow = mainform;
+            // 隐藏的授权窗口不应让进程留着：主窗口关闭即退出
+            Application.Current.ShutdownMode = ShutdownMode.OnMainWindowClose;
         }
         #endregion
         #region 检查
