@@ -674,4 +674,23 @@ namespace Manager
         }
         #endregion
     }
+
+    // JobType_EnbAttr 的第二份（无变更通知），不编译：编译的是 src/JobType_EnbAttr.cs
+#if JOBTYPE_ENBATTR_SECOND_COPY
+    /// <summary>
+    /// One row of the advanced attribute table. IsEnabled is bound two-way to the chkEnabled
+    /// checkbox in the cell.
+    /// </summary>
+    public class JobType_EnbAttr
+    {
+        public string AttrName { get; set; }
+        public bool IsEnabled { get; set; }
+
+        public JobType_EnbAttr(string attrName, bool isEnabled)
+        {
+            this.AttrName = attrName;
+            this.IsEnabled = isEnabled;
+        }
+    }
+#endif
 }
