@@ -13,6 +13,8 @@ namespace CIRComm
         {
             CommInfo.mRecvInfo1639.XYM = ERetCode.success;
             CommInfo.mRecvInfo1639.clear();
+            // 本地没有运行记录：答以不含容器的时序（0 个容器）
+            CommInfo.mRecvInfo1639.DataSequence = new ZalteVex.Advanced.ZalteVexSequence("0|");
             CommInfo.mRecvInfo1639.retmsg = "查询成功";
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -72,6 +73,13 @@ namespace Monitor
                 // The control configuration must be loaded before GetDataObject_SvrNode, which
                 // looks up the server node in that data.
                 Global.ZalteVex.ParCTLConfig.ConvertFromXML(CommInfo.mRecvInfo8030.ctlconf);
+
+                // 本地登录的用户即 8030 给出的本地用户（服务端登录由 Welcome.Init2 从 8052 取得）
+                if (CIRGlobal.LoginType == ELoginType.Local)
+                {
+                    Global.ZalteVex.ParGroupUser.LoadXML(CommInfo.mRecvInfo8030.userinfo);
+                    Global.CurrentUser = Global.ZalteVex.CDataContainer_User.List.FirstOrDefault();
+                }
 
                 CData_CtlNode node = Global.ZalteVex.GetDataObject_SvrNode();
 

@@ -65,6 +65,12 @@ namespace Monitor
             SocketCommTick.Username = CIRGlobal.LoginUser;
             SocketCommTick.Password = CIRGlobal.LoginPassword;
             SocketCommTick.Channel = 2;
+            // 第二条定时通道：作业窗口的 1121 走它，概要监控打开之前也要能用
+            SocketCommTick2.IP = CIRGlobal.LoginIP;
+            SocketCommTick2.Port = CIRGlobal.LoginPort;
+            SocketCommTick2.Username = CIRGlobal.LoginUser;
+            SocketCommTick2.Password = CIRGlobal.LoginPassword;
+            SocketCommTick2.Channel = 2;
 
             backWorker = new BackgroundWorker();
             backWorker.DoWork += new DoWorkEventHandler(backWorker_DoWork);

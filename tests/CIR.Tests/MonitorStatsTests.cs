@@ -232,5 +232,15 @@ namespace CIR.Tests
             Assert.Equal(ERetCode.failed, CommInfo.mRecvInfo8045.XYM);
             Assert.Contains("未注册", CommInfo.mRecvInfo8045.retmsg);
         }
+
+        [Fact]
+        public void LocalJobSequenceIsEmptyNotMissing()
+        {
+            AdapterType.Type = EAdapterType.Local;
+            CommInfo.mRecvInfo1639.DataSequence = null;
+            CIRAdapters.MAdapter1639.Run(false);
+            Assert.Equal(ERetCode.success, CommInfo.mRecvInfo1639.XYM);
+            Assert.Empty(CommInfo.mRecvInfo1639.DataSequence.TccList);
+        }
     }
 }

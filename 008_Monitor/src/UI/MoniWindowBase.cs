@@ -408,7 +408,7 @@ namespace Monitor.UI
                 ib.TileMode = TileMode.Tile;
                 ib.Viewport = new Rect(0, 0, 300, 200);
                 ib.ViewportUnits = BrushMappingMode.Absolute;
-                ib.ImageSource = new System.Windows.Media.Imaging.BitmapImage(new System.Uri("Pack://application:,,/CIRUI;component/CIRModulView/ModulRelation/Images/overtime.png"));
+                ib.ImageSource = new System.Windows.Media.Imaging.BitmapImage(new System.Uri("Pack://application:,,,/CIRUI;component/CIRModulView/ModulRelation/Images/overtime.png"));
                 this.Background = ib;
             }
             this.Loaded += MoniWindowBase_Loaded;            

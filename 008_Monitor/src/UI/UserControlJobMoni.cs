@@ -489,7 +489,7 @@ namespace Monitor.UI
             // default.
             tccTypeList.Add("全部", null);
             tccTypeList.Add(ETCCType.Flow.GetDescription(), ETCCType.Flow);
-            tccTypeList.Add(ETCCType.Flow.GetDescription(), ETCCType.Flow);
+            tccTypeList.Add(ETCCType.Timer.GetDescription(), ETCCType.Timer);
             tccComboBox.DisplayMemberPath = "Key";
             tccComboBox.SelectedValuePath = "Value";
             tccComboBox.ItemsSource = tccTypeList;

@@ -184,7 +184,7 @@ namespace Monitor.UI
             var tccdict = new Dictionary<string, object>();
             // The null value for "全部" is what lets TCCType be cleared to mean all types.
             tccdict.Add("全部",null);
-            tccdict.Add(FensaNia.Extensions.GetDescription(ETCCType.Flow),ETCCType.Flow);
+            tccdict.Add(FensaNia.Extensions.GetDescription(ETCCType.Timer),ETCCType.Timer);
             tccdict.Add(FensaNia.Extensions.GetDescription(ETCCType.Flow),ETCCType.Flow);
             tccComboBox.DisplayMemberPath = "Key";
             tccComboBox.SelectedValuePath = "Value";

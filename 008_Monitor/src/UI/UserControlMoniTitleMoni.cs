@@ -158,7 +158,7 @@ namespace Monitor.UI
             mStackPanel.Children.Add(tccComboBox);
             var tccdict = new Dictionary<string, object>();
             tccdict.Add("全部",null);
-            tccdict.Add(FensaNia.Extensions.GetDescription(ETCCType.Flow),ETCCType.Flow);
+            tccdict.Add(FensaNia.Extensions.GetDescription(ETCCType.Timer),ETCCType.Timer);
             tccdict.Add(FensaNia.Extensions.GetDescription(ETCCType.Flow),ETCCType.Flow);
             tccComboBox.DisplayMemberPath = "Key";
             tccComboBox.SelectedValuePath = "Value";

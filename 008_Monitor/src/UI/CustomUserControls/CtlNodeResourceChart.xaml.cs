@@ -9,7 +9,7 @@ namespace Monitor.UI.CustomUserControls
     public partial class CtlNodeResourceChart : UserControl
     {
         /// <summary>
-        /// The XAML defines only an empty Grid; this class adds no content.
+        /// The XAML draws one bar per item of the DataContext's Data (a CtlNodeResourceChartModel).
         /// </summary>
         public CtlNodeResourceChart()
         {
