@@ -68,7 +68,8 @@ namespace CIR.Tests
             CIRAdapters.MAdapter1331.Run(false);
             CDataMessageInfo msg = CommInfo.mRecvInfo1331.List.Single();
             Assert.Equal(EMsgType.Excp, msg.Msgtype);
-            Assert.Equal(new[] { "demo", "dayend", "extract" }, new[] { msg.Index1, msg.Index2, msg.Index3 });
+            // as the message details read them: container, job, then project
+            Assert.Equal(new[] { "dayend", "extract", "demo" }, new[] { msg.Index1, msg.Index2, msg.Index3 });
             Assert.Equal(1, UnreadCount());
 
             CommInfo.mSendInfo3001.clear();

@@ -137,7 +137,7 @@ namespace CIRServer
                 .Select(x => string.Format("[{0:yyyy-MM-dd HH:mm:ss}]{1} {2}\n", x.Time, x.User.Length > 0 ? " " + x.User + ":" : "", x.Text))));
         }
 
-        /// <summary>1|uniqueid|| → n|0|{msgno|type|msgid|app|flow|job|time|info&amp;}* newest first; 0|uniqueid| → the user's unread
+        /// <summary>1|uniqueid|| → n|0|{msgno|type|msgid|flow|job|app|time|info&amp;}* newest first; 0|uniqueid| → the user's unread
         /// count|"0" when no message came since the session last asked.</summary>
         [Tx(1331)]
         private static Reply Messages(Store s, Request r)
@@ -151,7 +151,7 @@ namespace CIRServer
                 return Reply.Ok(rs.Msgs.Count(m => !m.ReadBy.Contains(r.User)) + "|" + Y(told == rs.Msgs.Count) + "|");
             }
             return Reply.Ok(rs.Msgs.Count + "|0|" + string.Concat(Enumerable.Reverse(rs.Msgs).Select(m =>
-                string.Join("|", m.No, m.Type, m.Id, V(m.App), V(m.Flow), V(m.Job), T(m.Time), V(m.Info)) + "&")));
+                string.Join("|", m.No, m.Type, m.Id, V(m.Flow), V(m.Job), V(m.App), T(m.Time), V(m.Info)) + "&")));
         }
 
         /// <summary>{msgno|1|uniqueid|&amp;}*: the user has read these messages.</summary>
