@@ -68,7 +68,8 @@ namespace CIR.Tests
             CIRAdapters.MAdapter1331.Run(false);
             CDataMessageInfo msg = CommInfo.mRecvInfo1331.List.Single();
             Assert.Equal(EMsgType.Excp, msg.Msgtype);
-            Assert.Equal(new[] { "demo", "dayend", "extract" }, new[] { msg.Index1, msg.Index2, msg.Index3 });
+            // as the message details read them: container, job, then project
+            Assert.Equal(new[] { "dayend", "extract", "demo" }, new[] { msg.Index1, msg.Index2, msg.Index3 });
             Assert.Equal(1, UnreadCount());
 
             CommInfo.mSendInfo3001.clear();
@@ -231,6 +232,16 @@ namespace CIR.Tests
             CIRAdapters.MAdapter8045.Run(false);
             Assert.Equal(ERetCode.failed, CommInfo.mRecvInfo8045.XYM);
             Assert.Contains("未注册", CommInfo.mRecvInfo8045.retmsg);
+        }
+
+        [Fact]
+        public void LocalJobSequenceIsEmptyNotMissing()
+        {
+            AdapterType.Type = EAdapterType.Local;
+            CommInfo.mRecvInfo1639.DataSequence = null;
+            CIRAdapters.MAdapter1639.Run(false);
+            Assert.Equal(ERetCode.success, CommInfo.mRecvInfo1639.XYM);
+            Assert.Empty(CommInfo.mRecvInfo1639.DataSequence.TccList);
         }
     }
 }
