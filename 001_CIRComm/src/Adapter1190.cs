@@ -20,8 +20,8 @@ namespace CIRComm
             //服务端返回的数据主体以&分割记录，以|分割下标
             //以|分割的：资源个数|资源名|资源ID|资源类型|匹配信息|索引1|索引2|索引3
             CommInfo.mRecvInfo1190.clear();
-            // When the return code is not success, nothing sets XYM or retmsg, so they keep
-            // whatever clear() left.
+            // When the return code is not success, XYM is set to failed and retmsg to the
+            // server message.
             if (SocketComm.RetCode == (int)ERetCode.success)   //成功
             {
                 CommInfo.mRecvInfo1190.XYM = ERetCode.success;
@@ -57,6 +57,11 @@ namespace CIRComm
                     CommInfo.mRecvInfo1190.XYM = ERetCode.failed;
                     CommInfo.mRecvInfo1190.retmsg = SocketComm.RetMsg;
                 }
+            }
+            else
+            {
+                CommInfo.mRecvInfo1190.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo1190.retmsg = SocketComm.RetMsg;
             }
         }
 
