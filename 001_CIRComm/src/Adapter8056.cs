@@ -25,8 +25,8 @@ namespace CIRComm
                 // list ends up empty.
                 int.TryParse(PubBase.base_GetValue(SocketComm.RecvBody, '|', 3), out myInt32);
                 CommInfo.mRecvInfo8056.recordcount = myInt32;
-                // Field 4 is read by '|' position, so it ends at the next '|'.
-                string remoteMsg = PubBase.base_GetValue(SocketComm.RecvBody, '|', 4);
+                // Field 4 runs from after the third '|' to the end of the body, since records hold '|' too.
+                string remoteMsg = GetTail(SocketComm.RecvBody, '|', 4);
                 List<ReguserInfo> _t = new List<ReguserInfo>();
                 // Record indexes run from 1 to recordcount. The loop trusts the count rather than
                 // the number of '&' pieces that are actually present.
@@ -61,6 +61,18 @@ namespace CIRComm
         public Adapter8056(ILocalDeal localDeal)
             : base(localDeal)
         {
+        }
+
+        private static string GetTail(string text, char separator, int fieldIndex)
+        {
+            if (string.IsNullOrEmpty(text)) return string.Empty;
+            int pos = -1;
+            for (int n = 1; n < fieldIndex; n++)
+            {
+                pos = text.IndexOf(separator, pos + 1);
+                if (pos < 0) return string.Empty;
+            }
+            return text.Substring(pos + 1);
         }
     }
 }
