@@ -26,7 +26,7 @@ namespace CIRComm
 
         /// <summary>
         /// Null when the parameterless constructor is used until SetLocalDeal is called. A local
-        /// Run would then throw inside the try and be silently ignored.
+        /// Run would then throw inside the try and pass the exception to the caller.
         /// </summary>
         ILocalDeal mLocalDeal;
 
@@ -36,8 +36,8 @@ namespace CIRComm
         }
 
         /// <summary>
-        /// isneedreport is passed only to the remote socket send. Every exception is swallowed, so
-        /// callers learn the outcome only from the shared reply object.
+        /// isneedreport is passed only to the remote socket send. Every exception is passed on to
+        /// the caller, so a failed call is not mistaken for one that ran.
         /// </summary>
         public void Run(bool isneedreport)
         {
@@ -57,7 +57,7 @@ namespace CIRComm
                     mLocalDeal.run();
                 }
             }
-            catch (Exception) { };
+            catch (Exception) { throw; };
         }
         /// <summary>
         /// Same as Run but sends through the tick socket channel, so this traffic stays apart from
@@ -78,7 +78,7 @@ namespace CIRComm
                     mLocalDeal.run();
                 }
             }
-            catch { };
+            catch { throw; };
         }
         /// <summary>
         /// Same as RunTick but uses a second tick channel.
@@ -98,7 +98,7 @@ namespace CIRComm
                     mLocalDeal.run();
                 }
             }
-            catch { };
+            catch { throw; };
         }
         /// <summary>
         /// 设置本地处理函数
