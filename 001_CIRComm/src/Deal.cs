@@ -170,6 +170,7 @@ namespace CIRComm
 
         public void Add(FlowCmd fcmd)
         {
+            lock (this)
             mFlowCmd.Add(fcmd);
         }
 
@@ -187,6 +188,7 @@ namespace CIRComm
         /// </summary>
         public void Delete(FlowCmd fcmd)
         {
+            lock (this)
             for (int i = 0; i < mFlowCmd.Count; i++)
             {
                 if (fcmd.appname == mFlowCmd[i].appname &&
@@ -201,6 +203,7 @@ namespace CIRComm
         //按照工程名 容器名 命令 删除容器
         public void DeleteByCmd(FlowCmd fcmd)
         {
+            lock (this)
             for (int i = 0; i < mFlow.Count; i++)
             {
                 if (fcmd.appname == mFlow[i].appname &&
@@ -341,13 +344,14 @@ namespace CIRComm
             this.mZalteVex = zaltevex;
             // The timer first fires 5000 ms after construction and then every 3000 ms; each tick
             // runs SimulateDispatch on a thread-pool thread, so the command lists are touched from
-            // that thread as well as from the request handlers.
+            // that thread as well as from the request handlers; both sides lock the LocalDealCmd.
             this.SimuTimer = new Timer(SimulateDispatch, this, 5000, 3000);
         }
 
         //启动监视线程，扫描配置文件
         void SimulateDispatch(object obj)
         {
+            lock (mLocalCmd)
             try
             {
                 //1 把缓存中的命令移到正在运行的队列
@@ -795,6 +799,7 @@ namespace CIRComm
             FCMD.flowname = dataflow.FlowName;
 
             //查询容器是否在缓存队列中
+            lock (LocalDealGlobal.SimulateCtl.MLocalCmdManager)
             for (int i = 0 ; i < LocalDealGlobal.SimulateCtl.MLocalCmdManager.mFlow.Count ; i++)
             {
                 if (FCMD.appid == LocalDealGlobal.SimulateCtl.MLocalCmdManager.mFlow[i].appid &&
