@@ -28,6 +28,10 @@ namespace CIRComm
             for (int j = 0; j < DataApply.Count; j++)
             {
                 CData_App DataAppply = DataApply[j];
+                if (this.appid > 0 && this.appid != DataAppply.AppID)
+                {
+                    continue;
+                }
 
                 // The name list is pipe separated; empty pieces, such as from a trailing
                 // separator, are skipped below.
@@ -81,8 +85,8 @@ namespace CIRComm
                     }
                 }
 
-                // The loop stops after the requested project, but the projects before it have
-                // already been written. An appid of zero or less lists every project.
+                // The loop stops after the requested project; other projects are skipped
+                // above. An appid of zero or less lists every project.
                 if (this.appid > 0 && this.appid == DataAppply.AppID)
                 {
                     break;
@@ -104,7 +108,7 @@ namespace CIRComm
 
             for (int i = 0; i < DataFlow.Count; i++)
             {
-                if (this.flowid <= 0||this.flowid==DataFlow[i].FlowID)
+                if ((this.flowid <= 0||this.flowid==DataFlow[i].FlowID) && (this.appid <= 0 || this.appid == DataFlow[i].Parent.Parent.AppID))
                 {
                     // The module XML comes from the in-memory XMLString, so it matches this
                     // in-memory state.
