@@ -12,11 +12,17 @@ namespace CIRComm
                 CommInfo.mRecvInfo2722.retmsg = "查找对应容器信息失败";
                 return;
             }
-            // The old module is not checked to exist. GetByName returning null would throw after
-            // the file has already been renamed.
+            // The old module is looked up before the file is renamed.
+            var modul = flow.DataContainer_Modul.GetByName(oldmodulname);
+            if (modul == null)
+            {
+                CommInfo.mRecvInfo2722.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo2722.retmsg = "查找对应模块信息失败";
+                return;
+            }
             LocalIOControl.RenameModule(appname, flow.FlowID,oldmodulname,newmodulname);
             // Memory is renamed after the file, so the two can disagree if the rename throws.
-            flow.DataContainer_Modul.GetByName(oldmodulname).ModulName=newmodulname;
+            modul.ModulName=newmodulname;
            
             string filecontent = LocalDealGlobal.ZalteVex.ParFlowFile.ConvertToXML(flow);
             LocalIOControl.SaveFlowConf(appname, flow.FlowID, filecontent);
