@@ -12,8 +12,15 @@ namespace CIRComm
                 CommInfo.mRecvInfo2723.retmsg = "查找对应容器信息失败";
                 return;
             }
-            // A missing module throws here; nothing checks modul for null first.
-            flow.DataContainer_Modul.GetByName(modulname).Desc=moduldesc;
+            // A missing module is reported as a failure.
+            var modul = flow.DataContainer_Modul.GetByName(modulname);
+            if (modul == null)
+            {
+                CommInfo.mRecvInfo2723.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo2723.retmsg = "查找对应模块信息失败";
+                return;
+            }
+            modul.Desc=moduldesc;
 
             // Only the flow file holds the description, so no module file is written.
             string filecontent = LocalDealGlobal.ZalteVex.ParFlowFile.ConvertToXML(flow);
