@@ -69,6 +69,12 @@ namespace CIRComm
             string xmlinfo1 = PubBase.base_GetValue(FlowInfo, "0B57E56505C2", 1);//获取容器信息1，只有流程信息
             //判断xmlinfo1的流程是匹配，返回流程名和工程名
             ZalteVex.CData_Flow flow = LocalDealGlobal.ZalteVex.ParFlowFile.ConvertFromXML(xmlinfo1);
+            if (flow == null)
+            {
+                CommInfo.mRecvInfo2750.XYM = ERetCode.failed;
+                CommInfo.mRecvInfo2750.retmsg = "容器信息格式错误";
+                return;
+            }
 
             //容器中的工程是否在本产品中存在
             ZalteVex.CData_App objApp = LocalDealGlobal.ZalteVex.DataContainer_App.GetByName(flow.AppName);
