@@ -196,6 +196,7 @@ namespace CIRComm
 
                 IPEndPoint ipend = new IPEndPoint(ipaddr, Port);
                 mSocket = new Socket(ipend.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
+                mSocket.ReceiveTimeout = (int)SocketDefine.M_JYCL_TIMEOUT;
                 mSocket.Connect(IP, Port);
             }
             catch (SocketException)
@@ -516,6 +517,7 @@ namespace CIRComm
             CIRLogger.Debug("交易请求报文:【" + GetLogSendMsg() + "】");
             if (0 > SocketSendMsg())
             {
+                SocketDisConnect();
                 if (isneedreport) SetProgress(100);
                 return false;
             }
@@ -523,6 +525,7 @@ namespace CIRComm
 
             if (0 > SocketRecvMsg())
             {
+                SocketDisConnect();
                 if (isneedreport) SetProgress(100);
                 return false;
             }
