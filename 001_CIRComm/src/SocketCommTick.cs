@@ -500,11 +500,17 @@ namespace CIRComm
 
             CIRLogger.Debug("开始交易请求报文:【" + GetLogSendMsg() + "】");
             if (0 > SocketSendMsg())
+            {
+                SocketDisConnect();
                 return false;
+            }
             CIRLogger.Debug("交易请求报文完成:【" + GetLogSendMsg() + "】");
 
             if (0 > SocketRecvMsg())
+            {
+                SocketDisConnect();
                 return false;
+            }
 
             CIRLogger.Debug("交易响应报文:【" + RecvMsg + "】");
 
