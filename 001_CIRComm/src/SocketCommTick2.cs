@@ -490,11 +490,17 @@ namespace CIRComm
             CIRLogger.Debug("交易请求报文:【" + MaskPassword(SendMsg) + "】");
             //发送数据包
             if (0 > SocketSendMsg())
+            {
+                SocketDisConnect();
                 return false;
+            }
 
             //接受数据包
             if (0 > SocketRecvMsg())
+            {
+                SocketDisConnect();
                 return false;
+            }
             CIRLogger.Debug("交易响应报文:【" + RecvMsg + "】");
             //设置返回值
             mRetCode = Int32.Parse(PubBase.base_GetValue(RecvMsg, '|', 2));
