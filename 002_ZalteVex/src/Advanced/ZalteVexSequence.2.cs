@@ -67,10 +67,9 @@ namespace ZalteVex.Advanced
         /// </summary>
         internal void CalcBlock(DateTime tw_begin, DateTime tw_end)
         {
-            // A run that starts before the window begins gives a negative weight here, and
-            // GridLength rejects negative values, so callers must clip the run to the window
-            // first.
-            double pad_left = (beginTime - tw_begin).TotalSeconds;
+            // A run that starts before the window begins would give a negative weight here, and
+            // GridLength rejects negative values, so the weight is floored at zero.
+            double pad_left = Math.Max(0, (beginTime - tw_begin).TotalSeconds);
             this.LeftPad = new GridLength(pad_left, GridUnitType.Star);
 
             // A run that ends after the window also makes this negative, so the end time must not
@@ -79,8 +78,8 @@ namespace ZalteVex.Advanced
             this.RightPad = new GridLength(pad_right, GridUnitType.Star);
 
             // A zero-length run gives a zero-width block that does not show; an end before the
-            // begin gives a negative weight.
-            double block = (endTime - beginTime).TotalSeconds;
+            // begin (a run not ended yet has no end time) is floored at zero.
+            double block = Math.Max(0, (endTime - beginTime).TotalSeconds);
             this.BlockWidth = new GridLength(block, GridUnitType.Star);
             return;
         }
@@ -193,18 +192,18 @@ namespace ZalteVex.Advanced
         public GridLength RightPad { get; private set; }
 
         /// <summary>
-        /// Same layout as the batch block: star weights in seconds, and the run must lie inside the
-        /// window or a weight goes negative.
+        /// Same layout as the batch block: star weights in seconds, negative weights floored at
+        /// zero.
         /// </summary>
         internal void CalcBlock(DateTime tw_begin, DateTime tw_end)
         {
-            double pad_left = (beginTime - tw_begin).TotalSeconds;
+            double pad_left = Math.Max(0, (beginTime - tw_begin).TotalSeconds);
             this.LeftPad = new GridLength(pad_left, GridUnitType.Star);
 
             double pad_right = (tw_end - endTime).TotalSeconds;
             this.RightPad = new GridLength(pad_right, GridUnitType.Star);
 
-            double block = (endTime - beginTime).TotalSeconds;
+            double block = Math.Max(0, (endTime - beginTime).TotalSeconds);
             this.BlockWidth = new GridLength(block, GridUnitType.Star);
             return;
         }
