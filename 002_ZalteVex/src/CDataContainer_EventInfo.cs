@@ -41,7 +41,7 @@ namespace ZalteVex
             if (sysType == ECIRSysType.Monitor)
             {
                 //变量兼容
-                return lstJobReceive.FindAll(c => GetParaRunValue(c).Equals(GetParaRunValue(myJob)) || c.Para.value == myJob.Para.value);
+                return lstJobReceive.FindAll(c => string.Equals(GetParaRunValue(c), GetParaRunValue(myJob)) || c.Para.value == myJob.Para.value);
             }
             else
             {
@@ -77,11 +77,11 @@ namespace ZalteVex
             if (sysType==ECIRSysType.Monitor)
             {
                 //变量兼容
-                return lstJobSend.FindAll(c => GetParaRunValue(c).Equals(GetParaRunValue(myJob)) || c.Para.value.Equals(myJob.Para.value));
+                return lstJobSend.FindAll(c => string.Equals(GetParaRunValue(c), GetParaRunValue(myJob)) || string.Equals(c.Para.value, myJob.Para.value));
             }
             else
             {
-                return lstJobSend.FindAll(c => c.Para.value.Equals(myJob.Para.value));
+                return lstJobSend.FindAll(c => string.Equals(c.Para.value, myJob.Para.value));
             }
         }
 
