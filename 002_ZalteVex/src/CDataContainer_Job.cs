@@ -237,7 +237,7 @@ namespace ZalteVex
 
             if (insertway != EJobInsertWay.Center)
             {
-                if (jobtreenode.Parent == null)
+                if (jobtreenode.Parent == null || jobtreenode.Parent.Data == null)
                 {
                     return null;
                 }
