@@ -353,7 +353,7 @@ namespace ZalteVex
                 upone = highpos;
                 down = highpos + 1;
             }
-            for (int i = highpos; i > 0; i--)
+            for (int i = highpos; i >= 0; i--)
             {
                 if (nums12[i] <= avg)
                     break;
