@@ -139,17 +139,17 @@ namespace ZalteVex
                     if (tempJob.TypeName == "flow") //子流程
                     {
                         // A flow job points to a sub-flow by ProgName; the walk continues from the
-                        // last top-level node of that sub-flow's start module, so its jobs are
+                        // deepest last node of that sub-flow's start module, so its jobs are
                         // listed as predecessors.
                         CData_Flow subFlow = tempJob.Parent.Parent.Parent.Parent.Parent.GetByName(tempJob.ProgName);
-                        if (subFlow != null) return subFlow.StartModul.DataContainer_Job.RootNode().TailChild;
+                        if (subFlow != null) return LastLeaf(subFlow.StartModul.DataContainer_Job.RootNode().TailChild);
                     }
                     else if (tempJob.TypeName == "include") //模块
                     {
                         // An include job names a module in the same container; the walk continues
-                        // from that module's last top-level node.
+                        // from that module's deepest last node.
                         CData_Modul mdl = tempJob.Parent.Parent.Parent.GetByName(tempJob.Name);
-                        if (mdl != null) return mdl.DataContainer_Job.RootNode().TailChild;
+                        if (mdl != null) return LastLeaf(mdl.DataContainer_Job.RootNode().TailChild);
                     }
                     return node.Prev;
                 }
@@ -205,6 +205,18 @@ namespace ZalteVex
                 }
             }
             return null;
+        }
+
+        private static CTreeListNode<CData_Job> LastLeaf(CTreeListNode<CData_Job> node)
+        {
+            while (node != null && node.TailChild != null) node = node.TailChild;
+            return node;
+        }
+
+        private static CTreeListNode<CData_Job> FirstLeaf(CTreeListNode<CData_Job> node)
+        {
+            while (node != null && node.FirstChild != null) node = node.FirstChild;
+            return node;
         }
 
         private void CalcChildren()
@@ -295,15 +307,15 @@ namespace ZalteVex
                 {
                     if (tempJob.TypeName == "flow") //子流程
                     {
-                        // The walk enters a sub-flow at the first top-level node of its start
+                        // The walk enters a sub-flow at the deepest first node of its start
                         // module, so the sub-flow's jobs are listed as successors.
                         CData_Flow subFlow = tempJob.Parent.Parent.Parent.Parent.Parent.GetByName(tempJob.ProgName);
-                        if (subFlow != null) return subFlow.StartModul.DataContainer_Job.RootNode().FirstChild;
+                        if (subFlow != null) return FirstLeaf(subFlow.StartModul.DataContainer_Job.RootNode().FirstChild);
                     }
                     else if (tempJob.TypeName == "include") //模块
                     {
                         CData_Modul mdl = tempJob.Parent.Parent.Parent.GetByName(tempJob.Name);
-                        if (mdl != null) return mdl.DataContainer_Job.RootNode().FirstChild;
+                        if (mdl != null) return FirstLeaf(mdl.DataContainer_Job.RootNode().FirstChild);
                     }
                     return node.Next;
                 }
