@@ -141,8 +141,8 @@ namespace ZalteVex
         /// <param name="attr">属性</param>
         public bool checkEnable(string tcc,string type,string attr)
         {
-            // The inputs are lowered, but the stored cells are only trimmed. A row whose tcc or
-            // type text contains capitals never matches.
+            // The inputs are lowered, and the stored cells are trimmed and lowered, so the match
+            // ignores case.
             tcc = tcc.ToLower();
             type = type.ToLower();
             attr = attr.ToLower();
@@ -153,8 +153,8 @@ namespace ZalteVex
                 {
                     for(int rn=0; rn<table.Rows.Count;rn++)
                     {
-                        string srow_tcc = table.Rows[rn][0].ToString().Trim();
-                        string srow_type = table.Rows[rn][2].ToString().Trim();
+                        string srow_tcc = table.Rows[rn][0].ToString().Trim().ToLower();
+                        string srow_type = table.Rows[rn][2].ToString().Trim().ToLower();
                         // Only the first matching row counts. If a type appears more than once for
                         // the same task kind, later rows are ignored.
                         if(srow_tcc == tcc && srow_type == type)
