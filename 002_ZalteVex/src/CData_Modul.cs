@@ -239,7 +239,7 @@ namespace ZalteVex
                 {
                     // The first non-empty XML is a load, not an edit: it sets the baseline too and
                     // raises no event or dirty flag.
-                    if (!String.IsNullOrEmpty(mXMLString))
+                    if (!String.IsNullOrEmpty(mXMLString) || mIsXMLChanged)
                     {
                         EventModulFieldValueChangeArgs mEvent = new EventModulFieldValueChangeArgs();
                         mEvent.ModulFieldID = EModulFieldID.XMLString;
@@ -415,11 +415,11 @@ namespace ZalteVex
             var mRunItems = mDataContainer_Job.JobNodes();
             // In timer flows the begin and end nodes are not real jobs, so they are left out of
             // every count and of TotalCount.
-            if (Parent.Parent.MFlowType == ETCCType.Timer)
+            if (mRunItems != null && Parent.Parent.MFlowType == ETCCType.Timer)
             {
                 mRunItems = mDataContainer_Job.JobNodes().FindAll(c => (c.TypeName != "begin" && c.TypeName != "end"));
             }
-            // The null check runs after the timer filter, which already calls FindAll on the list.
+            // The timer filter is skipped for a null list, which is then caught here.
             if(mRunItems==null)
             {
                 return;
