@@ -341,6 +341,8 @@ namespace ZalteVex
             CDrawNodeInfo pstnode1;
             if (this.ctl_CalcPos_Init() != 0)
                 return (1);
+            if (this.DrawDubList.head.next == null)
+                return (0);
             return (this.ctl_Calc_NewCol(-100000, this.DrawDubList.head.next, this.DrawDubList.head.next.data.head));
         }
         /*
