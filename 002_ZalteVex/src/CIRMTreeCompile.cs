@@ -282,7 +282,7 @@ namespace ZalteVex
 
             MemoryStream stream = new MemoryStream();
             // Saving the XmlDocument to a stream writes UTF-8 with a byte order mark, and
-            // GetString keeps it as a leading U+FEFF character in the result.
+            // GetString keeps it as a leading U+FEFF character, which is removed below.
             xmldoc.Save(stream);
             stream.Seek(0, SeekOrigin.Begin);
 
@@ -292,6 +292,8 @@ namespace ZalteVex
             // once.
             stream.Read(buffer, 0, length);
             string sval = Encoding.UTF8.GetString(buffer, 0, buffer.Length);
+            if (sval.Length > 0 && sval[0] == '\uFEFF')
+                sval = sval.Substring(1);
             return sval;
 
         }
