@@ -177,7 +177,7 @@ namespace ZalteVex
                         }
                     }
                 }
-                else if (tempValues[1].Trim() == "*")
+                if (tempValues[1].Trim() == "*")
                 {
                     periodFlag = true;
                 }
@@ -192,9 +192,9 @@ namespace ZalteVex
                             periodFlag = false;
                             break;
                         }
-                        mErrInfoContainer.Add(mFlowModul, lineNo, EComileInfoType.Error, "period属性计划月份格式错误,请在1-12之间选择");
                         if (i > 12 || i < 1)
                         {
+                            mErrInfoContainer.Add(mFlowModul, lineNo, EComileInfoType.Error, "period属性计划月份格式错误,请在1-12之间选择");
                             periodFlag = false;
                             break;
                         }
@@ -881,6 +881,7 @@ namespace ZalteVex
             if (!mXMLCompile.Compile(mflowModul))
             {
                 mCompileInfo.Add(mflowModul.FlowName, "模块" + mflowModul.ModulName + "XML语法出错", 2);
+                mflowModul.DataContainer_Job.IsJobChangeEventActive = true;
                 return false;
             }
 
@@ -897,6 +898,7 @@ namespace ZalteVex
             if (!CheckBaseFrame(rootElement))
             {
                 mCompileInfo.Add(mflowModul.FlowName, "模块" + mflowModul.ModulName + "的基本结构错误", 1);
+                mflowModul.DataContainer_Job.IsJobChangeEventActive = true;
                 return false;
             }
             mCompileInfo.Add(mflowModul.FlowName, "开始分析模块" + mflowModul.ModulName + "的节点信息", 5);
@@ -905,9 +907,9 @@ namespace ZalteVex
             checkpara = new CIRCheckPara(mErrInfoContainer, mFlowModul.Parent.Parent);
             ReadAll(null, rootElement);
 
-            // HasErr takes its value from checkpara.Output() here, so the value Compile returns
-            // follows what Output reports.
-            HasErr = checkpara.Output();
+            // HasErr also takes the result of checkpara.Output() here, so the value Compile returns
+            // includes what Output reports.
+            HasErr = checkpara.Output() || HasErr;
 
             mflowModul.DataContainer_Job.IsJobChangeEventActive = true;
 
