@@ -172,9 +172,9 @@ namespace ZalteVex
             xdoc.Root.Add( ele_username );
 
             XElement xsmsevents = new XElement("smsevents");
-            // Each event is built by string formatting and XElement.Parse, so a value containing
-            // markup characters such as < or & makes Parse throw.
-            smsUser.Events.ForEach( c => xsmsevents.Add( XElement.Parse( string.Format( "<event>{0}</event>", c.ToString() ) ) ) );
+            // Each event is written as the text of an <event> element, so markup characters such
+            // as < or & are escaped.
+            smsUser.Events.ForEach( c => xsmsevents.Add( new XElement( "event", c.ToString() ) ) );
             xdoc.Root.Add( xsmsevents ); 
 
             XElement ele_moniflows = this.GetMoniFlowsXML( smsUser.CDataContainer_SMSMoniFlow ).Root;
