@@ -32,7 +32,7 @@ using System.Collections.Generic;
 	   newnode.Next=null;
 	   newnode.Prev=null;
 	   mRoot=newnode;
-	   mCount=newnode.ChildCount+1;
+	   mCount=CountNodes(newnode);
 	 }
 
 	 /// <summary>
@@ -77,6 +77,17 @@ using System.Collections.Generic;
 		return false;
 	 }
 
+	 private int CountNodes(CTreeListNode<T> node)
+	 {
+	   if(node==null)
+	     return 0;
+	   int total=1;
+	   List<CTreeListNode<T>> lstchildren=node.Children;
+	   for(int a=0;a<lstchildren.Count;a++)
+	     total+=CountNodes(lstchildren[a]);
+	   return total;
+	 }
+
 	 ///插入一个节点
 	 ///
 	 private CTreeListNode<T> Add(CTreeListNode<T> parent,CTreeListNode<T> node)
@@ -92,7 +103,7 @@ using System.Collections.Generic;
 	     node.Next = null;
 	     node.Parent = null;
 	     mRoot=node;
-         mCount=node.ChildCount+1;
+         mCount=CountNodes(node);
 	     InnerToList();
 		 return node;
 	   }
@@ -117,7 +128,7 @@ using System.Collections.Generic;
 	     lastchild.Next=node;
 		 node.Prev=lastchild;
 	   }
-	   mCount+=node.ChildCount+1;
+	   mCount+=CountNodes(node);
 	   InnerToList();
 	   return node;
 	 }
@@ -138,7 +149,7 @@ using System.Collections.Generic;
 	     return null;
 	   }
 
-	   mCount+=node.ChildCount+1;
+	   mCount+=CountNodes(node);
 	   node.Parent=pos.Parent;
 	   node.Next=pos;
 	   node.Prev=pos.Prev;
@@ -172,7 +183,7 @@ using System.Collections.Generic;
 	     return null;
 	   }	 	 
 
-	   mCount+=node.ChildCount+1;
+	   mCount+=CountNodes(node);
 	   node.Parent=pos.Parent;
 	   node.Next=pos.Next;
 	   node.Prev=pos;
@@ -258,7 +269,7 @@ using System.Collections.Generic;
 	     return null;
 	   }	
 	   
-	   int delcount=1+node.ChildCount;
+	   int delcount=CountNodes(node);
 
 	   mCount-=delcount;
 
