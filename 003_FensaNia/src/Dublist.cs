@@ -252,8 +252,7 @@ namespace FensaNia
         /// <returns>增加节点的地址</returns>
         public DubListNode<T> InsertBefore(DubListNode<T> nodepos, T pdata)
         {
-            // When nodepos is null the new node gets no neighbours at all. It does not go at the
-            // head.
+            // When nodepos is null the new node goes at the head, before the current first node.
             DubListNode<T> prevpos;
 
             if (nodepos != null)
@@ -265,7 +264,7 @@ namespace FensaNia
                 prevpos = null;
             }
 
-            DubListNode<T> nextpos = nodepos;
+            DubListNode<T> nextpos = nodepos ?? head;
 
             return AddNode(prevpos, nextpos, pdata);
         }
@@ -290,7 +289,7 @@ namespace FensaNia
                 nextpos = null;
             }
 
-            prevpos = nodepos;
+            prevpos = nodepos ?? tail;
 
             return AddNode(prevpos, nextpos, pdata);
         }
