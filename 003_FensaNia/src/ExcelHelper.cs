@@ -75,7 +75,8 @@ namespace FensaNia
         /// </summary>
         /// <param name="xmlList">xml文件片段</param>
         /// <param name="filename">文件名称</param>
-        public void LeadingOutExcel(Dictionary<string, string> xmlList, string filename)
+        /// <returns>是否已写入文件</returns>
+        public bool LeadingOutExcel(Dictionary<string, string> xmlList, string filename)
         {
             // Each export starts a new workbook, so nothing from an earlier export or import is
             // carried over.
@@ -107,8 +108,7 @@ namespace FensaNia
             }
             try
             {
-                // File.Create overwrites an existing file. IO failures are shown to the user, and
-                // other exceptions are swallowed.
+                // File.Create overwrites an existing file. Failures are shown to the user.
                 FileStream fs = System.IO.File.Create(filename);
                 workbook.Write(fs);
                 fs.Close();
@@ -116,12 +116,14 @@ namespace FensaNia
             catch (IOException ex)
             {
                 CIRMessageBox.ShowAlert(ex.Message);
+                return false;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-              
+                CIRMessageBox.ShowAlert(ex.Message);
+                return false;
             }
-         
+            return true;
         }
         /// <summary>
         /// 导入dom树到Excel

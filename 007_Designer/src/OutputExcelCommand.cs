@@ -54,8 +54,7 @@ namespace Designer
                 {
                     CIRApplication.SetWait(true);
                     CIRApplication.DoEvents();
-                    isOutput = true;
-                    excel.LeadingOutExcel(listXML, saveFile.FileName);
+                    isOutput = excel.LeadingOutExcel(listXML, saveFile.FileName);
                 }
             }
             else if (activeData is CData_Modul)
@@ -71,8 +70,7 @@ namespace Designer
                 {
                     CIRApplication.SetWait(true);
                     CIRApplication.DoEvents();
-                    isOutput = true;
-                    excel.LeadingOutExcel(listXML, saveFile.FileName);
+                    isOutput = excel.LeadingOutExcel(listXML, saveFile.FileName);
                 }
             }
             listXML.Clear();
