@@ -21,7 +21,7 @@ namespace FensaNia
             var validationContext = new ValidationContext(obj, null, null) { MemberName = propertyName };
           var errorResults = new List<ValidationResult>();
 
-          if (!(value.ToString().IndexOf('&') == -1 && value.ToString().IndexOf('|') == -1))  //名称不能包含特殊字符两个符号
+          if (value != null && !(value.ToString().IndexOf('&') == -1 && value.ToString().IndexOf('|') == -1))  //名称不能包含特殊字符两个符号
             throw new CIRException("不能包含特殊字符");
 
             var result = Validator.TryValidateProperty(value, validationContext, errorResults);
