@@ -251,21 +251,21 @@ namespace CIRUI
         /// <param name="item">当前item</param>
         public void SetCheckItem(CIRTreeViewItem item)
         {
-            // An indeterminate state resolves to unchecked. Children follow the selected item, not
-            // the argument, so an item must be selected. Parents are then recomputed from the
+            // An indeterminate state resolves to unchecked. Children follow the argument.
+            // Parents are then recomputed from the
             // argument, and the event fires once the tree is consistent.
             if (item.IsChecked == null)
             {
                 item.IsChecked = false;
-                UnCheckSelectedItemAllSubTree();
+                this.CheckAllSubCIRItem(item, false);
             }
             else if (item.IsChecked == false)
             {
-                UnCheckSelectedItemAllSubTree();
+                this.CheckAllSubCIRItem(item, false);
             }
             else if (item.IsChecked == true)
             {
-                CheckSelectedItemAllSubTree();
+                this.CheckAllSubCIRItem(item, true);
             }
 
             CheckAllParentCIRItem(item);
