@@ -316,11 +316,12 @@ namespace CIRUI
         }
         private bool CheckFilename(string filename)
         {
-            // Not anchored, so any name that holds at least one word character passes. The named
-            // groups are never read.
+            // Not anchored, so any name that holds at least one word character passes, unless it
+            // holds ';', '=' or a space: the parameter string is split on ';' and '=' and loses
+            // its spaces when read back. The named groups are never read.
             string r = @"(?<fname>[\w]+)(?<namext>(\.[\w]+)*)";
             var reg = new System.Text.RegularExpressions.Regex(r);
-            return reg.IsMatch(filename);
+            return reg.IsMatch(filename) && filename.IndexOfAny(new char[] { ';', '=', ' ' }) < 0;
         }
         #endregion
 
