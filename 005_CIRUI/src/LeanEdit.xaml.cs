@@ -215,13 +215,19 @@ namespace CIRUI
         }
 
         /// <summary>
-        /// Acts on the grid's selected row, not the row whose link was clicked.
+        /// Acts on the row whose link was clicked.
         /// </summary>
         private void Quote_Click(object sender, RoutedEventArgs e)
         {
-            CData_Job job = this.selectionModulesJobList.SelectedItem as CData_Job;
+            CData_Job job = (sender as Hyperlink).Tag as CData_Job;
 
             if (job == null)
+            {
+                return;
+            }
+
+            // The job being edited is never added as its own reference.
+            if (job == mLeanValueTran.Job)
             {
                 return;
             }
