@@ -638,6 +638,7 @@ namespace CIRUI
         private CTreeListNode<CData_Job> handleModulScope(string typeName)
         {
             currentPreset = SmartPresets.FirstOrDefault(c => c.IsSelected);
+            if (currentPreset == null) return null;
 
             List<CTreeListNode<CData_Job>> jobNodes = currentPreset.JobNodes;
 
