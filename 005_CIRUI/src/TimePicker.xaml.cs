@@ -69,12 +69,16 @@ namespace CIRUI
             textbox_hour.LostFocus += new RoutedEventHandler(textbox_LostFocus);
             textbox_minute.LostFocus += new RoutedEventHandler(textbox_LostFocus);
             textbox_second.LostFocus += new RoutedEventHandler(textbox_LostFocus);
-            Window window = Window.GetWindow(this);
-            if (window != null)
+            Loaded += (s, args) =>
             {
-                window.KeyDown += TimePicker_KeyDown;
+                Window window = Window.GetWindow(this);
+                if (window != null)
+                {
+                    window.KeyDown -= TimePicker_KeyDown;
+                    window.KeyDown += TimePicker_KeyDown;
 
-            }
+                }
+            };
         }
 
 
@@ -108,10 +112,14 @@ namespace CIRUI
 
         /// <summary>
         /// Up and Down are passed to the button handlers with null arguments, which those handlers
-        /// never read.
+        /// never read. The handler is on the window, so only the picker that holds the focus steps.
         /// </summary>
         private void TimePicker_KeyDown(object sender, KeyEventArgs e)
         {
+            if (!this.IsKeyboardFocusWithin)
+            {
+                return;
+            }
             if (e.Key == Key.Up)
             {
                 button_up_Click(null, null);
@@ -155,12 +163,16 @@ namespace CIRUI
         }
 
         /// <summary>
-        /// The field text must parse as an integer. The field is identified by its Name: hours wrap
+        /// Nothing happens unless the field text parses as an integer. The field is identified by its Name: hours wrap
         /// 23↔0 and the others wrap 59↔0.
         /// </summary>
         private void SetCIRTextBoxValue(CIRTextBox txtbox, bool isadd)
         {
-            int value = int.Parse(txtbox.Text);
+            int value;
+            if (!int.TryParse(txtbox.Text, out value))
+            {
+                return;
+            }
             if (txtbox.Name == "textbox_hour")
             {
                 if (isadd)
