@@ -442,9 +442,9 @@ namespace CIRUI
         {
             // This runs before Init, so the tree is loaded before the event handlers and the drag
             // setting are attached.
+            contextMenuJobNodeTree = jobnodeContextMenu;
             MModul = module;
             Init ();
-            contextMenuJobNodeTree = jobnodeContextMenu;
             tree.ContextMenu = treeContextMenu;
         }
 
@@ -486,7 +486,11 @@ namespace CIRUI
                 {
                     CIRTreeViewItem parentitem = FindItemByJob(args.FromPos.Data);
                     if (parentitem != null)
-                        AddOneItemNode(parentitem, args.ChangeJobTreeNode, args.JobInsertWay);
+                    {
+                        CIRTreeViewItem newitem = AddOneItemNode(parentitem, args.ChangeJobTreeNode, args.JobInsertWay);
+                        if (contextMenuJobNodeTree != null)
+                            newitem.ContextMenu = contextMenuJobNodeTree;
+                    }
                 }
             }
         }
