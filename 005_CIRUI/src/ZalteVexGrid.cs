@@ -26,8 +26,19 @@ namespace CIRUI
 
             if (rowContainer != null)
             {
-                // Precondition: the row has generated its visual tree, so the presenter is found.
+                // The row template is applied first when its visual tree has not been generated yet.
                 DataGridCellsPresenter presenter = GetVisualChild<DataGridCellsPresenter>(rowContainer);
+
+                if (presenter == null)
+                {
+                    rowContainer.ApplyTemplate();
+                    presenter = GetVisualChild<DataGridCellsPresenter>(rowContainer);
+                }
+
+                if (presenter == null)
+                {
+                    return null;
+                }
 
                 // try to get the cell but it may possibly be virtualized
                 var cell = presenter.ItemContainerGenerator.ContainerFromIndex(columnIndex) as DataGridCell;
@@ -139,9 +150,14 @@ namespace CIRUI
                         {
                             type = dgt.DataContext.GetType();
                         }
-                        else
+                        else if (dgt.ItemsSource != null)
                         {
                             type = dgt.ItemsSource.GetType();
+                        }
+
+                        if (type == null)
+                        {
+                            continue;
                         }
 
                         Type[] types = type.GetGenericArguments();
