@@ -109,6 +109,7 @@ namespace Manager
             EnbAttrList[2].IsEnabled = true;
             EnbAttrList[3].IsEnabled = true;
             EnbAttrList[4].IsEnabled = true;
+            EnbAttrList[5].IsEnabled = true;
         }
 
         private void ReadonlyControl(bool isenable)
