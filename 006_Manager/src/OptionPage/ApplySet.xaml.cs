@@ -341,6 +341,7 @@ namespace Manager.OptionPage
         private string mCtlNodeName;
         private string mMaxParallel;
         private string mLogSaveDays;
+        private string mHisSaveDays;
         private string mTimeInterval;
         private string mErrorInterval;
         private CData_CtlNode mCtlNode;
@@ -363,8 +364,8 @@ namespace Manager.OptionPage
         }
         public string HisSaveDays
         {
-            get { return mLogSaveDays; }
-            set { mLogSaveDays = value; }
+            get { return mHisSaveDays; }
+            set { mHisSaveDays = value; }
         }
         public string LogSaveDays
         {
