@@ -319,9 +319,9 @@ namespace Manager.OptionPage
                 return false;
             }
 
-            // The name is looked up as typed, without trimming. A match on the item being edited
+            // The name is looked up trimmed, as SetData stores it. A match on the item being edited
             // is allowed, so saving without renaming does not count as a duplicate.
-            CData_Para para = (CData_Para)SelectedSvr.DataContainer_CtlNodePara.GetByName(txtParaName.Text);
+            CData_Para para = (CData_Para)SelectedSvr.DataContainer_CtlNodePara.GetByName(txtParaName.Text.Trim());
             if (para != null && para != mSelectedItem)
             {
                 CIRMessageBox.ShowAlert("该变量名已重复.请重新输入");
@@ -357,6 +357,11 @@ namespace Manager.OptionPage
                 else
                 {
                     txtParaValue.Focus();
+                }
+                if (DealType == EDealType.edit)
+                {
+                    Global.ZalteVex.ParCTLConfig.ConvertFromXML(orgxml);
+                    LoadUI();
                 }
                 return false;
             }
