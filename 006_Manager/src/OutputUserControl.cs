@@ -130,7 +130,8 @@ namespace Manager
                 //mPreviewGrid选择数据为单行时，在Tree上对应选中对应节点
                 CIRTreeViewItem item ;
                 item = this.mOutputTree.MTree.FindItemFromRootByTag(this.mPreviewGrid.SelectedSingleItem.Flow);
-                item.IsSelected = true;
+                if (item != null)
+                    item.IsSelected = true;
             }
         }
         /// <summary>
@@ -193,12 +194,16 @@ namespace Manager
             bgWorker.CancelAsync();
         }
         /// <summary>
-        /// When the export was cancelled, the partially written file at filePath is removed.
-        /// Otherwise the user is offered the folder of the export file.
+        /// A failed export is reported. When the export was cancelled, the partially written file
+        /// at filePath is removed. Otherwise the user is offered the folder of the export file.
         /// </summary>
         private void bgWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (!e.Cancelled)
+            if (e.Error != null)
+            {
+                CIRMessageBox.ShowInfo("导出失败:" + e.Error.Message);
+            }
+            else if (!e.Cancelled)
             {
                 if (CIRMessageBox.ShowConfirm("导出完成!是否打开文件位置?") == MessageBoxResult.Yes)
                 {
@@ -349,7 +354,7 @@ namespace Manager
                 // only the progress bar.
                 bgWorker.ReportProgress(100, "导出完毕!");
             }
-            catch (Exception) { return; }
+            catch (Exception) { throw; }
             finally
             {
                 // Closing the writer flushes buffered text to the file. This also runs on the
