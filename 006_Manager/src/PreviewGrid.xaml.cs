@@ -174,6 +174,7 @@ namespace Manager
                 // Cell content exists only for rows that have been created, so rows that are
                 // scrolled out of view may give no checkbox and be skipped.
                 FrameworkElement objElement = dataGrid.Columns[0].GetCellContent(dataGrid.Items[i]);
+                if (objElement == null) continue;
                 CheckBox chk = (dataGrid.Columns[0] as DataGridTemplateColumn).CellTemplate.FindName("chk", objElement) as CheckBox;
                 if (chk != null) chk.IsChecked = isChecked;
             }
@@ -184,6 +185,7 @@ namespace Manager
             for (int i = 0; i < dataGrid.Items.Count; i++)
             {
                 FrameworkElement objElement = dataGrid.Columns[0].GetCellContent(dataGrid.Items[i]);
+                if (objElement == null) continue;
                 CheckBox chk = (dataGrid.Columns[0] as DataGridTemplateColumn).CellTemplate.FindName("chk", objElement) as CheckBox;
                 if (chk != null && chk.IsChecked == true) allCheckedNum++;
             }
