@@ -229,8 +229,8 @@ namespace Manager
             {
                 return;
             }
-            // These fields are read with int.Parse, so non-numeric text throws instead of
-            // returning.
+            // These fields are read with int.Parse; OnSave has already checked that they hold
+            // integers.
             mSelectedItem.Port = int.Parse(txtAppPort.Text);
             mSelectedItem.MaxParallel = int.Parse(txtMaxParallel.Text);            
             mSelectedItem.Maxvirresval = int.Parse(txtVirResource.Text);
@@ -447,6 +447,12 @@ namespace Manager
             if (!txtAppPort.IsValidInput)
             {
                 FensaNia.CIRMessageBox.ShowAlert(txtAppPort.ErrorMessage);
+                return false;
+            }
+            int parsedNumber;
+            if (!int.TryParse(txtAppPort.Text, out parsedNumber) || !int.TryParse(txtMaxParallel.Text, out parsedNumber) || !int.TryParse(txtVirResource.Text, out parsedNumber))
+            {
+                FensaNia.CIRMessageBox.ShowAlert("请输入有效的数字");
                 return false;
             }
             if (cboParentNode.SelectedCIRItem == null && ((CNodeType)cboNodeType.SelectedCIRItem).MECtlNodeType != ECtlNodeType.cntServer)
