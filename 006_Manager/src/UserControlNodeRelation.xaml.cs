@@ -438,6 +438,7 @@ namespace Manager
             // The XAML Tag values "start" and "stop" must match these cases; any other tag does
             // nothing.
             var flag = button.Tag.ToString();
+            if (mCurrAppCtlNodeButton == null) return;
 
             switch (flag)
             {
