@@ -155,6 +155,11 @@ namespace Manager
         {
             // Only set after a successful 8064 reply; if none has come in yet, this member is
             // still null.
+            if (this.mMessageContainer_byuser == null)
+            {
+                CIRMessageBox.ShowError("保存失败！");
+                return;
+            }
             this.mMessageContainer_byuser.Clear();
             foreach (object obj in this.lboxMessage.Items)
             {
