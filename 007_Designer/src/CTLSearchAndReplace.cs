@@ -385,10 +385,10 @@ namespace Designer
             if (CurrModul != null)
                 return;
             RefreshModulList();
-            // Starts in the active document at its caret. Otherwise it starts in the first module
-            // at offset 0.
+            // Starts in the active document at its caret when its module is in the range. Otherwise
+            // it starts in the first module at offset 0.
             DocumentContentModulDesigner calledingEditor = Global.MainForm.dockManager.ActiveDocument as DocumentContentModulDesigner;
-            if (calledingEditor != null)
+            if (calledingEditor != null && mAllModulList.Contains(calledingEditor.MDataModul))
             {
                 BeginModul = calledingEditor.MDataModul;
                 CurrOffset = this.GetOffsetFromEditor(calledingEditor.ModulDesigner.XMLEditor.MEditor);
@@ -563,10 +563,11 @@ namespace Designer
                     }
                     break;
                 case DealRange.allopendocument:
-                    // The foreach casts every hosted item to DocumentContentModulDesigner, so any
-                    // other document type in the host throws.
-                    foreach (DocumentContentModulDesigner p in Global.MainForm.DocumentHost.Items)
+                    // Only hosted items that are DocumentContentModulDesigner are added; other
+                    // document types in the host are passed over.
+                    foreach (object item in Global.MainForm.DocumentHost.Items)
                     {
+                        DocumentContentModulDesigner p = item as DocumentContentModulDesigner;
                         if (p != null)
                             mAllModulList.Add(p.MDataModul);
                     }
@@ -600,13 +601,14 @@ namespace Designer
                     break;
 
                 case DealRange.allcheckoutopendocument:
-                    foreach (DocumentContentModulDesigner p1 in Global.MainForm.DocumentHost.Items)
+                    foreach (object item in Global.MainForm.DocumentHost.Items)
                     {
+                        DocumentContentModulDesigner p1 = item as DocumentContentModulDesigner;
                         if (p1 != null)
                         {
-                            // The first open document whose flow is not checked out stops the
-                            // scan, and documents after it are left out.
-                            if (!p1.MDataModul.Parent.Parent.IsCheckOut) return;
+                            // An open document whose flow is not checked out is left out, and the
+                            // scan goes on with the documents after it.
+                            if (!p1.MDataModul.Parent.Parent.IsCheckOut) continue;
                             mAllModulList.Add(p1.MDataModul);
                         }
                     }
