@@ -179,8 +179,10 @@ namespace Designer
             else if (selectObject is CDataContainer_Para)
             {
                 var dcPara = selectObject as CDataContainer_Para;
-                // The name lookup may add a null entry when the container is not found.
-                flowlist.Add(Designer.Global.ZalteVex.GetDataObject_Flow(dcPara.AppName, dcPara.FlowName));
+                // The name lookup returns null when the container is not found.
+                var paraFlow = Designer.Global.ZalteVex.GetDataObject_Flow(dcPara.AppName, dcPara.FlowName);
+                if (paraFlow != null)
+                    flowlist.Add(paraFlow);
             }
             else if (selectObject is CDataContainer_Modul)
             {
