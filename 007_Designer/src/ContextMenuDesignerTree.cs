@@ -148,11 +148,12 @@ namespace Designer
             if (mJob.NodeAttr == EJobNodeAttr.jnaJobNode && mJob.TypeName == "include")
             {
                 CData_Modul md = mJob.Parent.Parent.Parent.GetByName(mJob.Name);
-                // The message is shown, but ShowModulDesignerJobRelation is still called with the
+                // The message is shown and ShowModulDesignerJobRelation is not called with the
                 // null module.
                 if (md == null)
                 {
                     FensaNia.CIRMessageBox.ShowInfo("不存在模块" + mJob.Name);
+                    return;
                 }
                 Global.MainForm.MAvalonDockCtl.ShowModulDesignerJobRelation(md);
             }
