@@ -193,6 +193,7 @@ namespace Designer
                 if (mod == null)
                 {
                     FensaNia.CIRMessageBox.ShowInfo("不存在模块" + job.Name);
+                    return;
                 }
                 Global.MainForm.MAvalonDockCtl.ShowModulDesignerJobRelation(mod);
             }
