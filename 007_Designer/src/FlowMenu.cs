@@ -40,12 +40,14 @@ namespace Designer
         }
         private void loadItemArchive(CData_Flow flow)
         {
-            // With no selected flow, the items and enabled state from the previous opening stay as
-            // they were.
-            if (flow == null)
-                return;
-
             itemArchive.Items.Clear();
+
+            // With no selected flow, the list stays empty and disabled.
+            if (flow == null)
+            {
+                this.itemArchive.IsEnabled = false;
+                return;
+            }
 
             // Enabled only when the flow is checked out and has at least one archive. Otherwise
             // the list stays empty.
