@@ -70,6 +70,7 @@ namespace Designer.UI.DialogWindow.ImportJob {
             IsBusy = true;
             try {
                 foreach (string module in this.AllJobInfos.Select(c => c.Module).Distinct()) {
+                    if (IsCancel) break;
                     List<BatchJobInfo> infos = this.AllJobInfos.FindAll(c => c.Module == module);
                     if (infos == null || infos.Count == 0) continue;
 
