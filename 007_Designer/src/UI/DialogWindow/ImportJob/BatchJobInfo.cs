@@ -261,7 +261,7 @@ namespace Designer.UI.DialogWindow.ImportJob
 
                 // For done jobs, the module text inside the name is swapped for the job
                 // description.
-                if (TypeName == "donejob" && attrKey == "name")
+                if (TypeName == "donejob" && attrKey == "name" && !string.IsNullOrEmpty(Module))
                 {
                     attrValue = attrValue.Replace(Module, getValue("jobdesc"));
                 }
