@@ -91,9 +91,23 @@ namespace Designer.UI.DialogWindow.ImportJob
             this.mDescendant = new List<ImportJobInfo>();
             this.ParallelChildren = new List<ImportJobInfo>();
 
-            // Fields are split on every comma, with no quote marker handling. A field that holds a
-            // comma shifts all later columns.
-            values = strInfo.Split(',');
+            // Fields are split on commas outside quote marks, so a quoted field may hold a comma.
+            values = SplitFields(strInfo);
+        }
+
+        private static string[] SplitFields(string line)
+        {
+            List<string> fields = new List<string>();
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            bool inQuotes = false;
+            foreach (char ch in line)
+            {
+                if (ch == '"') inQuotes = !inQuotes;
+                if (ch == ',' && !inQuotes) { fields.Add(sb.ToString()); sb.Clear(); }
+                else sb.Append(ch);
+            }
+            fields.Add(sb.ToString());
+            return fields.ToArray();
         }
 
         private string getValue(string attr)
