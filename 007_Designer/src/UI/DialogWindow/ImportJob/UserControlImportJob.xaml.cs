@@ -57,6 +57,9 @@ namespace Designer.UI.DialogWindow.ImportJob
                 if (CIRMessageBox.ShowConfirm("正在导入，确定要关闭窗口吗？") == MessageBoxResult.Yes)
                 {
                     importJobViewModel.cancel();
+                }
+                else
+                {
                     e.Cancel = true;
                 }
             }
@@ -117,11 +120,13 @@ namespace Designer.UI.DialogWindow.ImportJob
         {
             if (buffInfo==null)
             {
-                buffInfo = System.IO.File.ReadAllLines(@"C:\Users\torritor\Documents\taskctl_import_jobinfo.csv");
+                FensaNia.CIRMessageBox.ShowAlert("请选择作业信息文件");
+                return;
             }
             if (buffRela==null)
             {
-                buffRela = System.IO.File.ReadAllLines(@"C:\Users\torritor\Documents\taskctl_import_jobrela.csv");
+                FensaNia.CIRMessageBox.ShowAlert("请选择作业关系文件");
+                return;
             }
             // The target flow is looked up by a fixed name before the import is queued.
             CData_Flow flow =  Global.ZalteVex.GetDataObject_Flow("project1_BatchFlow");
