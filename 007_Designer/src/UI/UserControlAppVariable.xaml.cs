@@ -700,9 +700,9 @@ namespace Designer.UI
             this.pwdParaValue.IsEnabled = temp;
             this.comboBoxType.IsEnabled = temp;
             this.chkIsEncry.IsEnabled = temp;
-            if (this.mVariableGrid.VarialbeTableGrid.SelectedItem is CData_Para)
+            if (this.mSelectedParaItem != null)
             {
-                CData_Para item = this.mVariableGrid.VarialbeTableGrid.SelectedItem as CData_Para;
+                CData_Para item = this.mSelectedParaItem;
                 // Encryption is one-way. While an encrypted variable is being modified, its
                 // checkbox stays disabled, so it cannot be saved unencrypted.
                 if (item.IsEncryption == true && editState == 1)
