@@ -198,11 +198,12 @@ namespace Designer
                     if (mJob.NodeAttr == EJobNodeAttr.jnaJobNode && mJob.TypeName == "include")
                     {
                         CData_Modul md = mJob.Parent.Parent.Parent.GetByName(mJob.Name);
-                        // Unlike the flow branches, this one does not return after the message, so
-                        // ShowModulDesignerJobRelation is still called with null.
+                        // Like the flow branches, this one returns after the message, so
+                        // ShowModulDesignerJobRelation is never called with null.
                         if (md == null)
                         {
                             CIRMessageBox.ShowInfo("不存在模块" + mJob.Name);
+                            return;
                         }
                         Global.MainForm.MAvalonDockCtl.ShowModulDesignerJobRelation(md);
                     }
