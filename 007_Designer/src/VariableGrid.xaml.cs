@@ -145,7 +145,7 @@ namespace Designer
             }
             mShowList.Remove(Tempobject);
             VarialbeTableGrid.SelectedIndex = index;
-            if (VarialbeTableGrid.SelectedIndex == -1)
+            if (VarialbeTableGrid.SelectedIndex == -1 && index > 0)
             {
                 VarialbeTableGrid.SelectedIndex = index - 1;
             }
