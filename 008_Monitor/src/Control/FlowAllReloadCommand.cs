@@ -185,9 +185,9 @@ namespace Monitor.Control
                 {
                     //查找应用
                     CData_App app = Global.ZalteVex.DataContainer_App.GetByName(flow.InitAppName);
-                    // The loop stops at the first flow whose app is not known locally, so no later
-                    // record in the payload is loaded.
-                    if (app == null) break;
+                    // A flow whose app is not known locally is skipped, and the loop goes on with the
+                    // next record in the payload.
+                    if (app == null) { ++ii_TccCount; continue; }
                     app.DataContainer_Flow.Add(flow);
 
                     int li_ModulCount = 1;
