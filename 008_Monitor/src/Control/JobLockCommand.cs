@@ -77,9 +77,9 @@ namespace Monitor.Control
         /// <returns></returns>
         public override bool CanExecute(object parameter)
         {
-            // The direct cast throws if the parameter is neither null nor a job, unlike the 'as'
+            // A parameter that is not a job falls back to the selected job, like the 'as'
             // used in RunWithReport.
-            return ((CData_Job)parameter ?? SelectedJob) != null;
+            return ((parameter as CData_Job) ?? SelectedJob) != null;
         }
     }
 
