@@ -307,13 +307,15 @@ namespace Monitor
                 wnd = new UserControlModulMoni();
                 wnd.AppName = App.AppName;
             }
-            else if (SelectedZalteVex!=null)
+            else if (ZalteVex!=null)
             {
                 wnd = new UserControlModulMoni();
             }
-            // If no branch matched, wnd is still null when it is passed to AddCommonForm. Note
-            // that the last branch checks SelectedZalteVex, not the ZalteVex local.
-            Global.MainForm.MMdiManager.AddCommonForm(wnd);
+            // If no branch matched, wnd is still null and no window is added.
+            if (wnd != null)
+            {
+                Global.MainForm.MMdiManager.AddCommonForm(wnd);
+            }
         }
         public override bool CanExecute(object parameter)
         {
