@@ -16,7 +16,7 @@ namespace Monitor
         /// </summary>
         public override void RunWithReport(object param)
         {
-            CData_App app = (CData_App)param ?? SelectedApp;
+            CData_App app = param as CData_App ?? SelectedApp;
             if (app == null)
             {
                 CIRMessageBox.ShowAlert("找不到工程，可能已删除！");
