@@ -242,7 +242,7 @@ namespace Monitor.UI
         /// </summary>
         public void ToCurrentModule(ZalteVex.CData_Modul module, CIRTreeViewItem node = null)
         {
-            foreach (CIRTreeViewItem item in (node == null ? RootTreeViewItem : node).Items)
+            foreach (CIRTreeViewItem item in (node == null ? RootTreeViewItem : node).Items.OfType<CIRTreeViewItem>())
             {
                 if (item.Tag == module)
                 {
