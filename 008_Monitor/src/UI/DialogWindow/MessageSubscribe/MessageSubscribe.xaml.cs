@@ -88,6 +88,10 @@ namespace Monitor.UI.DialogWindow.MessageSubscribe
             {
                 return;
             }
+            if (mMessageContainer == null)
+            {
+                return;
+            }
             foreach (CDataMessageSubscribe cms in mMessageContainer.List)
             {
                 cms.SetDefault();
