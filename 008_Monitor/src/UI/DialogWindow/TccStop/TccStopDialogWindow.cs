@@ -80,9 +80,9 @@ namespace Monitor.UI.DialogWindow.TccStop
                             return;
                         }
 
-                        // Answering No interrupts the running jobs and exits; any other answer
+                        // Answering Yes interrupts the running jobs and exits; any other answer
                         // force-stops the selected application.
-                        if (CIRMessageBox.ShowConfirm("仍有作业在运行，是否中断作业并停止？") == MessageBoxResult.No)
+                        if (CIRMessageBox.ShowConfirm("仍有作业在运行，是否中断作业并停止？") == MessageBoxResult.Yes)
                             b = viewModel.StopTcc(CIRComm.ESendInfo3162Type.force);
                         else
                             b = viewModel.StopTcc(CIRComm.ESendInfo3162Type.justtcc);
