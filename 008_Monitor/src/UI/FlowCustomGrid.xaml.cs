@@ -155,9 +155,14 @@ namespace Monitor.UI
 
         private void Row_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            // Relies on the double-clicked row being the only selected one. With several rows
-            // selected, SelectedSingleItem is null and this throws.
-            JobAttributeDialogWindow jobattrwindow = new JobAttributeDialogWindow(SelectedSingleItem.Job);
+            // Uses the double-clicked row's own item, so it does not depend on the selection.
+            DataGridRow row = sender as DataGridRow;
+            DataClassFlowCustomGrid data = row != null ? row.Item as DataClassFlowCustomGrid : SelectedSingleItem;
+            if (data == null)
+            {
+                return;
+            }
+            JobAttributeDialogWindow jobattrwindow = new JobAttributeDialogWindow(data.Job);
             jobattrwindow.ShowDialog();
         }
         #endregion
