@@ -78,9 +78,15 @@ namespace Monitor.UI
                 {
                     continue;
                 }
+                int newValue;
+                if (!int.TryParse(model.CustomValue, out newValue))
+                {
+                    CIRMessageBox.ShowAlert("请输入有效的整数");
+                    return;
+                }
                 slist.Add(new SendInfo3169Model()
                 {
-                    parallel = int.Parse(model.CustomValue),
+                    parallel = newValue,
                     tccid = model.Tcc.FlowID.ToString()
                 });
             }
