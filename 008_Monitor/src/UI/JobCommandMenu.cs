@@ -29,6 +29,7 @@ namespace Monitor.UI
         {
             // itemDoneJobRef is created only in LoadFlowJobItem, so menus built by InitCommon
             // alone have no such item.
+            if (itemDoneJobRef == null) return;
             itemDoneJobRef.Visibility = Visibility.Hidden;
             if (mJob == null) return;
 
@@ -257,9 +258,9 @@ namespace Monitor.UI
 
         public JobCommandContextMenu(CData_Job job)
         {
-            // The merged menu is a new instance, while Opened refreshes the separate jobmenu
-            // field.
-            Extensions.Merge(this, new JobCommandMenu(job));
+            // The merged menu is the jobmenu field, which Opened refreshes.
+            jobmenu = new JobCommandMenu(job);
+            Extensions.Merge(this, jobmenu);
             //动态更新
             this.Opened += (s, e) => 
             {
