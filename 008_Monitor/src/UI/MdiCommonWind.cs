@@ -116,7 +116,7 @@ namespace Monitor.UI
         private void MMdiChild_WindowStateChange(object sender, EventArgs e)
         {
             var _mdiChild = (MdiChild)sender;
-            if (_mdiChild != null)
+            if (_mdiChild != null && txtHeader != null)
             {
                 if (_mdiChild.WindowState == System.Windows.WindowState.Maximized)
                 {
