@@ -40,6 +40,8 @@ namespace Monitor.UI.MdiWindow.Base
       txtTitle.Style = (Style)this.FindResource("metro_PageTitle");
       // The title takes the auto-sized row 0; the page goes in row 1, which fills the remaining
       // height.
+      Panel oldParent = txtTitle.Parent as Panel;
+      if (oldParent != null) oldParent.Children.Remove(txtTitle);
       grid.Children.Add(txtTitle);
       mdiCommonWind.SetValue(Grid.RowProperty, 1);
       grid.Children.Add(mdiCommonWind);
