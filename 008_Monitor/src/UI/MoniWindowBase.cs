@@ -190,9 +190,10 @@ namespace Monitor.UI
                     if (this.mAppName == null)
                         this.mAppName = string.Empty;
 
-                    // A flow name only makes sense within its app, so changing the app clears the
-                    // flow filter before refreshing.
+                    // Flow and module names only make sense within their app, so changing the app
+                    // clears the flow and module filters before refreshing.
                     this.mFlowName = string.Empty;
+                    this.mModulName = string.Empty;
                     this.Refresh();
                 }
             }
