@@ -44,7 +44,7 @@ namespace Monitor.UI
         private void InitContext()
         {
             mHyperlink = new Hyperlink(new Run(text));
-            Content = mHyperlink;
+            Content = new TextBlock(mHyperlink);
         }
         /// <summary>
         /// 构造空文本框
