@@ -49,8 +49,8 @@ namespace Monitor.UI
             txtIsEnable.Text = job.IsEnable.GetDescription();
             txtIsLock.Text = job.IsPause? "是":"否";
             txtPriority.Text = job.Priority.value.ToString();
-            // An AutoRun of "N" is shown as "是", the opposite of IsSplit, where "Y" shows "是".
-            txtIsAutoRun.Text = job.AutoRun == "N" ? "是" : "否";
+            // An AutoRun of "Y" is shown as "是", the same as IsSplit, where "Y" shows "是".
+            txtIsAutoRun.Text = job.AutoRun == "Y" ? "是" : "否";
             txtTimeout.Text = job.Timeout.ToString();
             txtIsSplit.Text = job.IsSplit == "Y" ? "是" : "否";
             txtSplitCount.Text = job.SplitCount;
