@@ -183,6 +183,13 @@ namespace Monitor.UI
                 // then.
                 if (mModul == null || mModul != value)
                 {
+                    if (mModul != null)
+                    {
+                        mModul.Parent.Parent.FlowChanged -= new EventHandler(Tcc_FlowChanged);
+                        mModul.ModulChanged -= MModul_ModulChanged;
+                        value.Parent.Parent.FlowChanged += new EventHandler(Tcc_FlowChanged);
+                        value.ModulChanged += MModul_ModulChanged;
+                    }
                     mModul = value;
                     // The owning flow is compiled for monitoring before anything below reads the
                     // module's jobs, counts or drawing data.
@@ -612,8 +619,8 @@ namespace Monitor.UI
             this.MouseDown += new System.Windows.Input.MouseButtonEventHandler(UserControlGraphMoni_MouseDown);
             this.Loaded += UserControlGraphMoni_Loaded;
             MModul = modul;
-            // This subscribes to the flow of the module passed to the constructor. Refresh and the
-            // statistics panel react to changes in it.
+            // This subscribes to the module passed to the constructor and its flow; the MModul
+            // setter moves both handlers when another module is shown.
             MModul.Parent.Parent.FlowChanged +=new EventHandler(Tcc_FlowChanged);
             MModul.ModulChanged += MModul_ModulChanged;
          
