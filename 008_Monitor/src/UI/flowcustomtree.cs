@@ -27,8 +27,8 @@ namespace Monitor.UI
         /// </summary>
         private CData_Flow mFlow;
         /// <summary>
-        /// Assigning a non-null flow appends a new flow root to Items without clearing what is
-        /// already there, so setting it twice leaves two flow trees. Assigning null stores null and
+        /// Assigning a non-null flow clears Items and then adds the new flow root, so only the
+        /// latest flow tree is shown. Assigning null stores null and
         /// leaves the current tree on screen.
         /// </summary>
         public CData_Flow MFlow
@@ -43,6 +43,7 @@ namespace Monitor.UI
                     // LoadTree reads flow.StartModul and walks it at once, so the flow must
                     // already have its start module and its child modules loaded when it is
                     // assigned.
+                    this.Items.Clear();
                     LoadTree(mFlow);
                 }
             }
