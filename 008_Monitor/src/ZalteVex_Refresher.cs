@@ -28,6 +28,7 @@ namespace Monitor
         public void Start()
         {
             mIsStop = false;
+            IsRefreshAll = true;
         }
 
         private static object locker = new object();
@@ -148,7 +149,7 @@ namespace Monitor
         /// </summary>
         private void backWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            // While stopped, updates are dropped, not queued. The full refresh forced by Stop
+            // While stopped, updates are dropped, not queued. The full refresh forced by Start
             // makes up for them later.
             if (mIsStop)
                 return;
@@ -261,6 +262,8 @@ namespace Monitor
         /// </summary>
         private void RefreshMonitorState()
         {            
+            bool refreshAll = IsRefreshAll;
+            bool anyFailed = false;
             foreach (var itemNode in Global.ZalteVex.DataContainer_CtlNode.List)
             {
                 if (itemNode.CtlNodeType == ECtlNodeType.cntServer)
@@ -269,8 +272,8 @@ namespace Monitor
                     CommInfo.mSendInfo1202.uniqueid = CIRGlobal.UniqueID;
                     CommInfo.mSendInfo1202.svrid = itemNode.CtlID;
                     // "ALL" asks for a full snapshot and "ADD" for changes only. The flag is
-                    // cleared only after a reply that succeeded.
-                    CommInfo.mSendInfo1202.isall = IsRefreshAll ? "ALL" : "ADD";
+                    // cleared only after every server's reply succeeded.
+                    CommInfo.mSendInfo1202.isall = refreshAll ? "ALL" : "ADD";
 
                     var _ticktime = DateTime.Now;
                     CIRLogger.Debug(string.Format("[{0}]请求状态刷新交易", _ticktime.ToString("HHmmss")));
@@ -281,16 +284,17 @@ namespace Monitor
                         // If any server's request fails, the next poll asks every server for
                         // everything again.
                         IsRefreshAll = true;
+                        anyFailed = true;
                     }
                     else
                     {
                         CIRLogger.Debug(string.Format("[{0}]接收状态刷新交易：{1}", _ticktime.ToString("HHmmss"), CommInfo.mRecvInfo1202.flowstateinfo));
                         UpdateAllFlow(CommInfo.mRecvInfo1202.flowstateinfo, false);
-                        if (IsRefreshAll)
-                            IsRefreshAll = false;
                     }
                 }
             }
+            if (refreshAll && !anyFailed)
+                IsRefreshAll = false;
         }
 
         /// <summary>
