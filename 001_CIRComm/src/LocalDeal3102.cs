@@ -54,6 +54,7 @@ namespace CIRComm
 
             // An already stopping or stopped state is rejected only when a command for this flow
             // is already queued. Without a queued command, the stop is issued regardless of state.
+            lock (LocalDealGlobal.SimulateCtl.MLocalCmdManager)
             for (int i = 0; i < LocalDealGlobal.SimulateCtl.MLocalCmdManager.mFlow.Count; i++)
             {
 
