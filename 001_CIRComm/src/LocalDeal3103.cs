@@ -51,6 +51,7 @@ namespace CIRComm
             
             // The state checks run only if a command for this flow is already queued; with no
             // queued command, a pause is accepted from any state.
+            lock (LocalDealGlobal.SimulateCtl.MLocalCmdManager)
             for (int i = 0; i < LocalDealGlobal.SimulateCtl.MLocalCmdManager.mFlow.Count; i++)
             {
                 if (cmd.appid == LocalDealGlobal.SimulateCtl.MLocalCmdManager.mFlow[i].appid && cmd.flowid == LocalDealGlobal.SimulateCtl.MLocalCmdManager.mFlow[i].flowid)
