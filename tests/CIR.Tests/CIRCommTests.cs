@@ -158,6 +158,29 @@ namespace CIR.Tests
         }
 
         [Fact]
+        public void ResourceSearchRefusedByTheServerReadsAsFailedAfterAFoundOne()
+        {
+            TcpListener listener = Listen();
+            AdapterType.Type = EAdapterType.Server;
+            SocketDefine.CurrentEncryptType = EncryptType.unencrypted;
+            CommInfo.mSendInfo1190.seachinfo = "load";
+
+            Task<string[]> server = Serve(listener, EncryptType.unencrypted, "UTF-8      |0|ok|1||||||1|load|7|1|load|1|2|3&");
+            CIRAdapters.MAdapter1190.Run(false);
+            server.Wait();
+            Assert.Equal(ERetCode.success, CommInfo.mRecvInfo1190.XYM);
+            Assert.Equal("load", CommInfo.mRecvInfo1190.List.Single().Name);
+
+            server = Serve(listener, EncryptType.unencrypted, "UTF-8      |7|查询失败|0||||||");
+            CIRAdapters.MAdapter1190.Run(false);
+            server.Wait();
+            listener.Stop();
+            Assert.Equal(ERetCode.failed, CommInfo.mRecvInfo1190.XYM);
+            Assert.Equal("查询失败", CommInfo.mRecvInfo1190.retmsg);
+            Assert.Empty(CommInfo.mRecvInfo1190.List);
+        }
+
+        [Fact]
         public void LoginToAnUnreachableServerFailsAsANetworkError()
         {
             TcpListener listener = Listen();
