@@ -122,6 +122,15 @@ namespace CIR.Tests
         }
 
         [Fact]
+        public void AttributeTableFindsATypeNamedWithCapitals()
+        {
+            var t = new CData_JobAttrEnable();
+            t.resetEnable("MyType", "progname", false);
+            Assert.True(t.checkEnable("flow", "MyType", "para"));
+            Assert.False(t.checkEnable("flow", "MyType", "progname"));
+        }
+
+        [Fact]
         public void GroupUserFileRoundTripsWithItsFlagRules()
         {
             const string xml = "<groupuser><groups><group><groupname>dev</groupname><desc>d</desc><admin_pri>N</admin_pri><designer_pri></designer_pri>"
