@@ -88,6 +88,15 @@ namespace CIR.Tests
         }
 
         [Fact]
+        public void InsertBesideTheTopLevelGroupGivesNull()
+        {
+            var c = Module().DataContainer_Job;
+            var main = c.FindNodeByJob(c.GetByName("main"));
+            Assert.Null(c.Add(main, EJobInsertWay.Bottom, "sh"));
+            Assert.Null(c.Add(main, EJobInsertWay.Top, "sh"));
+        }
+
+        [Fact]
         public void JobRenameRefusesDuplicatesAndInvalidNamesAndBeginEndStayFixed()
         {
             var c = Module().DataContainer_Job;
