@@ -97,6 +97,17 @@ namespace CIR.Tests
         }
 
         [Fact]
+        public void DiscardingEditsRestoresTheLoadedXmlAfterTheTextWasCleared()
+        {
+            var modul = new CData_Modul(new CDataContainer_Modul(null), "main", "<serial/>");
+            modul.XMLString = "";
+            modul.XMLString = "<serial><sh/></serial>";
+            Assert.True(modul.IsXMLChanged);
+            modul.IsSave = false;
+            Assert.Equal("<serial/>", modul.XMLString);
+        }
+
+        [Fact]
         public void JobRenameRefusesDuplicatesAndInvalidNamesAndBeginEndStayFixed()
         {
             var c = Module().DataContainer_Job;
