@@ -143,6 +143,7 @@ namespace Monitor.UI.DialogWindow.DisAndLockJob
             for (int i = 0; i < dataGrid.Items.Count; i++)
             {
                 FrameworkElement ele = this.dataGrid.Columns[0].GetCellContent(dataGrid.Items[i]);
+                if (ele == null) continue;
                 CheckBox chkBox = ((this.dataGrid.Columns[0]) as DataGridTemplateColumn).CellTemplate.FindName("chkLock", ele) as CheckBox;
                 if (chkBox != null)
                 {
@@ -157,6 +158,7 @@ namespace Monitor.UI.DialogWindow.DisAndLockJob
             for (int i = 0; i < this.dataGrid.Items.Count; i++)
             {
                 FrameworkElement ele = this.dataGrid.Columns[0].GetCellContent(dataGrid.Items[i]);
+                if (ele == null) continue;
                 CheckBox chkBox = ((this.dataGrid.Columns[0]) as DataGridTemplateColumn).CellTemplate.FindName("chkLock", ele) as CheckBox;
                 if (chkBox != null && chkBox.IsChecked == true)
                 {
