@@ -127,6 +127,7 @@ namespace Monitor.UI.DialogWindow.DisAndLockJob
             for (int i = 0; i < dataGrid.Items.Count; i++)
             {
                 FrameworkElement element = this.dataGrid.Columns[0].GetCellContent(dataGrid.Items[i]);
+                if (element == null) continue;
                 var check = (dataGrid.Columns[0] as DataGridTemplateColumn).CellTemplate.FindName("chkDisable", element) as CheckBox;
                 if (check != null)
                 {
@@ -141,6 +142,7 @@ namespace Monitor.UI.DialogWindow.DisAndLockJob
             for (int i = 0; i < dataGrid.Items.Count; i++)
             {
                 FrameworkElement element = this.dataGrid.Columns[0].GetCellContent(dataGrid.Items[i]);
+                if (element == null) continue;
                 var check = (dataGrid.Columns[0] as DataGridTemplateColumn).CellTemplate.FindName("chkDisable", element) as CheckBox;
                 if (check != null && check.IsChecked == true)
                 {
