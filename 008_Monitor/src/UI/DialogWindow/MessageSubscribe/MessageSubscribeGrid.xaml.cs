@@ -28,6 +28,7 @@ namespace Monitor.UI.DialogWindow.MessageSubscribe
                 //找到指定列
                 var dialCol = dataGrid.Columns[dataGrid.Columns.Count - 2];
                 FrameworkElement obj = dialCol.GetCellContent(dataGrid.Items[i]);
+                if (obj == null) continue;
         
                 CheckBox cb=(dialCol as DataGridTemplateColumn).CellTemplate.FindName("chkCell", obj) as CheckBox;
                 // Rows with no realized cell give no check box and are skipped.
@@ -48,6 +49,7 @@ namespace Monitor.UI.DialogWindow.MessageSubscribe
                 //找到指定列
                 var dialCol = dataGrid.Columns[dataGrid.Columns.Count - 2];
                 FrameworkElement obj = dialCol.GetCellContent(dataGrid.Items[i]);
+                if (obj == null) continue;
 
                 CheckBox cb = (dialCol as DataGridTemplateColumn).CellTemplate.FindName("chkCell", obj) as CheckBox;
                 if (cb != null)
