@@ -596,10 +596,11 @@ namespace Designer.UI
                 // Setting each cell's check box raises para_Checked or module_Checked per row,
                 // which recomputes the header state each time.
                 var t = datagrid.Columns[0].GetCellContent(datagrid.Items[i]);
+                if (t == null) continue;
                 var p = datagrid.Columns[0] as DataGridTemplateColumn;
                 var r = p.GetCellContent(DataGridHelper.GetRow(datagrid, i));
                 // FindName resolves the template's checkedbox inside the realized cell; a row that
-                // has not been generated gives null and throws.
+                // has not been generated is skipped above.
                 var checkedbox = p.CellTemplate.FindName("checkedbox", t) as CheckBox;
                 checkedbox.IsChecked = isChecked;
             }
@@ -613,6 +614,7 @@ namespace Designer.UI
             for (int i = 0; i < count; i++)
             {
                 var t = datagrid.Columns[0].GetCellContent(datagrid.Items[i]);
+                if (t == null) continue;
                 var p = datagrid.Columns[0] as DataGridTemplateColumn;
                 var r = p.GetCellContent(DataGridHelper.GetRow(datagrid, i));
                 var checkedbox = p.CellTemplate.FindName("checkedbox", t) as CheckBox;
