@@ -619,6 +619,7 @@ namespace Manager
             for (int i = 0; i < dataGrid2.Items.Count; i++)
             {
                 FrameworkElement cellContent = dataGrid2.Columns[this.dataGrid2.Columns.Count - 1].GetCellContent(dataGrid2.Items[i]);
+                if (cellContent == null) continue;
                 System.Windows.Controls.CheckBox checkBox = (this.dataGrid2.Columns[this.dataGrid2.Columns.Count - 1] as System.Windows.Controls.DataGridTemplateColumn).CellTemplate.FindName("chkEnabled", cellContent) as System.Windows.Controls.CheckBox;
                 if (checkBox != null)
                 {
@@ -639,6 +640,7 @@ namespace Manager
             for (int i = 0; i < dataGrid2.Items.Count; i++)
             {
                 FrameworkElement cellContent = dataGrid2.Columns[this.dataGrid2.Columns.Count - 1].GetCellContent(dataGrid2.Items[i]);
+                if (cellContent == null) continue;
                 System.Windows.Controls.CheckBox checkBox = (this.dataGrid2.Columns[this.dataGrid2.Columns.Count - 1] as System.Windows.Controls.DataGridTemplateColumn).CellTemplate.FindName("chkEnabled", cellContent) as System.Windows.Controls.CheckBox;
                 if (checkBox != null)
                 {
