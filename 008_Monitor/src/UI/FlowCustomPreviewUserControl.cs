@@ -99,9 +99,10 @@ namespace Monitor.UI
             SetJobInfo();
             if (mFlowCustomGrid.SelectedSingleItem != null)
             {
-                // Needs every row's job to be in the tree. A row whose job cannot be found would
-                // make this throw on null.
-                mTree.FindItemFromRootByTag(mFlowCustomGrid.SelectedSingleItem.Job).IsSelected = true;
+                // A row whose job cannot be found in the tree selects nothing.
+                CIRTreeViewItem item = mTree.FindItemFromRootByTag(mFlowCustomGrid.SelectedSingleItem.Job);
+                if (item != null)
+                    item.IsSelected = true;
             }
         }
 
