@@ -157,7 +157,9 @@ namespace Designer
             else if (selectObject is CDataContainer_Para)
             {
                 var dcPara = selectObject as CDataContainer_Para;
-                flowList.Add(Designer.Global.ZalteVex.GetDataObject_Flow(dcPara.AppName, dcPara.FlowName));
+                var paraFlow = Designer.Global.ZalteVex.GetDataObject_Flow(dcPara.AppName, dcPara.FlowName);
+                if (paraFlow != null)
+                    flowList.Add(paraFlow);
             }
             else if (selectObject is CDataContainer_Modul)
             {
