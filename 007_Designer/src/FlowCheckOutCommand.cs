@@ -356,8 +356,10 @@ namespace Designer
             else if (selectData is CDataContainer_Para) // 右键容器参数
             {
                 CDataContainer_Para currentVariable = selectData as CDataContainer_Para;
-                // GetDataObject_Flow may return null, and that null is added to the list as it is.
-                returnData.Add(Global.ZalteVex.GetDataObject_Flow(currentVariable.AppName, currentVariable.FlowName));
+                // GetDataObject_Flow may return null, and that null is left out of the list.
+                CData_Flow paraFlow = Global.ZalteVex.GetDataObject_Flow(currentVariable.AppName, currentVariable.FlowName);
+                if (paraFlow != null)
+                    returnData.Add(paraFlow);
             }
             else if (selectData is CDataContainer_Modul) // 打开容器模块，容器树无容器选中情况，明确加入
             {
