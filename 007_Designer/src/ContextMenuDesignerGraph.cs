@@ -178,10 +178,11 @@ namespace Designer
             if (mJob.NodeAttr == EJobNodeAttr.jnaJobNode && mJob.TypeName == "include")
             {
                 CData_Modul md = mJob.Parent.Parent.Parent.GetByName(mJob.Name);
-                // The missing module is reported but not returned on, so null is still passed on.
+                // The missing module is reported, and null is not passed on.
                 if (md == null)
                 {
                     FensaNia.CIRMessageBox.ShowInfo("不存在模块" + mJob.Name);
+                    return;
                 }
                 Global.MainForm.MAvalonDockCtl.ShowModulDesignerJobRelation(md);
             }
