@@ -55,7 +55,7 @@ namespace Designer
             get
             {
                 DocumentContentModulDesigner content = Global.MainForm.dockManager.ActiveDocument as DocumentContentModulDesigner;
-                if (content != null && content.MDataModul.Parent.Parent.IsCheckOut)
+                if (content != null && content.MDataModul != null && content.MDataModul.Parent.Parent.IsCheckOut)
                 {
                     CData_Job mCData_Job = content.MDataModul.DataContainer_Job.SelectedJob;
                     if (mCData_Job != null
