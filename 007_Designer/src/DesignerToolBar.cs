@@ -58,11 +58,14 @@ namespace Designer
 
         private void loadItemArchive(ZalteVex.CData_Flow flow)
         {
-            // With no selected flow the menu keeps whatever items and enabled state it had from
-            // the last open.
-            if (flow == null) return;
-
             itemArchive.Items.Clear();
+            // With no selected flow the menu stays empty and disabled.
+            if (flow == null)
+            {
+                itemArchive.IsEnabled = false;
+                return;
+            }
+
             // The menu is enabled only when the flow is checked out and has at least one archive;
             // a null or empty archive list disables it.
             itemArchive.IsEnabled = flow.IsCheckOut && flow.Archives != null && flow.Archives.Length > 0;
