@@ -60,8 +60,8 @@ namespace Designer.UI.DialogWindow.ImportJob
            window.Closing += new System.ComponentModel.CancelEventHandler(window_Closing);
         }
         /// <summary>
-        /// If an import is busy and the user confirms, the view model is asked to cancel and this
-        /// close is held back (e.Cancel = true). If the user answers No, the window closes.
+        /// If an import is busy and the user confirms, the view model is asked to cancel and the
+        /// window closes. If the user answers No, this close is held back (e.Cancel = true).
         /// </summary>
         void window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
@@ -70,6 +70,9 @@ namespace Designer.UI.DialogWindow.ImportJob
                 if (CIRMessageBox.ShowConfirm("正在导入，确定要关闭窗口吗？") == MessageBoxResult.Yes)
                 {
                     viewModel.cancel();
+                }
+                else
+                {
                     e.Cancel = true;
                 }
             }
