@@ -604,11 +604,11 @@ namespace Designer
             chkIsEncry.IsEnabled = temp;
 
             //当编辑加密变量的时候，先判断是否处于编辑状态
-            if (this.mVariableGrid.VarialbeTableGrid.SelectedItem is CData_Para)
+            if (mSelectedParaItem != null)
             {
                 // While modifying an encrypted entry, the checkbox stays disabled even when the
                 // panel is enabled. This keeps an encrypted entry from going back to plain.
-                if ((this.mVariableGrid.VarialbeTableGrid.SelectedItem as CData_Para).IsEncryption && editState == 1)
+                if (mSelectedParaItem.IsEncryption && editState == 1)
                 {
                     //判断加密项是否可写
                     this.chkIsEncry.IsEnabled = false;
