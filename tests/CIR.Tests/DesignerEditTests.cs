@@ -236,6 +236,20 @@ namespace CIR.Tests
             Assert.Contains(m2.Descendants("sh"), j => (string)j.Element("name") == "c");
         }
 
+        // The regular import's job row: a quoted description that holds a comma stays one column, so the columns after it
+        // are read as written.
+        [Fact]
+        public void ImportedJobRowKeepsAQuotedCommaInItsColumn()
+        {
+            ImportJobInfo.CreateAttributs("name,jobdesc,typename,progname");
+            ImportJobInfo info = new ImportJobInfo("a,\"load, then check\",sh,a.sh");
+            Assert.Equal("a", info.Name);
+            Assert.Equal("sh", info.TypeName);
+            CData_Job job = new CData_Job();
+            info.SetCDataJob(job);
+            Assert.Equal("load, then check", job.Desc);
+        }
+
         // LeadingOutExcel's public wrapper reports write errors through CIRMessageBox (a WPF return type, which Mono cannot
         // load), so each sheet is written by its row writer, one helper per sheet as the wrapper resets its counters.
         // A job's fields come back in the title columns' order; a cleared cell (x's para) gives no field.
