@@ -225,9 +225,9 @@ namespace Monitor
                     {
                         loadException = true;
                         AddReport(string.Format("控制容器{0}没有对应工程{1}，已跳过加载...", newFlow.FlowName, newFlow.InitAppName));
-                        // Returns rather than continuing, so the flows after a missing app are not
-                        // loaded, for this node only.
-                        return;
+                        // Only this flow is skipped; the flows after it are still loaded.
+                        i++;
+                        continue;
                     }
 
                     app.DataContainer_Flow.Add(newFlow);
