@@ -25,7 +25,7 @@ namespace Monitor
        /// </summary>
        public override bool CanExecute(object parameter)
        {
-           CData_Job tmpCData_Job = (CData_Job)parameter ?? SelectedJob;
+           CData_Job tmpCData_Job = parameter as CData_Job ?? SelectedJob;
            if (tmpCData_Job == null)
            {
                return false;
