@@ -26,7 +26,7 @@ namespace Monitor
 		public override bool CanExecute(object parameter)
 		{
 			// Enabled whenever a job is passed or selected, of any job type.
-			return ((CData_Job)parameter ?? SelectedJob) != null;
+			return ((parameter as CData_Job) ?? SelectedJob) != null;
 		}
 
 	}
