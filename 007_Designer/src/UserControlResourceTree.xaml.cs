@@ -260,7 +260,7 @@ namespace Designer
         {
             // The search is depth first from the root's children or from node. A match stops only
             // the current level, and ToSelectItem runs after every recursive call as well.
-            foreach (CIRTreeViewItem item in node == null ? this.RootTreeViewItem.Items : node.Items)
+            foreach (CIRTreeViewItem item in (node == null ? this.RootTreeViewItem.Items : node.Items).OfType<CIRTreeViewItem>())
             {
                 if (item.Tag == module)
                 {
@@ -282,7 +282,7 @@ namespace Designer
         /// <param name="flow">指定的控制图</param>
         public void ToCurrentFlow(CData_Flow flow, CIRTreeViewItem node = null)
         {
-            foreach (CIRTreeViewItem item in node == null ? this.RootTreeViewItem.Items : node.Items)
+            foreach (CIRTreeViewItem item in (node == null ? this.RootTreeViewItem.Items : node.Items).OfType<CIRTreeViewItem>())
             {
                 if (item.Tag == flow)
                 {
