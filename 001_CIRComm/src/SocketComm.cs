@@ -196,7 +196,7 @@ namespace CIRComm
 
                 IPEndPoint ipend = new IPEndPoint(ipaddr, Port);
                 mSocket = new Socket(ipend.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
-                mSocket.ReceiveTimeout = (int)SocketDefine.M_JYCL_TIMEOUT;
+                mSocket.ReceiveTimeout = SocketDefine.M_JYCL_TIMEOUT;
                 mSocket.Connect(IP, Port);
             }
             catch (SocketException)

@@ -113,7 +113,7 @@ namespace CIRComm
                 }
                 IPEndPoint ep = new IPEndPoint(hostadd, Port);
                 mSocket = new Socket(ep.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
-                mSocket.ReceiveTimeout = (int)SocketDefine.M_JYCL_TIMEOUT;
+                mSocket.ReceiveTimeout = SocketDefine.M_JYCL_TIMEOUT;
                 // This connects by host string and port, not through ep; ep only picks the address
                 // family.
                 mSocket.Connect(IP, Port);
