@@ -76,7 +76,7 @@ namespace CIRServer
                     (string)n.Element("msgcommlog"), (string)n.Element("msgscancel"), (string)n.Element("logsavedays"), (string)n.Element("vjobflag"), (string)n.Element("vjobrtime"),
                     Id(s, up).ToString(), Id(s, down).ToString(), st.ToString(), "0", (string)n.Element("maxvirresval"), "0", "0", "0", StateDesc[st]
                 };
-                b.Append(string.Join("|", f.Select(Store.V))).Append('&');
+                b.Append(string.Join("|", f.Select(Store.SafeField))).Append('&');
             }
             return Reply.Ok(s.Nodes.Count() + "||||" + b);
         }

@@ -308,9 +308,9 @@ namespace CIRServer
             foreach (var p in paras)
             {
                 string type = (string)p.Key.Element("paratype");
-                b.Append(Store.V((string)p.Key.Element("name"))).Append('|').Append(Store.V((string)p.Key.Element("value"))).Append('|')
+                b.Append(Store.SafeField((string)p.Key.Element("name"))).Append('|').Append(Store.SafeField((string)p.Key.Element("value"))).Append('|')
                  .Append(((string)p.Key.Element("encry") ?? "").ToUpper() == "Y" ? "1|" : "0|").Append(p.Value).Append('|')
-                 .Append(type == "comm" || type == "date" ? type : "cont").Append('|').Append(Store.V((string)p.Key.Element("desc"))).Append('&');
+                 .Append(type == "comm" || type == "date" ? type : "cont").Append('|').Append(Store.SafeField((string)p.Key.Element("desc"))).Append('&');
             }
             return Reply.Ok(b.ToString());
         }
@@ -326,7 +326,7 @@ namespace CIRServer
                 Flow f = s.FindFlow(r.Int(1), r.Int(2), id);
                 int jobs = 0;
                 string err = f == null ? "容器不存在" : FlowTx.Check(s, f, out jobs);
-                b.Append(Store.V(f == null ? id.ToString() : f.Name)).Append(err == null ? "|Y|" : "|N|").Append(jobs).Append('|').Append(Store.V(err ?? "编译成功")).Append('&');
+                b.Append(Store.SafeField(f == null ? id.ToString() : f.Name)).Append(err == null ? "|Y|" : "|N|").Append(jobs).Append('|').Append(Store.SafeField(err ?? "编译成功")).Append('&');
             }
             return Reply.Ok(b.ToString());
         }
@@ -382,7 +382,7 @@ namespace CIRServer
                 Flow f = s.FindFlow(r.Int(1), r.Int(2), id);
                 string by;
                 string err = f == null ? "容器不存在" : s.CheckedOut.TryGetValue(id, out by) && by != r.User ? "已被" + by + "签出" : null;
-                b.Append(Store.V(f == null ? id.ToString() : f.Name)).Append(err == null ? "|Y|签出成功|&" : "|N|" + Store.V(err) + "|&");
+                b.Append(Store.SafeField(f == null ? id.ToString() : f.Name)).Append(err == null ? "|Y|签出成功|&" : "|N|" + Store.SafeField(err) + "|&");
                 if (err != null) continue;
                 s.CheckedOut[id] = r.User;
                 info.Append(FlowInfo(f));
@@ -400,7 +400,7 @@ namespace CIRServer
             if (flows.Contains(null)) return Reply.Fail("未找到要签入的容器");
             if (other != null) return Reply.Fail("容器" + other.Name + "已被" + by + "签出，不能签入");
             flows.ForEach(f => s.CheckedOut.Remove(f.Id));
-            return Reply.Ok(flows.Count + "|" + string.Concat(flows.Select(f => Store.V(f.Name) + "|Y|签入成功|&")), "签入成功");
+            return Reply.Ok(flows.Count + "|" + string.Concat(flows.Select(f => Store.SafeField(f.Name) + "|Y|签入成功|&")), "签入成功");
         }
 
         /// <summary>svrid|appid|flowid|jobname|uniqueid|name=value,...| → flowid|flowname|jobid|jobname|progname|para|exppara|agent|:
@@ -414,9 +414,9 @@ namespace CIRServer
             if (j == null || !j.IsJob) return Reply.Fail("未找到作业" + r[4]);
             if (j.State == RunStore.Running) return Reply.Fail("作业" + j.Name + "正在运行");
             var given = r[6].Split(',').Select(p => p.Split(new[] { '=' }, 2)).Where(p => p.Length == 2).GroupBy(p => p[0].Trim()).ToDictionary(g => g.Key, g => g.Last()[1]);
-            Func<string, string> x = t => { string v; return Store.V(s.Runs.Expand(fr, Regex.Replace(j.A(t), @"\$\((\w+)\)", m => given.TryGetValue(m.Groups[1].Value, out v) ? v : m.Value))); };
+            Func<string, string> x = t => { string v; return Store.SafeField(s.Runs.Expand(fr, Regex.Replace(j.Attr(t), @"\$\((\w+)\)", m => given.TryGetValue(m.Groups[1].Value, out v) ? v : m.Value))); };
             XElement node = s.Nodes.FirstOrDefault(n => n.Elements("def-app").Elements("app").Any(a => (string)a.Element("name") == f.App)), rela = node == null ? null : s.Rela(node);
-            j.Agent = j.A("agentid").Length > 0 ? x("agentid") : rela == null ? "" : (string)rela.Parent.Elements("magt-node").Elements("name").FirstOrDefault() ?? (string)node.Element("name");
+            j.Agent = j.Attr("agentid").Length > 0 ? x("agentid") : rela == null ? "" : (string)rela.Parent.Elements("magt-node").Elements("name").FirstOrDefault() ?? (string)node.Element("name");
             j.Start = DateTime.Now;
             j.End = default(DateTime);
             j.State = RunStore.Running;
@@ -425,7 +425,7 @@ namespace CIRServer
             j.Rec = null;
             s.Runs.Touch(fr, j);
             s.Runs.Log(fr, r.User, "作业" + j.Name + "手工运行, 代理" + j.Agent + (r[6].Length > 0 ? ", 参数" + r[6] : ""));
-            return Reply.Ok(string.Join("|", f.Id, Store.V(f.Name), j.Index, Store.V(j.Name), x("progname"), x("para"), x("exppara"), j.Agent) + "|", "作业已启动");
+            return Reply.Ok(string.Join("|", f.Id, Store.SafeField(f.Name), j.Index, Store.SafeField(j.Name), x("progname"), x("para"), x("exppara"), j.Agent) + "|", "作业已启动");
         }
 
         /// <summary>The job of fields svrid|appid|flowid|jobid|, or by its name when given.</summary>
@@ -443,7 +443,7 @@ namespace CIRServer
             Job j = JobOf(s, r, "");
             if (j == null) return Reply.Fail("未找到作业");
             int st = j.State == RunStore.Running ? RunStore.Init : j.State;
-            return Reply.Ok(st + "|" + (st == RunStore.Init ? "" : j.Result.ToString()) + "|" + Store.V(j.State == RunStore.Running ? "作业正在运行" : j.Msg) + "|");
+            return Reply.Ok(st + "|" + (st == RunStore.Init ? "" : j.Result.ToString()) + "|" + Store.SafeField(j.State == RunStore.Running ? "作业正在运行" : j.Msg) + "|");
         }
 
         private static string Started(DateTime t, string job, string agent, string prog)
@@ -457,10 +457,10 @@ namespace CIRServer
         {
             Job j = JobOf(s, r, r[7]);
             if (j == null) return Reply.Fail("未找到作业" + r[7]);
-            DateTime b = RunStore.D(r[6], false), e = RunStore.D(r[6], true);
+            DateTime b = RunStore.ParseDate(r[6], false), e = RunStore.ParseDate(r[6], true);
             var log = s.Runs.Recs.Where(x => x.FlowId == r.Int(3) && x.Job == j.Name && x.Begin >= b && x.Begin <= e).Select(x => Started(x.Begin, x.Job, x.Agent, x.Prog)
                 + (x.End == default(DateTime) ? "作业正在运行\n" : string.Format("[{0:yyyy-MM-dd HH:mm:ss}] 作业结束, 状态{1}: {2}\n", x.End, (EJobRunState)x.State, x.Msg))).ToList();
-            if (j.State == RunStore.Running && j.Rec == null && j.Start >= b && j.Start <= e) log.Add(Started(j.Start, j.Name, j.Agent, j.A("progname") + " " + j.A("para")) + "作业正在运行(手工运行)\n");
+            if (j.State == RunStore.Running && j.Rec == null && j.Start >= b && j.Start <= e) log.Add(Started(j.Start, j.Name, j.Agent, j.Attr("progname") + " " + j.Attr("para")) + "作业正在运行(手工运行)\n");
             return Reply.Ok(log.Count == 0 ? "作业" + j.Name + "尚未运行" : string.Concat(log));
         }
     }

@@ -16,10 +16,10 @@ namespace CIRServer
         private static string AppInfo(XElement app)
         {
             StringBuilder b = new StringBuilder();
-            b.Append(Store.V((string)app.Element("name"))).Append('|').Append(Store.V((string)app.Element("bz"))).Append('|').Append(Store.C2);
+            b.Append(Store.SafeField((string)app.Element("name"))).Append('|').Append(Store.SafeField((string)app.Element("bz"))).Append('|').Append(Store.C2);
             foreach (XElement p in app.Elements("def-para").Elements("para"))
-                b.Append(string.Join("|", new[] { "name", "value", "paratype" }.Select(e => Store.V((string)p.Element(e))))).Append('|')
-                 .Append(((string)p.Element("encry") ?? "").ToUpper() == "Y" ? "1" : "0").Append('|').Append(Store.V((string)p.Element("desc"))).Append('|').Append(Store.C3);
+                b.Append(string.Join("|", new[] { "name", "value", "paratype" }.Select(e => Store.SafeField((string)p.Element(e))))).Append('|')
+                 .Append(((string)p.Element("encry") ?? "").ToUpper() == "Y" ? "1" : "0").Append('|').Append(Store.SafeField((string)p.Element("desc"))).Append('|').Append(Store.C3);
             return b.Append(Store.C1).ToString();
         }
 
@@ -92,7 +92,7 @@ namespace CIRServer
                 Flow f = s.Flows.FirstOrDefault(x => x.Id.ToString() == id && names.Contains(x.App));
                 int jobs = 0;
                 string err = f == null ? "流程不存在" : Check(s, f, out jobs);
-                b.Append(Store.V(f == null ? id : f.Name)).Append(err == null ? "|Y|" : "|N|").Append(jobs).Append('|').Append(Store.V(err ?? "编译成功")).Append('&');
+                b.Append(Store.SafeField(f == null ? id : f.Name)).Append(err == null ? "|Y|" : "|N|").Append(jobs).Append('|').Append(Store.SafeField(err ?? "编译成功")).Append('&');
             }
             return Reply.Ok(recs.Count + "|" + b);
         }

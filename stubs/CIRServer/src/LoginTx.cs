@@ -11,7 +11,7 @@ namespace CIRServer
     {
         private static int session;
 
-        private static string S(Store s, string name) { return (string)s.Settings.Root.Element(name) ?? ""; }
+        private static string Setting(Store s, string name) { return (string)s.Settings.Root.Element(name) ?? ""; }
 
         /// <summary>Jobs in the held flows.</summary>
         private static int JobCount(Store s)
@@ -39,13 +39,13 @@ namespace CIRServer
             string uid = DateTime.Now.ToString("yyyyMMddHHmmss") + (++session).ToString("D6");
             string today = DateTime.Today.ToString("yyyyMMdd");
             StringBuilder b = new StringBuilder();
-            b.Append(uid).Append("|0|0|||").Append(S(s, "instid")).Append('|').Append(' ', 500).Append('|');
-            b.Append(svrState).Append('|').Append(S(s, "version")).Append("|1|").Append(s.Privileges(r.User)).Append('|');
+            b.Append(uid).Append("|0|0|||").Append(Setting(s, "instid")).Append('|').Append(' ', 500).Append('|');
+            b.Append(svrState).Append('|').Append(Setting(s, "version")).Append("|1|").Append(s.Privileges(r.User)).Append('|');
             b.Append(":").Append(today).Append(":|");
             b.Append(":").Append(JobCount(s)).Append(":|");
             b.Append(":").Append(s.Nodes.Count()).Append(":|");
             b.Append(":").Append(s.Users.Root.Elements("users").Elements("user").Count()).Append(":|");
-            b.Append("未注册|::||").Append(S(s, "installdate")).Append('|');
+            b.Append("未注册|::||").Append(Setting(s, "installdate")).Append('|');
             b.Append(ctl.ToString()).Append(Store.C1).Append(s.UsersXml());
             return Reply.Ok(b.ToString(), "登录成功");
         }
@@ -56,8 +56,8 @@ namespace CIRServer
         {
             using (SHA256 sha = SHA256.Create())
             {
-                byte[] h = sha.ComputeHash(Encoding.UTF8.GetBytes(S(s, "instid") + "@" + Environment.MachineName));
-                return Reply.Ok(S(s, "instid") + "-" + BitConverter.ToString(h, 0, 8).Replace("-", ""));
+                byte[] h = sha.ComputeHash(Encoding.UTF8.GetBytes(Setting(s, "instid") + "@" + Environment.MachineName));
+                return Reply.Ok(Setting(s, "instid") + "-" + BitConverter.ToString(h, 0, 8).Replace("-", ""));
             }
         }
 

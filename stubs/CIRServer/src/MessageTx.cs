@@ -17,7 +17,7 @@ namespace CIRServer
 
         private static string Head(XElement t)
         {
-            return string.Join("|", new[] { "id", "type", "range", "level" }.Select(a => (string)t.Attribute(a))) + "|" + Store.V(t.Value);
+            return string.Join("|", new[] { "id", "type", "range", "level" }.Select(a => (string)t.Attribute(a))) + "|" + Store.SafeField(t.Value);
         }
 
         private static XElement Subscriber(Store s, string user)
@@ -66,7 +66,7 @@ namespace CIRServer
         [Tx(8067)]
         private static Reply Settings(Store s, Request r)
         {
-            return Reply.Ok(string.Concat(Api.Select(a => Store.V((string)s.Settings.Root.Element(a)) + "|")));
+            return Reply.Ok(string.Concat(Api.Select(a => Store.SafeField((string)s.Settings.Root.Element(a)) + "|")));
         }
 
         [Tx(8068, Admin = true)]

@@ -9,19 +9,19 @@ namespace CIRServer
 {
     public static class MonitorTx
     {
-        private static string V(string s) { return Store.V(s); }
-        private static string B(bool b) { return b ? "1" : "0"; }
+        private static string SafeField(string s) { return Store.SafeField(s); }
+        private static string OneIfTrue(bool b) { return b ? "1" : "0"; }
 
         /// <summary>app|flow|state|runmode|maxjob|batch|logdays|</summary>
         private static string Head(FlowRun fr)
         {
-            return string.Join("|", V(fr.F.App), V(fr.F.Name), fr.State, fr.Mode, fr.MaxJob, V(fr.Batch), fr.LogDays) + "|" + Store.C2;
+            return string.Join("|", SafeField(fr.Flow.App), SafeField(fr.Flow.Name), fr.State, fr.Mode, fr.MaxJob, SafeField(fr.Batch), fr.LogDays) + "|" + Store.C2;
         }
 
         /// <summary>C2 {name|value| C4}* C1 — the flow's parameters as this run uses them.</summary>
         private static string Paras(FlowRun fr)
         {
-            return Store.C2 + string.Concat(fr.Paras.Select(p => V(p.Key) + "|" + V(p.Value) + "|" + Store.C4)) + Store.C1;
+            return Store.C2 + string.Concat(fr.Paras.Select(p => SafeField(p.Key) + "|" + SafeField(p.Value) + "|" + Store.C4)) + Store.C1;
         }
 
         private static int Curr(Job j) { return j.State == RunStore.Running ? (int)(DateTime.Now - j.Start).TotalSeconds : 0; }
@@ -42,8 +42,8 @@ namespace CIRServer
             {
                 b.Append(Head(fr));
                 foreach (Job j in fr.Nodes.Where(j => j.Ver > seen))
-                    b.Append(string.Join("|", V(j.Module), V(j.Name), j.State, j.Result, RunStore.T(j.Start), RunStore.T(j.End), j.LastCost, rs.AvgCost(fr, j.Name),
-                        Curr(j), j.OkNum, j.Enable, B(j.Lock), B(j.PeriodEnb), "", j.LastState, V(j.Msg), "", "", "", j.ReNum, j.Priority, RunStore.T(j.Start), V(j.Agent)))
+                    b.Append(string.Join("|", SafeField(j.Module), SafeField(j.Name), j.State, j.Result, RunStore.Stamp(j.Start), RunStore.Stamp(j.End), j.LastCost, rs.AvgCost(fr, j.Name),
+                        Curr(j), j.OkNum, j.Enable, OneIfTrue(j.Lock), OneIfTrue(j.PeriodEnb), "", j.LastState, SafeField(j.Msg), "", "", "", j.ReNum, j.Priority, RunStore.Stamp(j.Start), SafeField(j.Agent)))
                      .Append('|').Append(Store.C3);
                 b.Append(Paras(fr));
             }
@@ -83,18 +83,18 @@ namespace CIRServer
             Job j = fr == null ? null : fr.Nodes.FirstOrDefault(x => x.Name == r[4] || x.Index.ToString() == r[4]);
             if (j == null) return Reply.Fail("作业" + r[4] + "不存在");
             var done = s.Runs.Recs.Where(x => x.FlowId == f.Id && x.Job == j.Name).ToList();
-            string avgBegin = done.Count == 0 ? "" : RunStore.T(DateTime.Today.AddSeconds(done.Average(x => x.Begin.TimeOfDay.TotalSeconds)));
+            string avgBegin = done.Count == 0 ? "" : RunStore.Stamp(DateTime.Today.AddSeconds(done.Average(x => x.Begin.TimeOfDay.TotalSeconds)));
             string[] v =
             {
-                r[1], r[2], f.Id.ToString(), j.Index.ToString(), j.Module, j.Name, j.Type, j.A("jobdesc"), j.A("progname"), j.A("monititle"), j.A("period"),
-                j.A("para"), j.A("exppara"), j.A("maxnum"), j.A("condition"), j.A("ostr"), j.A("lean"), j.A("timingplan"), j.A("agentid"), j.Cycle,
-                j.A("datetype"), B(j.Type == "end"), B(j.Lock), j.Enable.ToString(), B(j.PeriodEnb), j.A("ignoreerr"), j.State.ToString(), j.Result.ToString(),
-                RunStore.T(j.Start), RunStore.T(j.End), j.ReNum.ToString(), j.OkNum.ToString(), s.Runs.AvgCost(fr, j.Name).ToString(), j.LastCost.ToString(), "0",
-                j.Parent == null ? "" : j.Parent.Name, B(j.Lock), j.A("virresource"), fr.Batch, j.A("successv"), j.A("errorv"), j.A("failedv"), j.A("warnningv"),
-                j.Msg, j.LastState.ToString(), j.Priority.ToString(), RunStore.T(j.Start), j.Agent, j.A("hostuser"), j.A("errdelay"), j.A("prevshell"),
-                j.A("nextshell"), "", avgBegin, j.A("cycleinterval"), j.A("cyclebreak"), j.A("autorun"), j.A("timeout"), j.A("issplit"), j.A("splitcount"), "0", Curr(j).ToString()
+                r[1], r[2], f.Id.ToString(), j.Index.ToString(), j.Module, j.Name, j.Type, j.Attr("jobdesc"), j.Attr("progname"), j.Attr("monititle"), j.Attr("period"),
+                j.Attr("para"), j.Attr("exppara"), j.Attr("maxnum"), j.Attr("condition"), j.Attr("ostr"), j.Attr("lean"), j.Attr("timingplan"), j.Attr("agentid"), j.Cycle,
+                j.Attr("datetype"), OneIfTrue(j.Type == "end"), OneIfTrue(j.Lock), j.Enable.ToString(), OneIfTrue(j.PeriodEnb), j.Attr("ignoreerr"), j.State.ToString(), j.Result.ToString(),
+                RunStore.Stamp(j.Start), RunStore.Stamp(j.End), j.ReNum.ToString(), j.OkNum.ToString(), s.Runs.AvgCost(fr, j.Name).ToString(), j.LastCost.ToString(), "0",
+                j.Parent == null ? "" : j.Parent.Name, OneIfTrue(j.Lock), j.Attr("virresource"), fr.Batch, j.Attr("successv"), j.Attr("errorv"), j.Attr("failedv"), j.Attr("warnningv"),
+                j.Msg, j.LastState.ToString(), j.Priority.ToString(), RunStore.Stamp(j.Start), j.Agent, j.Attr("hostuser"), j.Attr("errdelay"), j.Attr("prevshell"),
+                j.Attr("nextshell"), "", avgBegin, j.Attr("cycleinterval"), j.Attr("cyclebreak"), j.Attr("autorun"), j.Attr("timeout"), j.Attr("issplit"), j.Attr("splitcount"), "0", Curr(j).ToString()
             };
-            return Reply.Ok(string.Join("|", v.Select(V)) + "|");
+            return Reply.Ok(string.Join("|", v.Select(SafeField)) + "|");
         }
 
         /// <summary>| → n|{tcc|modul|job|type|desc|avgcost|begin|expected rest&amp;}* of the running jobs.</summary>
@@ -105,7 +105,7 @@ namespace CIRServer
             return Reply.Ok(jobs.Count + "|" + string.Concat(jobs.Select(x =>
             {
                 int avg = s.Runs.AvgCost(x.fr, x.j.Name);
-                return string.Join("|", V(x.fr.F.Name), V(x.j.Module), V(x.j.Name), x.j.Type, x.j.A("jobdesc"), avg, RunStore.T(x.j.Start), Math.Max(0, avg - Curr(x.j))) + "&";
+                return string.Join("|", SafeField(x.fr.Flow.Name), SafeField(x.j.Module), SafeField(x.j.Name), x.j.Type, x.j.Attr("jobdesc"), avg, RunStore.Stamp(x.j.Start), Math.Max(0, avg - Curr(x.j))) + "&";
             })));
         }
 
@@ -114,8 +114,8 @@ namespace CIRServer
         private static Reply DisabledAndLocked(Store s, Request r)
         {
             var jobs = s.Runs.All.SelectMany(fr => fr.Nodes.Where(j => j.Lock || j.Enable != 1).Select(j => new { fr, j })).ToList();
-            return Reply.Ok(jobs.Count + "|" + string.Concat(jobs.Select(x => string.Join("|", (x.j.Lock ? 1 : 0) + (x.j.Enable != 1 ? 2 : 0), x.fr.F.Id,
-                V(x.fr.F.Name), x.j.Index, V(x.j.Name), x.j.A("jobdesc")) + "&")));
+            return Reply.Ok(jobs.Count + "|" + string.Concat(jobs.Select(x => string.Join("|", (x.j.Lock ? 1 : 0) + (x.j.Enable != 1 ? 2 : 0), x.fr.Flow.Id,
+                SafeField(x.fr.Flow.Name), x.j.Index, SafeField(x.j.Name), x.j.Attr("jobdesc")) + "&")));
         }
 
         /// <summary>svrid|appid|flowid|uniqueid| → flowXML C2 {module C4 moduleXML C4 C3}*; 100 when there is no such flow.</summary>
@@ -173,31 +173,31 @@ namespace CIRServer
                 int id;
                 FlowRun fr = int.TryParse(p[0], out id) ? s.Runs.ById(id) : null;
                 string err = fr == null ? "容器" + p[0] + "不存在" : act(fr, p);
-                return (err == null ? "0|" : "1|") + V(fr == null ? p[0] : fr.F.Name) + (withResult ? (err == null ? "|0" : "|1") : "") + "|" + V(err ?? "操作成功") + "&";
+                return (err == null ? "0|" : "1|") + SafeField(fr == null ? p[0] : fr.Flow.Name) + (withResult ? (err == null ? "|0" : "|1") : "") + "|" + SafeField(err ?? "操作成功") + "&";
             })));
         }
 
-        private static string P(string[] p, int i) { return i < p.Length ? p[i] : ""; }
+        private static string Part(string[] p, int i) { return i < p.Length ? p[i] : ""; }
 
         /// <summary>n|{tccid|runmode|rate|name=value,...|isquit|&amp;}*</summary>
         [Tx(3161)]
         private static Reply StartMany(Store s, Request r)
         {
-            return Batch(s, r, (fr, p) => { int m; int.TryParse(P(p, 1), out m); return s.Runs.Start(fr, m, P(p, 3), r.User); }, false);
+            return Batch(s, r, (fr, p) => { int m; int.TryParse(Part(p, 1), out m); return s.Runs.Start(fr, m, Part(p, 3), r.User); }, false);
         }
 
         /// <summary>n|{tccid|stoptype|&amp;}*</summary>
         [Tx(3162)]
         private static Reply StopMany(Store s, Request r)
         {
-            return Batch(s, r, (fr, p) => { int t; int.TryParse(P(p, 1), out t); return s.Runs.Stop(fr, t, r.User); }, true);
+            return Batch(s, r, (fr, p) => { int t; int.TryParse(Part(p, 1), out t); return s.Runs.Stop(fr, t, r.User); }, true);
         }
 
         /// <summary>n|{tccid|parallel|&amp;}*</summary>
         [Tx(3169)]
         private static Reply ParallelMany(Store s, Request r)
         {
-            return Batch(s, r, (fr, p) => { int n; int.TryParse(P(p, 1), out n); return SetParallel(s, fr, n, r.User); }, false);
+            return Batch(s, r, (fr, p) => { int n; int.TryParse(Part(p, 1), out n); return SetParallel(s, fr, n, r.User); }, false);
         }
 
         /// <summary>svrid|appid|flowid|jobid|jobname|flag (1: with its followers)|</summary>
@@ -312,7 +312,7 @@ namespace CIRServer
                 FlowRun fr = f == null ? null : s.Runs.Run(f);
                 Job j = fr == null ? null : fr.Find(p[1]);
                 string err = j == null ? "作业" + p[1] + "不存在" : r[1] == "1" ? SetLock(s, fr, j, false, r.User) : SetEnable(s, fr, j, 1, r.User);
-                return V(p[0]) + "|" + V(p[1]) + (err == null ? "|0|操作成功&" : "|1|" + V(err) + "&");
+                return SafeField(p[0]) + "|" + SafeField(p[1]) + (err == null ? "|0|操作成功&" : "|1|" + SafeField(err) + "&");
             })));
         }
 

@@ -23,7 +23,7 @@ namespace CIRServer
     public class Job
     {
         public string Name, Type, Module, Msg = "", Agent = "";
-        public XElement X;
+        public XElement Xml;
         public Job Parent;
         public readonly List<Job> Kids = new List<Job>();
         public int Index, State = RunStore.Init, LastState = RunStore.Init, Result, OkNum, ReNum, Enable = 1, Priority = 10, LastCost;
@@ -33,11 +33,11 @@ namespace CIRServer
         public Rec Rec;
 
         public bool Leaf { get { return Type != "serial" && Type != "parallel" && Type != "include"; } }
-        public bool IsJob { get { return FlowTx.IsJob(X); } }
-        public string A(string e) { return Store.V((string)X.Element(e)); }
+        public bool IsJob { get { return FlowTx.IsJob(Xml); } }
+        public string Attr(string e) { return Store.SafeField((string)Xml.Element(e)); }
 
         /// <summary>cycle and cyclecount name the same setting; the later one counts.</summary>
-        public string Cycle { get { return Store.V((string)X.Elements().LastOrDefault(e => e.Name == "cycle" || e.Name == "cyclecount")); } }
+        public string Cycle { get { return Store.SafeField((string)Xml.Elements().LastOrDefault(e => e.Name == "cycle" || e.Name == "cyclecount")); } }
     }
 
     /// <summary>One run of a job, or of a flow (Job empty; Result bit 1: a job failed, bit 2: it was paused).</summary>
@@ -67,7 +67,7 @@ namespace CIRServer
 
     public class FlowRun
     {
-        public Flow F;
+        public Flow Flow;
         public string Sig, Batch = "";
         public Job Root;
         public readonly List<Job> Nodes = new List<Job>();
@@ -113,10 +113,10 @@ namespace CIRServer
         public static bool Ok(Job j) { return j.State >= 40 && j.State <= 46; }
         public static bool Err(Job j) { return j.State == 20 || j.State == BrkErr || j.State == 29; }
         public static bool Active(FlowRun fr) { return fr.State != FInit && fr.State != FQuit && fr.State != FEnd && fr.State != FLock; }
-        public static string T(DateTime d) { return d == default(DateTime) ? "" : d.ToString("yyyyMMddHHmmss"); }
+        public static string Stamp(DateTime d) { return d == default(DateTime) ? "" : d.ToString("yyyyMMddHHmmss"); }
 
         /// <summary>yyyyMMdd[HHmmss]; a bare date as an upper bound means the whole day; empty means no bound.</summary>
-        public static DateTime D(string v, bool upper)
+        public static DateTime ParseDate(string v, bool upper)
         {
             DateTime d;
             if (DateTime.TryParseExact(v, "yyyyMMddHHmmss", null, System.Globalization.DateTimeStyles.None, out d)) return d;
@@ -171,7 +171,7 @@ namespace CIRServer
                     inc.Kids.Add(roots[inc.Name]);
                     roots[inc.Name].Parent = inc;
                 }
-            FlowRun fr = new FlowRun { F = f, Sig = sig, MaxJob = Int(f.Xml, "maxjob", 5), LogDays = Int(f.Xml, "logsavedays", 30) };
+            FlowRun fr = new FlowRun { Flow = f, Sig = sig, MaxJob = Int(f.Xml, "maxjob", 5), LogDays = Int(f.Xml, "logsavedays", 30) };
             Action<string> add = null;
             add = m => { fr.Nodes.AddRange(Own(roots[m])); mods.Where(c => by.ContainsKey(c) && by[c] == m).ToList().ForEach(add); };
             mods.Where(m => !by.ContainsKey(m)).ToList().ForEach(add);
@@ -186,7 +186,7 @@ namespace CIRServer
 
         private static void Paras(FlowRun fr)
         {
-            foreach (XElement p in fr.F.Xml.Elements("def-para").Elements("para")) fr.Paras[(string)p.Element("name") ?? ""] = (string)p.Element("value") ?? "";
+            foreach (XElement p in fr.Flow.Xml.Elements("def-para").Elements("para")) fr.Paras[(string)p.Element("name") ?? ""] = (string)p.Element("value") ?? "";
         }
 
         private static int Int(XElement x, string e, int dflt)
@@ -197,7 +197,7 @@ namespace CIRServer
 
         private static Job Node(XElement e, string mod, Job parent, HashSet<string> types)
         {
-            Job j = new Job { Name = ((string)e.Element("name") ?? "").Trim(), Type = e.Name.LocalName, Module = mod, X = e, Parent = parent, Priority = Int(e, "priority", 10) };
+            Job j = new Job { Name = ((string)e.Element("name") ?? "").Trim(), Type = e.Name.LocalName, Module = mod, Xml = e, Parent = parent, Priority = Int(e, "priority", 10) };
             if (j.Type == "serial" || j.Type == "parallel")
                 j.Kids.AddRange(e.Elements().Where(c => types.Contains(c.Name.LocalName)).Select(c => Node(c, mod, j, types)));
             return j;
@@ -217,7 +217,7 @@ namespace CIRServer
 
         public void Log(FlowRun fr, string user, string text)
         {
-            Evts.Add(new Evt { Time = DateTime.Now, FlowId = fr.F.Id, User = user ?? "", Text = text });
+            Evts.Add(new Evt { Time = DateTime.Now, FlowId = fr.Flow.Id, User = user ?? "", Text = text });
         }
 
         /// <summary>A message of a type the server defines (messages.xml), e.g. 101 failed job, 431 entry flow ended.</summary>
@@ -225,17 +225,17 @@ namespace CIRServer
         {
             XElement t = s.Msgs.Root.Elements("types").Elements("msg").FirstOrDefault(m => (int)m.Attribute("id") == id);
             if (t != null)
-                Msgs.Add(new Msg { No = Msgs.Count + 1, Type = (int)t.Attribute("type"), Id = id, App = fr.F.App, Flow = fr.F.Name, Job = j == null ? "" : j.Name, Info = info, Time = DateTime.Now });
+                Msgs.Add(new Msg { No = Msgs.Count + 1, Type = (int)t.Attribute("type"), Id = id, App = fr.Flow.App, Flow = fr.Flow.Name, Job = j == null ? "" : j.Name, Info = info, Time = DateTime.Now });
         }
 
         /// <summary>$(name) replaced by the flow's run parameter, else the project's, else the node's.</summary>
         public string Expand(FlowRun fr, string text)
         {
-            XElement node = NodeOf(fr.F);
+            XElement node = NodeOf(fr.Flow);
             var paras = new Dictionary<string, string>();
             if (node != null)
                 foreach (XElement p in node.Elements("def-para").Elements("para").Concat(node.Elements("def-app").Elements("app")
-                    .Where(a => (string)a.Element("name") == fr.F.App).Elements("def-para").Elements("para")))
+                    .Where(a => (string)a.Element("name") == fr.Flow.App).Elements("def-para").Elements("para")))
                     paras[(string)p.Element("name") ?? ""] = (string)p.Element("value");
             return Regex.Replace(text ?? "", @"\$\((\w+)\)", m => { string v; return fr.Paras.TryGetValue(m.Groups[1].Value, out v) || paras.TryGetValue(m.Groups[1].Value, out v) ? v : m.Value; });
         }
@@ -243,14 +243,14 @@ namespace CIRServer
         /// <summary>The job's agent, else the first main agent under the flow's server node, else the server node.</summary>
         private string Agent(FlowRun fr, Job j)
         {
-            if (j.A("agentid").Length > 0) return Expand(fr, j.A("agentid"));
-            XElement node = NodeOf(fr.F), rela = node == null ? null : s.Rela(node);
+            if (j.Attr("agentid").Length > 0) return Expand(fr, j.Attr("agentid"));
+            XElement node = NodeOf(fr.Flow), rela = node == null ? null : s.Rela(node);
             return rela == null ? "" : (string)rela.Parent.Elements("magt-node").Elements("name").FirstOrDefault() ?? (string)node.Element("name");
         }
 
         public int AvgCost(FlowRun fr, string job)
         {
-            var done = Recs.Where(r => r.FlowId == fr.F.Id && r.Job == job && r.End != default(DateTime)).ToList();
+            var done = Recs.Where(r => r.FlowId == fr.Flow.Id && r.Job == job && r.End != default(DateTime)).ToList();
             return done.Count == 0 ? 0 : (int)done.Average(r => r.Cost);
         }
 
@@ -292,8 +292,8 @@ namespace CIRServer
 
         private Rec NewRec(FlowRun fr, Job j)
         {
-            Rec r = new Rec { App = fr.F.App, Flow = fr.F.Name, FlowId = fr.F.Id, Module = j.Module, Job = j.Name, Desc = j.A("jobdesc"), Agent = j.Agent, Begin = j.Start, State = j.State,
-                Prog = Expand(fr, (string)j.X.Element("progname") + " " + (string)j.X.Element("para")).Trim() };
+            Rec r = new Rec { App = fr.Flow.App, Flow = fr.Flow.Name, FlowId = fr.Flow.Id, Module = j.Module, Job = j.Name, Desc = j.Attr("jobdesc"), Agent = j.Agent, Begin = j.Start, State = j.State,
+                Prog = Expand(fr, (string)j.Xml.Element("progname") + " " + (string)j.Xml.Element("para")).Trim() };
             Recs.Add(r);
             return r;
         }
@@ -361,13 +361,13 @@ namespace CIRServer
             foreach (Job j in fr.Nodes.Where(j => j.Enable == 2)) { j.Enable = 1; Touch(fr, j); }
             Touch(fr);
             Log(fr, user, text);
-            if (state == FEnd) Message(431, fr, null, "容器" + fr.F.Name + "运行结束");
+            if (state == FEnd) Message(431, fr, null, "容器" + fr.Flow.Name + "运行结束");
         }
 
         /// <summary>runmode, and parameters name=value,... over the flow's own for this run.</summary>
         public string Start(FlowRun fr, int mode, string paras, string user)
         {
-            string name = "容器" + fr.F.Name;
+            string name = "容器" + fr.Flow.Name;
             if (fr.Root == null) return name + "的起始模块不存在";
             if (fr.State == FLock) return name + "已经锁定,请解锁";
             if (fr.State == FPause) return name + "已经暂停，请恢复";
@@ -379,8 +379,8 @@ namespace CIRServer
             foreach (Job j in fr.Nodes) { j.State = Init; j.Msg = ""; j.Rec = null; }
             fr.State = FRun;
             fr.Mode = mode;
-            fr.Batch = Expand(fr, (string)fr.F.Xml.Element("ctlbatch"));
-            Recs.Add(fr.Rec = new Rec { App = fr.F.App, Flow = fr.F.Name, FlowId = fr.F.Id, Desc = (string)fr.F.Xml.Element("desc"), Begin = DateTime.Now, State = FRun });
+            fr.Batch = Expand(fr, (string)fr.Flow.Xml.Element("ctlbatch"));
+            Recs.Add(fr.Rec = new Rec { App = fr.Flow.App, Flow = fr.Flow.Name, FlowId = fr.Flow.Id, Desc = (string)fr.Flow.Xml.Element("desc"), Begin = DateTime.Now, State = FRun });
             Touch(fr, fr.Nodes.ToArray());
             Log(fr, user, name + "启动, 运行模式" + mode + ", 批次" + fr.Batch);
             return null;
@@ -389,21 +389,21 @@ namespace CIRServer
         /// <summary>stoptype 0: stops once its running jobs end; 1: breaks them too; 2: stops the flow, its jobs run to their end.</summary>
         public string Stop(FlowRun fr, int type, string user)
         {
-            if (!Active(fr)) return "容器" + fr.F.Name + "未运行";
+            if (!Active(fr)) return "容器" + fr.Flow.Name + "未运行";
             if (type == 1) fr.Running.ToList().ForEach(j => Finish(fr, j, BrkErr, "作业被中断", user));
             if (type == 0 && fr.Running.Any())
             {
                 fr.State = FQuitting;
                 Touch(fr);
-                Log(fr, user, "容器" + fr.F.Name + "正在停止");
+                Log(fr, user, "容器" + fr.Flow.Name + "正在停止");
             }
-            else End(fr, FQuit, "容器" + fr.F.Name + "已停止", user);
+            else End(fr, FQuit, "容器" + fr.Flow.Name + "已停止", user);
             return null;
         }
 
         public string Pause(FlowRun fr, bool on, string user)
         {
-            string name = "容器" + fr.F.Name;
+            string name = "容器" + fr.Flow.Name;
             if (on && fr.State != FRun) return name + (fr.State == FPause ? "已经暂停" : "未运行");
             if (!on && fr.State != FPause) return name + "不处于暂停状态，无法执行恢复操作";
             fr.State = on ? FPause : FRun;
@@ -415,19 +415,19 @@ namespace CIRServer
 
         public string Reset(FlowRun fr, string user)
         {
-            if (fr.Running.Any()) return "容器" + fr.F.Name + "有作业正在运行,不能重置";
-            if (fr.Rec != null) End(fr, FQuit, "容器" + fr.F.Name + "已停止", user);
+            if (fr.Running.Any()) return "容器" + fr.Flow.Name + "有作业正在运行,不能重置";
+            if (fr.Rec != null) End(fr, FQuit, "容器" + fr.Flow.Name + "已停止", user);
             fr.State = FInit;
             foreach (Job j in fr.Nodes) { j.State = Init; j.Msg = ""; }
             Touch(fr, fr.Nodes.ToArray());
-            Log(fr, user, "容器" + fr.F.Name + "重置");
+            Log(fr, user, "容器" + fr.Flow.Name + "重置");
             return null;
         }
 
         /// <summary>The job runs again; with its followers (the later members of each serial group around it) when follow.</summary>
         public string Rerun(FlowRun fr, Job j, bool follow, string user)
         {
-            if (fr.State != FRun && fr.State != FPause) return "其容器" + fr.F.Name + "未运行,不能重做该作业";
+            if (fr.State != FRun && fr.State != FPause) return "其容器" + fr.Flow.Name + "未运行,不能重做该作业";
             if (!j.Leaf || j.Type == "include") return "组节点" + j.Name + "不能重做";
             if (j.State == Running) return "作业" + j.Name + "正在运行";
             var again = new List<Job> { j };

@@ -17,10 +17,10 @@ namespace CIRServer
         private static readonly string[] Kinds = { "em-node", "srv-node", "magt-node", "sagt-node" };
         private static readonly Regex StateCodes = new Regex(@"^(?:(-100|-90|-10|-[1-9]|4[0-6]|29|25|20|11|10|[125]),?)*$");
 
-        private static string V(string s) { return Store.V(s); }
-        private static string T(DateTime d) { return RunStore.T(d); }
+        private static string SafeField(string s) { return Store.SafeField(s); }
+        private static string Stamp(DateTime d) { return RunStore.Stamp(d); }
         /// <summary>On the wire "0" is yes.</summary>
-        private static string Y(bool b) { return b ? "0" : "1"; }
+        private static string ZeroIfTrue(bool b) { return b ? "0" : "1"; }
 
         private static string IdOf(Store s, XElement name)
         {
@@ -52,7 +52,7 @@ namespace CIRServer
             p[2] = pts.Select(q => q[2]).Concat(new[] { p[0] }).Max();
             p[3] = pts.Select(q => q[3]).Concat(new[] { p[1] }).Max();
             pts.ForEach(q => lines.Add(p[0] + "|" + p[1] + "|" + q[0] + "|" + q[1] + "|"));
-            nodes[at] = string.Join("|", id, Array.IndexOf(Kinds, rela.Name.LocalName) + 1, V((string)rela.Element("name")), parent,
+            nodes[at] = string.Join("|", id, Array.IndexOf(Kinds, rela.Name.LocalName) + 1, SafeField((string)rela.Element("name")), parent,
                 string.Join(",", kids.Select(k => IdOf(s, k.Element("name")))), p[0], p[1]);
             return p;
         }
@@ -61,7 +61,7 @@ namespace CIRServer
         {
             int v;
             XElement type = s.Ctl.Root.Elements("def-jobtype").Elements("jobtype").FirstOrDefault(t => (string)t.Element("typename") == j.Type);
-            return int.TryParse(j.A("virresource"), out v) || type != null && int.TryParse((string)type.Element("defaultvirres"), out v) ? v : 0;
+            return int.TryParse(j.Attr("virresource"), out v) || type != null && int.TryParse((string)type.Element("defaultvirres"), out v) ? v : 0;
         }
 
         /// <summary>agentid| (a node name, empty for all) → n|||{id|type|name|ip|port|maxrun|running|maxvirres|freevirres|cpu|mem|disk|
@@ -87,7 +87,7 @@ namespace CIRServer
                     rela == null ? "0" : IdOf(s, rela.Parent.Elements().Where(e => e.Name != "name").Elements("name").FirstOrDefault()),
                     st.ToString(), (string)n.Element("desc"), ((ECtlNodeState)st).GetDescription()
                 };
-                return string.Join("|", f.Select(V)) + "&";
+                return string.Join("|", f.Select(SafeField)) + "&";
             })));
         }
 
@@ -97,7 +97,7 @@ namespace CIRServer
             for (int i = 0; i < fields.Length; i += 2)
                 if ((fields[i + 1] ?? "").IndexOf(q, StringComparison.OrdinalIgnoreCase) >= 0)
                 {
-                    hits.Add(string.Join("|", V(name), id, (int)type, V(fields[i] + ":" + fields[i + 1]), V(i1), V(i2), V(i3)) + "&");
+                    hits.Add(string.Join("|", SafeField(name), id, (int)type, SafeField(fields[i] + ":" + fields[i + 1]), SafeField(i1), SafeField(i2), SafeField(i3)) + "&");
                     return;
                 }
         }
@@ -115,13 +115,13 @@ namespace CIRServer
                 Hit(hits, q, (string)a.Element("name"), (string)a.Element("appid"), CIRObjectType.App, (string)a.Element("name"), "", "", "名称", (string)a.Element("name"), "描述", (string)a.Element("bz"));
             foreach (FlowRun fr in s.Runs.All)
             {
-                Flow f = fr.F;
+                Flow f = fr.Flow;
                 Hit(hits, q, f.Name, f.Id, CIRObjectType.Tcc, f.App, f.Name, "", "名称", f.Name, "描述", (string)f.Xml.Element("desc"));
                 var mods = f.Xml.Elements("def-module").Elements("module").ToList();
                 for (int i = 0; i < mods.Count; i++)
                     Hit(hits, q, (string)mods[i].Element("name"), i + 1, CIRObjectType.Modul, f.App, f.Name, (string)mods[i].Element("name"), "名称", (string)mods[i].Element("name"), "描述", (string)mods[i].Element("desc"));
                 foreach (Job j in fr.Nodes.Where(j => j.Leaf))
-                    Hit(hits, q, j.Name, j.Index, CIRObjectType.Job, f.App, f.Name, j.Name, "名称", j.Name, "描述", j.A("jobdesc"), "程序", j.A("progname"));
+                    Hit(hits, q, j.Name, j.Index, CIRObjectType.Job, f.App, f.Name, j.Name, "名称", j.Name, "描述", j.Attr("jobdesc"), "程序", j.Attr("progname"));
             }
             return Reply.Ok(hits.Count + "|" + string.Concat(hits));
         }
@@ -132,7 +132,7 @@ namespace CIRServer
         {
             Flow f = s.FindFlow(r.Int(1), r.Int(2), r.Int(3));
             if (f == null) return Reply.Fail("容器不存在");
-            DateTime b = RunStore.D(r[5], false), e = RunStore.D(r[5], true);
+            DateTime b = RunStore.ParseDate(r[5], false), e = RunStore.ParseDate(r[5], true);
             return Reply.Ok(string.Concat(s.Runs.Evts.Where(x => x.FlowId == f.Id && x.Time >= b && x.Time <= e)
                 .Select(x => string.Format("[{0:yyyy-MM-dd HH:mm:ss}]{1} {2}\n", x.Time, x.User.Length > 0 ? " " + x.User + ":" : "", x.Text))));
         }
@@ -148,10 +148,10 @@ namespace CIRServer
                 long told;
                 rs.Seen.TryGetValue("msg@" + r[2], out told);
                 rs.Seen["msg@" + r[2]] = rs.Msgs.Count;
-                return Reply.Ok(rs.Msgs.Count(m => !m.ReadBy.Contains(r.User)) + "|" + Y(told == rs.Msgs.Count) + "|");
+                return Reply.Ok(rs.Msgs.Count(m => !m.ReadBy.Contains(r.User)) + "|" + ZeroIfTrue(told == rs.Msgs.Count) + "|");
             }
             return Reply.Ok(rs.Msgs.Count + "|0|" + string.Concat(Enumerable.Reverse(rs.Msgs).Select(m =>
-                string.Join("|", m.No, m.Type, m.Id, V(m.Flow), V(m.Job), V(m.App), T(m.Time), V(m.Info)) + "&")));
+                string.Join("|", m.No, m.Type, m.Id, SafeField(m.Flow), SafeField(m.Job), SafeField(m.App), Stamp(m.Time), SafeField(m.Info)) + "&")));
         }
 
         /// <summary>{msgno|1|uniqueid|&amp;}*: the user has read these messages.</summary>
@@ -176,7 +176,7 @@ namespace CIRServer
 
         private static IEnumerable<Rec> JobRecs(Store s, string from, string to, string flow)
         {
-            DateTime b = RunStore.D(from, false), e = RunStore.D(to, true);
+            DateTime b = RunStore.ParseDate(from, false), e = RunStore.ParseDate(to, true);
             return s.Runs.Recs.Where(x => x.Job.Length > 0 && x.Begin >= b && x.Begin <= e && (flow.Length == 0 || x.Flow == flow));
         }
 
@@ -186,14 +186,14 @@ namespace CIRServer
         {
             var states = States(r[6]);
             var recs = JobRecs(s, r[1], r[2], r[3]).Where(x => (r[4].Length == 0 || x.Job == r[4]) && (r[5].Length == 0 || x.Agent == r[5]) && (states == null || states.Contains(x.State))).ToList();
-            return Reply.Ok(recs.Count + "|" + string.Concat(recs.Select(x => string.Join("|", V(x.Flow), V(x.Job), x.State, x.Result, T(x.Begin), T(x.Begin), T(x.End), V(x.Agent)) + "&")));
+            return Reply.Ok(recs.Count + "|" + string.Concat(recs.Select(x => string.Join("|", SafeField(x.Flow), SafeField(x.Job), x.State, x.Result, Stamp(x.Begin), Stamp(x.Begin), Stamp(x.End), SafeField(x.Agent)) + "&")));
         }
 
         /// <summary>tcc|job|begindate|enddate| → {end C1 log text C2}* of the job's runs begun in those days.</summary>
         [Tx(1502)]
         private static Reply JobLog(Store s, Request r)
         {
-            return Reply.Ok(string.Concat(JobRecs(s, r[3], r[4], r[1]).Where(x => x.Job == r[2]).Select(x => T(x.End) + Store.C1
+            return Reply.Ok(string.Concat(JobRecs(s, r[3], r[4], r[1]).Where(x => x.Job == r[2]).Select(x => Stamp(x.End) + Store.C1
                 + string.Format("[{0:yyyy-MM-dd HH:mm:ss}] 作业{1}开始运行, 代理{2}\n程序: {3}\n", x.Begin, x.Job, x.Agent, x.Prog)
                 + (x.End == default(DateTime) ? "作业正在运行\n" : string.Format("[{0:yyyy-MM-dd HH:mm:ss}] 作业结束, 状态{1}: {2}, 耗时{3}秒\n", x.End, x.State, x.Msg, x.Cost))
                 + Store.C2)));
@@ -216,22 +216,22 @@ namespace CIRServer
             var recs = JobRecs(s, r[1], r[2], r[3]).Where(x => x.End != default(DateTime) && x.Cost >= r.Int(4)).OrderByDescending(x => x.Cost).ToList();
             var top = recs.Take(r.Int(5) > 0 ? r.Int(5) : recs.Count).ToList();
             return Reply.Ok(top.Count + "|" + recs.Count + "|" + recs.Select(x => x.Cost).DefaultIfEmpty().Max() + "|"
-                + string.Concat(top.Select(x => string.Join("|", V(x.Flow), V(x.Job), T(x.Begin), T(x.Begin), T(x.End), x.Cost, x.State) + "&")));
+                + string.Concat(top.Select(x => string.Join("|", SafeField(x.Flow), SafeField(x.Job), Stamp(x.Begin), Stamp(x.Begin), Stamp(x.End), x.Cost, x.State) + "&")));
         }
 
         /// <summary>Businesses: the flows that are not sub-flows, named after them.</summary>
         private static FlowRun Business(Store s, string name)
         {
-            return s.Runs.All.FirstOrDefault(fr => fr.F.Name == name && (string)fr.F.Xml.Element("issubflow") != "Y");
+            return s.Runs.All.FirstOrDefault(fr => fr.Flow.Name == name && (string)fr.Flow.Xml.Element("issubflow") != "Y");
         }
 
         /// <summary>The business's key jobs as flow|job: those saved (3010), else its first begin and its start module's last node.</summary>
         private static List<string> PointsOf(Store s, FlowRun fr)
         {
             List<string> p;
-            if (s.Runs.Points.TryGetValue(fr.F.Name, out p)) return p;
+            if (s.Runs.Points.TryGetValue(fr.Flow.Name, out p)) return p;
             return new[] { fr.Nodes.FirstOrDefault(j => j.Type == "begin"), fr.Root == null ? null : fr.Root.Kids.LastOrDefault() }
-                .Where(j => j != null).Select(j => fr.F.Name + "|" + j.Name).ToList();
+                .Where(j => j != null).Select(j => fr.Flow.Name + "|" + j.Name).ToList();
         }
 
         /// <summary>bussname| → n|{tcc|job|isdef ("1": a key job)|point type&amp;}* of the business's jobs.</summary>
@@ -242,7 +242,7 @@ namespace CIRServer
             if (fr == null) return Reply.Fail("业务" + r[1] + "不存在");
             var pts = PointsOf(s, fr);
             var jobs = fr.Nodes.Where(j => j.Leaf).ToList();
-            return Reply.Ok(jobs.Count + "|" + string.Concat(jobs.Select(j => V(fr.F.Name) + "|" + V(j.Name) + "|" + (pts.Contains(fr.F.Name + "|" + j.Name) ? "1|" : "0|")
+            return Reply.Ok(jobs.Count + "|" + string.Concat(jobs.Select(j => SafeField(fr.Flow.Name) + "|" + SafeField(j.Name) + "|" + (pts.Contains(fr.Flow.Name + "|" + j.Name) ? "1|" : "0|")
                 + (j.Type == "begin" ? EBussPointType.M_Anly_BEFlag_Begin : EBussPointType.M_Anly_BEFlag_End) + "&")));
         }
 
@@ -253,7 +253,7 @@ namespace CIRServer
             if (Business(s, r[1]) == null) return Reply.Fail("业务" + r[1] + "不存在");
             var pts = r.After(2).Split('&').Select(x => x.Split('|')).Where(p => p.Length > 1 && p[0].Length > 0).Take(r.Int(2)).ToList();
             if (pts.Count == 0) return Reply.Fail("没有选定任何作业");
-            string[] bad = pts.FirstOrDefault(p => s.Runs.All.All(fr => fr.F.Name != p[0] || fr.Find(p[1]) == null));
+            string[] bad = pts.FirstOrDefault(p => s.Runs.All.All(fr => fr.Flow.Name != p[0] || fr.Find(p[1]) == null));
             if (bad != null) return Reply.Fail("作业" + bad[0] + "." + bad[1] + "不存在");
             s.Runs.Points[r[1]] = pts.Select(p => p[0] + "|" + p[1]).ToList();
             return Reply.Ok("", "设置成功");
@@ -274,29 +274,29 @@ namespace CIRServer
         [Tx(1631)]
         private static Reply TimeWindow(Store s, Request r)
         {
-            var buss = s.Runs.All.Where(fr => Business(s, fr.F.Name) == fr && (r[1] == "0" || RunStore.Active(fr))).ToList();
+            var buss = s.Runs.All.Where(fr => Business(s, fr.Flow.Name) == fr && (r[1] == "0" || RunStore.Active(fr))).ToList();
             return Reply.Ok(r[1] + "|" + buss.Count + "|" + string.Join(Store.C1, buss.Select(fr => Window(s, fr))));
         }
 
         private static string Window(Store s, FlowRun fr)
         {
-            var runs = s.Runs.Recs.Where(x => x.FlowId == fr.F.Id && x.Job.Length == 0).ToList();
+            var runs = s.Runs.Recs.Where(x => x.FlowId == fr.Flow.Id && x.Job.Length == 0).ToList();
             Rec cur = fr.Rec ?? runs.LastOrDefault(), last = runs.LastOrDefault(x => x != cur && x.End != default(DateTime));
             var ended = runs.Where(x => x.State == RunStore.FEnd).ToList();
-            var pts = PointsOf(s, fr).Where(p => p.StartsWith(fr.F.Name + "|")).Select(p => fr.Find(p.Substring(fr.F.Name.Length + 1))).Where(j => j != null).ToList();
+            var pts = PointsOf(s, fr).Where(p => p.StartsWith(fr.Flow.Name + "|")).Select(p => fr.Find(p.Substring(fr.Flow.Name.Length + 1))).Where(j => j != null).ToList();
             var started = pts.Where(j => j.State != RunStore.Init).ToList();
             var jobs = fr.Nodes.Where(j => j.IsJob).ToList();
             Func<int[], int> count = states => jobs.Count(j => states.Contains(j.State));
             string desc;
-            if (!s.Runs.BussDesc.TryGetValue(fr.F.Name, out desc)) desc = (string)fr.F.Xml.Element("desc");
+            if (!s.Runs.BussDesc.TryGetValue(fr.Flow.Name, out desc)) desc = (string)fr.Flow.Xml.Element("desc");
             object[] v =
             {
-                V(fr.F.Name), V(desc), T(cur == null ? default(DateTime) : cur.Begin), 1, V(fr.F.Name), "", "",
-                T(started.Count == 0 ? default(DateTime) : started.Min(j => j.Start)), T(pts.Count > 0 && pts.All(RunStore.Ok) ? pts.Max(j => j.End) : default(DateTime)),
-                ended.Count == 0 ? 0 : (int)ended.Average(x => x.Cost), ended.Count == 0 ? "" : T(DateTime.Today.AddSeconds(ended.Average(x => x.Begin.TimeOfDay.TotalSeconds))),
-                fr.State, Y(jobs.Any(RunStore.Err)), Y(fr.State == RunStore.FQuit), Y(fr.State == RunStore.FPause),
-                T(last == null ? default(DateTime) : last.Begin), last == null ? 0 : last.Cost, Y(last != null && (last.Result & 1) != 0),
-                Y(last != null && last.State == RunStore.FQuit), Y(last != null && (last.Result & 2) != 0), T(last == null ? default(DateTime) : last.End),
+                SafeField(fr.Flow.Name), SafeField(desc), Stamp(cur == null ? default(DateTime) : cur.Begin), 1, SafeField(fr.Flow.Name), "", "",
+                Stamp(started.Count == 0 ? default(DateTime) : started.Min(j => j.Start)), Stamp(pts.Count > 0 && pts.All(RunStore.Ok) ? pts.Max(j => j.End) : default(DateTime)),
+                ended.Count == 0 ? 0 : (int)ended.Average(x => x.Cost), ended.Count == 0 ? "" : Stamp(DateTime.Today.AddSeconds(ended.Average(x => x.Begin.TimeOfDay.TotalSeconds))),
+                fr.State, ZeroIfTrue(jobs.Any(RunStore.Err)), ZeroIfTrue(fr.State == RunStore.FQuit), ZeroIfTrue(fr.State == RunStore.FPause),
+                Stamp(last == null ? default(DateTime) : last.Begin), last == null ? 0 : last.Cost, ZeroIfTrue(last != null && (last.Result & 1) != 0),
+                ZeroIfTrue(last != null && last.State == RunStore.FQuit), ZeroIfTrue(last != null && (last.Result & 2) != 0), Stamp(last == null ? default(DateTime) : last.End),
                 fr.Rec == null ? 0 : fr.Rec.Cost, jobs.Count(j => j.State < 10), count(new[] { 10, 11 }), count(new[] { 20, 25 }), count(new[] { 29 }),
                 count(new[] { 40, 45, 46 }), count(new[] { 44 }), count(new[] { 43 }), count(new[] { 42 }), count(new[] { 41 })
             };
@@ -308,17 +308,17 @@ namespace CIRServer
         [Tx(1639)]
         private static Reply Sequence(Store s, Request r)
         {
-            DateTime day = RunStore.D(r[1], false).Date;
-            var flows = s.Runs.All.Where(fr => r[2].Length == 0 || fr.F.Name == r[2])
-                .Select(fr => new { fr, recs = s.Runs.Recs.Where(x => x.FlowId == fr.F.Id && x.Begin.Date == day).ToList() }).Where(x => x.recs.Count > 0).ToList();
+            DateTime day = RunStore.ParseDate(r[1], false).Date;
+            var flows = s.Runs.All.Where(fr => r[2].Length == 0 || fr.Flow.Name == r[2])
+                .Select(fr => new { fr, recs = s.Runs.Recs.Where(x => x.FlowId == fr.Flow.Id && x.Begin.Date == day).ToList() }).Where(x => x.recs.Count > 0).ToList();
             return Reply.Ok(flows.Count + "|" + string.Concat(flows.Select(x =>
             {
                 var runs = x.recs.Where(y => y.Job.Length == 0).ToList();
                 var jobs = x.recs.Where(y => y.Job.Length > 0 && y.Cost >= r.Int(3)).GroupBy(y => y.Job).ToList();
-                return string.Join("|", V(x.fr.F.Name), V((string)x.fr.F.Xml.Element("desc")), x.fr.State, Y((string)x.fr.F.Xml.Element("issubflow") == "Y")) + "|" + Store.C2
-                    + runs.Count + "|" + string.Concat(runs.Select(y => T(y.Begin) + "|" + T(y.End) + "|" + y.Cost + "|&")) + Store.C2
-                    + jobs.Count + "|" + string.Concat(jobs.Select(g => V(g.Key) + "|" + V(g.First().Desc) + "|" + g.Count() + "|"
-                        + string.Concat(g.Select(y => T(y.Begin) + "|" + T(y.End) + "|" + y.Cost + "|" + y.State + "|&")) + Store.C3)) + Store.C1;
+                return string.Join("|", SafeField(x.fr.Flow.Name), SafeField((string)x.fr.Flow.Xml.Element("desc")), x.fr.State, ZeroIfTrue((string)x.fr.Flow.Xml.Element("issubflow") == "Y")) + "|" + Store.C2
+                    + runs.Count + "|" + string.Concat(runs.Select(y => Stamp(y.Begin) + "|" + Stamp(y.End) + "|" + y.Cost + "|&")) + Store.C2
+                    + jobs.Count + "|" + string.Concat(jobs.Select(g => SafeField(g.Key) + "|" + SafeField(g.First().Desc) + "|" + g.Count() + "|"
+                        + string.Concat(g.Select(y => Stamp(y.Begin) + "|" + Stamp(y.End) + "|" + y.Cost + "|" + y.State + "|&")) + Store.C3)) + Store.C1;
             })));
         }
 
@@ -329,12 +329,12 @@ namespace CIRServer
         [Tx(1511)]
         private static Reply OperateLog(Store s, Request r)
         {
-            DateTime b = RunStore.D(r[1], false), e = RunStore.D(r[2], true);
+            DateTime b = RunStore.ParseDate(r[1], false), e = RunStore.ParseDate(r[2], true);
             var evts = s.Runs.Evts.Where(x => x.User.Length > 0 && x.Time >= b && x.Time <= e && (r[3].Length == 0 || x.User == r[3])).Reverse().ToList();
             return Reply.Ok(evts.Count + "|" + string.Concat(evts.Select(x =>
             {
                 Flow f = s.Flows.FirstOrDefault(y => y.Id == x.FlowId);
-                return string.Join("|", V(x.User), "", 0, "", V(x.Text), V(f == null ? "" : f.App), V(f == null ? "" : f.Name), "", T(x.Time)) + "&";
+                return string.Join("|", SafeField(x.User), "", 0, "", SafeField(x.Text), SafeField(f == null ? "" : f.App), SafeField(f == null ? "" : f.Name), "", Stamp(x.Time)) + "&";
             })));
         }
 
@@ -343,7 +343,7 @@ namespace CIRServer
         private static Reply Exceptions(Store s, Request r)
         {
             var jobs = JobRecs(s, r[1], r[2], r[3]).Where(Failed).GroupBy(x => x.Flow + "|" + x.Job).OrderByDescending(g => g.Count()).ToList();
-            return Reply.Ok(jobs.Count + "|" + string.Concat(jobs.Select(g => V(g.First().Flow) + "|" + V(g.First().Job) + "|" + g.Count() + "&")));
+            return Reply.Ok(jobs.Count + "|" + string.Concat(jobs.Select(g => SafeField(g.First().Flow) + "|" + SafeField(g.First().Job) + "|" + g.Count() + "&")));
         }
 
         /// <summary>bussname|flowname|| → n|{flow||begin|end|average cost||state|haserr|hasquit|haspause|the run before: begin|cost|
@@ -359,9 +359,9 @@ namespace CIRServer
             return Reply.Ok(runs.Count + "|" + string.Concat(runs.Select((x, i) =>
             {
                 Rec p = i == 0 ? null : runs[i - 1];
-                Func<Rec, string> flags = y => y == null ? "1|1|1" : Y((y.Result & 1) != 0) + "|" + Y(y.State == RunStore.FQuit) + "|" + Y((y.Result & 2) != 0);
-                return string.Join("|", V(f.Name), "", "", T(x.Begin), T(x.End), avg, "", x.State, flags(x), T(p == null ? default(DateTime) : p.Begin),
-                    p == null ? 0 : p.Cost, flags(p), T(x.Begin), x.Cost) + "&";
+                Func<Rec, string> flags = y => y == null ? "1|1|1" : ZeroIfTrue((y.Result & 1) != 0) + "|" + ZeroIfTrue(y.State == RunStore.FQuit) + "|" + ZeroIfTrue((y.Result & 2) != 0);
+                return string.Join("|", SafeField(f.Name), "", "", Stamp(x.Begin), Stamp(x.End), avg, "", x.State, flags(x), Stamp(p == null ? default(DateTime) : p.Begin),
+                    p == null ? 0 : p.Cost, flags(p), Stamp(x.Begin), x.Cost) + "&";
             })));
         }
 
@@ -371,7 +371,7 @@ namespace CIRServer
         [Tx(1640)]
         private static Reply DayReport(Store s, Request r)
         {
-            DateTime day = RunStore.D(r[1], false).Date;
+            DateTime day = RunStore.ParseDate(r[1], false).Date;
             var recs = s.Runs.Recs.Where(x => x.Begin.Date == day).ToList();
             var jobs = recs.Where(x => x.Job.Length > 0).ToList();
             var flows = recs.Where(x => x.Job.Length == 0).ToList();
@@ -383,23 +383,23 @@ namespace CIRServer
                 Evt by = deals[i] == null ? null : s.Runs.Evts.FirstOrDefault(e => e.FlowId == x.FlowId && e.User.Length > 0 && e.Time >= x.End
                     && (e.Text == job + "重做" || e.Text == job + "及后续作业重做" || e.Text.StartsWith(job + ": ")));
                 XElement u = by == null ? null : s.User(by.User);
-                return string.Join("|", V(x.Flow), V(x.Job), V(x.Desc), T(x.End), T(deals[i] == null ? default(DateTime) : deals[i].Begin),
+                return string.Join("|", SafeField(x.Flow), SafeField(x.Job), SafeField(x.Desc), Stamp(x.End), Stamp(deals[i] == null ? default(DateTime) : deals[i].Begin),
                     jobs.Where(y => y.FlowId == x.FlowId && y.Job == x.Job).ToList().IndexOf(x) + 1,
                     (int)(deals[i] == null ? EExpJobUserDealType.M_DRPT_MANDELA_FLAG_NODO : deals[i].State == RunStore.ForceOk
                     ? EExpJobUserDealType.M_DRPT_MANDELA_FLAG_FORCEOK : EExpJobUserDealType.M_DRPT_MANDELA_FLAG_REDO),
-                    V(by == null ? "" : by.User), V(u == null ? "" : (string)u.Element("userxm"))) + "&";
+                    SafeField(by == null ? "" : by.User), SafeField(u == null ? "" : (string)u.Element("userxm"))) + "&";
             });
             XElement me = s.User(r.User);
-            string main = string.Join("|", V(r.User), V(me == null ? "" : (string)me.Element("userxm")), day.ToString("yyyyMMdd"),
-                T(recs.Count == 0 ? default(DateTime) : recs.Min(x => x.Begin)), T(recs.Count == 0 ? default(DateTime) : recs.Max(x => x.End)),
+            string main = string.Join("|", SafeField(r.User), SafeField(me == null ? "" : (string)me.Element("userxm")), day.ToString("yyyyMMdd"),
+                Stamp(recs.Count == 0 ? default(DateTime) : recs.Min(x => x.Begin)), Stamp(recs.Count == 0 ? default(DateTime) : recs.Max(x => x.End)),
                 jobs.Count, jobs.Count(x => x.State >= 40 && x.State <= 46), flows.Count, fails.Count, deals.Count(x => x != null)) + "|";
-            string errs = fails.Count + "|" + string.Concat(fails.Select(x => string.Join("|", V(x.Flow), V(x.Job), V(x.Desc), T(x.End)) + "&"));
-            string tccs = string.Concat(flows.GroupBy(x => x.FlowId).Select(g => V(g.First().Flow) + "|" + V(g.First().Flow) + "|" + g.Count() + "|"
+            string errs = fails.Count + "|" + string.Concat(fails.Select(x => string.Join("|", SafeField(x.Flow), SafeField(x.Job), SafeField(x.Desc), Stamp(x.End)) + "&"));
+            string tccs = string.Concat(flows.GroupBy(x => x.FlowId).Select(g => SafeField(g.First().Flow) + "|" + SafeField(g.First().Flow) + "|" + g.Count() + "|"
                 + string.Concat(g.Select(x =>
                 {
                     var mine = jobs.Where(y => y.FlowId == x.FlowId && y.Begin >= x.Begin && (x.End == default(DateTime) || y.Begin <= x.End)).ToList();
-                    return mine.Count + "|" + (mine.Count == 0 ? 0 : 100 * mine.Count(y => y.State >= 40 && y.State <= 46) / mine.Count) + "|" + T(x.Begin) + "|"
-                        + T(x.End) + "|" + x.Cost + "|" + mine.Count(Failed) + "&";
+                    return mine.Count + "|" + (mine.Count == 0 ? 0 : 100 * mine.Count(y => y.State >= 40 && y.State <= 46) / mine.Count) + "|" + Stamp(x.Begin) + "|"
+                        + Stamp(x.End) + "|" + x.Cost + "|" + mine.Count(Failed) + "&";
                 })) + Store.C2));
             return Reply.Ok(main + Store.C1 + errs + Store.C1 + fails.Count + "|" + string.Concat(exps) + Store.C1 + tccs);
         }

@@ -117,7 +117,7 @@ namespace CIRServer
         }
 
         /// <summary>A field value inside '|' and '&amp;' separated records.</summary>
-        public static string V(string s)
+        public static string SafeField(string s)
         {
             return (s ?? "").Replace('|', ' ').Replace('&', ' ').Replace('\n', ' ').Replace("\r", "");
         }
