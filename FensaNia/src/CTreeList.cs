@@ -32,7 +32,7 @@ using System.Collections.Generic;
 	   newnode.Next=null;
 	   newnode.Prev=null;
 	   mRoot=newnode;
-	   mCount=CountNodes(newnode);
+	   mCount=newnode.Descendant.Count+1;
 	 }
 
 	 /// <summary>
@@ -77,17 +77,6 @@ using System.Collections.Generic;
 		return false;
 	 }
 
-	 private int CountNodes(CTreeListNode<T> node)
-	 {
-	   if(node==null)
-	     return 0;
-	   int total=1;
-	   List<CTreeListNode<T>> lstchildren=node.Children;
-	   for(int a=0;a<lstchildren.Count;a++)
-	     total+=CountNodes(lstchildren[a]);
-	   return total;
-	 }
-
 	 ///插入一个节点
 	 ///
 	 private CTreeListNode<T> Add(CTreeListNode<T> parent,CTreeListNode<T> node)
@@ -103,7 +92,7 @@ using System.Collections.Generic;
 	     node.Next = null;
 	     node.Parent = null;
 	     mRoot=node;
-         mCount=CountNodes(node);
+         mCount=node.Descendant.Count+1;
 	     InnerToList();
 		 return node;
 	   }
@@ -128,7 +117,7 @@ using System.Collections.Generic;
 	     lastchild.Next=node;
 		 node.Prev=lastchild;
 	   }
-	   mCount+=CountNodes(node);
+	   mCount+=node.Descendant.Count+1;
 	   InnerToList();
 	   return node;
 	 }
@@ -149,7 +138,7 @@ using System.Collections.Generic;
 	     return null;
 	   }
 
-	   mCount+=CountNodes(node);
+	   mCount+=node.Descendant.Count+1;
 	   node.Parent=pos.Parent;
 	   node.Next=pos;
 	   node.Prev=pos.Prev;
@@ -183,7 +172,7 @@ using System.Collections.Generic;
 	     return null;
 	   }	 	 
 
-	   mCount+=CountNodes(node);
+	   mCount+=node.Descendant.Count+1;
 	   node.Parent=pos.Parent;
 	   node.Next=pos.Next;
 	   node.Prev=pos;
@@ -269,7 +258,7 @@ using System.Collections.Generic;
 	     return null;
 	   }	
 	   
-	   int delcount=CountNodes(node);
+	   int delcount=node.Descendant.Count+1;
 
 	   mCount-=delcount;
 
