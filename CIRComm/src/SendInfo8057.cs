@@ -6,9 +6,9 @@ namespace CIRComm
     public class SendInfo8057
     {
         /// <summary>
-        /// Holds 80567, a five-digit value, although the class is named 8057.
+        /// 交易码
         /// </summary>
-        protected int JYM = 80567;
+        protected int JYM = 8057;
         /// <summary>
         /// 用户名
         /// </summary>

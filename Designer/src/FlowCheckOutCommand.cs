@@ -110,11 +110,11 @@ namespace Designer
                     // place among its siblings.
                     int index = appNode.Items.IndexOf(node);
                     node.IsSelected = true;
-                    oldFlow.Parent.Delete(oldFlow);
                     CData_App app = Global.ZalteVex.DataContainer_App.GetByName(flowobject.InitAppName);
-                    // Break leaves the flow loop; the old flow is already deleted and is not put
-                    // back.
+                    // Break leaves the flow loop; the old flow is deleted only after this, so it
+                    // stays in place.
                     if (app == null) break;
+                    oldFlow.Parent.Delete(oldFlow);
                     app.DataContainer_Flow.Add(flowobject);
                     for (int j = 1; ; j++)
                     {

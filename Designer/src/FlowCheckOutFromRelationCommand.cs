@@ -146,17 +146,16 @@ namespace Designer
                     int flowindex = mAppNode.Items.IndexOf(mFlowTreeItem);
                     mFlowTreeItem.IsSelected = true;
 
-                    //-----从原数据中移除容器及节点
-                    flow.Parent.Delete(flow);
-
-
                     CData_App appObject = Global.ZalteVex.DataContainer_App.GetByName(flowobject.InitAppName);
                     if (appObject == null)
                     {
-                        // Leaving here skips the remaining records and the editor reload, and the
-                        // old flow has already been deleted.
+                        // Leaving here skips the remaining records; the old flow is deleted only
+                        // after this check, so it stays in place.
                         break;
                     }
+
+                    //-----从原数据中移除容器及节点
+                    flow.Parent.Delete(flow);
                     appObject.DataContainer_Flow.Add(flowobject);
 
                     //-----打开任务

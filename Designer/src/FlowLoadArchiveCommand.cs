@@ -131,16 +131,16 @@ namespace Designer
                 int index = flowItemParent.Items.IndexOf(selectItem);
                 selectItem.IsSelected = true;
 
-                //先删除老的内存对象，再插入
-                selectFlowObject.Parent.Delete(selectFlowObject);
-                //再插入新的工单对象
                 CData_App appObject = Designer.Global.ZalteVex.DataContainer_App.GetByName(flowobject.InitAppName);
                 if (appObject == null)
                 {
-                    // Here the old container has already been removed and the new one is not
-                    // added, and documents are not reopened.
+                    // The old container stays in place and the new one is not added; the
+                    // remaining entries are skipped and the documents are reopened.
                     break;
                 }
+                //先删除老的内存对象，再插入
+                selectFlowObject.Parent.Delete(selectFlowObject);
+                //再插入新的工单对象
                 appObject.DataContainer_Flow.Add(flowobject);
 
                 int count = 1;

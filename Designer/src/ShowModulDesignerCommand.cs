@@ -18,9 +18,9 @@ namespace Designer
                 DocumentContentModulDesigner document = Global.MainForm.MAvalonDockCtl.FindDocumentContentModulDesignerByModulObject(m);
                 if (document == null)
                 {
-                    // With no open document, the XML editor command is run to create one and the
+                    // With no open document, the selected module's XML editor is opened and the
                     // lookup is repeated. If it is still missing, the refresh is skipped.
-                    Commands.CMDShowModulXmlEditor.Run();//打开XML编辑器视图
+                    Global.MainForm.MAvalonDockCtl.ShowModulDesignerXMLEditor(m);//打开XML编辑器视图
                     document = Global.MainForm.MAvalonDockCtl.FindDocumentContentModulDesignerByModulObject(m);
                     if (document == null)
                     {

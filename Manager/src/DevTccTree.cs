@@ -105,8 +105,9 @@ namespace Manager
             // after a failed or empty load.
             this.Content = mTree;
             // The reply is read from the shared receive buffer, so a failed request is reported as
-            // an error rather than as "no data".
-            if (CommInfo.mRecvInfo1201.XYM != ERetCode.success)
+            // an error rather than as "no data"; so is a request that threw, whose Result would
+            // throw again.
+            if (e.Error != null || CommInfo.mRecvInfo1201.XYM != ERetCode.success)
             {
                 CIRMessageBox.ShowError("后台交易失败,无法加载数据...");
                 return;

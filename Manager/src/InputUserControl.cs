@@ -645,9 +645,9 @@ namespace Manager
             };
             this.mInputInfoList = new List<DataClassInputInfo>();
             this.SetLayout();
-            // The first node of type Server is taken as the target. If there is none, svrNode is
-            // null here.
-            this.selectedSvrID = this.svrNode.CtlID;
+            // The first node of type Server is taken as the target. If there is none, the id stays
+            // 0, which the import refuses.
+            this.selectedSvrID = this.svrNode == null ? 0 : this.svrNode.CtlID;
 
             this.mBtnBrowse.Click += new RoutedEventHandler(mBtnBrowse_Click);
             this.mBtnCompile.Click += new RoutedEventHandler(mBtnCompile_Click);

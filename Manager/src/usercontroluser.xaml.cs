@@ -329,13 +329,17 @@ namespace Manager
         private void btnResetPwd_Click(object sender, RoutedEventArgs e)
         {
             if (null == mSelectedItem) return;
+            //新密码随机生成，成功后告知管理员
+            byte[] bytes = new byte[6];
+            new System.Security.Cryptography.RNGCryptoServiceProvider().GetBytes(bytes);
+            string password = BitConverter.ToString(bytes).Replace("-", "");
             CommInfo.mSendInfo8057.clear();
             CommInfo.mSendInfo8057.username = mSelectedItem.UserName;
-            CommInfo.mSendInfo8057.password = mSelectedItem.UserName;
+            CommInfo.mSendInfo8057.password = password;
             CIRAdapters.MAdapter8057.Run();
             if (CommInfo.mRecvInfo8057.XYM == ERetCode.success)
             {
-                CIRMessageBox.ShowInfo("密码重置成功!");
+                CIRMessageBox.ShowInfo("密码重置成功! 新密码：" + password);
             }
             else
             {

@@ -699,10 +699,10 @@ namespace Monitor
                     item.IsChecked = false;
                 }
             }
-            // The entry is removed before the index is computed, so the index is one less than
-            // before and the entry goes back inside the block.
-            base.Items.Remove(temp);
+            // The index is computed while the entry is still in the menu, so the entry goes back
+            // at the start of the block.
             int firstIndex = GetMdiWindowListFirstIndex();
+            base.Items.Remove(temp);
             base.Items.Insert(firstIndex, temp);
         }
 

@@ -24,10 +24,10 @@ namespace ZalteVex
         /// <param name="para">变量定义结构</param>
         public CData_Para(CDataContainer_Para parent, StructPara para)
         {
-            mParent = parent;
             // Set before mParent so the duplicate-name check in the setter is skipped during
             // construction.
             this.ParaName = para.ParaName;
+            mParent = parent;
             this.mParaType = para.ParaType;
             // Goes through the setter so the value is length-checked; a failed check leaves it
             // null and shows an error.

@@ -246,7 +246,7 @@ namespace ZalteVex
             {
                 if (donejob == null)
                 {
-                    donejob = new CData_JobType(this) { TypeName = "donejob", TypeID = 59, IsSysType = true, Description = "判断作业完成组件" };
+                    donejob = new CData_JobType(this) { TypeName = "donejob", TypeID = 54, IsSysType = true, Description = "判断作业完成组件" };
                 }
                 return donejob;
             }

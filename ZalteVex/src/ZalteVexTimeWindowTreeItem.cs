@@ -112,9 +112,9 @@ namespace ZalteVex
         {
             get
             {
-                // Running always shows a fixed zero percent and a hung-up flow shows nothing. These
-                // checks come before the bar test, so those states never show computed progress.
-                if (this.data.EBussState == BBussFlowState.M_BUSSFLOW_STATE_RUNNING)
+                // A running flow without both bars shows a zero percent and a hung-up flow shows
+                // nothing; a running flow with both bars shows its computed progress below.
+                if (this.data.EBussState == BBussFlowState.M_BUSSFLOW_STATE_RUNNING && !(this.data.IsDrawExpectBar && this.data.IsDrawRealBar))
                 {
                     return "0.00%";
                 }

@@ -214,13 +214,15 @@ namespace CIR.Tests
         }
 
         // Two modules in the download template's columns: m1 a -> b, and m2 c that waits on m1's b through a done job.
+        private const string BatchInfoHeader = "module,name,typename,progname,para,exppara,jobdesc,autorun,prevshell,nextshell,agentid,hostuser,datetype,"
+            + "period,timingplan,lean,ostr,errdelay,ignoreerr,maxnum,cyclecount,cycleinterval,cyclebreak,issplit,splitcount,priority,timeout,virresource,"
+            + "condition,successv,warnningv,errorv,failedv,monititle";
+
         [Fact]
         public void CsvBatchConversionGivesOneModulePerModuleColumnWithItsRelations()
         {
             string info = Path.Combine(mDir, "jobinfo.csv"), rela = Path.Combine(mDir, "jobrela.csv");
-            File.WriteAllLines(info, new[] { "module,name,typename,progname,para,exppara,jobdesc,autorun,prevshell,nextshell,agentid,hostuser,datetype,period,"
-                + "timingplan,lean,ostr,errdelay,ignoreerr,maxnum,cyclecount,cycleinterval,cyclebreak,issplit,splitcount,priority,timeout,virresource,condition,"
-                + "successv,warnningv,errorv,failedv,monititle", "m1,a,sh,a.sh", "m1,b,sh,b.sh", "m2,c,sh,c.sh" });
+            File.WriteAllLines(info, new[] { BatchInfoHeader, "m1,a,sh,a.sh", "m1,b,sh,b.sh", "m2,c,sh,c.sh" });
             File.WriteAllLines(rela, new[] { "module,jobname,prevmodule,prevjob", "m1,b,m1,a", "m2,c,m1,b" });
 
             BatchImport batch = new BatchImport(File.ReadAllLines(info), File.ReadAllLines(rela));
@@ -234,6 +236,18 @@ namespace CIR.Tests
             XElement m2 = XElement.Parse(xml["m2"]);
             Assert.Equal("tccname=m1,jobname=b", (string)m2.Descendants("donejob").Single().Element("lean"));
             Assert.Contains(m2.Descendants("sh"), j => (string)j.Element("name") == "c");
+        }
+
+        // A cancelled conversion passes its interrupt on with IsBusy cleared. (The regular import's view model needs a
+        // flow, whose variables' setter names a WPF message box, so Mono cannot build it.)
+        [Fact]
+        public void CancelledConversionIsNoLongerBusy()
+        {
+            BatchJobInfo.CreateAttributs(BatchInfoHeader);
+            ImportToExm conversion = new ImportToExm(new List<BatchJobInfo> { new BatchJobInfo("m1,a,sh,a.sh") }, new List<BatchJobRela>(), "m1", new System.Text.StringBuilder());
+            conversion.PropertyChanged += (s, e) => conversion.IsCancel = true;
+            Assert.Throws<CIRException>(() => conversion.run());
+            Assert.False(conversion.IsBusy);
         }
 
         // The regular import's job row: a quoted description that holds a comma stays one column, so the columns after it

@@ -437,6 +437,12 @@ namespace Designer.UI
                 return;
             }
 
+            if (CurrFromFlow == null)
+            {
+                CIRMessageBox.ShowInfo((System.Windows.Window)Global.MainForm, "请选择源流程！");
+                return;
+            }
+
             // Only the name is compared, so the same name in a different target application is
             // still rejected.
             if (CurrFromFlow.FlowName==newFlowName.Text)

@@ -201,11 +201,12 @@ namespace Monitor.UI
                 mDataGrid.DataContext = null;
                 if (e.DataSource != null && e.RowCount > 0)
                 {
-                    CurrentPage = e.CurrentPage;
                     RowsPerPage = e.RowsPerPage;
                     RowCount = e.RowCount;
-                    // Page count rounds up: 250 rows at 100 per page gives 3 pages.
+                    // Page count rounds up: 250 rows at 100 per page gives 3 pages. It is set
+                    // before the page, which is checked against it.
                     PageCount = Convert.ToInt32(Math.Ceiling(RowCount / (decimal)RowsPerPage));
+                    CurrentPage = e.CurrentPage;
                     mDataGrid.DataContext = (e.DataSource as IEnumerable);
                     buttonPrevious.IsEnabled = !(currentPage == 1);
                     buttonFirst.IsEnabled = buttonPrevious.IsEnabled;

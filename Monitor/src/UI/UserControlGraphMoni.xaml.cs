@@ -819,9 +819,9 @@ namespace Monitor.UI
         /// <param name="e"></param>
         void tccComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            FlowComboBoxBind();
-            // A null TCCType means no type filter in FlowComboBoxBind.
+            // A null TCCType means no type filter in FlowComboBoxBind, which runs after it is set.
             base.TCCType = (ETCCType?)tccComboBox.SelectedValue;
+            FlowComboBoxBind();
         }
 
         /// <summary>

@@ -344,10 +344,10 @@ namespace Monitor.UI
 
         private void tccComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            this.flowComboBoxBind();
             // When "全部" is chosen, the null value gives a null TCCType, which means no
-            // container-type filter.
+            // container-type filter. It is stored first, because flowComboBoxBind filters by it.
             base.TCCType = tccComboBox.SelectedValue as ETCCType?;
+            this.flowComboBoxBind();
         }
 
         private void flowComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)

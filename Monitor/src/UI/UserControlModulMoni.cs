@@ -121,11 +121,10 @@ namespace Monitor.UI
 
         private void tccComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // FlowComboBoxBind reads the TCCType property, which still holds the previous type
-            // here because base.TCCType is assigned only on the next line.
-            FlowComboBoxBind();
             // The "全部" entry has a null value, so the cast yields null and means no type filter.
+            // It is stored first, because FlowComboBoxBind reads the TCCType property.
             base.TCCType = tccComboBox.SelectedValue as ETCCType?;
+            FlowComboBoxBind();
         }
 
         private void flowComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -100,10 +100,9 @@ namespace Monitor.UI
 
         private void tccComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            FlowComboBoxBind();
-            // Storing the type only after the rebind means FlowComboBoxBind still filters by the
-            // previous type.
+            // The type is stored before the rebind, so FlowComboBoxBind filters by the new type.
             base.TCCType = tccComboBox.SelectedValue as ETCCType?;
+            FlowComboBoxBind();
         }
 
         private void flowComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)

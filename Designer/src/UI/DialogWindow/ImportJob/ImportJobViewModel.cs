@@ -529,6 +529,9 @@ namespace Designer.UI.DialogWindow.ImportJob
             }
             catch (CIRException ex)
             {
+                // The import has stopped, so a cancel is cleared and the report below is written
+                // instead of throwing again.
+                this.IsCancel = false;
                 this.AddReport(ex.Message);
                 return;
             }

@@ -819,10 +819,9 @@ namespace Designer.UI.DialogWindow.ImportJob
         {
             IsBusy = true;
             
-            main();
             try
             {
-                
+                main();
             }
             finally
             {

@@ -201,10 +201,10 @@ namespace Monitor.UI.DialogWindow.FlowRun
         /// <param name="flow"></param>
         public void RemoveTcc(ZalteVex.CData_Flow flow)
         {
-            // A flow's app-scope rows are kept while any remaining flow-scope row belongs to a
-            // flow found by flow.Parent.GetByName. The loop runs backwards so RemoveAt never
-            // shifts rows still to be visited.
-            bool hasSameApp = false;
+            // A flow's app-scope rows are kept while another selected flow, or any remaining
+            // flow-scope row's flow, belongs to the same app. The loop runs backwards so RemoveAt
+            // never shifts rows still to be visited.
+            bool hasSameApp = mSelectedTccItems.Exists(f => f != flow && f.AppName == flow.AppName);
             for (int i = List.Count - 1; i >= 0; i--)
             {
                 if (List[i].ParaScope == FensaNia.Extensions.GetDescription(ZalteVex.ParaScope.PRIVATE))
