@@ -213,11 +213,11 @@ namespace CIR.Tests
             Assert.DoesNotContain(AppParas(), p => p.ParaName == "outdir");
         }
 
-        // Two modules in the download template's columns: m1 a -> b, and m2 c that waits on m1's b through a done job.
         private const string BatchInfoHeader = "module,name,typename,progname,para,exppara,jobdesc,autorun,prevshell,nextshell,agentid,hostuser,datetype,"
             + "period,timingplan,lean,ostr,errdelay,ignoreerr,maxnum,cyclecount,cycleinterval,cyclebreak,issplit,splitcount,priority,timeout,virresource,"
             + "condition,successv,warnningv,errorv,failedv,monititle";
 
+        // Two modules in the download template's columns: m1 a -> b, and m2 c that waits on m1's b through a done job.
         [Fact]
         public void CsvBatchConversionGivesOneModulePerModuleColumnWithItsRelations()
         {
