@@ -42,11 +42,11 @@ namespace Designer
         /// </summary>
         private int DiffOffset
         {
-            // Example: with LookFor "ab" and ReplaceString "abcd", the value is 2. A null or empty
-            // ReplaceString gives 0, even though replacing with empty would shorten the text.
+            // Example: with LookFor "ab" and ReplaceString "abcd", the value is 2, and an empty
+            // ReplaceString gives -2. A null ReplaceString (find only) gives 0.
             get
             {
-                if (!String.IsNullOrEmpty(this.ReplaceString))
+                if (this.ReplaceString != null)
                     return this.ReplaceString.Length - mTextEditorSearcher.LookFor.Length;
                 else
                     return 0;

@@ -28,22 +28,25 @@ namespace Manager
 
         }
 
-        private void Init2()
+        private bool Init2()
         {
             if (CIRGlobal.LoginType != ELoginType.Server)
-                return;
+                return true;
             loader.Text = "校验登录用户权限... ...";
             CIRApplication.DoEvents();
             // A short pause keeps the status line visible before the 8052 call runs.
             Thread.Sleep((300));
             CIRAdapters.MAdapter8052.Run();
-            // On failure the user list is not loaded and CurrentUser keeps its previous value.
+            // On failure the user list is not loaded, so the error is shown and the main window
+            // does not open.
             if (CommInfo.mRecvInfo8052.XYM != ERetCode.success)
             {
-                return;
+                CIRMessageBox.ShowError(CommInfo.mRecvInfo8052.retmsg);
+                return false;
             }
             Global.ZalteVex.ParGroupUser.LoadXML(CommInfo.mRecvInfo8052.userInfoXML);
             Global.CurrentUser = Global.ZalteVex.CDataContainer_User.GetByName(CIRGlobal.LoginUser);
+            return true;
         }
 
         private void Init3()
@@ -139,7 +142,11 @@ namespace Manager
         {
             mTimer.Stop();
             Init1();
-            Init2();
+            if (!Init2())
+            {
+                Close();
+                return;
+            }
             Init3();
             Init4();
             Init5();

@@ -16,7 +16,7 @@ namespace Monitor
                 CData_Job job = graphwin.MModul.DataContainer_Job.SelectedJob;
                 // Only operator nodes of type "include" refer to another module, found by the
                 // job's name in the app's modules.
-                if (job.NodeAttr == EJobNodeAttr.jnaJobNode && job.TypeName == "include")
+                if (job != null && job.NodeAttr == EJobNodeAttr.jnaJobNode && job.TypeName == "include")
                 {
                      CData_Modul module = job.Parent.Parent.Parent.GetByName(job.Name);
                      if (module == null)
@@ -39,10 +39,11 @@ namespace Monitor
                 return false;
             }
 
-            // Enabled only when an include operator node is selected.
+            // Enabled only when an include operator node is selected; a module with no begin node
+            // has no selected job.
             CData_Modul module = graphwin.MModul;
             CData_Job job = module.DataContainer_Job.SelectedJob;
-            if (job.NodeAttr == EJobNodeAttr.jnaJobNode && job.TypeName == "include")
+            if (job != null && job.NodeAttr == EJobNodeAttr.jnaJobNode && job.TypeName == "include")
             {
                  if (module.DataContainer_Job.GetByName(job.Name) != null)
                  {

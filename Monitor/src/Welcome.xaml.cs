@@ -71,15 +71,16 @@ namespace Monitor
             }
         }
 
-        private void Init2()
+        private bool Init2()
         {
-            if (CIRGlobal.LoginType != ELoginType.Server) { return; }
+            if (CIRGlobal.LoginType != ELoginType.Server) { return true; }
             AddReport("校验登录用户权限... ..");
             CIRAdapters.MAdapter8052.Run();
-            // On failure CurrentUser is not set, yet Init3 still calls it for server logins.
-            if (CommInfo.mRecvInfo8052.XYM != ERetCode.success) { return; }
+            // On failure CurrentUser is not set, so the load stops here and the error is shown.
+            if (CommInfo.mRecvInfo8052.XYM != ERetCode.success) { CIRMessageBox.ShowError(CommInfo.mRecvInfo8052.retmsg); return false; }
             Global.ZalteVex.ParGroupUser.LoadXML(CommInfo.mRecvInfo8052.userInfoXML);
             Global.CurrentUser = Global.ZalteVex.CDataContainer_User.GetByName(CIRGlobal.LoginUser);
+            return true;
         }
 
         private void Init3()
@@ -284,7 +285,7 @@ namespace Monitor
             // interval.
             mTimer.Stop();
             Init1();    //加载服务端
-            Init2();    //加载服务端的角色信息
+            if (!Init2()) { Close(); return; }    //加载服务端的角色信息
             Init3();    //加载服务端里面属于这个角色的工程信息
             Init4();    //加载属于节点的工程
             // On an error the splash stays open with the report and home buttons, and the user

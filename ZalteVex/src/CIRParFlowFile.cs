@@ -77,6 +77,9 @@ namespace ZalteVex
                 XElement element_encry = new XElement("encry", _tempstr_encry);
                 ele_Para.Add(element_encry);
 
+                XElement element_desc = new XElement("desc", para.Desc);
+                ele_Para.Add(element_desc);
+
                 xdoc.Root.Add( ele_Para );
             }
             return xdoc;
@@ -476,9 +479,8 @@ namespace ZalteVex
             // These defaults apply only to files that lack the matching elements, because
             // ParseFlow overwrites them when the element is present.
             mFlow.CtlBatch = "$(sdpath)01";
-            // The "hh" pattern is the 12-hour clock, so morning and afternoon times give the same
-            // text; for example 15:30:00 is written as 03 30 00.
-            mFlow.CreateTime = DateTime.Now.ToString("yyyyMMddhhmmss");
+            // Stored as "yyyyMMddHHmmss", the 24-hour form that CData_Flow uses.
+            mFlow.CreateTime = DateTime.Now.ToString("yyyyMMddHHmmss");
             mFlow.UserGroups = "admin,";
             mFlow.CreateUser = "admin";
             mFlow.Privilege = "rwxrwxrwx";

@@ -61,11 +61,16 @@ namespace CIRUI.ZalteVexGrid
 
         private void CheckHeaderCheckBox(bool isChecked)
         {
+            // Every model is set first, so rows scrolled out of view follow too and the count
+            // that each shown check box raises already sees them.
+            foreach (TccSelectionModel x in TccList)
+                x.IsSelected = isChecked;
             for (int i = 0; i < dataGrid.Items.Count; i++)
             {
                 //  get CheckBox of cell on the first column for current row
                 FrameworkElement rect = dataGrid.Columns[0].GetCellContent(dataGrid.Items[i]);
-                // Rows with no generated cell content are skipped.
+                // Rows with no generated cell content are skipped; their check box reads the model
+                // when the row is shown.
                 if (rect != null)
                 {
                     CheckBox checkBox = (dataGrid.Columns[0] as DataGridTemplateColumn).CellTemplate.FindName("chkCell", rect) as CheckBox;
@@ -89,6 +94,8 @@ namespace CIRUI.ZalteVexGrid
                     if (checkBox != null && checkBox.IsChecked == true)
                         checkedCount++;
                 }
+                else if (((TccSelectionModel)dataGrid.Items[i]).IsSelected)
+                    checkedCount++;
             }
             // None ticked unchecks the header and all ticked checks it. Either one fires the
             // header handler, which sets every cell to the value it already has, so nothing

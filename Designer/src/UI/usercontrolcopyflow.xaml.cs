@@ -602,12 +602,13 @@ namespace Designer.UI
                 // Setting each cell's check box raises para_Checked or module_Checked per row,
                 // which recomputes the header state each time.
                 var t = datagrid.Columns[0].GetCellContent(datagrid.Items[i]);
-                if (t == null) continue;
                 var p = datagrid.Columns[0] as DataGridTemplateColumn;
                 var r = p.GetCellContent(DataGridHelper.GetRow(datagrid, i));
-                // FindName resolves the template's checkedbox inside the realized cell; a row that
-                // has not been generated is skipped above.
-                var checkedbox = p.CellTemplate.FindName("checkedbox", t) as CheckBox;
+                // GetRow scrolls a row that has not been generated into view, so FindName resolves
+                // the template's checkedbox inside that realized cell; one still not realized is
+                // skipped.
+                if (r == null) continue;
+                var checkedbox = p.CellTemplate.FindName("checkedbox", r) as CheckBox;
                 checkedbox.IsChecked = isChecked;
             }
         }
@@ -620,10 +621,10 @@ namespace Designer.UI
             for (int i = 0; i < count; i++)
             {
                 var t = datagrid.Columns[0].GetCellContent(datagrid.Items[i]);
-                if (t == null) continue;
                 var p = datagrid.Columns[0] as DataGridTemplateColumn;
                 var r = p.GetCellContent(DataGridHelper.GetRow(datagrid, i));
-                var checkedbox = p.CellTemplate.FindName("checkedbox", t) as CheckBox;
+                if (r == null) continue;
+                var checkedbox = p.CellTemplate.FindName("checkedbox", r) as CheckBox;
                 if (checkedbox.IsChecked.Value)
                 {
                     checkedcount = checkedcount + 1;

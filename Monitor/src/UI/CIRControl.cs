@@ -211,13 +211,13 @@ namespace Monitor.UI
 
         /// <summary>
         /// Rebuilds a flow node in place from new data. When flow is null, the node is removed from
-        /// the root's direct children only, so a node nested deeper is not removed this way.
+        /// the node it hangs under.
         /// </summary>
         public void UpdateTreeNodeData(CIRTreeViewItem parentnode, CData_Flow flow)
         {
             if (flow == null)
             {
-                Global.MainForm.MResourceTree.tree.RootNode.Items.Remove(parentnode);
+                ((ItemsControl)parentnode.Parent).Items.Remove(parentnode);
                 return;
             }
 

@@ -282,16 +282,16 @@ namespace Monitor.UI
                     // the multi-select can show them.
                     if (item == EMoniJobStateType.AllState)
                     {
-                        // Dictionary.Add throws on a duplicate key. An input holding faildAll
-                        // together with one of these states, or the same state twice, throws here.
-                        dict.Add(EMoniJobStateType.IgnoreErr.GetDescription(), EMoniJobStateType.IgnoreErr);
-                        dict.Add(EMoniJobStateType.DisTaskOk.GetDescription(), EMoniJobStateType.DisTaskOk);
-                        dict.Add(EMoniJobStateType.ForceOk.GetDescription(), EMoniJobStateType.ForceOk);
-                        dict.Add(EMoniJobStateType.WaitingUser.GetDescription(), EMoniJobStateType.WaitingUser);
-                        dict.Add(EMoniJobStateType.Norun.GetDescription(), EMoniJobStateType.Norun);
+                        // The indexer keeps one entry per key, so an input holding faildAll
+                        // together with one of these states, or the same state twice, is taken once.
+                        dict[EMoniJobStateType.IgnoreErr.GetDescription()] = EMoniJobStateType.IgnoreErr;
+                        dict[EMoniJobStateType.DisTaskOk.GetDescription()] = EMoniJobStateType.DisTaskOk;
+                        dict[EMoniJobStateType.ForceOk.GetDescription()] = EMoniJobStateType.ForceOk;
+                        dict[EMoniJobStateType.WaitingUser.GetDescription()] = EMoniJobStateType.WaitingUser;
+                        dict[EMoniJobStateType.Norun.GetDescription()] = EMoniJobStateType.Norun;
                         continue;
                     }
-                    dict.Add(item.GetDescription(), item);
+                    dict[item.GetDescription()] = item;
                 }
                 jobStateComboBox.SelectedItems = dict;
                 var list = new List<EMoniJobStateType>();

@@ -24,6 +24,11 @@ namespace Monitor.UI
         public string ContainerName { get; set; }
 
         /// <summary>
+        /// 容器级Para所属工程名称（不同工程的容器可以同名）
+        /// </summary>
+        public string AppName { get; set; }
+
+        /// <summary>
         /// Para名称
         /// </summary>
         public string ParaName { get; set; }

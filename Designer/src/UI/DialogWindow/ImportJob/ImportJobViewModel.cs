@@ -403,10 +403,10 @@ namespace Designer.UI.DialogWindow.ImportJob
                 }
                 CTreeListNode<CData_Job> node_uncle_l = container_Job.FindNodeByJob(node.CDataJob);
                 // When the new block sits directly in a parallel block, it is first wrapped in a
-                // serial block.
+                // serial block, which is added just before it.
                 if (node_parallels.Parent.Data.TypeName == "parallel")
                 {
-                    CTreeListNode<CData_Job> node_serial = container_Job.Add(node_parallels, EJobInsertWay.Center, "serial");
+                    CTreeListNode<CData_Job> node_serial = container_Job.Add(node_parallels, EJobInsertWay.Top, "serial");
                     container_Job.MoveTo(node_parallels, node_serial, EJobInsertWay.Center);
                 }
                 // node is placed right after the block, so it follows all group members.

@@ -188,7 +188,9 @@ namespace Designer.UI.DialogWindow.ImportJob
         //exm
         private void BtnExport_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            // Writes one .exm file per dictionary key into a folder the user picks.
+            // Writes one .exm file per dictionary key into a folder the user picks; before an
+            // import, or after a reset, there is nothing to write.
+            if (this.viewModel == null) return;
             downFiles(this.viewModel.GetXmlList());
         }
 

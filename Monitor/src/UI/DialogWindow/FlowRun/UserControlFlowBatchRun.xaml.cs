@@ -190,7 +190,8 @@ namespace Monitor.UI.DialogWindow.FlowRun
                     ParaType = para.TypeDesc,
                     PavaValue = para.ParaValue,
                     ParaScope = FensaNia.Extensions.GetDescription(ZalteVex.ParaScope.PRIVATE),
-                    ContainerName = flow.FlowName
+                    ContainerName = flow.FlowName,
+                    AppName = flow.AppName
                 });
             }
 
@@ -209,11 +210,11 @@ namespace Monitor.UI.DialogWindow.FlowRun
             {
                 if (List[i].ParaScope == FensaNia.Extensions.GetDescription(ZalteVex.ParaScope.PRIVATE))
                 {
-                    if (List[i].ContainerName == flow.FlowName)
+                    if (List[i].ContainerName == flow.FlowName && List[i].AppName == flow.AppName)
                     {
                         List.RemoveAt(i);
                     }
-                    else if (flow.Parent.GetByName(List[i].ContainerName) != null)
+                    else if (List[i].AppName == flow.AppName)
                     {
                         hasSameApp = true;
                     }
@@ -256,8 +257,8 @@ namespace Monitor.UI.DialogWindow.FlowRun
                     sendItem.tccid = item.FlowID.ToString();
                     CIRComm.CommInfo.mSendInfo3161.List.Add(sendItem);
                     // A flow gets its own flow-scope rows plus its app's app-scope rows. && binds
-                    // tighter than ||, so each pair groups as written.
-                    var dataList = List.Where<CDRunPara>(c => c.ContainerName == item.FlowName && c.ParaScope == FensaNia.Extensions.GetDescription(ZalteVex.ParaScope.PRIVATE)||
+                    // tighter than ||, so each group is taken as written.
+                    var dataList = List.Where<CDRunPara>(c => c.ContainerName == item.FlowName && c.AppName == item.AppName && c.ParaScope == FensaNia.Extensions.GetDescription(ZalteVex.ParaScope.PRIVATE)||
                          c.ContainerName == item.AppName && c.ParaScope == FensaNia.Extensions.GetDescription(ZalteVex.ParaScope.PROJECT));
                     if (dataList != null)
                         foreach (var para in dataList)
